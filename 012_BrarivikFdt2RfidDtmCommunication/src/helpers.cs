@@ -1,0 +1,99 @@
+using System;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+using Microsoft.VisualBasic;
+
+namespace Brarivik.Fdt2.RfidDtm.Communication
+{
+    internal static class helpers
+    {
+        public static byte HigherNibble(int b)
+        {
+            // Integer division by 16 gives the upper four bits, e.g. 171 gives 10; Convert.ToByte
+            // throws OverflowException for results outside 0..255.
+            byte f = Convert.ToByte(b / 16);
+            return f;
+        }
+
+        public static byte LowerNibble(int b)
+        {
+            // Remainder after removing whole sixteens gives the lower four bits, e.g. 171 gives
+            // 11; a negative input yields a negative remainder, which Convert.ToByte rejects.
+            byte f = Convert.ToByte(b - b / 16 * 16);
+            return f;
+        }
+
+        public static string Hex2(int i)
+        {
+            string b;
+            // Only 0..15 get a leading zero, so 10 becomes "0A"; larger or negative values keep
+            // their natural width.
+            if (i > 15 | i < 0)
+            {
+                b = Conversion.Hex(i);
+            }
+            else
+            {
+                b = "0" + Conversion.Hex(i);
+            }
+
+            return b;
+        }
+
+        public static object TolerateNull(object v, [Optional, DefaultParameterValue("")] object replaceValue)
+        {
+            object b;
+            if (Information.IsDBNull(RuntimeHelpers.GetObjectValue(v)))
+            {
+                b = RuntimeHelpers.GetObjectValue(replaceValue);
+            }
+            else
+            {
+                // Non-DBNull values always come back as their ToString text, while the replacement
+                // is returned with its own type.
+                b = v.ToString();
+            }
+
+            return b;
+        }
+
+        public static bool IsNull(object v)
+        {
+            bool b = v == null;
+            return b;
+        }
+
+        public static string ObjPtr(Brarivik.Model.DataModel.IBase_SpecParameter p)
+        {
+            string b = p.group.channel.id + "|" + p.group.id + "|" + p.id;
+            return b;
+        }
+
+        public static string GT(string ResText)
+        {
+            string b = ResText;
+            return b;
+        }
+
+        public static string firstitem(string s, string sep)
+        {
+            string b;
+            var sepLen = Strings.Len(sep);
+            var position = Strings.InStr(s, sep, CompareMethod.Binary);
+            if (position <= 0)
+            {
+                b = s;
+                // Assignments to s change only the local copy because s is passed by value; the
+                // caller's string keeps its original contents.
+                s = "";
+            }
+            else
+            {
+                b = Strings.Left(s, position - 1);
+                s = Strings.Mid(s, position + sepLen);
+            }
+
+            return b;
+        }
+    }
+}

@@ -1,0 +1,19 @@
+using System.Windows;
+using System.Windows.Controls;
+
+namespace DesignCanvas.Views
+{
+    /// <summary>
+    /// ucArrowBlueTop.xaml에 대한 상호 작용 논리
+    /// </summary>
+    public partial class ucArrowBlueTop : UserControl
+    {
+        /// <summary>
+        /// Plain arrow graphic; it has no behaviour beyond its XAML.
+        /// </summary>
+        public ucArrowBlueTop()
+        {
+            InitializeComponent();
+        }
+    }
+}

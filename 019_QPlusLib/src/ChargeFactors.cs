@@ -1,0 +1,28 @@
+using System;
+
+/// <summary>
+/// A value per ion, Fe through SiO2. A default instance is all 0, so nothing scales until values
+/// are set.
+/// </summary>
+[Serializable]
+public struct ChargeFactors
+{
+    public double NH4;
+    public double Na;
+    public double K;
+    public double Mg;
+    public double Ca;
+    public double Sr;
+    public double Ba;
+    public double Fe;
+    public double F;
+    public double Cl;
+    public double SO4;
+    public double NO3;
+    public double Br;
+    public double CO3;
+    public double HCO3;
+    public double B;
+    public double PO4;
+    public double SiO2;
+}

@@ -1,0 +1,28 @@
+using System;
+
+/// <summary>
+/// Includes TDS alongside the ion fields; it is stored, not summed.
+/// </summary>
+[Serializable]
+public struct IonPpmProfile
+{
+    public double NH4;
+    public double Na;
+    public double K;
+    public double Mg;
+    public double Ca;
+    public double Sr;
+    public double Ba;
+    public double Fe;
+    public double F;
+    public double Cl;
+    public double SO4;
+    public double NO3;
+    public double Br;
+    public double CO3;
+    public double HCO3;
+    public double B;
+    public double PO4;
+    public double SiO2;
+    public double TDS;
+}

@@ -1,0 +1,16 @@
+using System;
+using Newtonsoft.Json;
+
+namespace QPlusLib;
+
+/// <summary>
+/// Members are stored by position; reordering them changes what saved values mean.
+/// </summary>
+[Serializable]
+public enum NomalCaseType
+{
+    Temp,
+    pH,
+    MembrageAge,
+    FlowParameter
+}

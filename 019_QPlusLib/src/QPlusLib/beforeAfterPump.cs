@@ -1,0 +1,14 @@
+using Newtonsoft.Json;
+using System.Windows.Forms;
+
+namespace QPlusLib;
+
+/// <summary>
+/// A zeroed value means before, not none.
+/// </summary>
+public enum beforeAfterPump
+{
+    before,
+    after,
+    none
+}

@@ -1,0 +1,8 @@
+using System;
+
+[Serializable]
+public struct TcfSecondCoefficients
+{
+    public double CoefficientA;
+    public double CoefficientB;
+}

@@ -1,0 +1,28 @@
+using System;
+
+/// <summary>
+/// Like _AdjFeed_IS plus SiO2. Kept as a separate struct, so the two types cannot be assigned to
+/// each other.
+/// </summary>
+[Serializable]
+public struct _AdjFeed_M
+{
+    public double NH4;
+    public double Na;
+    public double K;
+    public double Mg;
+    public double Ca;
+    public double Sr;
+    public double Ba;
+    public double Fe;
+    public double F;
+    public double Cl;
+    public double SO4;
+    public double NO3;
+    public double Br;
+    public double CO3;
+    public double HCO3;
+    public double B;
+    public double PO4;
+    public double SiO2;
+}

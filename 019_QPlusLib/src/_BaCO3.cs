@@ -1,0 +1,34 @@
+using System;
+using System.Windows.Forms;
+using System.Xml.Serialization;
+
+/// <summary>
+/// Same layout as the other salt structs. Being a struct, a copy edited in a method does not change
+/// the caller's value.
+/// </summary>
+[Serializable]
+public struct _BaCO3
+{
+    public double f;
+    public double mol;
+    public double cation;
+    public double anion;
+    public double sum;
+    public double ppm;
+    public double beta;
+    public double NH4 ;
+    public double Na ;
+    public double K ;
+    public double Mg ;
+    public double Ca ;
+    public double Sr ;
+    public double Ba ;
+    public double F ;
+    public double Cl ;
+    public double SO4 ;
+    public double NO3 ;
+    public double Br ;
+    public double CO3 ;
+    public double HCO3 ;
+    public double B ;
+}

@@ -1,0 +1,26 @@
+using System;
+
+/// <summary>
+/// Same ion set as _Conc_IS, kept as a separate type. A default instance is all zero.
+/// </summary>
+[Serializable]
+public struct _Conc_M
+{
+    public double NH4;
+    public double Na;
+    public double K;
+    public double Mg;
+    public double Ca;
+    public double Sr;
+    public double Ba;
+    public double Fe;
+    public double F;
+    public double Cl;
+    public double SO4;
+    public double NO3;
+    public double Br;
+    public double CO3;
+    public double HCO3;
+    public double B;
+    public double PO4;
+}

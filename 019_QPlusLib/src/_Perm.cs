@@ -1,0 +1,8 @@
+using System;
+
+[Serializable]
+public struct _Perm
+{
+    public double ppm;
+    public double B;
+}

@@ -1,0 +1,59 @@
+using System.ComponentModel;
+using System.Runtime.CompilerServices;
+using System;
+
+namespace TorvoTo.JallaFen.Api.Misc
+{
+    /// <summary>
+    /// Property change notification plus a dirty flag that AcceptChanges clears.
+    /// </summary>
+    public class ModelBase : INotifyPropertyChanged, IChangeTracking
+    {
+        #region INotifyPropertyChanged
+
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        public void InvokePropertyChanged([CallerMemberName] string propertyName = null) => PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+
+        #endregion // INotifyPropertyChanged
+
+        #region IChangeTracking
+
+        private bool isChanged;
+
+        /// <summary>
+        /// Setting the flag also raises PropertyChanged for IsChanged.
+        /// </summary>
+        public bool IsChanged { get => isChanged; protected set => OnPropertyChanged(ref isChanged, value); }
+
+        #endregion // IChangeTracking
+
+        #region OnTrackedPropertyChanged
+
+        public void OnTrackedPropertyChanged<T>(ref T storage, T value, [CallerMemberName] string propertyName = null)
+        {
+            // A null old value always marks the model changed, even if the new value is null too.
+            if (storage == null || !storage.Equals(value))
+                IsChanged = true;
+
+            // PropertyChanged is raised even when the value did not change.
+            OnPropertyChanged(ref storage, value, propertyName);
+        }
+
+        #endregion OnTrackedPropertyChanged
+
+        #region OnPropertyChanged
+
+        public void OnPropertyChanged<T>(ref T storage, T value, [CallerMemberName] string propertyName = null)
+        {
+            storage = value;
+            InvokePropertyChanged(propertyName);
+        }
+
+        #endregion OnPropertyChanged
+
+        public void AcceptChanges() => IsChanged = false;
+
+        protected void SetDirty() => IsChanged = true;
+    }
+}

@@ -1,0 +1,28 @@
+namespace Brarivik.Protocols.EthernetIp
+{
+    using System.Runtime.Serialization;
+
+    [DataContract]
+    public class EipText
+    {
+        public string TextId { get; set; }
+
+        public string Language { get; set; }
+
+        public string Text { get; set; }
+
+        public EipText()
+        {
+        }
+
+        /// <summary>
+        /// Together, TextId and Language identify one translation.
+        /// </summary>
+        public EipText(string textId, string language, string text)
+        {
+            TextId   = textId;
+            Language = language;
+            Text     = text;
+        }
+    }
+}
