@@ -1,7 +1,6 @@
 using System;
 using PWID.Enumerations;
 using PWID.Interfaces;
-using PWID.EventArgs;
 using PWBaseAddin.BaseClasses;
 
 namespace PWBaseAddin.ActionClasses

@@ -5,7 +5,7 @@ using System.Threading;
 namespace PWBaseAddin.HelperClasses
 {
 	// Menu collection class
-	public class clsPWMenu : BaseClasses.clsPWBaseClass, PWID.IPACTwareMenu
+	public class clsPWMenu : BaseClasses.clsPWBaseClass, PWID.Interfaces.IPACTwareMenu
 	{
 		/// <summary>
 		/// Entries keep insertion order, and Item numbers them from one in that order.
@@ -30,7 +30,7 @@ namespace PWBaseAddin.HelperClasses
 		public clsPWMenu() : base()
 		{
 			// create the Descriptor
-			SetPACTwareDescriptor("", PWID.PACTwareEnumObjectTyp.PACTwareEnumObjectNone, "");
+			SetPACTwareDescriptor("", PWID.Enumerations.PACTwareEnumObjectTyp.PACTwareEnumObjectNone, "");
 			m_Col = new Collection<clsPWMenuItem>();
 		}
 
@@ -55,9 +55,9 @@ namespace PWBaseAddin.HelperClasses
 		/// A string key is looked up as an identifier; any other key is taken as a position
 		/// starting at one, so 1 returns the first entry.
 		/// </summary>
-		PWID.IPACTwareMenuItem PWID.IPACTwareMenu.Item(object key)
+		PWID.Interfaces.IPACTwareMenuItem PWID.Interfaces.IPACTwareMenu.Item(object key)
 		{
-			PWID.IPACTwareMenuItem retv = null;
+			PWID.Interfaces.IPACTwareMenuItem retv = null;
 			Monitor.Enter(m_LockObject);
 			try {
 				if (key is string) {

@@ -1,4 +1,5 @@
-using PWID;
+using PWID.Enumerations;
+using PWID.Interfaces;
 
 namespace PWBaseAddin.HelperClasses
 {
@@ -64,7 +65,7 @@ namespace PWBaseAddin.HelperClasses
 		/// Id is the key clsPWMenu uses for lookup and duplicate checks.
 		/// </summary>
 		public string Id {
-			get { return (this as IPACTwareDescriptor).id; }
+			get { return (this as IPACTwareDescriptor).Id; }
 		}
 		public clsPWMenuItem Parent {
 			get { return m_Parent; }
