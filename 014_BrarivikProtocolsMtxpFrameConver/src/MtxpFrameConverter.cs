@@ -53,7 +53,7 @@ namespace Brarivik.Protocols.Mtxp.FrameConverter
                 mtxpFrame.Crc = BitConverter.ToUInt16(byteArray, (int)(5 + mtxpFrame.DataLength));
 
                 Crc16Ccitt crc = new Crc16Ccitt();
-                if (crc.CalculateChecksum(byteArray.Take((int)(4 + mtxpFrame.DataLength)).ToArray()) == mtxpFrame.Crc)
+                if (crc.CalculateChecksum(byteArray.Take((int)(5 + mtxpFrame.DataLength)).ToArray()) == mtxpFrame.Crc)
                     mtxpFrame.CrcValid = true;
             }
            

@@ -10,4 +10,11 @@ public enum WaterType
     BrackishWater = 1,
     NFWater = 2,
     UHPROWater = 3,
+    // Other names callers use for the same four water types.
+    SEA_WATER = SeaWater,
+    WaterBaseSeawater = SeaWater,
+    BRACKISH = BrackishWater,
+    WaterBaseBrackish = BrackishWater,
+    NF = NFWater,
+    UHPRO = UHPROWater,
 }

@@ -128,7 +128,7 @@ namespace Brarivik.Rfid.Hf.SetupTool
             int foundBaudrate, foundAddress;
             // If the entered address is invalid, nothing is sent. CheckAddress has already
             // switched the state to InvalidAddress in that case.
-            if (CheckAddress())
+            if (CheckAddress(address))
             {
                 Log.Debug("CheckAddress was successful.");
 
@@ -885,14 +885,14 @@ namespace Brarivik.Rfid.Hf.SetupTool
             CheckAddress();
         }
 
-        private bool CheckAddress()
+        private bool CheckAddress(string address = null)
         {
             bool result = true;
             int newAddress;
             // Attempt to convert the string to a number.
             try
             {
-                newAddress = Convert.ToInt16(TextBox_Address.Text.Trim());
+                newAddress = Convert.ToInt16((address ?? TextBox_Address.Text).Trim());
                 // A valid address is 1 to 32, or the factory default _defaultReaderAddress (68),
                 // which lies outside that range. Empty or non-numeric text makes ToInt16 throw and
                 // is treated as invalid.

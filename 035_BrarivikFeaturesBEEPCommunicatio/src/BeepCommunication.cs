@@ -174,7 +174,7 @@ namespace Brarivik.Features.BEEP.Communication
             {
                 try
                 {
-                    beepMasterIpAddress = new PhysicalAddress(searchFrame.GomData.Take(6).Reverse().ToArray());
+                    beepMasterIpAddress = new PhysicalAddress(searchFrame.GomData.Take(6).ToArray());
                     PhysicalAddress falseMac = PhysicalAddress.Parse("000000000000");
                     if (beepMasterIpAddress.Equals(falseMac))
                     {

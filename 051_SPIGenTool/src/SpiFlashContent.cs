@@ -204,6 +204,11 @@ namespace SPIGenTool
             // Do a direct memcompare against flash content
 
             var flashPath = aFileName.Replace(aPath, "");
+            // Prefix directory separator char if not there, as the generator does
+            if (flashPath[0] != Path.DirectorySeparatorChar)
+            {
+                flashPath = Path.DirectorySeparatorChar + flashPath;
+            }
             var flashContent = GetFlashContent(flashPath);
 
             var fileContent = File.ReadAllBytes(aFileName);

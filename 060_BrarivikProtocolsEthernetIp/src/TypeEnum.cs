@@ -8,6 +8,7 @@ namespace Brarivik.Protocols.EthernetIp
         Enum    = 0x00,
         Integer = 0x01,
         String  = 0x02,
-        Boolean = 0x03
+        Boolean = 0x03,
+        Byte1   = 0x04
     }
 }

@@ -18,6 +18,19 @@ namespace Brarivik.Protocols.Ibtp
         public static uint cookieIbtpValue = 0x0306135E;
 
         /// <summary>
+        /// Command values of the GOM object access.
+        /// </summary>
+        public const byte IbtpCommandGetGomObj = 12;
+        public const byte IbtpCommandSetGomObj = 13;
+
+        /// <summary>
+        /// Values of Ver for IBTP 1.02, 1.11 and 1.12.
+        /// </summary>
+        public const byte IbtpVersion102 = 2;
+        public const byte IbtpVersion111 = 3;
+        public const byte IbtpVersion112 = 4;
+
+        /// <summary>
         /// 32 bit IBTP protocol identifier
         /// </summary>
         public uint Cookie { get; set; } = cookieIbtpValue;
@@ -163,5 +176,13 @@ namespace Brarivik.Protocols.Ibtp
         /// The date and time the frame was received by the host.
         /// </summary>
         public DateTime ReceivedDateTime { get; set; }
+
+        /// <summary>
+        /// Key shared by a GOM request and its reply: device MAC, GOM uid and instance.
+        /// </summary>
+        public string GetFrameId()
+        {
+            return $"{MacPhysicalAddress}-{BitConverter.ToString(GomUid)}-{GomInstance}";
+        }
     }
 }

@@ -12,7 +12,7 @@ using System.Reflection;
 using System.Text;
 using System.Threading.Tasks;
 using Brarivik.Common.Logging;
-using Brarivik.Common.Types.CommonEnums;
+using static Brarivik.Common.Types.CommonEnums;
 
 namespace Brarivik.Protocols.Ibtp
 {

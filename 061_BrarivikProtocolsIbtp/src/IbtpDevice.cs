@@ -1,6 +1,6 @@
 using System;
 using System.Net;
-using Brarivik.Common.Types.CommonEnums;
+using static Brarivik.Common.Types.CommonEnums;
 using System.Net.NetworkInformation;
 
 namespace Brarivik.Protocols.Ibtp

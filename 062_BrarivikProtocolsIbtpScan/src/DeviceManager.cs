@@ -12,15 +12,15 @@ namespace Brarivik.Protocols.Ibtp.Scan
     /// Finds devices by broadcasting on the selected network adapters and forwards commands to the
     /// adapter a device was found through, keyed by that adapter's IP address.
     /// </summary>
-    public class DeviceManager
+    public class DeviceManager : IDisposable
     {
         public bool AutoRefreshNetwork { get; set; } = true;
         private ConcurrentBag<IbtpDevice> _devices = new ConcurrentBag<IbtpDevice>();
         /// <summary>
-        /// MAC addresses reported so far; this set is never cleared, so a device reported once is
-        /// skipped by every later GetDevices call on this instance.
+        /// MAC addresses reported by the current GetDevices call; renewed on each call, so a device
+        /// that answers twice to one scan is reported once.
         /// </summary>
-        private readonly ConcurrentBag<PhysicalAddress> _foundDevices = new ConcurrentBag<PhysicalAddress>();
+        private ConcurrentBag<PhysicalAddress> _foundDevices = new ConcurrentBag<PhysicalAddress>();
         private bool _allowWireless;
         private bool _allowAllDevices;
         private bool _onlyLivingDevices;
@@ -79,6 +79,7 @@ namespace Brarivik.Protocols.Ibtp.Scan
             ReloadNetwork();
             // Replaced before any broadcast so that replies to this call land in a new bag.
             _devices = new ConcurrentBag<IbtpDevice>();
+            _foundDevices = new ConcurrentBag<PhysicalAddress>();
             foreach (var ibtpCom in _ibtpCommunicationManager.IbtpCommunications)
             {
                 var com = ibtpCom.Value;
@@ -257,6 +258,15 @@ namespace Brarivik.Protocols.Ibtp.Scan
                 return false;
             }
             return true;
+        }
+
+        /// <summary>
+        /// Closes the sockets of the adapters loaded last.
+        /// </summary>
+        public void Dispose()
+        {
+            foreach (var ibtpCom in _ibtpCommunicationManager?.IbtpCommunications.Values ?? Enumerable.Empty<IbtpCommunication>())
+                ibtpCom.Dispose();
         }
     }
 }

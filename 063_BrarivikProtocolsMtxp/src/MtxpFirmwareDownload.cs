@@ -79,7 +79,7 @@ namespace Brarivik.Protocols.Mtxp
                 _isArgeeProgramDownloadRunning = false;
             }
 
-            if (downloadStartMtxpFrame != null && downloadStartMtxpFrame.ResponseStatus != 0x4000)
+            if (downloadStartMtxpFrame != null && downloadStartMtxpFrame.ResponseStatus != MtxpFrame.ResponseStatusType.Ok)
             {
                 _log.Warn("_SRV_GW_DOWNLOAD_IMAGE_START_command returned response code: " + downloadStartMtxpFrame.ResponseStatus.ToString());
             }
@@ -103,7 +103,7 @@ namespace Brarivik.Protocols.Mtxp
                     _isArgeeProgramDownloadRunning = false;
                 }
 
-                if (downloadImageMtxpFrame != null && downloadImageMtxpFrame.ResponseStatus != 0x4000)
+                if (downloadImageMtxpFrame != null && downloadImageMtxpFrame.ResponseStatus != MtxpFrame.ResponseStatusType.Ok)
                 {
                     _log.Warn("_SRV_GW_DOWNLOAD_IMAGE_command returned response code: " + downloadImageMtxpFrame.ResponseStatus.ToString());
                     _isArgeeProgramDownloadRunning = false;
@@ -123,7 +123,7 @@ namespace Brarivik.Protocols.Mtxp
                     _isArgeeProgramDownloadRunning = false;
                 }
 
-                if (downloadImageMtxpFrame != null && downloadImageMtxpFrame.ResponseStatus != 0x4000)
+                if (downloadImageMtxpFrame != null && downloadImageMtxpFrame.ResponseStatus != MtxpFrame.ResponseStatusType.Ok)
                 {
                     _log.Warn("_SRV_GW_DOWNLOAD_IMAGE_command returned response code: " + downloadImageMtxpFrame.ResponseStatus.ToString());
                     _isArgeeProgramDownloadRunning = false;
@@ -139,7 +139,7 @@ namespace Brarivik.Protocols.Mtxp
                     _isArgeeProgramDownloadRunning = false;
                 }
 
-                if (downloadEndMtxpFrame != null && downloadEndMtxpFrame.ResponseStatus != 0x4000)
+                if (downloadEndMtxpFrame != null && downloadEndMtxpFrame.ResponseStatus != MtxpFrame.ResponseStatusType.Ok)
                 {
                     _log.Warn("_SRV_GW_DOWNLOAD_IMAGE_END_command_ returned response code: " + downloadEndMtxpFrame.ResponseStatus.ToString());
                     _isArgeeProgramDownloadRunning = false;

@@ -46,6 +46,7 @@ namespace Brarivik.Protocols.Tcp
         public bool Connect(IPAddress deviceIpAddress, int port)
         {
             bool ret = false;
+            _port = port;
             // The previous client reference is dropped before a new one is built. A failed attempt
             // therefore leaves _tcpClient null or unconnected, and IsConnected reports false.
             _tcpClient = null;

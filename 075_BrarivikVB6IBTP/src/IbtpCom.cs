@@ -202,8 +202,9 @@ namespace Brarivik.VB6.IBTP
             inValue[inValue.Length - 1] = 1;
 
             // Applied right after binding, before any send, so the socket option is in place when
-            // the receive loop starts.
-            client.Client.IOControl(SIO_UDP_CONNRESET, inValue, null);
+            // the receive loop starts. The control code exists on Windows only; elsewhere it
+            // throws and the socket is kept without it.
+            try { client.Client.IOControl(SIO_UDP_CONNRESET, inValue, null); } catch (SocketException) { }
             
             client.EnableBroadcast = true;
             client.Client.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReceiveBuffer, true);

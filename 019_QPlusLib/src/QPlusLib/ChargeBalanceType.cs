@@ -14,4 +14,10 @@ public enum ChargeBalanceType
     AllCations,
     AllAnions,
     SpecifiedIons,
+    // Other names callers use for the same four choices.
+    None = AllIons,
+    IncludingCationsAndAnions = AllIons,
+    Cations = AllCations,
+    Anions = AllAnions,
+    Anion = AllAnions,
 }

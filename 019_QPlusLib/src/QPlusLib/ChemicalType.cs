@@ -14,4 +14,8 @@ public enum ChemicalType
     H2SO4,
     NaOH,
     None,
+    HCl_36Percent = HCl,
+    hydrochloricAcid = HCl,
+    _92percent_H2SO4___sulfuric_acid = H2SO4,
+    sulfuricAcid = H2SO4,
 }

@@ -12,4 +12,7 @@ public enum FluxType
 {
     LitersPerSquareMeterHour,
     GallonsPerSquareFootDay,
+    LMH = LitersPerSquareMeterHour,
+    lmh = LitersPerSquareMeterHour,
+    GFD = GallonsPerSquareFootDay,
 }

@@ -12,5 +12,7 @@ public enum NomalCaseType
     Temp,
     pH,
     MembrageAge,
-    FlowParameter
+    FlowParameter,
+    MembraneAge = MembrageAge,
+    Feed = FlowParameter,
 }

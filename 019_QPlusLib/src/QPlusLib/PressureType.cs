@@ -13,4 +13,7 @@ public enum PressureType
     bar,
     Psi,
     MPa,
+    Bar = bar,
+    PSI = Psi,
+    psi = Psi,
 }

@@ -7,8 +7,8 @@ namespace QPlusLib {
         public MembraneSpec No;
         public _Flow Flow;
         public _Ioncomposition Feed;
-        public CalciumCarbonate CaCO3;
-        public FeedWater FW;
+        public CaCO3Composition CaCO3;
+        public FormulaWeights FW;
         public _Uncharged Uncharged;
         public _AdjFeed AdjFeed;
         public _Ioncomposition Conc, Per;
@@ -176,8 +176,8 @@ namespace QPlusLib {
             } else {
                 mF = 1;
             }
-            FeedWater FW = Q_Functions.Molecular_weight();    //분자량 클래스 객체(이온별)
-            IonCharges Charge = Q_Functions.Charge();
+            FormulaWeights FW = Q_Functions.Molecular_weight();    //분자량 클래스 객체(이온별)
+            ChargeFactors Charge = Q_Functions.Charge();
 
             double BM = 1;
             // Only pass 1 takes its balancing mode from the feed water source. Every later pass is
@@ -385,7 +385,7 @@ namespace QPlusLib {
             } else {
                 mF = 1;
             }
-            FeedWater FW = Q_Functions.Molecular_weight();    //분자량 클래스 객체(이온별)
+            FormulaWeights FW = Q_Functions.Molecular_weight();    //분자량 클래스 객체(이온별)
             int ions = 2;
 
             if (passIndex == 0) {
@@ -541,14 +541,14 @@ namespace QPlusLib {
                 return null;
             }
 
-            IonCharges Charge = Q_Functions.Charge();
+            ChargeFactors Charge = Q_Functions.Charge();
             _Ioncomposition Applied = new _Ioncomposition();
             double TDS = 0;
-            PhAdjustedMeq pHppm2_Applied = new PhAdjustedMeq();
+            PhIonProfileSecond pHppm2_Applied = new PhIonProfileSecond();
             double T_pHppm2 = 0;
             double T_Carb = 0;
-            CarbonateMoleFractions MF = new CarbonateMoleFractions();
-            IonMolarity M = new IonMolarity();
+            CarbonateSpeciesFractions MF = new CarbonateSpeciesFractions();
+            PpmIonProfile M = new PpmIonProfile();
             double T_feed = 0;
             double T_Fedd_cost = 0;
             _Ioncomposition AdjFeed_balance = new _Ioncomposition();
@@ -566,7 +566,7 @@ namespace QPlusLib {
             System.Console.WriteLine("T:" + T.ToString());
             System.Console.WriteLine("pH:" + pH.ToString());
             System.Console.WriteLine("Q_Functions.Ion_Balance1  OUTPUT --------------------------");
-            PhAdjustedPpm pHppm = new PhAdjustedPpm();
+            PhIonProfile pHppm = new PhIonProfile();
             if (FeedWaterSourceConc == 0) {
                 // Without stored balanced ppm there is no TDS or HCO3 seed, so all the trailing
                 // arguments are zero.
@@ -929,7 +929,7 @@ namespace QPlusLib {
             }
 
 
-            FeedWater FW = Q_Functions.Molecular_weight();    //분자량 클래스 객체(이온별)
+            FormulaWeights FW = Q_Functions.Molecular_weight();    //분자량 클래스 객체(이온별)
             int ions = 2;
 
             string step2 = "1";
@@ -1072,22 +1072,22 @@ namespace QPlusLib {
             } catch (Exception e) {
                 MessageBox.Show("feed ion set:" + e.Message + "/errstep:" + step2);
             }
-            IonCharges Charge = Q_Functions.Charge();
+            ChargeFactors Charge = Q_Functions.Charge();
             _Ioncomposition Applied = new _Ioncomposition();
             double TDS = 0;                    //TDS
-            PhAdjustedMeq pHppm2_Applied = new PhAdjustedMeq();
+            PhIonProfileSecond pHppm2_Applied = new PhIonProfileSecond();
 
             double pHppm2_applied_T_pHppm2 = 0;
             double Carb_applied_T_Carb = 0;
-            CarbonateMoleFractions MF = new CarbonateMoleFractions();
-            IonMolarity M = new IonMolarity();
+            CarbonateSpeciesFractions MF = new CarbonateSpeciesFractions();
+            PpmIonProfile M = new PpmIonProfile();
             double feed_applied_T_feed = 0;
             double T_Fedd_cost = 0;
             _Ioncomposition AdjFeed_balance = new _Ioncomposition();
             double CO2 = 0;
             double Op = 0;
             double AdjFeed_applied_T_adjfeed = 0;
-            PhAdjustedPpm pHppm = new PhAdjustedPpm();
+            PhIonProfile pHppm = new PhIonProfile();
             try {
                 Q_Functions.Ion_Balance1(ref Applied, ref TDS, ref pHppm, ref pHppm2_Applied, ref pHppm2_applied_T_pHppm2, ref Carb_applied_T_Carb, ref MF, ref M, ref feed_applied_T_feed, ref T_Fedd_cost, Feed, mF, FW, Charge, T, pH, 0, 0, 0, 0, 0, 0);
             } catch (Exception e) {
@@ -1396,115 +1396,115 @@ namespace QPlusLib {
             switch (ionType) {
                 case IonType.NH4:
                     foreach (QFlowComposition qf in qFCA) {
-                        ion_S += qf.Permeate.NH4 * qf.PermeateFlowRate;
+                        ion_S += qf.Per.NH4 * qf.PermeateFlowRate;
                         area_S += qf.PermeateFlowRate;
                     }
                     break;
                 case IonType.Na:
                     foreach (QFlowComposition qf in qFCA) {
-                        ion_S += qf.Permeate.Na * qf.PermeateFlowRate;
+                        ion_S += qf.Per.Na * qf.PermeateFlowRate;
                         area_S += qf.PermeateFlowRate;
                     }
                     break;
                 case IonType.K:
                     foreach (QFlowComposition qf in qFCA) {
-                        ion_S += qf.Permeate.K * qf.PermeateFlowRate;
+                        ion_S += qf.Per.K * qf.PermeateFlowRate;
                         area_S += qf.PermeateFlowRate;
                     }
                     break;
                 case IonType.Mg:
                     foreach (QFlowComposition qf in qFCA) {
-                        ion_S += qf.Permeate.Mg * qf.PermeateFlowRate;
+                        ion_S += qf.Per.Mg * qf.PermeateFlowRate;
                         area_S += qf.PermeateFlowRate;
                     }
                     break;
                 case IonType.Ca:
                     foreach (QFlowComposition qf in qFCA) {
-                        ion_S += qf.Permeate.Ca * qf.PermeateFlowRate;
+                        ion_S += qf.Per.Ca * qf.PermeateFlowRate;
                         area_S += qf.PermeateFlowRate;
                     }
                     break;
                 case IonType.Sr:
                     foreach (QFlowComposition qf in qFCA) {
-                        ion_S += qf.Permeate.Sr * qf.PermeateFlowRate;
+                        ion_S += qf.Per.Sr * qf.PermeateFlowRate;
                         area_S += qf.PermeateFlowRate;
                     }
                     break;
                 case IonType.Ba:
                     foreach (QFlowComposition qf in qFCA) {
-                        ion_S += qf.Permeate.Ba * qf.PermeateFlowRate;
+                        ion_S += qf.Per.Ba * qf.PermeateFlowRate;
                         area_S += qf.PermeateFlowRate;
                     }
                     break;
                 case IonType.Fe:
                     foreach (QFlowComposition qf in qFCA) {
-                        ion_S += qf.Permeate.Fe * qf.PermeateFlowRate;
+                        ion_S += qf.Per.Fe * qf.PermeateFlowRate;
                         area_S += qf.PermeateFlowRate;
                     }
                     break;
                 case IonType.F:
                     foreach (QFlowComposition qf in qFCA) {
-                        ion_S += qf.Permeate.F * qf.PermeateFlowRate;
+                        ion_S += qf.Per.F * qf.PermeateFlowRate;
                         area_S += qf.PermeateFlowRate;
                     }
                     break;
                 case IonType.Cl:
                     foreach (QFlowComposition qf in qFCA) {
-                        ion_S += qf.Permeate.Cl * qf.PermeateFlowRate;
+                        ion_S += qf.Per.Cl * qf.PermeateFlowRate;
                         area_S += qf.PermeateFlowRate;
                     }
                     break;
                 case IonType.SO4:
                     foreach (QFlowComposition qf in qFCA) {
-                        ion_S += qf.Permeate.SO4 * qf.PermeateFlowRate;
+                        ion_S += qf.Per.SO4 * qf.PermeateFlowRate;
                         area_S += qf.PermeateFlowRate;
                     }
                     break;
                 case IonType.NO3:
                     foreach (QFlowComposition qf in qFCA) {
-                        ion_S += qf.Permeate.NO3 * qf.PermeateFlowRate;
+                        ion_S += qf.Per.NO3 * qf.PermeateFlowRate;
                         area_S += qf.PermeateFlowRate;
                     }
                     break;
                 case IonType.Br:
                     foreach (QFlowComposition qf in qFCA) {
-                        ion_S += qf.Permeate.Br * qf.PermeateFlowRate;
+                        ion_S += qf.Per.Br * qf.PermeateFlowRate;
                         area_S += qf.PermeateFlowRate;
                     }
                     break;
                 case IonType.CO3:
                     foreach (QFlowComposition qf in qFCA) {
-                        ion_S += qf.Permeate.CO3 * qf.PermeateFlowRate;
+                        ion_S += qf.Per.CO3 * qf.PermeateFlowRate;
                         area_S += qf.PermeateFlowRate;
                     }
                     break;
                 case IonType.HCO3:
                     foreach (QFlowComposition qf in qFCA) {
-                        ion_S += qf.Permeate.HCO3 * qf.PermeateFlowRate;
+                        ion_S += qf.Per.HCO3 * qf.PermeateFlowRate;
                         area_S += qf.PermeateFlowRate;
                     }
                     break;
                 case IonType.B:
                     foreach (QFlowComposition qf in qFCA) {
-                        ion_S += qf.Permeate.B * qf.PermeateFlowRate;
+                        ion_S += qf.Per.B * qf.PermeateFlowRate;
                         area_S += qf.PermeateFlowRate;
                     }
                     break;
                 case IonType.PO4:
                     foreach (QFlowComposition qf in qFCA) {
-                        ion_S += qf.Permeate.PO4 * qf.PermeateFlowRate;
+                        ion_S += qf.Per.PO4 * qf.PermeateFlowRate;
                         area_S += qf.PermeateFlowRate;
                     }
                     break;
                 case IonType.SiO2:
                     foreach (QFlowComposition qf in qFCA) {
-                        ion_S += qf.Permeate.SiO2 * qf.PermeateFlowRate;
+                        ion_S += qf.Per.SiO2 * qf.PermeateFlowRate;
                         area_S += qf.PermeateFlowRate;
                     }
                     break;
                 case IonType.TDS:
                     foreach (QFlowComposition qf in qFCA) {
-                        ion_S += qf.Permeate.TDS * qf.PermeateFlowRate;
+                        ion_S += qf.Per.TDS * qf.PermeateFlowRate;
                         area_S += qf.PermeateFlowRate;
                     }
                     break;

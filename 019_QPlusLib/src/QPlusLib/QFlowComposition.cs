@@ -15,7 +15,7 @@ namespace QPlusLib
         public _Ioncomposition Feed = new _Ioncomposition();
         public _AdjFeed AdjFeed = new _AdjFeed();
         public _Ioncomposition Conc = new _Ioncomposition();
-        public _Ioncomposition Permeate = new _Ioncomposition();
+        public _Ioncomposition Per = new _Ioncomposition();
 
         public int _noOfIterations;
         public double BoricAcid;

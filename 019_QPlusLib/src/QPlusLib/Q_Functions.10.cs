@@ -12,7 +12,7 @@ namespace QPlusLib
         /// NaN result for that ion.
         /// </summary>
         public static void Ion_Balance4(ref _Ioncomposition CB2, ref double T_feed, ref _Uncharged Uncharged, ref double CO2,
-        PhAdjustedMeq pHppm2, double T_pHppm2, double chemical, FeedWater FW, IonCharges C, _Ioncomposition ppm, double T_Carbon, CarbonateMoleFractions MF)
+        PhIonProfileSecond pHppm2, double T_pHppm2, double chemical, FormulaWeights FW, ChargeFactors C, _Ioncomposition ppm, double T_Carbon, CarbonateSpeciesFractions MF)
         {
             Console.WriteLine();
             Console.WriteLine();
@@ -148,7 +148,7 @@ namespace QPlusLib
         /// then for the concentrate. The feed uses the pH argument, while the concentrate uses
         /// Conc.pH.
         /// </summary>
-        public static void Solubility(ref _S_AdjFeed S_AdjFeed, ref _S_Conc S_Conc, _AdjFeed AdjFeed, FeedWater FW, IonCharges C, double T, _Ioncomposition Feed, _Ioncomposition Conc, double pH)
+        public static void Solubility(ref _S_AdjFeed S_AdjFeed, ref _S_Conc S_Conc, _AdjFeed AdjFeed, FormulaWeights FW, ChargeFactors C, double T, _Ioncomposition Feed, _Ioncomposition Conc, double pH)
         {
             Console.WriteLine("==Solubility==");
             Console.WriteLine("AdjFeed");

@@ -197,8 +197,8 @@ namespace QPlusLib
 						ref PO4Permeability[k1, i1], ref SiO2Permeability[k1, i1], ref mixedAFence,
 						T, FF, PF, ElementNO[k1, i1]);
 					// Both lists are reloaded for every element on every pass. The product is
-					// chosen by matching the current condition name with "json" removed and ".pro"
-					// appended. First throws if no file matches, and this first lookup is not
+					// the element's catalogue entry (its No equals the element number), as in
+					// Q_Element. First throws if no product matches, and this first lookup is not
 					// inside a try block.
 					List<products> productList = new List<products>();
 					productList = loadProductList();
@@ -206,7 +206,7 @@ namespace QPlusLib
 					List<editCondition> editConditionList = new List<editCondition>();
 					editConditionList = loadConditionList();
 
-					product = productList.Where(p => p.fileName == mixCondition.loadConditionName.Replace("json", "") + ".pro").First();
+					product = productList.Where(p => p.No == (int)ElementNO[k1, i1]).First();
 					if (k1 == 0)
 					{
 						// Cross-flow velocity in m/s. Flow is converted per day to per second,
@@ -361,8 +361,8 @@ namespace QPlusLib
 						// set here choose the ionic-factor branch further down.
 						try
 						{
-							product = productList.Where(p => p.fileName == mixCondition.loadConditionName.Replace("json", "") + ".pro").First();
-							condition = editConditionList.Where(p => p.conditionName == mixCondition.loadConditionName).First();
+							product = productList.Where(p => p.No == (int)ElementNO[k1, i1]).First();
+							condition = editConditionList.Where(p => p.No == int.Parse(product.testCondition)).First();
 							if (product.productsName.Contains("BW 400 ES L"))
 							{
 								condition.FeedPressure = 148.64;

@@ -42,7 +42,7 @@ namespace QPlusLib
         /// </summary>
         static List<editCondition> loadConditionList()
         {
-            String sel_source = Application.StartupPath + "\\testCondition.bin";
+            String sel_source = Application.StartupPath + "\\TestCondition.bin";
 
             try
             {

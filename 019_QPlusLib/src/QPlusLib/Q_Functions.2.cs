@@ -8,10 +8,10 @@ namespace QPlusLib
         /// Returns by ref the blended boron ppm and the part of it ionised at the given pH. The ion
         /// totals are summed only to feed the salinity terms of the boron constant.
         /// </summary>
-        public static void Raw_Blending_BOH3(ref double ppmB, ref double phPpmB, _Ioncomposition Feed, double Mixing_factor, FeedWater FW, IonCharges C, double T, double pH)
+        public static void Raw_Blending_BOH3(ref double ppmB, ref double phPpmB, _Ioncomposition Feed, double Mixing_factor, FormulaWeights FW, ChargeFactors C, double T, double pH)
         {
             _Ioncomposition ppm = new _Ioncomposition();
-            IonMolarity M = new IonMolarity();
+            PpmIonProfile M = new PpmIonProfile();
 
             double NH4 = Feed.NH4;
             double Na = Feed.Na;
@@ -72,7 +72,7 @@ namespace QPlusLib
             M.B = ppm.B / FW.B / 1000;
             M.PO4 = ppm.PO4 / FW.PO4 / 1000;
 
-            PKaValues pKa = new PKaValues();
+            DissociationConstants pKa = new DissociationConstants();
             double K2B = (-8966.9 - 2890.51 * Q_Math.MathPow(T_ppm / 1000, 0.5) - 77.942 * (T_ppm / 1000) + 1.726 * Q_Math.MathPow(T_ppm / 1000, 1.5) - 0.0993 * Q_Math.MathPow(T_ppm / 1000, 2)) / (T + 273.15) + (148.0248 + 137.194 * Q_Math.MathPow(T_ppm / 1000, 0.5) + 1.62247 * (T_ppm / 1000)) + (-24.4344 - 25.085 * Q_Math.MathPow(T_ppm / 1000, 0.5) - 0.2474 * (T_ppm / 1000)) * Q_Math.log(T + 273.15) + 0.053105 * Q_Math.MathPow(T_ppm / 1000, 0.5) * (T + 273.15);
             double KspB50 = Math.Exp(K2B);
 
@@ -108,7 +108,7 @@ namespace QPlusLib
         /// per-ion meq/L. Every ref argument is overwritten or updated in place, and each call
         /// writes its inputs to the console.
         /// </summary>
-        public static void Ion_Balance1(ref _Ioncomposition ppm, ref double T_ppm, ref PhAdjustedPpm pHppm, ref PhAdjustedMeq pHppm2, ref double T_pHppm2, ref double T_Carbon, ref CarbonateMoleFractions MF, ref IonMolarity M, ref double K1, ref double K2, _Ioncomposition Feed, double Mixing_factor, FeedWater FW, IonCharges C, double T, double pH, double TDS = 0, double rawpH = 0, double feedHCo3 = 0, double MFHCO3_old = 0, double MFCo3_Old = 0, int stageIndex = 0)
+        public static void Ion_Balance1(ref _Ioncomposition ppm, ref double T_ppm, ref PhIonProfile pHppm, ref PhIonProfileSecond pHppm2, ref double T_pHppm2, ref double T_Carbon, ref CarbonateSpeciesFractions MF, ref PpmIonProfile M, ref double K1, ref double K2, _Ioncomposition Feed, double Mixing_factor, FormulaWeights FW, ChargeFactors C, double T, double pH, double TDS = 0, double rawpH = 0, double feedHCo3 = 0, double MFHCO3_old = 0, double MFCo3_Old = 0, int stageIndex = 0)
         {
             Console.WriteLine();
             Console.WriteLine();
@@ -218,7 +218,7 @@ namespace QPlusLib
             // mol/L of a 1:1 salt gives 0.01.
             double Q = (I.NH4 + I.Na + I.K + I.Mg + I.Ca + I.Sr + I.Ba + I.Fe + I.F + I.Cl + I.SO4 + I.NO3 + I.Br + I.CO3 + I.HCO3 + I.B + I.PO4) / 2;
 
-            PKaValues pKa = new PKaValues();
+            DissociationConstants pKa = new DissociationConstants();
 
 
             // The NH4 pKa is 9.245 shifted for temperature by a van 't Hoff term around 298.2 K,
@@ -261,7 +261,7 @@ namespace QPlusLib
             {
                 pKa.B = -Math.Log10(KspB600);
             }
-            pKa.B2 = 2291.9 / (273 + T) + 0.01756 * (273 + T) - 3.385 - 0.027132 * Q_Math.MathPow(T_ppm, 1.0 / 3);
+            pKa.BSecondDissociation = 2291.9 / (273 + T) + 0.01756 * (273 + T) - 3.385 - 0.027132 * Q_Math.MathPow(T_ppm, 1.0 / 3);
 
             K1 = Q_Math.MathPow(10, -pKa.HCO3);
             K2 = Q_Math.MathPow(10, -pKa.CO3);
@@ -387,7 +387,7 @@ namespace QPlusLib
             double A1 = 0, A2 = 0, B1 = 0, B2 = 0, B3 = 0, C1 = 0, C2 = 0, D1 = 0, D2 = 0;
             double a = 0, b = 0, c = 0, d = 0;
 
-            FeedWater FW = Q_Functions.Molecular_weight();
+            FormulaWeights FW = Q_Functions.Molecular_weight();
             double HCo3_value = HCo3 / FW.HCO3 / 1000;
             double CO3_value = CO3 / FW.CO3 / 1000;
             double CO2_value = PerCO2 / FW.CO2 / 1000;
@@ -502,7 +502,7 @@ namespace QPlusLib
             double A1 = 0, A2 = 0, B1 = 0, B2 = 0, B3 = 0, C1 = 0, C2 = 0, D1 = 0, D2 = 0;
             double a = 0, b = 0, c = 0, d = 0;
 
-            FeedWater FW = Q_Functions.Molecular_weight();
+            FormulaWeights FW = Q_Functions.Molecular_weight();
             double HCo3_value = ConcHCo3 / FW.HCO3 / 1000;
             double CO3_value = ConcCO3 / FW.CO3 / 1000;
             double CO2_value = ConcCO2 / FW.CO2 / 1000;

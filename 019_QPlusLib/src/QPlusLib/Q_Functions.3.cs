@@ -7,7 +7,7 @@ namespace QPlusLib
     {
         public static void Chemical_Dose(
             ref double Add_Cl, ref double Add_SO4, ref double Add_Na, ref double Add_HCO3, ref double Dosing, ref double pH_old, ref double pH, double pH_Target,
-            CarbonateMoleFractions MF, PhAdjustedMeq pHppm2, IonCharges C, IonMolarity M, double K1, double K2, double chemical, double chemical_dosingFactor, FeedWater FW, _Uncharged Uncharged, _Ioncomposition CB2
+            CarbonateSpeciesFractions MF, PhIonProfileSecond pHppm2, ChargeFactors C, PpmIonProfile M, double K1, double K2, double chemical, double chemical_dosingFactor, FormulaWeights FW, _Uncharged Uncharged, _Ioncomposition CB2
             )
         {
             Console.WriteLine("");
@@ -170,7 +170,7 @@ namespace QPlusLib
         /// T_OP gets the feed osmotic pressure, either summed from ion contributions (ion == 2) or
         /// estimated from TDS.
         /// </summary>
-        public static void Osmotic_pressure(ref double T_OP, _Ioncomposition CB2, FeedWater FW, double ion, double T_feed, double T, bool isNF9Element = false)
+        public static void Osmotic_pressure(ref double T_OP, _Ioncomposition CB2, FormulaWeights FW, double ion, double T_feed, double T, bool isNF9Element = false)
         {
             _Dow_Fix Dow_Fix;
 

@@ -16,7 +16,7 @@ namespace QPlusLib
         /// cation and anion moles, then hands the leftover moles to the next step. Reordering the
         /// regions therefore changes which salts receive each ion.
         /// </summary>
-        public static void ComputeBeta(ref double Beta, ref _IonPass IonPass, _Ioncomposition CB2, FeedWater FW, double ion, double KSW, double KBW, double KNF, bool isNFElement = false, bool isSWElement = false)
+        public static void ComputeBeta(ref double Beta, ref _IonPass IonPass, _Ioncomposition CB2, FormulaWeights FW, double ion, double KSW, double KBW, double KNF, bool isNFElement = false, bool isSWElement = false)
         {
 
             // Zero Mg or Ca is raised to 0.01 before anything else runs. This keeps Mgsum above
@@ -26,8 +26,8 @@ namespace QPlusLib
             if (CB2.Ca == 0) CB2.Ca = 0.01;
             
 
-            IonMolarity m;
-            // Each feed value is divided by its FeedWater weight and then by 1000. For example,
+            PpmIonProfile m;
+            // Each feed value is divided by its FormulaWeights weight and then by 1000. For example,
             // 100 / 50 / 1000 gives 0.002. When an ion is absent the result is 0, and its IonPass
             // entry below then divides 0 by 0.
             m.NH4 = CB2.NH4 / FW.NH4 / 1000;
@@ -54,7 +54,7 @@ namespace QPlusLib
             MagnesiumSulfateSalt MgSO4;
 
             _BaCO3 BaCO3;
-            CalciumCarbonate CaCO3;
+            CaCO3Composition CaCO3;
             StrontiumCarbonateSalt SrCO3;
             MagnesiumCarbonateSalt MgCO3;
 

@@ -9,7 +9,7 @@ namespace QPlusLib {
         /// arrays Total_Boron3, Total_Fe, Total_PO4 and Total_SiO2 are read only at their last
         /// element. Beta must be nonzero.
         /// </summary>
-        public static void Ion_calculation2(ref _Ioncomposition Feed, ref _AdjFeed AdjFeed, ref _Ioncomposition Conc, ref _Ioncomposition Per, _Ioncomposition ppm, _Ioncomposition CB2, double Total_PPM2, double[,] T_feed, double Beta, _IonPass IonPass, double TotalRec, _Uncharged Uncharged, double[] Total_Boron3, double[] Total_Fe, double[] Total_PO4, double[] Total_SiO2, double ion, FeedWater FW, PhAdjustedPpm pHppm, Boolean logvalues = false) {
+        public static void Ion_calculation2(ref _Ioncomposition Feed, ref _AdjFeed AdjFeed, ref _Ioncomposition Conc, ref _Ioncomposition Per, _Ioncomposition ppm, _Ioncomposition CB2, double Total_PPM2, double[,] T_feed, double Beta, _IonPass IonPass, double TotalRec, _Uncharged Uncharged, double[] Total_Boron3, double[] Total_Fe, double[] Total_PO4, double[] Total_SiO2, double ion, FormulaWeights FW, PhIonProfile pHppm, Boolean logvalues = false) {
             // Only ion == 2 runs the full per-ion model. Any other value treats the feed as plain
             // sodium chloride water, and every other ion is forced to zero.
             if (ion == 2) {

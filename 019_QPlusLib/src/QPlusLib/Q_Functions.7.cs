@@ -3,7 +3,7 @@ using System.Windows.Forms;
 
 namespace QPlusLib
 {
-    public static class Q_Functions
+    public static partial class Q_Functions
     {
         /// <summary>
         /// Balances the pH-adjusted charge composition pHppm2 by spreading the correction -T_pHppm2
@@ -12,7 +12,7 @@ namespace QPlusLib
         /// 17 corrections add up to exactly -T_pHppm2. So the corrected sum over all ions equals
         /// the input sum minus T_pHppm2.
         /// </summary>
-        public static void Ion_Balance2_Patch2(ref _Ioncomposition CB2, ref double T_feed, ref _Uncharged Uncharged, ref double CO2, PhAdjustedMeq pHppm2, double T_pHppm2, double BM, FeedWater FW, IonCharges C, _Ioncomposition ppm, double T_Carbon, CarbonateMoleFractions MF, bool pass1TargetRecirculation = false, double Flowrawwater = 0.0, double Flowrecycle = 0.0, double RawCO2 = 0.0, double RecycleCO2 = 0.0, int stageIndex = 0, bool ispHAdjusted = false)
+        public static void Ion_Balance2_Patch2(ref _Ioncomposition CB2, ref double T_feed, ref _Uncharged Uncharged, ref double CO2, PhIonProfileSecond pHppm2, double T_pHppm2, double BM, FormulaWeights FW, ChargeFactors C, _Ioncomposition ppm, double T_Carbon, CarbonateSpeciesFractions MF, bool pass1TargetRecirculation = false, double Flowrawwater = 0.0, double Flowrecycle = 0.0, double RawCO2 = 0.0, double RecycleCO2 = 0.0, int stageIndex = 0, bool ispHAdjusted = false)
         {
             // Every branch must assign all 17 fields of xc. The struct is used whole after the
             // chain, and C# requires each field to be definitely assigned. A field added to

@@ -13,7 +13,7 @@ namespace QPlusLib
         /// BM picks which ions carry the correction. Any BM value not matched below, including 0 or
         /// a fraction, falls through to the final else branch.
         /// </summary>
-        public static void Ion_Balance2_patch3(ref _Ioncomposition CB2, ref double T_feed, ref _Uncharged Uncharged, ref double CO2, PhAdjustedMeq pHppm2, double T_pHppm2, double BM, FeedWater FW, IonCharges C, _Ioncomposition ppm, double T_Carbon, CarbonateMoleFractions MF, bool pass1TargetRecirculation = false, double Flowrawwater = 0, double Flowrecycle = 0, double RawCO2 = 0, double RecycleCO2 = 0, int stageIndex = 0, bool ispHAdjusted = false, double chemical = 0)
+        public static void Ion_Balance2_patch3(ref _Ioncomposition CB2, ref double T_feed, ref _Uncharged Uncharged, ref double CO2, PhIonProfileSecond pHppm2, double T_pHppm2, double BM, FormulaWeights FW, ChargeFactors C, _Ioncomposition ppm, double T_Carbon, CarbonateSpeciesFractions MF, bool pass1TargetRecirculation = false, double Flowrawwater = 0, double Flowrecycle = 0, double RawCO2 = 0, double RecycleCO2 = 0, int stageIndex = 0, bool ispHAdjusted = false, double chemical = 0)
         {
             _Charge Charge = new _Charge();
             ChargeBalance CB = default(ChargeBalance);

@@ -13,7 +13,7 @@ namespace QPlusLib
         /// CB2, T_feed, Uncharged and CO2 are outputs and are overwritten. Each call appends a
         /// trace to a log file named for the current date. stageIndex is not read here.
         /// </summary>
-        public static void Ion_Balance2(ref _Ioncomposition CB2, ref double T_feed, ref _Uncharged Uncharged, ref double CO2, PhAdjustedMeq pHppm2, double T_pHppm2, double BM, FeedWater FW, IonCharges C, _Ioncomposition ppm, double T_Carbon, CarbonateMoleFractions MF, bool pass1TargetRecirculation = false, double Flowrawwater = 0, double Flowrecycle = 0, double RawCO2 = 0, double RecycleCO2 = 0, int stageIndex = 0)
+        public static void Ion_Balance2(ref _Ioncomposition CB2, ref double T_feed, ref _Uncharged Uncharged, ref double CO2, PhIonProfileSecond pHppm2, double T_pHppm2, double BM, FormulaWeights FW, ChargeFactors C, _Ioncomposition ppm, double T_Carbon, CarbonateSpeciesFractions MF, bool pass1TargetRecirculation = false, double Flowrawwater = 0, double Flowrecycle = 0, double RawCO2 = 0, double RecycleCO2 = 0, int stageIndex = 0)
         {
 
             // The ValueLog folder under the application base directory must already exist.

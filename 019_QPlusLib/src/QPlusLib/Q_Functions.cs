@@ -34,7 +34,7 @@ namespace QPlusLib
         }
 
         //이온 밸런스 : I.S계산 모듈
-        public static double calculateT_IS(_Ioncomposition ppmFeed, double Mixing_factor, FeedWater FW, IonCharges C)
+        public static double calculateT_IS(_Ioncomposition ppmFeed, double Mixing_factor, FormulaWeights FW, ChargeFactors C)
         {
             double I_S = 0;
 
@@ -57,7 +57,7 @@ namespace QPlusLib
             am.PO4 = caPO4 * Mixing_factor; am.SiO2 = caSiO2 * Mixing_factor;
 
             //system : calculate to molar
-            IonMolarity cM;
+            PpmIonProfile cM;
             // ppm divided by the molecular weight divided by 1000 gives mol/L.
             cM.NH4 = am.NH4 / FW.NH4 / 1000.0; cM.Na = am.Na / FW.Na / 1000.0; cM.K = am.K / FW.K / 1000.0; cM.Mg = am.Mg / FW.Mg / 1000.0;
             cM.Ca = am.Ca / FW.Ca / 1000.0; cM.Sr = am.Sr / FW.Sr / 1000.0; cM.Ba = am.Ba / FW.Ba / 1000.0; cM.Fe = am.Fe / FW.Fe / 1000.0;
@@ -391,9 +391,9 @@ namespace QPlusLib
         /// <summary>
         /// These are molecular weights in g/mol, used to convert between ppm and mol/L.
         /// </summary>
-        public static FeedWater Molecular_weight()
+        public static FormulaWeights Molecular_weight()
         {
-            FeedWater rdata;
+            FormulaWeights rdata;
             rdata.NH4 = 18.039; rdata.Na = 22.99; rdata.K = 39.1; rdata.Mg = 24.31; rdata.Ca = 40.08; rdata.Sr = 87.62; rdata.Ba = 137.33;
             rdata.Fe = 55.847; rdata.F = 19.00; rdata.Cl = 35.45; rdata.SO4 = 96.06; rdata.NO3 = 62; rdata.Br = 79.904; rdata.CO3 = 60.008;
             rdata.HCO3 = 61.0168; rdata.B = 10.81; rdata.PO4 = 94.9; rdata.SiO2 = 60.0843; rdata.CO2 = 44.010; rdata.NH3 = 17.031; rdata.BOH4 = 62.84; rdata.BOH3 = 61.83;
@@ -404,9 +404,9 @@ namespace QPlusLib
         /// These are signed ion charges. They are used both for ionic strength (squared) and for
         /// meq conversion (signed). SiO2 has no charge entry.
         /// </summary>
-        public static IonCharges Charge()
+        public static ChargeFactors Charge()
         {
-            IonCharges rdata = new IonCharges
+            ChargeFactors rdata = new ChargeFactors
             {
                 NH4 = 1,
                 Na = 1,
@@ -432,7 +432,7 @@ namespace QPlusLib
 
 
 
-        public static void Perm_Ion_Balance1(ref _Ioncomposition ppm, _Ioncomposition Feed, FeedWater FW, IonCharges C, double T)
+        public static void Perm_Ion_Balance1(ref _Ioncomposition ppm, _Ioncomposition Feed, FormulaWeights FW, ChargeFactors C, double T)
         {
             //_Ioncomposition 양식 : NH4, Na, K, Mg, Ca, Sr, Ba, Fe, F, Cl, SO4, NO3, Br, CO3, HCO3, B, PO4, SiO2
             double selfPPM_NH4 = Convert.ToDouble(Feed.NH4);
@@ -460,7 +460,7 @@ namespace QPlusLib
 
 
 
-            IonMolarity selfM;
+            PpmIonProfile selfM;
             //PPM -> M으로 단위 변환
             selfM.NH4 = selfPPM_NH4 / FW.NH4 / 1000;
             selfM.Na = selfPPM_Na / FW.Na / 1000;
@@ -508,7 +508,7 @@ namespace QPlusLib
 
 
 
-            PKaValues _pKa;
+            DissociationConstants _pKa;
             // Ammonium pKa is taken from its 25 °C value (298 K), shifted for temperature, and
             // lowered by an activity term in sqrt(I_S).
             _pKa.NH4 = 9.245 - 6251.50421179302 * ((1.0 / 298) - (1 / (273 + Convert.ToDouble(T)))) - 0.5 * Q_Math.MathPow(I_S, 0.5) / (1 + 1.4 * Q_Math.MathPow(I_S, 0.5));
@@ -549,7 +549,7 @@ namespace QPlusLib
 
 
 
-            IonMolarity selfCorrM;//Correction Molar_각각 기준 급수 몰농도
+            PpmIonProfile selfCorrM;//Correction Molar_각각 기준 급수 몰농도
                          //after pH Adjustment Molar
             if (double.IsNaN(T_pH_ppm1_1))
             {
@@ -647,7 +647,7 @@ namespace QPlusLib
             Temp_Charge_pH.Fe = 0; Temp_Charge_pH.B = 0; Temp_Charge_pH.PO4 = 0;
 
 
-            IonMolarity T_pH_M_result;
+            PpmIonProfile T_pH_M_result;
             T_pH_M_result.NH4 = selfCorrM.NH4 + Temp_Charge_pH.NH4;
             T_pH_M_result.Na = selfCorrM.Na + Temp_Charge_pH.Na;
             T_pH_M_result.K = selfCorrM.K + Temp_Charge_pH.K;
@@ -695,7 +695,7 @@ namespace QPlusLib
         }
 
         //_Ioncomposition 양식 : NH4, Na, K, Mg, Ca, Sr, Ba, Fe, F, Cl, SO4, NO3, Br, CO3, HCO3, B, PO4, SiO2
-        public static void Perm_ion_Balance2(ref _Ioncomposition ppm, _Ioncomposition permPpm, double T_pHppm2, FeedWater FW, IonCharges C)
+        public static void Perm_ion_Balance2(ref _Ioncomposition ppm, _Ioncomposition permPpm, double T_pHppm2, FormulaWeights FW, ChargeFactors C)
         {
             // The given charge T_pHppm2 is spread over Na and K by their share and with the
             // opposite sign. All other ions are carried over unchanged. When Na and K are both

@@ -13,4 +13,5 @@ public enum ScalingControlType
     pHAdjustment,
     Softening,
     Degasser,
+    lime_softening = Softening,
 }

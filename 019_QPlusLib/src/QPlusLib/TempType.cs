@@ -12,4 +12,10 @@ public enum TempType
 {
     C,
     F,
+    // Other names callers use for the same two values.
+    Metric = C,
+    Centigrade = C,
+    celcius = C,
+    CELSIUS = C,
+    FARANHEIT = F,
 }

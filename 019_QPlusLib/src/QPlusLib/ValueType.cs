@@ -14,5 +14,16 @@ public enum ValueType
     GallonsPerDay,
     GallonsPerMinute,
     MegalitresPerDay,
-    percent
+    percent,
+    // Other names callers use for the same values: a share in percent, or a flow (gpd, the
+    // unit flows are stored in).
+    Percent = percent,
+    perc = percent,
+    Ratio = percent,
+    Value = percent,
+    PlantCapacity = percent,
+    EachVessel = percent,
+    Flow = GallonsPerDay,
+    Pressure = GallonsPerDay,
+    EachElement = GallonsPerDay,
 }

@@ -10,5 +10,9 @@ public enum beforeAfterPump
 {
     before,
     after,
-    none
+    none,
+    Before = before,
+    beforepump = before,
+    subtractFeed = before,
+    addFeed = after,
 }

@@ -13,4 +13,5 @@ public enum enumWaterType
     NaCl,
     TDS,
     USerDefine,
+    user = USerDefine,
 }

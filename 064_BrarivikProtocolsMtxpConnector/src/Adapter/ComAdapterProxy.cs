@@ -268,7 +268,7 @@ namespace Brarivik.Protocols.Mtxp.Connector.Adapter
         }
 
 
-        internal override MtxpFrame SendAndReceiveMtxpFrame(MtxpFrame aFrame, bool aCheckFlag = true)
+        protected internal override MtxpFrame SendAndReceiveMtxpFrame(MtxpFrame aFrame, bool aCheckFlag = true)
         {
             try
             {
@@ -285,7 +285,7 @@ namespace Brarivik.Protocols.Mtxp.Connector.Adapter
         }
 
 
-        internal override async Task<MtxpFrame> SendAndReceiveMtxpFrameAsync(MtxpFrame aFrame, bool aCheckFlag = true)
+        protected internal override async Task<MtxpFrame> SendAndReceiveMtxpFrameAsync(MtxpFrame aFrame, bool aCheckFlag = true)
         {
             byte[] mSendData = _mtxpFrameConverter.ConvertMtxpFrameToByteArray(aFrame);
 

@@ -34,14 +34,10 @@ namespace Brarivik.EthernetIpTool
         private static void ParseCommandLineArguments(string[] args, out List<IPAddress> ipAddresses, out string language, out string startupMessage)
         {
             // get language
-            var index_of_language = SearchIndexOfFlag(args, "language");
-            // If the flag is missing the index is -1, so this reads args[0], the program path; if
-            // the flag is last, this throws.
-            language = args[index_of_language + 1].Trim();
+            language = GetValueOfFlag(args, "language");
 
             // get startupmessage
-            var index_of_startupmessage = SearchIndexOfFlag(args, "startupmessage");
-            startupMessage = args[index_of_startupmessage + 1].Trim();
+            startupMessage = GetValueOfFlag(args, "startupmessage");
 
             // get ip
             var index_of_ip = SearchIndexOfFlag(args, "ip");
@@ -64,6 +60,14 @@ namespace Brarivik.EthernetIpTool
                     }
                 }
             }
+        }
+
+        private static string GetValueOfFlag(string[] arguments, string flagToSearch)
+        {
+            var index = SearchIndexOfFlag(arguments, flagToSearch);
+
+            // A missing flag, or a flag given as the last argument, has no value.
+            return index != -1 && index + 1 < arguments.Length ? arguments[index + 1].Trim() : string.Empty;
         }
 
         private static int SearchIndexOfFlag(string[] arguments, string flagToSearch)

@@ -1,0 +1,100 @@
+using System;
+using System.Collections.Concurrent;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Threading;
+
+namespace Ibtp.Tests
+{
+    /// <summary>
+    /// Two network namespaces joined by a veth pair: the device stand-in (two devices) in one,
+    /// the callers in the other. No packet leaves them; Dispose removes both.
+    /// </summary>
+    public sealed class NetnsFixture : IDisposable
+    {
+        // CodeBase, not Location: the runner may load a shadow copy of this assembly.
+        private static readonly string Dir = Path.GetDirectoryName(new Uri(typeof(NetnsFixture).Assembly.CodeBase).LocalPath);
+        private readonly string _hostNs = "ibtph" + Process.GetCurrentProcess().Id;
+        private readonly string _deviceNs = "ibtpd" + Process.GetCurrentProcess().Id;
+        private Process _device;
+
+        public ConcurrentQueue<string> DeviceLog { get; } = new ConcurrentQueue<string>();
+
+        public NetnsFixture()
+        {
+            try { Setup(); }
+            catch { Dispose(); throw; }
+        }
+
+        private void Setup()
+        {
+            var hostIf = "ibh" + Process.GetCurrentProcess().Id;
+            var deviceIf = "ibd" + Process.GetCurrentProcess().Id;
+            Ip($"netns add {_hostNs}");
+            Ip($"netns add {_deviceNs}");
+            Ip($"link add {hostIf} netns {_hostNs} type veth peer name {deviceIf} netns {_deviceNs}");
+            Ip($"-n {_hostNs} addr add 198.18.5.1/24 dev {hostIf}");
+            Ip($"-n {_deviceNs} addr add 198.18.5.11/24 dev {deviceIf}");
+            Ip($"-n {_deviceNs} addr add 198.18.5.12/24 dev {deviceIf}");
+            foreach (var (ns, dev) in new[] { (_hostNs, hostIf), (_deviceNs, deviceIf), (_hostNs, "lo"), (_deviceNs, "lo") })
+                Ip($"-n {ns} link set {dev} up");
+
+            // The stand-in's sample state (stubs/IbtpDevice/devices.txt): two devices.
+            _device = Start(_deviceNs, Path.Combine(Dir, "IbtpDevice.exe"), Path.Combine(Dir, "devices.txt"));
+            _device.OutputDataReceived += (s, e) => { if (e.Data != null) DeviceLog.Enqueue(e.Data); };
+            _device.ErrorDataReceived += (s, e) => { if (e.Data != null) DeviceLog.Enqueue(e.Data); };
+            _device.BeginOutputReadLine();
+            _device.BeginErrorReadLine();
+            for (var i = 0; i < 100 && !DeviceLog.Contains("ready 2 devices on port 58553"); i++)
+                Thread.Sleep(100);
+            // Until the veth carrier is up the interface reports Down and the code skips it.
+            for (var i = 0; i < 50 && !Ip($"-n {_hostNs} link show dev {hostIf}").Contains("state UP"); i++)
+                Thread.Sleep(100);
+        }
+
+        /// <summary>
+        /// Runs Ibtp.Tests.exe JOB in the callers' namespace and returns its output lines.
+        /// </summary>
+        public string[] RunJob(string job)
+        {
+            using (var p = Start(_hostNs, Path.Combine(Dir, "Ibtp.Tests.exe"), job))
+            {
+                var output = p.StandardOutput.ReadToEndAsync();
+                var error = p.StandardError.ReadToEndAsync();
+                if (!p.WaitForExit(60000)) p.Kill();
+                return (output.Result + error.Result).Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries);
+            }
+        }
+
+        private static Process Start(string ns, string exe, string args)
+        {
+            var info = new ProcessStartInfo("ip", $"netns exec {ns} mono {exe} {args}")
+            {
+                UseShellExecute = false,
+                RedirectStandardOutput = true,
+                RedirectStandardError = true
+            };
+            return Process.Start(info);
+        }
+
+        private static string Ip(string args)
+        {
+            using (var p = Process.Start(new ProcessStartInfo("ip", args) { UseShellExecute = false, RedirectStandardOutput = true }))
+            {
+                var output = p.StandardOutput.ReadToEnd();
+                p.WaitForExit();
+                if (p.ExitCode != 0) throw new InvalidOperationException("ip " + args + " failed");
+                return output;
+            }
+        }
+
+        public void Dispose()
+        {
+            try { _device?.Kill(); _device?.WaitForExit(5000); } catch (InvalidOperationException) { }
+            // Removing the namespaces also removes the veth pair.
+            foreach (var ns in new[] { _hostNs, _deviceNs })
+                try { Ip($"netns delete {ns}"); } catch (InvalidOperationException) { }
+        }
+    }
+}

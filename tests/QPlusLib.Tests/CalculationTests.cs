@@ -1,0 +1,104 @@
+using System;
+using System.Linq;
+using QPlusLib;
+using Xunit;
+
+namespace QPlusLib.Tests
+{
+    public class CalculationTests
+    {
+        // Charge-weighted sum (meq/L) of the balanced cations minus that of the anions.
+        static double ChargeImbalance(waterType wt)
+        {
+            FormulaWeights fw = Q_Functions.Molecular_weight();
+            double cations = wt.Na.BalancedPPM / fw.Na + wt.K.BalancedPPM / fw.K + 2 * wt.Mg.BalancedPPM / fw.Mg
+                + 2 * wt.Ca.BalancedPPM / fw.Ca + 2 * wt.Sr.BalancedPPM / fw.Sr;
+            double anions = wt.Cl.BalancedPPM / fw.Cl + 2 * wt.SO4.BalancedPPM / fw.SO4 + wt.HCO3.BalancedPPM / fw.HCO3
+                + 2 * wt.CO3.BalancedPPM / fw.CO3 + wt.Br.BalancedPPM / fw.Br;
+            return cations - anions;
+        }
+
+        [Fact]
+        public void Average_flux_is_permeate_over_membrane_area()
+        {
+            Project p = SeawaterPlant.Create();
+
+            new QCalculate().getAverageFlux(ref p, 0);
+
+            // 634000 gpd over 20 vessels x 7 elements x 400 ft2.
+            Assert.Equal(634000.0 / 56000, p.passList[0].AverageFlux, 9);
+            Assert.Equal(634000.0 / 0.45, p.passList[0].FeedFlow, 3);
+        }
+
+        [Theory]
+        [InlineData(ChargeBalanceType.AllIons, "", "Na,Mg,Cl,SO4")]
+        [InlineData(ChargeBalanceType.AllCations, "", "Na,Mg")]
+        [InlineData(ChargeBalanceType.AllAnions, "", "Cl,SO4")]
+        [InlineData(ChargeBalanceType.SpecifiedIons, "Na,Cl", "Na,Cl")]
+        [InlineData(ChargeBalanceType.SpecifiedIons, "Mg,Ca,SO4", "Mg,SO4")]
+        public void Ion_balance_corrects_the_chosen_ions_and_gives_TDS_and_osmotic_pressure(ChargeBalanceType balance, string specified, string moved)
+        {
+            Project p = SeawaterPlant.Create();
+            CFeedWaterSource source = p.FeedWaterSource;
+            source.ChargeBalance = balance;
+            string[] ions = specified.Split(',');
+            source.SpecifiedIons_Sodium = ions.Contains("Na");
+            source.SpecifiedIons_Magnesium = ions.Contains("Mg");
+            source.SpecifiedIons_Calcium = ions.Contains("Ca");
+            source.SpecifiedIons_Chloride = ions.Contains("Cl");
+            source.SpecifiedIons_Sulfate = ions.Contains("SO4");
+            waterType wt = source.WaterType;
+            wt.Na.ppm = 10000;
+            foreach (CFeedWaterIon ion in wt.IonList) ion.BalancedPPM = ion.ppm;
+            Assert.True(Math.Abs(ChargeImbalance(wt)) > 5, "the entered water is out of balance");
+
+            new QCalculate().startIonbanceCalculate(ref p, 0);
+
+            string changed = string.Join(",", new[] { wt.Na, wt.Mg, wt.Cl, wt.SO4 }
+                .Where(ion => Math.Abs(ion.BalancedPPM - ion.ppm) > 1).Select(ion => ion.ionType.ToString()));
+            Assert.Equal(moved, changed);
+            Assert.InRange(Math.Abs(ChargeImbalance(wt)), 0, 0.2);
+            Assert.InRange(source.TotalDissolvedSolid, 32500, 35500);
+            // Seawater of 33,000 to 35,000 ppm: roughly 23 to 27 bar.
+            Assert.InRange(source.TotalOsmoticPressure, 330, 390);
+        }
+
+        [Fact]
+        public void Element_calculation_gives_permeate_flow_and_quality_per_element()
+        {
+            Project p = SeawaterPlant.Create();
+            new QCalculate().startIonbanceCalculate(ref p, 0);
+            int n = 7, it = p.DesignCondition.noOfKIterations;
+            QFlowComposition qf = new QFlowComposition();
+            qf.QFlowCompositionSetup(n, it);
+            double[,] elements = new double[it, n];
+            for (int i = 0; i < it; i++) for (int j = 0; j < n; j++) elements[i, j] = SeawaterPlant.Product.No;
+            double totalRec = 0, newFP0 = 0, feedPerVessel = p.passList[0].FeedFlow / 20;
+            bool negativeFlux = false, error = false, fpError = false;
+            double[,] fp = null, ndp = null, jf = null, perFlow = null, perPpm = null, nextFlux = null;
+
+            Q_Functions.Calculation20180206(ref totalRec, ref qf.Total_PPM, ref qf.Total_Fe, ref qf.Total_PO4, ref qf.Total_SiO2, ref qf.Total_Boron3,
+                ref fp, ref qf.Flux, ref ndp, ref jf, ref qf.OperatingTemp, ref qf.Pressuredrop, ref qf.ElementRec, ref qf.Polar, ref qf.T_feed_ar,
+                ref qf.ConcentrationPpm, ref perFlow, ref perPpm, ref negativeFlux, ref nextFlux,
+                850, n, p.FeedWaterSource.TotalDissolvedSolid, feedPerVessel, 25, 1, 1, 1, 0.00089, 0, 1, 8, new _Uncharged(), p.BalancedPPM,
+                elements, it, 0, 0, false, 0.9, ref error, ref newFP0, ref fpError);
+
+            Assert.False(error || fpError || negativeFlux);
+            int last = it - 1;
+            double sum = 0;
+            for (int j = 0; j < n; j++)
+            {
+                Assert.True(perFlow[last, j] > 0);
+                if (j > 0) Assert.True(perFlow[last, j] < perFlow[last, j - 1], "permeate falls along the vessel");
+                double elementPpm = perPpm[last, j] / perFlow[last, j];
+                Assert.InRange(elementPpm, 10, 1000);
+                if (j > 0) Assert.True(elementPpm > perPpm[last, j - 1] / perFlow[last, j - 1], "salt passage rises along the vessel");
+                Assert.Equal(jf[last, j] - jf[last, j + 1], perFlow[last, j], 6);
+                sum += perFlow[last, j];
+            }
+            Assert.Equal(sum / feedPerVessel * 100, totalRec, 6);
+            Assert.InRange(totalRec, 30, 55);
+            Assert.InRange(qf.Total_PPM[last], 50, 400);
+        }
+    }
+}

@@ -1,0 +1,42 @@
+using System.IO;
+using Newtonsoft.Json;
+using QPlusLib;
+using Xunit;
+
+namespace QPlusLib.Tests
+{
+    public class ProjectFileTests
+    {
+        [Fact]
+        public void Saved_project_loads_back_equal()
+        {
+            Project p = SeawaterPlant.Create();
+            p.ProjectName = "Plant A";
+            p.nowUnit.Flow = FlowType.GallonsPerMinute;
+            p.nowUnit.Pressure = PressureType.Psi;
+            p.FeedWaterSource.ChargeBalance = ChargeBalanceType.SpecifiedIons;
+            p.FeedWaterSource.SpecifiedIons_Chloride = true;
+            p.passList[0].RecirculationInfo.ConcentrateValueType = ValueType.GallonsPerMinute;
+            p.ERD.type = ERDType.Isobaric;
+            string path = Path.Combine(Path.GetTempPath(), "qplus-roundtrip-" + System.Guid.NewGuid().ToString("N") + ".qplus");
+            try
+            {
+                p.SaveFile(path);
+                Project loaded = new Project().loadFile(path);
+
+                Assert.NotNull(loaded);
+                Assert.Equal(path, loaded.fileName);
+                Assert.Equal("Plant A", loaded.ProjectName);
+                Assert.Equal(JsonConvert.SerializeObject(p.passList), JsonConvert.SerializeObject(loaded.passList));
+                Assert.Equal(JsonConvert.SerializeObject(p.FeedWaterSource), JsonConvert.SerializeObject(loaded.FeedWaterSource));
+                Assert.Equal(JsonConvert.SerializeObject(p.DesignCondition), JsonConvert.SerializeObject(loaded.DesignCondition));
+                Assert.Equal(JsonConvert.SerializeObject(p.nowUnit), JsonConvert.SerializeObject(loaded.nowUnit));
+                Assert.Equal(ERDType.Isobaric, loaded.ERD.type);
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+    }
+}
