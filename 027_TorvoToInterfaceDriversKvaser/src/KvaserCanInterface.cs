@@ -278,7 +278,7 @@ namespace TorvoTo.InterfaceDrivers.Kvaser
                 // false.
                 if (this.SystemConfiguration?.UsbThrottle >= 0)
                 {
-                    object p = (uint)10;
+                    object p = (uint)this.SystemConfiguration.UsbThrottle;
 
                     handleStatus = global::Kvaser.CanLib.Canlib.canIoCtl(_writeHandle, global::Kvaser.CanLib.Canlib.canIOCTL_SET_USB_THROTTLE, ref p);
                     // A throttle failure is only logged; connecting carries on.
@@ -563,7 +563,7 @@ namespace TorvoTo.InterfaceDrivers.Kvaser
                 {
                     throw new KvaserException("Connection is not opened.", this);
                 }
-                if (IsConnected)
+                if (!IsConnected)
                 {
                     throw new KvaserException("Not connected.", this);
                 }

@@ -44,7 +44,9 @@ namespace TorvoTo.JallaFen.Api.Connection
             set => OnPropertyChanged(ref _ethernetPort, value, NoRevertOnError());
         }
 
-        private EthPort _ethernetConnection;
+        // Created by the field initializer, which runs before the base constructor lists the
+        // available connections.
+        private EthPort _ethernetConnection = new EthPort();
 
         public EthernetConnectionInterface()
         {
@@ -52,7 +54,6 @@ namespace TorvoTo.JallaFen.Api.Connection
             // both start from the same address.
             _ipAddressStr = ParseUtils.ParseIPAddressFromBytes(EthernetInterface.cDefaultIPAddress);
             _ethernetPort = cDefaultEthernetPort;
-            _ethernetConnection = new EthPort();
         }
 
         /// <summary>

@@ -209,7 +209,7 @@ public class CANInterface : ModelBase
 		simpleConfigMessage.SendTo(port);
 		if (port is CAN canPortAfterWrite)
 		{
-			lockToggleMessage.Unlock = true;
+			lockToggleMessage.Unlock = false;
 			lockToggleMessage.SendTo(canPortAfterWrite);
 		}
 	}

@@ -1,6 +1,7 @@
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using System;
+using TorvoTo.InterfaceDrivers.Common.ComponentModel;
 
 namespace TorvoTo.JallaFen.Api.Misc
 {
@@ -49,6 +50,14 @@ namespace TorvoTo.JallaFen.Api.Misc
             storage = value;
             InvokePropertyChanged(propertyName);
         }
+
+        /// <summary>
+        /// Setter with options; this model has no validation, so the value is always stored.
+        /// </summary>
+        public void OnPropertyChanged<T>(ref T storage, T value, PropertyChangeOptions options, [CallerMemberName] string propertyName = null)
+            => OnPropertyChanged(ref storage, value, propertyName);
+
+        protected static PropertyChangeOptions NoRevertOnError() => new PropertyChangeOptions { RevertOnError = false };
 
         #endregion OnPropertyChanged
 

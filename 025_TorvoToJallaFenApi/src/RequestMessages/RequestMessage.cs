@@ -24,7 +24,7 @@ namespace TorvoTo.JallaFen.Api.RequestMessages
         {
             // A null port makes sending a silent no-op rather than an error.
             if (port is null) return;
-            port.Send(id: this.Id, message: this.GetBytes());
+            port.Send(id: this.Id, data: this.GetBytes());
         }
 
         /// <summary>

@@ -11,6 +11,7 @@ using TorvoTo.JallaFen.LogConverter.Models;
 using TorvoTo.JallaFen.LogConverter.Models.DataSource;
 using TorvoTo.JallaFen.LogConverter.Models.FileWrappers;
 using TorvoTo.JallaFen.LogConverter.Utils;
+using ModelBase = TorvoTo.JallaFen.LogConverter.Models.ModelBase;
 
 namespace TorvoTo.JallaFen.LogConverter.Converting {
     public class LogFileConverter : ModelBase {
@@ -18,6 +19,11 @@ namespace TorvoTo.JallaFen.LogConverter.Converting {
         private readonly List<LogFileExporterBase> availableExporters = new ();
 
         public List<LogFileExporterBase> AvailableExporters => availableExporters;
+
+        public LogFileConverter() {
+            availableExporters.Add(new CSVLogFileExporter());
+            selectedExporter = availableExporters[0];
+        }
 
         public LogFileExporterBase SelectedExporter {
             get => selectedExporter;
@@ -107,7 +113,7 @@ namespace TorvoTo.JallaFen.LogConverter.Converting {
                 } catch (Exception exception) {
                     conversionResult.Success = false;
                     // Any failure ends the run; only a full disk is told apart from other errors.
-                    conversionResult.ErrorType = exception.IsNotEnoughSpace() ? ConvertingErrorType.NotEnoughSpace : ConvertingErrorType.NotKnown;
+                    conversionResult.ErrorType = exception.IsNotEnoughSpace() ? ConvertingErrorType.NotEnoughDiskSpace : ConvertingErrorType.GeneralError;
                 }
             } while (false);
 

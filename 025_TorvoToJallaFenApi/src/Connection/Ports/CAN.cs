@@ -54,11 +54,11 @@ namespace TorvoTo.JallaFen.Api.Connection.Ports
         public override async System.Threading.Tasks.Task<bool> Connect()
         {
             InterfaceResult result = kvaserCANInterface.Open();
-            if (result != InterfaceResult.Operational)
+            if (result != InterfaceResult.Ok)
             {
                 return false;
             }
-            if ((InterfaceResult)kvaserCANInterface.Connect() != InterfaceResult.Operational)
+            if ((InterfaceResult)kvaserCANInterface.Connect() != InterfaceResult.Ok)
             {
                 return false;
             }
@@ -118,7 +118,7 @@ namespace TorvoTo.JallaFen.Api.Connection.Ports
             // The timer starts before transmitting so a reply cannot arrive before its timeout is
             // tracked.
             AddTimer(id);
-            if (kvaserCANInterface.TransmitFrame(frame) == InterfaceResult.Operational)
+            if (kvaserCANInterface.TransmitFrame(frame) == InterfaceResult.Ok)
             {
                 return true;
             }

@@ -7,7 +7,7 @@ using TorvoTo.JallaFen.Api.ResponseMessages;
 
 namespace TorvoTo.JallaFen.Api.Connection.Ports
 {
-    class TCP : Port
+    class Ethernet : Port
     {
         private System.Net.Sockets.TcpClient _client;
         private CancellationTokenSource _cts;

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using TorvoTo.JallaFen.Api.FrameMessages;
-using TorvoTo.JallaFen.Api.Messages;
 using TorvoTo.JallaFen.Api.Misc;
 using TorvoTo.JallaFen.Api.Utils;
 

@@ -74,7 +74,7 @@ namespace TorvoTo.JallaFen.Api.ResponseMessages.Miscellaneous
                     this.ErrorDescription = "Message " + relMessageIdText + " checksum is incorrect.";
                     break;
                 case GeneralErrorCode.UnknownMessageId:
-                    this.ErrorDescription = $"Message Id '{(byte)this.RelatedChannelId}' is unknown.";
+                    this.ErrorDescription = $"Message Id '{(byte)this.RelatedMessageId}' is unknown.";
                     break;
                 case GeneralErrorCode.IncorrectDataLength:
                     this.ErrorDescription = "Message " + relMessageIdText + " has incorrect data length.";

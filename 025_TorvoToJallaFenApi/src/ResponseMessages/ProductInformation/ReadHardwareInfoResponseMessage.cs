@@ -18,9 +18,8 @@ namespace TorvoTo.JallaFen.Api.ResponseMessages.ProductInformation
         public int HwVersionMinor { get; private set; }
 
         /// <summary>
-        /// The three ids are little-endian 16-bit words in machine byte order. The version bytes
-        /// are read from offsets 4 and 5, so on a little-endian host ProductId equals major × 256 +
-        /// minor.
+        /// The three ids are little-endian 16-bit words in machine byte order, followed by the
+        /// minor and major version bytes at offsets 6 and 7.
         /// </summary>
         protected override void ExtractValues()
         {
@@ -28,8 +27,8 @@ namespace TorvoTo.JallaFen.Api.ResponseMessages.ProductInformation
             HwId = BitConverter.ToUInt16(Data, 0);
             VariantId = BitConverter.ToUInt16(Data, 2);
             ProductId = BitConverter.ToUInt16(Data, 4);
-            HwVersionMajor = Data[5];
-            HwVersionMinor = Data[4];
+            HwVersionMajor = Data[7];
+            HwVersionMinor = Data[6];
         }
     }
 }

@@ -22,10 +22,10 @@ namespace TorvoTo.JallaFen.Api.ResponseMessages.SENTExtendedConfiguration
 
             var operationChannelAndAdcId = Data[0];
             // The same operation bit as the write request decides which layout follows: registers
-            // and offset, or a single slope value.
+            // and offset, or a single multiplier value.
             Operation = operationChannelAndAdcId.GetBit(SENTADCWriteConfigRequestMessage.cOperationBit)
-                ? ADCConfigOperation.ConfigurationRegistersAndOffset
-                : ADCConfigOperation.Slope;
+                ? ADCConfigOperation.Multiplier
+                : ADCConfigOperation.ConfigurationRegistersAndOffset;
 
             if (Operation == ADCConfigOperation.ConfigurationRegistersAndOffset)
             {
@@ -47,7 +47,7 @@ namespace TorvoTo.JallaFen.Api.ResponseMessages.SENTExtendedConfiguration
             }
             else
             {
-                // In slope mode only Multiplier is set and the register properties stay null. The
+                // In multiplier mode only Multiplier is set and the register properties stay null. The
                 // float takes bytes 1–4.
                 Multiplier = BitConverter.ToSingle(Data, 1);
             }

@@ -15,8 +15,8 @@ namespace TorvoTo.JallaFen.Api.ResponseMessages.SENTExtendedConfiguration
             // Only the operation that was acknowledged is decoded; this reply carries no
             // configuration values.
             Operation = Data[0].GetBit(SENTADCWriteConfigRequestMessage.cOperationBit)
-                                ? ADCConfigOperation.ConfigurationRegistersAndOffset
-                                : ADCConfigOperation.Slope;
+                                ? ADCConfigOperation.Multiplier
+                                : ADCConfigOperation.ConfigurationRegistersAndOffset;
             
         }
     }

@@ -58,20 +58,20 @@ namespace TorvoTo.JallaFen.LogConverter.Converting.Export
 
                 switch (logEntry.SENTFrameType.Value)
                 {
-                    case SENTFrameType.Common:
+                    case SENTFrameType.Fast:
                         UpdateLogEntryItemsWithValue(logEntry.FrameDirection, lLogEntryItems, exportValuesAsText);                              // 5
 
-                        UpdateLogEntryWithEmptyValuesFor(2, lLogEntryItems);
+                        UpdateLogEntryWithEmptyValuesFor(1, lLogEntryItems);
 
-                        lLogEntryItems.Add($"{logEntry.FastFrameCrc}");                                                                         // 8
-                        lLogEntryItems.Add($"{logEntry.FastFrameStatus}");                                                                      // 9
-                        lLogEntryItems.Add($"{logEntry.FastFrameNibbleCount}");                                                                 // 10
-                        lLogEntryItems.Add($"{string.Join(" ", logEntry.FastFrameData.Select(dataByte => $"0x{dataByte:X2}"))}");               // 11
+                        lLogEntryItems.Add($"{logEntry.FastFrameCrc}");                                                                         // 7
+                        lLogEntryItems.Add($"{logEntry.FastFrameStatus}");                                                                      // 8
+                        lLogEntryItems.Add($"{logEntry.FastFrameNibbleCount}");                                                                 // 9
+                        lLogEntryItems.Add($"{string.Join(" ", logEntry.FastFrameData.Select(dataByte => $"0x{dataByte:X2}"))}");               // 10
 
-                        UpdateLogEntryWithEmptyValuesFor(11, lLogEntryItems);
+                        UpdateLogEntryWithEmptyValuesFor(12, lLogEntryItems);
                         break;
 
-                    case SENTFrameType.Pause:
+                    case SENTFrameType.FastError:
                         lLogEntryItems.Add($"");  // 5
 
                         UpdateLogEntryItemsWithValue(logEntry.SENTErrorType, lLogEntryItems, exportValuesAsText);                               // 6
@@ -83,15 +83,15 @@ namespace TorvoTo.JallaFen.LogConverter.Converting.Export
                     case SENTFrameType.Slow:
                         UpdateLogEntryItemsWithValue(logEntry.FrameDirection, lLogEntryItems, exportValuesAsText);                              // 5
 
-                        UpdateLogEntryWithEmptyValuesFor(6, lLogEntryItems);
+                        UpdateLogEntryWithEmptyValuesFor(5, lLogEntryItems);
 
+                        lLogEntryItems.Add($"{logEntry.SlowFrameId}");                                                                          // 11
                         lLogEntryItems.Add($"{logEntry.SlowFrameData}");                                                                        // 12
-                        lLogEntryItems.Add($"{logEntry.SlowFrameId}");                                                                          // 13
 
-                        UpdateLogEntryWithEmptyValuesFor(9, lLogEntryItems);
+                        UpdateLogEntryWithEmptyValuesFor(10, lLogEntryItems);
                         break;
 
-                    case SENTFrameType.Error:
+                    case SENTFrameType.SlowError:
                         lLogEntryItems.Add($"");    // 5
 
                         UpdateLogEntryItemsWithValue(logEntry.SENTErrorType, lLogEntryItems, exportValuesAsText);                               // 6
@@ -110,17 +110,18 @@ namespace TorvoTo.JallaFen.LogConverter.Converting.Export
 
                 switch (logEntry.CANFrameType)
                 {
-                    case CANFrameType.Frame:
+                    case CANFrameType.CANFD:
                         UpdateLogEntryItemsWithValue(logEntry.FrameDirection, lLogEntryItems, exportValuesAsText);                              // 5
 
                         UpdateLogEntryWithEmptyValuesFor(9, lLogEntryItems);
 
                         var lFlags = logEntry.Flags;
 
-                        UpdateLogEntryItemsWithFlagState(lFlags.GetBit(0), "True", "False", lLogEntryItems, exportValuesAsText);                // 15
-                        UpdateLogEntryItemsWithFlagState(lFlags.GetBit(1), "True", "False", lLogEntryItems, exportValuesAsText);                // 16
-                        UpdateLogEntryItemsWithFlagState(lFlags.GetBit(4), "True", "False", lLogEntryItems, exportValuesAsText);                // 17
-                        UpdateLogEntryItemsWithFlagState(lFlags.GetBit(2), "True", "False", lLogEntryItems, exportValuesAsText);                // 18
+                        // Flag bits: 0 FDF, 1 ERR (ESI), 2 BRS, 3 IDE (EXT), 4 RTR.
+                        UpdateLogEntryItemsWithFlagState(lFlags.GetBit(4), "True", "False", lLogEntryItems, exportValuesAsText);                // 15
+                        UpdateLogEntryItemsWithFlagState(lFlags.GetBit(0), "True", "False", lLogEntryItems, exportValuesAsText);                // 16
+                        UpdateLogEntryItemsWithFlagState(lFlags.GetBit(2), "True", "False", lLogEntryItems, exportValuesAsText);                // 17
+                        UpdateLogEntryItemsWithFlagState(lFlags.GetBit(1), "True", "False", lLogEntryItems, exportValuesAsText);                // 18
                         UpdateLogEntryItemsWithFlagState(lFlags.GetBit(3), "True", "False", lLogEntryItems, exportValuesAsText);                // 19
 
                         lLogEntryItems.Add($"0x{logEntry.CANId:X}");                                                                            // 20
@@ -128,11 +129,11 @@ namespace TorvoTo.JallaFen.LogConverter.Converting.Export
                         lLogEntryItems.Add($"{string.Join(" ", logEntry.CANFrameData.Select(dataByte => $"0x{dataByte:X2}"))}");                // 22
                         break;
 
-                    case CANFrameType.Error:
-                        UpdateLogEntryWithEmptyValuesFor(9, lLogEntryItems);
+                    case CANFrameType.CANFDError:
+                        lLogEntryItems.Add($"");    // 5
 
-                        UpdateLogEntryItemsWithValue(logEntry.CANErrorType, lLogEntryItems, exportValuesAsText);
-                        UpdateLogEntryWithEmptyValuesFor(8, lLogEntryItems);
+                        UpdateLogEntryItemsWithValue(logEntry.CANErrorType, lLogEntryItems, exportValuesAsText);                               // 6
+                        UpdateLogEntryWithEmptyValuesFor(16, lLogEntryItems);
 
                         break;
                 }

@@ -36,7 +36,9 @@ public class ChannelInfoBase<TFrameType>
     {
         // Only existing keys are reset, so frame types must already be seeded, as the CAN
         // constructor does.
-        MessageCounts.Keys.ForEach(channelFrameType => MessageCounts[channelFrameType] = 0);
+        // The keys are copied first: .NET Framework refuses a value change while the keys are
+        // enumerated.
+        MessageCounts.Keys.ToList().ForEach(channelFrameType => MessageCounts[channelFrameType] = 0);
         // Mutating the dictionary raises no notification by itself, so bindings are told
         // explicitly.
         IndicateMessageCountsChanged();

@@ -34,27 +34,27 @@ namespace TorvoTo.JallaFen.LogConverter.Models.DataSource
             if (Enum.IsDefined(sentFrameType)) {
                 switch (sentFrameType)
                 {
-                    case Misc.SENTFrameType.StandardSingleShot:
+                    case Misc.SENTFrameType.Fast:
                         {
-                            rawEntryType = typeof(RawLogEntry.SENTStandardSingleShot);
+                            rawEntryType = typeof(RawLogEntry.SENTStandardSingleShot.Key);
                         }
                         break;
 
-                    case Misc.SENTFrameType.StandardPeriodic:
+                    case Misc.SENTFrameType.FastError:
                         {
-                            rawEntryType = typeof(RawLogEntry.SENTStandardPeriodic);
+                            rawEntryType = typeof(RawLogEntry.SENTStandardPeriodic.Key);
                         }
                         break;
 
                     case Misc.SENTFrameType.Slow:
                         {
-                            rawEntryType = typeof(RawLogEntry.SENTSlow);
+                            rawEntryType = typeof(RawLogEntry.SENTSlow.Key);
                         }
                         break;
 
-                    case Misc.SENTFrameType.ErrorMessage:
+                    case Misc.SENTFrameType.SlowError:
                         {
-                            rawEntryType = typeof(RawLogEntry.SENTErrorMessage);
+                            rawEntryType = typeof(RawLogEntry.SENTErrorMessage.Key);
                         }
                         break;
 
@@ -65,15 +65,15 @@ namespace TorvoTo.JallaFen.LogConverter.Models.DataSource
             else if (Enum.IsDefined(canFrameType)) {
                 switch (canFrameType)
                 {
-                    case Misc.CANFrameType.CAN20A:
+                    case Misc.CANFrameType.CANFD:
                         {
-                            rawEntryType = typeof(RawLogEntry.CAN20A);
+                            rawEntryType = typeof(RawLogEntry.CAN20A.Key);
                         }
                         break;
 
-                    case Misc.CANFrameType.ErrorMessage:
+                    case Misc.CANFrameType.CANFDError:
                         {
-                            rawEntryType = typeof(RawLogEntry.CANErrorMessage);
+                            rawEntryType = typeof(RawLogEntry.CANErrorMessage.Key);
                         }
                         break;
 
@@ -306,12 +306,12 @@ namespace TorvoTo.JallaFen.LogConverter.Models.DataSource
             if (isSentFrame) {
                 switch (SENTFrameType!.Value)
                 {
-                    case Misc.SENTFrameType.StandardSingleShot:
+                    case Misc.SENTFrameType.Fast:
                         {
                             FastFrameCrc = Convert.ToUInt32(rawLogEntryData[((byte)RawLogEntry.SENTStandardSingleShot.Key.CrcData)]);
-                            // A true direction flag means the device sent the frame; false means
-                            // it was received.
-                            FrameDirection = ((bool)rawLogEntryData[((byte)RawLogEntry.SENTStandardSingleShot.Key.Direction)]) ? Direction.Send : Direction.Receive;
+                            // The direction key is the RX flag: true means the frame was received,
+                            // false that it was transmitted.
+                            FrameDirection = ((bool)rawLogEntryData[((byte)RawLogEntry.SENTStandardSingleShot.Key.Direction)]) ? Direction.RX : Direction.TX;
                             FastFrameStatus = Convert.ToUInt32(rawLogEntryData[((byte)RawLogEntry.SENTStandardSingleShot.Key.StatusNibbleData)]);
                             FastFrameNibbleCount = Convert.ToUInt32(rawLogEntryData[((byte)RawLogEntry.SENTStandardSingleShot.Key.MessageDataLength)]);
                             ChannelTimestamp = rawLogEntryData[((byte)RawLogEntry.SENTStandardSingleShot.Key.ChannelTimestamp)].ConvertToChannelTimestamp();
@@ -332,7 +332,7 @@ namespace TorvoTo.JallaFen.LogConverter.Models.DataSource
                         }
                         break;
 
-                    case Misc.SENTFrameType.StandardPeriodic:
+                    case Misc.SENTFrameType.FastError:
                         {
                             // Periodic and SENT error frames are read by fixed integer keys rather
                             // than named keys; the numbering differs between the two, with the
@@ -346,7 +346,7 @@ namespace TorvoTo.JallaFen.LogConverter.Models.DataSource
 
                     case Misc.SENTFrameType.Slow:
                         {
-                            FrameDirection = ((bool)rawLogEntryData[((byte)RawLogEntry.SENTSlow.Key.Direction)]) ? Direction.Send : Direction.Receive;
+                            FrameDirection = ((bool)rawLogEntryData[((byte)RawLogEntry.SENTSlow.Key.Direction)]) ? Direction.RX : Direction.TX;
                             // Convert.ToUInt16 accepts any integer width MessagePack produced for
                             // this field, but throws if the value does not fit in 16 bits.
                             SlowFrameData = Convert.ToUInt16(rawLogEntryData[((byte)RawLogEntry.SENTSlow.Key.MessageData)]);
@@ -359,7 +359,7 @@ namespace TorvoTo.JallaFen.LogConverter.Models.DataSource
                         }
                         break;
 
-                    case Misc.SENTFrameType.ErrorMessage:
+                    case Misc.SENTFrameType.SlowError:
                         {
                             SENTErrorType = (Misc.SENTFrameErrorType)((byte)rawLogEntryData[2]);
                             ChannelTimestamp = rawLogEntryData[3].ConvertToChannelTimestamp();
@@ -374,9 +374,9 @@ namespace TorvoTo.JallaFen.LogConverter.Models.DataSource
             else if (isCanFrame) {
                 switch (CANFrameType!.Value)
                 {
-                    case Misc.CANFrameType.CAN20A:
+                    case Misc.CANFrameType.CANFD:
                         {
-                            FrameDirection = ((bool)rawLogEntryData[((byte)RawLogEntry.CAN20A.Key.Direction)]) ? Direction.Send : Direction.Receive;
+                            FrameDirection = ((bool)rawLogEntryData[((byte)RawLogEntry.CAN20A.Key.Direction)]) ? Direction.RX : Direction.TX;
                             Flags = (byte)rawLogEntryData[((byte)RawLogEntry.CAN20A.Key.FlagsData)];
                             // Direct unboxing to uint; a record whose identifier was deserialized
                             // as a different integer type would throw here, not return DataError.
@@ -391,7 +391,7 @@ namespace TorvoTo.JallaFen.LogConverter.Models.DataSource
                         }
                         break;
 
-                    case Misc.CANFrameType.ErrorMessage:
+                    case Misc.CANFrameType.CANFDError:
                         {
                             // The CAN error kind is stored under the message-data key of the error
                             // layout.

@@ -39,7 +39,7 @@ public abstract class FileWrapper : IDisposable
         }
         catch (IOException e) when ((e.HResult & 0x0000FFFF) == 32)
         {
-            FileState = FileState.ErrorNotExist;
+            FileState = FileState.ErrorFileInUse;
             FileStream = default;
         }
         catch (Exception)

@@ -1,0 +1,34 @@
+using System;
+using TorvoTo.JallaFen.Api;
+using TorvoTo.JallaFen.Api.RequestMessages;
+using TorvoTo.JallaFen.Api.ResponseMessages.Miscellaneous;
+using TorvoTo.JallaFen.Api.ResponseMessages.ProductInformation;
+using Xunit;
+
+namespace JallaFen.Tests
+{
+    public class ConnectionTests
+    {
+        [Fact]
+        public void TcpLinkReadsProductInformationAndDisconnects()
+        {
+            using (var host = Host.OverTcp())
+            {
+                Assert.True(host.Connector.IsConnected);
+
+                var sw = host.Ask<ReadSoftwareInfoResponseMessage>(new ReadSoftwareInfoRequestMessage());
+                Assert.Equal((2, 7), (sw.FwVersionMajor, sw.FwVersionMinor));
+
+                var hw = host.Ask<ReadHardwareInfoResponseMessage>(new ReadHardwareInfoRequestMessage());
+                Assert.Equal((1, 2, 0x464A), (hw.HwId, hw.VariantId, hw.ProductId));
+                Assert.Equal((1, 3), (hw.HwVersionMajor, hw.HwVersionMinor));
+
+                var sn = host.Ask<ReadSerialNumberResponseMessage>(new ReadSerialNumberRequestMessage());
+                Assert.Equal(20240117u, sn.SerialNumber);
+
+                host.Connector.Disconnect();
+                Assert.False(host.Connector.IsConnected);
+            }
+        }
+    }
+}
