@@ -307,7 +307,7 @@ namespace Cognex.DataMan.CogNamer.Server
                 {
                     // Without waitForResponse, the first successful send counts as success. A
                     // failed send is retried up to three times.
-                    return CreatePacketInfo(CommandType.Identify, ErrorCode.NoError);
+                    return CreatePacketInfo(CommandType.Identify, ErrorCode.Success);
                 }
             }
 
@@ -513,7 +513,7 @@ namespace Cognex.DataMan.CogNamer.Server
                     // because we are not expecting a response for this type of identify messages
                     if (physicalAddress == null && hostName == null)
                     {
-                        return CreatePacketInfo(CommandType.Identify, ErrorCode.NoError);
+                        return CreatePacketInfo(CommandType.Identify, ErrorCode.Success);
                     }
 
                     // The processor is non-null here because the check above returns early when
@@ -586,9 +586,9 @@ namespace Cognex.DataMan.CogNamer.Server
 
             // We send the response using the same addressing type as we received the request.
             // Or broadcast if there's no question.
-            if (originalPacketInfo.Packet.Flags.HasFlag(FlagType.OnlyForListeningClient))
+            if (originalPacketInfo.Packet.Flags.HasFlag(FlagType.Broadcast))
             {
-                // A request flagged OnlyForListeningClient is always answered by physical-subnet
+                // A request flagged Broadcast is always answered by physical-subnet
                 // broadcast, before any addressing rule is applied.
                 return _socketLayer.BroadcastPacketOnPhysicalSubnet(responsePacket, originalPacketInfo.SourceInterface);
             }
@@ -605,9 +605,9 @@ namespace Cognex.DataMan.CogNamer.Server
                 {
                     case AddressingType.Unicast:
                         return _socketLayer.SendUnicastPacket(responsePacket, originalPacketInfo.SenderEndPoint);
-                    case AddressingType.LimitedBroadcast:
+                    case AddressingType.LogicalBroadcast:
                         return _socketLayer.BroadcastPacketOnLogicalSubnet(responsePacket, originalPacketInfo.SourceInterface);
-                    case AddressingType.NetworkBroadcast:
+                    case AddressingType.PhysicalBroadcast:
                         return _socketLayer.BroadcastPacketOnPhysicalSubnet(responsePacket, originalPacketInfo.SourceInterface);
                     default:
                         // Any addressing type not listed here throws instead of sending.
@@ -695,9 +695,9 @@ namespace Cognex.DataMan.CogNamer.Server
 
         private CogNamerPacket CreateFlashPacket(PhysicalAddress targetDeviceMac, bool requestBroadcastResponse)
         {
-            // requestBroadcastResponse sets OnlyForListeningClient. A receiver of this library
+            // requestBroadcastResponse sets the Broadcast flag. A receiver of this library
             // answers such requests by physical-subnet broadcast.
-            var packet = new CogNamerPacket(CommandType.Flash, requestBroadcastResponse ? FlagType.OnlyForListeningClient : FlagType.None, ErrorCode.NoError);
+            var packet = new CogNamerPacket(CommandType.Flash, requestBroadcastResponse ? FlagType.Broadcast : FlagType.None, ErrorCode.Success);
 
             packet.AddRecord(new MacAddressRecord(targetDeviceMac));
 
@@ -708,7 +708,7 @@ namespace Cognex.DataMan.CogNamer.Server
                                                     IPAddress targetDeviceIP, IPAddress subnetMask, IPAddress gateway, IPAddress dnsServer, string domain, string userName, string password,
                                                     bool requestBroadcastResponse)
         {
-            var packet = new CogNamerPacket(CommandType.IPAssign, requestBroadcastResponse ? FlagType.OnlyForListeningClient : FlagType.None, ErrorCode.NoError);
+            var packet = new CogNamerPacket(CommandType.IPAssign, requestBroadcastResponse ? FlagType.Broadcast : FlagType.None, ErrorCode.Success);
 
             // The MAC record comes first in every command, and receivers filter on it.
             packet.AddRecord(new MacAddressRecord(targetDeviceMac));
@@ -733,7 +733,7 @@ namespace Cognex.DataMan.CogNamer.Server
         private CogNamerPacket CreateRestartPacket(PhysicalAddress targetDeviceMac,
                                                    string userName, string password, bool requestBroadcastResponse)
         {
-            var packet = new CogNamerPacket(CommandType.Restart, requestBroadcastResponse ? FlagType.OnlyForListeningClient : FlagType.None, ErrorCode.NoError);
+            var packet = new CogNamerPacket(CommandType.Restart, requestBroadcastResponse ? FlagType.Broadcast : FlagType.None, ErrorCode.Success);
 
             packet.AddRecord(new MacAddressRecord(targetDeviceMac));
             // The same credential rule applies as for IPAssign.
@@ -748,7 +748,7 @@ namespace Cognex.DataMan.CogNamer.Server
         private CogNamerPacket CreateFactoryResetPacket(PhysicalAddress targetDeviceMac,
                                                         string userName, string password, bool requestBroadcastResponse)
         {
-            var packet = new CogNamerPacket(CommandType.FactoryReset, requestBroadcastResponse ? FlagType.OnlyForListeningClient : FlagType.None, ErrorCode.NoError);
+            var packet = new CogNamerPacket(CommandType.FactoryReset, requestBroadcastResponse ? FlagType.Broadcast : FlagType.None, ErrorCode.Success);
 
             packet.AddRecord(new MacAddressRecord(targetDeviceMac));
             if (!string.IsNullOrEmpty(userName))
@@ -761,7 +761,7 @@ namespace Cognex.DataMan.CogNamer.Server
 
         private CogNamerPacket CreateIdentifyPacket(KnownSystemsList knownSystems, bool requestBroadcastResponse)
         {
-            var packet = new CogNamerPacket(CommandType.Identify, requestBroadcastResponse ? FlagType.OnlyForListeningClient : FlagType.None, ErrorCode.NoError);
+            var packet = new CogNamerPacket(CommandType.Identify, requestBroadcastResponse ? FlagType.Broadcast : FlagType.None, ErrorCode.Success);
 
             // A null list sends no KnownSystems record.
             if (knownSystems != null)
@@ -948,7 +948,7 @@ namespace Cognex.DataMan.CogNamer.Server
             // here.
             if (packetInfo.Packet.Command == CommandType.Bootup || packetInfo.Packet.Command == CommandType.Hello)
             {
-                var connectionIpAddressRecord = (IPAddressRecord)packetInfo.Packet.FindRecord(RecordType.ConnectionIPAddress);
+                var connectionIpAddressRecord = (IPAddressRecord)packetInfo.Packet.FindRecord(RecordType.IPAddress);
                 if (connectionIpAddressRecord != null)
                 {
                     // A unicast announcement whose sender address differs from its advertised

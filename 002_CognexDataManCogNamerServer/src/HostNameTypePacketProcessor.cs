@@ -48,6 +48,11 @@ namespace Cognex.DataMan.CogNamer.Server
             get { return _targetHostName; }
         }
 
+        public string Description
+        {
+            get { return $"{_commandType} reply from host name {_targetHostName}"; }
+        }
+
         public int Timeout
         {
             get

@@ -49,6 +49,11 @@ namespace Cognex.DataMan.CogNamer.Server
             get { return _targetIPAddress; }
         }
 
+        public string Description
+        {
+            get { return $"{_commandType} reply from IP {_targetIPAddress}"; }
+        }
+
         public int Timeout
         {
             get

@@ -49,6 +49,11 @@ namespace Cognex.DataMan.CogNamer.Server
             get { return _targetDeviceMac; }
         }
 
+        public string Description
+        {
+            get { return $"{_commandType} reply from MAC {_targetDeviceMac}"; }
+        }
+
         public int Timeout
         {
             get

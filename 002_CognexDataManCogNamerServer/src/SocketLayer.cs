@@ -501,14 +501,25 @@ namespace Cognex.DataMan.CogNamer.Server
             SocketFlags socketFlags = SocketFlags.None;
 
             // Obtain packet information associated with the received packet:
-            IPPacketInformation ipPacketInformation;
+            IPAddress destinationAddress;
+            int interfaceIndex;
 
             /* ReceiveMessageFrom will block on the socket until some data arrives,
              * an error occurs on the socket (such as the socket being interrupted by
              * being closed) or unless there is a packet queued on the receiving socket
              * which will be returned while providing the additional information 
              * in the 'ipPacketInformation' parameter. */
-            bytesRead = socketToRead.ReceiveMessageFrom(buffer, 0, buffer.Length, ref socketFlags, ref remoteEP, out ipPacketInformation);
+            // Mono has no ReceiveMessageFrom; on Linux the packet information comes from recvmsg.
+            if (CogNamerEnvironment.RunningOnLinux)
+            {
+                bytesRead = NativeSocketMethods.ReceiveMessageFrom(socketToRead, buffer, ref remoteEP, out destinationAddress, out interfaceIndex);
+            }
+            else
+            {
+                bytesRead = socketToRead.ReceiveMessageFrom(buffer, 0, buffer.Length, ref socketFlags, ref remoteEP, out var ipPacketInformation);
+                destinationAddress = ipPacketInformation.Address;
+                interfaceIndex = ipPacketInformation.Interface;
+            }
 
             // A zero-length datagram is dropped. A packet read after Stop has cleared _running is
             // dropped too.
@@ -519,7 +530,7 @@ namespace Cognex.DataMan.CogNamer.Server
             }
 
             // Identify the interface on which we received the packet.
-            var interfaceOnWhichPacketArrived = _networkInterfaceManager.AvailableInterfaces.FirstOrDefault(p => p.Index == ipPacketInformation.Interface);
+            var interfaceOnWhichPacketArrived = _networkInterfaceManager.AvailableInterfaces.FirstOrDefault(p => p.Index == interfaceIndex);
 
             if (interfaceOnWhichPacketArrived == null)
             {
@@ -529,7 +540,7 @@ namespace Cognex.DataMan.CogNamer.Server
 
             // The addressing type is taken from the packet's destination address, not from the
             // sender's address.
-            var addressingType = GetAddressingType(ipPacketInformation.Address);
+            var addressingType = GetAddressingType(destinationAddress, interfaceOnWhichPacketArrived);
 
             ProcessIncomingData(buffer, bytesRead, addressingType, (IPEndPoint)remoteEP, interfaceOnWhichPacketArrived);
         }
@@ -881,22 +892,23 @@ namespace Cognex.DataMan.CogNamer.Server
         /// address to which the packet was delivered.
         /// </summary>
         /// <param name="targetIP">The target address to which the packet was delivered.</param>
+        /// <param name="sourceInterface">The interface on which the packet arrived.</param>
         /// <returns></returns>
-        private static AddressingType GetAddressingType(IPAddress targetIP)
+        private static AddressingType GetAddressingType(IPAddress targetIP, NetworkInterfaceInfo sourceInterface)
         {
-            if (targetIP.Equals(IPAddress.None))
+            // 255.255.255.255 reaches the whole link; the interface's subnet broadcast address only
+            // its logical subnet.
+            if (targetIP.Equals(IPAddress.Broadcast))
             {
-                return AddressingType.Unknown;
+                return AddressingType.PhysicalBroadcast;
             }
 
-            if (targetIP.GetAddressBytes().Any(p => p == 255))
+            if (targetIP.Equals(sourceInterface.GetSubnetBroadcastAddress()))
             {
-                return AddressingType.Broadcast;
+                return AddressingType.LogicalBroadcast;
             }
-            else
-            {
-                return AddressingType.Unicast;
-            }
+
+            return AddressingType.Unicast;
         }
 
         #endregion

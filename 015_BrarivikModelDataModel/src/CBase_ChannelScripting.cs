@@ -139,7 +139,7 @@ namespace Brarivik.Model.DataModel
                 if (this._SC.CheckAccess())
                 {
                     //Thread-conform, because Script is created within Thread
-                    DispatcherOperation dop = this._SC.Dispatcher.BeginInvoke(new System.Func<object>(() =>
+                    var dop = this._SC.Dispatcher.BeginInvoke(new System.Func<object>(() =>
                     {
                         try
                         {
@@ -192,7 +192,7 @@ namespace Brarivik.Model.DataModel
                         // failure of that hand-off is logged and not passed on.
                         _SyncContext.Send(_script =>
                                     {
-                                        DispatcherOperation syncDop = this._SC.Dispatcher.BeginInvoke(new System.Func<object>(() =>
+                                        var syncDop = this._SC.Dispatcher.BeginInvoke(new System.Func<object>(() =>
                                         {
                                             try
                                             {
@@ -265,7 +265,7 @@ namespace Brarivik.Model.DataModel
             if (this._SC.CheckAccess())
             {
                 //Thread-conform
-                DispatcherOperation dop = this._SC.Dispatcher.BeginInvoke(new System.Action(() =>
+                var dop = this._SC.Dispatcher.BeginInvoke(new System.Action(() =>
                 {
                     try
                     {
@@ -305,7 +305,7 @@ namespace Brarivik.Model.DataModel
                 {
                     _SyncContext.Send(_script =>
                     {
-                        DispatcherOperation syncDop = this._SC.Dispatcher.BeginInvoke(new System.Action(() =>
+                        var syncDop = this._SC.Dispatcher.BeginInvoke(new System.Action(() =>
                         {
                             try
                             {

@@ -31,6 +31,11 @@ namespace Brarivik.Model.DataModel
             }
         }
 
+        internal int Count
+        {
+            get { return _items.Count; }
+        }
+
         public string dep
         {
             get

@@ -899,6 +899,10 @@ namespace Brarivik.Model.DataModel
                 CheckDataModelDisposed();
                 return mValue;
             }
+            set
+            {
+                this.value = value;
+            }
         }
 
         #endregion
@@ -1056,6 +1060,16 @@ namespace Brarivik.Model.DataModel
             {
                 eParameterValueExt envelopeReturn = mValueExt;
                 return envelopeReturn;
+            }
+            set
+            {
+                eParameterValueExt oldValueExt = this.mValueExt;
+                this.mValueExt = value;
+                if (oldValueExt != this.mValueExt)
+                {
+                    this.OnParameterStateChangedEvent?.Invoke(this);
+                    this.mGroup?.CallbackParameter_OnParameterStateChanged(this);
+                }
             }
         }
 

@@ -1,3 +1,4 @@
+using System.Linq;
 using Microsoft.VisualBasic;
 using Microsoft.VisualBasic.CompilerServices;
 using System;
@@ -540,6 +541,11 @@ namespace Brarivik.Model.DataModel
         /// </summary>
         public string value
         {
+            get
+            {
+                CheckDataModelDisposed();
+                return FormatValue(mValue);
+            }
             set
             {
                 CheckDataModelDisposed();

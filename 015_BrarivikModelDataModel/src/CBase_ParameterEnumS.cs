@@ -866,6 +866,10 @@ namespace Brarivik.Model.DataModel
                 object mValue = this.mValue;
                 return mValue;
             }
+            set
+            {
+                this.value = value;
+            }
         }
 
         // fetch default value from default script and set it
@@ -924,6 +928,16 @@ namespace Brarivik.Model.DataModel
             {
                 eParameterValueExt mValueExt = this.mValueExt;
                 return mValueExt;
+            }
+            set
+            {
+                eParameterValueExt oldValueExt = this.mValueExt;
+                this.mValueExt = value;
+                if (oldValueExt != this.mValueExt)
+                {
+                    this.OnParameterStateChangedEvent?.Invoke(this);
+                    this.mGroup?.CallbackParameter_OnParameterStateChanged(this);
+                }
             }
         }
 

@@ -1080,6 +1080,10 @@ namespace Brarivik.Model.DataModel
 				this.CheckDataModelDisposed();
 				return this.mValue;
 			}
+			set
+			{
+				this.value = value;
+			}
 		}
 
 		/// <summary>
@@ -1121,13 +1125,13 @@ namespace Brarivik.Model.DataModel
 		private string FormatSeconds2Gui(int seconds)
 		{
 			// The hour count comes from integer division, so it is not wrapped at 24; Mid from
-			// position 3 drops the first two characters of the formatted day fraction.
-			return Conversions.ToString(seconds / 3600) + Strings.Mid(Strings.Format(seconds / 86400.0, "hh:mm:ss"), 3);
+			// position 3 drops the two hour digits of the formatted time of day.
+			return Conversions.ToString(seconds / 3600) + Strings.Mid(DateTime.FromOADate(seconds / 86400.0).ToString("HH:mm:ss"), 3);
 		}
 
 		private string FormatMinutes2Gui(long seconds)
 		{
-			return Conversions.ToString(seconds / 3600L) + Strings.Mid(Strings.Format(seconds / 86400.0, "hh:mm"), 3);
+			return Conversions.ToString(seconds / 3600L) + Strings.Mid(DateTime.FromOADate(seconds / 86400.0).ToString("HH:mm"), 3);
 		}
 
 		/// <summary>
@@ -1437,6 +1441,16 @@ namespace Brarivik.Model.DataModel
 			get
 			{
 				return this.mValueExt;
+			}
+			set
+			{
+				eParameterValueExt oldValueExt = this.mValueExt;
+				this.mValueExt = value;
+				if (oldValueExt != this.mValueExt)
+				{
+					this.OnParameterStateChangedEvent?.Invoke(this);
+					this.mGroup?.CallbackParameter_OnParameterStateChanged(this);
+				}
 			}
 		}
 

@@ -1071,6 +1071,10 @@ namespace Brarivik.Model.DataModel
                 object ret = mValue;
                 return ret;
             }
+            set
+            {
+                this.value = value;
+            }
         }
 
         private string ExImportPackedAscii(string sInput)

@@ -3,7 +3,6 @@ using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using Microsoft.VisualBasic;
 using Microsoft.VisualBasic.CompilerServices;
-using Brarivik.Common.Enums;
 using Log = Brarivik.Common.Logging;
 
 
@@ -111,7 +110,9 @@ namespace Brarivik.Model.DataModel
         {
             if (this.mEnvironment != null)
             {
-                return Conversions.ToString(this.mEnvironment[key]);
+                // An unknown key comes back as VariantType.Empty, which would read as "0".
+                object entry = this.mEnvironment[key];
+                return entry is VariantType variant && variant == VariantType.Empty ? "" : Conversions.ToString(entry);
             }
             else
             {

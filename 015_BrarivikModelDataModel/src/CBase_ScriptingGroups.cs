@@ -3,7 +3,6 @@ using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using Microsoft.VisualBasic;
 using Microsoft.VisualBasic.CompilerServices;
-using Brarivik.Common.Enums;
 using Brarivik.Model.DataModel.DaoWrapper;
 using Log = Brarivik.Common.Logging;
 

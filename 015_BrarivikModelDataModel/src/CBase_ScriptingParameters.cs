@@ -143,7 +143,7 @@ namespace Brarivik.Model.DataModel
 			}
 			catch (Exception ex)
 			{
-				log.Error(string.Format("{0}: Could not find script with Id '{1}' for group with Id '{2}'!", id, id, grp.id));
+				log.Error(string.Format("{0}: Could not find script with Id '{1}' for group with Id '{2}'!", id, id, grp.get_id()));
 				return string.Empty;
 			}
 		}

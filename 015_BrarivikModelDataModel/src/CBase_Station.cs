@@ -13,7 +13,7 @@ namespace Brarivik.Model.DataModel
     /// </summary>
     [ClassInterface(ClassInterfaceType.AutoDual)]
     [ComVisible(true)]
-    public class CBase_Station: IBase_GuiStation, IBase_SpecStation, IDisposable
+    public partial class CBase_Station: IBase_GuiStation, IBase_SpecStation, IDisposable
     {
         private IndexedDictionary<IBase_SpecModule> mSpecModules;
 

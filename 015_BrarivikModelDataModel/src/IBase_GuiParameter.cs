@@ -1,4 +1,5 @@
 using System.Runtime.InteropServices;
+using Brarivik.Model.DataModel.DaoWrapper;
 
 namespace Brarivik.Model.DataModel
 {
@@ -107,5 +108,23 @@ namespace Brarivik.Model.DataModel
         {
             get;
         }
+
+        string name { get; }
+
+        string unit { get; }
+
+        bool modified { get; }
+
+        bool unknown { get; }
+
+        IndexedDictionary<string> editValues { get; }
+
+        eEditType editType { get; }
+
+        bool editable { get; }
+
+        IBase_SpecParameter Spec { get; }
+
+        bool trendVariable { get; }
     }
 }

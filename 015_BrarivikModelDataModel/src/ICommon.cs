@@ -18,7 +18,7 @@ namespace Brarivik.Model.DataModel
         private string _Password;
         private int _AccessLevel;
 
-        public int Level
+        public int cv
         {
             get
             {
@@ -63,7 +63,7 @@ namespace Brarivik.Model.DataModel
         }
 
         /// <summary>
-        /// Equality uses only Level. Name and password are ignored, and only objects of exactly
+        /// Equality uses only cv. Name and password are ignored, and only objects of exactly
         /// AccessLevel can match, never subclasses.
         /// </summary>
         public override bool Equals(object obj)
@@ -72,7 +72,7 @@ namespace Brarivik.Model.DataModel
             {
                 return false;
             }
-            else if (ReferenceEquals(obj.GetType(), typeof(AccessLevel)) && ((AccessLevel)obj).Level == Level)
+            else if (ReferenceEquals(obj.GetType(), typeof(AccessLevel)) && ((AccessLevel)obj).cv == cv)
             {
                 return true;
             }

@@ -17,7 +17,7 @@ namespace Brarivik.Model.DataModel
     /// Helpers on the Visual Basic runtime: Mid, Left and Right positions are 1-based, and Hex
     /// gives upper-case digits without leading zeros.
     /// </summary>
-    internal static class ModelHelper
+    internal static partial class ModelHelper
     {
         private static readonly ILog log = LogManager.GetLogger(typeof(ModelHelper));
         private static IndexedDictionary<object> mRecordsetCache;

@@ -11,7 +11,7 @@ namespace Brarivik.Model.DataModel
     /// <summary>
     /// Registry and checksum helpers; the registry constants carry the Windows API values.
     /// </summary>
-    internal static class TempFileCopy
+    internal static partial class TempFileCopy
     {
         private static readonly ILog log = LogManager.GetLogger(typeof(TempFileCopy));
 

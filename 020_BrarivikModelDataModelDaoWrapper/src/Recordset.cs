@@ -52,8 +52,8 @@ namespace Brarivik.Model.DataModel.DaoWrapper
                 try
                 {
                     // MoveFirst re-runs the command and has already read the first row, so the
-                    // loop counts from the second row on.
-                    if (MoveFirst()) result++; // If the cursor is not empty fetch 1st rec ...
+                    // loop counts from the second row on; an empty result counts 0.
+                    if (MoveFirst() && !_eof) result++; // If the cursor is not empty fetch 1st rec ...
                     while (_reader.Read()) result++; // Scan thru the rest ...
 
                     // The query is re-run so the cursor ends back on the first record. Any earlier
@@ -92,6 +92,11 @@ namespace Brarivik.Model.DataModel.DaoWrapper
         public object this[int idx] { get { return _fields[idx]; } }
 
         public IndexedDictionary<object> Fields { get { return _fields; } }
+
+        /// <summary>
+        /// Field value of the current record by name (DAO's rs.Fields("name")).
+        /// </summary>
+        public object get_Fields(string key) { return _fields[key]; }
 
         /// <summary>
         /// Returns an existing Connection object that represents the source 

@@ -14,6 +14,12 @@ namespace Brarivik.Model.DataModel
 
         string id { get; }
 
+        eParameterConfigState configState { get; set; }
+
+        CBase_ParamDependency dependencies { get; }
+
+        int DBindex { get; }
+
         void Unload();
         /// <summary>
         /// Returns object rather than bool, so callers must not assume a boolean result.

@@ -14,7 +14,25 @@ namespace Brarivik.Model.DataModel
         /// <summary>
         /// Unlike the GUI value string, realvalue is untyped.
         /// </summary>
+        string id { get; }
+
+        IBase_SpecGroup group { get; }
+
+        eParameterKind kind { get; }
+
+        IBase_GuiParameter Gui { get; }
+
+        object value { get; set; }
+
         object realvalue { get; set; }
+
+        string realvalueForStorage { get; set; }
+
+        bool scriptAccess { get; }
+
+        bool valid { get; }
+
+        object tag { get; set; }
 
         eParameterDirection direction { get; }
 

@@ -96,7 +96,15 @@ namespace Brarivik.Model.DataModel
         /// <summary> Der Parameter ist nicht verfügbar – entweder deaktiviert oder nicht konsistent (durch Constraints) </summary>
         eParameterDisabled = 1,
         /// <summary> Der Parameter ist nicht gültig, die Konfigurationsdaten sind nicht konsistent</summary>
-        eParameterInvalid = 2
+        eParameterInvalid = 2,
+
+        // Names the DTM and UI parts use for these states.
+        SET = eParameterValid,
+        readOnly = eParameterDisabled,
+        READ_ONLY = eParameterDisabled,
+        parameterRemove = eParameterInvalid,
+        Unknown = 3,
+        ConfigFromDevice = 4
     }
     /// <summary>
     /// Übertragungsart des Paramters ins Gerät.
@@ -144,7 +152,24 @@ namespace Brarivik.Model.DataModel
         /// <summary> Parameter aus Device IdentData </summary>
         eParamKindDeviceIdent = 1024,
         /// <summary>± alle Parameter </summary>
-        eParamKindAllKinds = 0xffff  /* bit 0-15 */
+        eParamKindAllKinds = 0xffff,  /* bit 0-15 */
+
+        // Names the DTM and UI parts use for the same kinds (their own numbering is not known;
+        // they map onto the bits above).
+        pmkNone = 0,
+        All = eParamKindAllKinds,
+        all = eParamKindAllKinds,
+        eParmAll = eParamKindAllKinds,
+        Default = eParamKindAllKinds,
+        Tool_Paras = eParamKindDtmParam,
+        Tool_Paras_x_Const_Konf = eParamKindDeviceParam,
+        DeviceParam = eParamKindDeviceParam,
+        operative = eParamKindDeviceParam,
+        tuning = eParamKindCalibration,
+        dynamic = eParamKindProcessData,
+        input = eParamKindDiagnosis,
+        Ident_Experts = eParamKindDeviceIdent,
+        deviceinfo = eParamKindDeviceIdent
     };
     /// <summary>
     /// Muss der Wert des Parameters als extra Wert behandelt werden?

@@ -16,7 +16,7 @@ namespace Brarivik.Model.DataModel
     [System.Runtime.InteropServices.ClassInterfaceAttribute(System.Runtime.InteropServices.ClassInterfaceType.AutoDual)]
     [System.Runtime.InteropServices.ComVisibleAttribute(true)]
     [StandardModule()]
-    public sealed class extensions
+    public static class extensions
     {
         private readonly static log4net.ILog log = log4net.LogManager.GetLogger(typeof(extensions));
 
@@ -24,13 +24,13 @@ namespace Brarivik.Model.DataModel
         /// Marks every readable parameter of the block in all channels as unknown, so its value has
         /// to be read again.
         /// </summary>
-        public static void SetReadableValuesUnknown(IBase_GuiModule modul, eParameterKind kind, string block)
+        public static void SetReadableValuesUnknown(this IBase_GuiModule modul, eParameterKind kind, string block)
         {
             object ParameterList = GetReadableParameters(modul, kind, block);
             foreach (var para in ((IndexedDictionary<IBase_SpecParameter>)ParameterList))
                 ((IBase_GuiParameter)para).SetUnknown();
         }
-        public static void SetReadableValuesUnknown(IBase_GuiChannel ch, eParameterKind kind, string block)
+        public static void SetReadableValuesUnknown(this IBase_GuiChannel ch, eParameterKind kind, string block)
         {
             object ParameterList = GetReadableParameters(ch, kind, block);
             foreach (var para in ((IndexedDictionary<IBase_SpecParameter>)ParameterList))
@@ -40,7 +40,7 @@ namespace Brarivik.Model.DataModel
         /// <summary>
         /// A user level of 99 admits every parameter whose expertOnly level is 99 or lower.
         /// </summary>
-        public static IndexedDictionary<IBase_SpecParameter> GetReadableParameters(IBase_GuiChannel ch, eParameterKind kind, string block, int userLevel = 99)
+        public static IndexedDictionary<IBase_SpecParameter> GetReadableParameters(this IBase_GuiChannel ch, eParameterKind kind, string block, int userLevel = 99)
         {
             IndexedDictionary<IBase_SpecParameter> GetReadableParametersRet = default;
 
@@ -78,7 +78,7 @@ namespace Brarivik.Model.DataModel
             return GetReadableParametersRet;
         }
 
-        public static IndexedDictionary<IBase_SpecParameter> GetWriteableParameters(IBase_GuiChannel ch, eParameterKind kind, string block, bool bOnlyChanged, int userLevel = 99)
+        public static IndexedDictionary<IBase_SpecParameter> GetWriteableParameters(this IBase_GuiChannel ch, eParameterKind kind, string block, bool bOnlyChanged, int userLevel = 99)
         {
             IndexedDictionary<IBase_SpecParameter> GetWriteableParametersRet = default;
 
@@ -124,7 +124,7 @@ namespace Brarivik.Model.DataModel
         /// Unlike the channel overload, this one does not require a valid config state. Passing
         /// readDisabledPara = false drops only disabled parameters.
         /// </summary>
-        public static IndexedDictionary<IBase_SpecParameter> GetReadableParameters(IBase_GuiModule modul, eParameterKind kind, string block, int userLevel = 99, bool readDisabledPara = true)
+        public static IndexedDictionary<IBase_SpecParameter> GetReadableParameters(this IBase_GuiModule modul, eParameterKind kind, string block, int userLevel = 99, bool readDisabledPara = true)
         {
             IndexedDictionary<IBase_SpecParameter> GetReadableParametersRet = default;
 
@@ -165,7 +165,7 @@ namespace Brarivik.Model.DataModel
             return GetReadableParametersRet;
         }
 
-        public static IndexedDictionary<IBase_SpecParameter> GetWriteableParameters(IBase_GuiModule modul, eParameterKind kind, string block, bool bOnlyChanged, int userLevel = 99)
+        public static IndexedDictionary<IBase_SpecParameter> GetWriteableParameters(this IBase_GuiModule modul, eParameterKind kind, string block, bool bOnlyChanged, int userLevel = 99)
         {
             IndexedDictionary<IBase_SpecParameter> GetWriteableParametersRet = default;
 
@@ -208,7 +208,7 @@ namespace Brarivik.Model.DataModel
             return GetWriteableParametersRet;
         }
 
-        public static string GetGroupPath(IBase_SpecParameter p)
+        public static string GetGroupPath(this IBase_SpecParameter p)
         {
             object GetGroupPathRet = default;
 
@@ -221,7 +221,7 @@ namespace Brarivik.Model.DataModel
             return Conversions.ToString(GetGroupPathRet);
         }
 
-        public static string GetChannelPath(IBase_SpecParameter p)
+        public static string GetChannelPath(this IBase_SpecParameter p)
         {
             object GetChannelPathRet = default;
 
@@ -232,7 +232,7 @@ namespace Brarivik.Model.DataModel
             return Conversions.ToString(GetChannelPathRet);
         }
 
-        public static string GetFullPath(IBase_SpecParameter p)
+        public static string GetFullPath(this IBase_SpecParameter p)
         {
             object GetFullPathRet = default;
 
@@ -245,7 +245,7 @@ namespace Brarivik.Model.DataModel
             return Conversions.ToString(GetFullPathRet);
         }
 
-        public static string GetFullPath(IBase_SpecGroup g)
+        public static string GetFullPath(this IBase_SpecGroup g)
         {
             object GetFullPathRet = default;
 
@@ -256,7 +256,7 @@ namespace Brarivik.Model.DataModel
             return Conversions.ToString(GetFullPathRet);
         }
 
-        public static string GetFullPath(IBase_SpecChannel c)
+        public static string GetFullPath(this IBase_SpecChannel c)
         {
             object GetFullPathRet = default;
 
@@ -271,7 +271,7 @@ namespace Brarivik.Model.DataModel
         /// <summary>
         /// Collects parameters from every spec channel in channel order. A null module throws.
         /// </summary>
-        public static List<IBase_SpecParameter> GetParameters(CBase_Module modul, string block, int UserAccessLevel, eParameterKind allowedKinds = eParameterKind.eParamKindAllKinds)
+        public static List<IBase_SpecParameter> GetParameters(this CBase_Module modul, string block, int UserAccessLevel, eParameterKind allowedKinds = eParameterKind.eParamKindAllKinds)
         {
             if (modul == null)
             {
@@ -288,7 +288,7 @@ namespace Brarivik.Model.DataModel
             return lstPara;
         }
 
-        public static List<IBase_SpecParameter> GetParameters(IBase_SpecChannel channel, string block, int UserAccessLevel, eParameterKind allowedKinds = eParameterKind.eParamKindAllKinds)
+        public static List<IBase_SpecParameter> GetParameters(this IBase_SpecChannel channel, string block = "ALL", int UserAccessLevel = int.MaxValue, eParameterKind allowedKinds = eParameterKind.eParamKindAllKinds)
         {
             if (channel == null)
             {
@@ -312,7 +312,7 @@ namespace Brarivik.Model.DataModel
             return lstPara;
         }
 
-        public static List<IBase_SpecParameter> GetParameters(IBase_SpecGroup group, string block, int UserAccessLevel, eParameterKind allowedKinds = eParameterKind.eParamKindAllKinds)
+        public static List<IBase_SpecParameter> GetParameters(this IBase_SpecGroup group, string block = "ALL", int UserAccessLevel = int.MaxValue, eParameterKind allowedKinds = eParameterKind.eParamKindAllKinds)
         {
             if (group == null)
             {
@@ -347,7 +347,7 @@ namespace Brarivik.Model.DataModel
             return lstPara;
         }
 
-        public static bool GetDependParameters(IBase_GuiModule modul, IndexedDictionary<string> variableList, IndexedDictionary<IBase_SpecParameter> dependParameters, IndexedDictionary<IBase_SpecParameter> dependVars)
+        public static bool GetDependParameters(this IBase_GuiModule modul, IndexedDictionary<string> variableList, IndexedDictionary<IBase_SpecParameter> dependParameters, IndexedDictionary<IBase_SpecParameter> dependVars)
         {
             bool GetDependParametersRet = default;
 

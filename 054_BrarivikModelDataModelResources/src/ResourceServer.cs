@@ -336,7 +336,7 @@ namespace Brarivik.Model.DataModel.Resources {
                         return null;
                     }
                     //Create image
-                    var german = new Bitmap(Path.GetDirectoryName(_databasePath) + image.TextGerman);
+                    var german = new Bitmap(Path.Combine(Path.GetDirectoryName(_databasePath), image.TextGerman));
                     //For future uses remember the image
                     //English not exists, it's save to store it in the machine language cach. This makes the methode faster for future usage.
                     _cachedImages.Add(id, german);
@@ -344,7 +344,7 @@ namespace Brarivik.Model.DataModel.Resources {
                     return german;
                 }
                 //Create image
-                var english = new Bitmap(Path.GetDirectoryName(_databasePath) + image.TextEnglish);
+                var english = new Bitmap(Path.Combine(Path.GetDirectoryName(_databasePath), image.TextEnglish));
                 //For future uses remember the image
                 _cachedImages.Add(id, english);
                 //Return the image
@@ -360,7 +360,7 @@ namespace Brarivik.Model.DataModel.Resources {
                 return null;
             }
             //Create image
-            var bitmap = new Bitmap(Path.GetDirectoryName(_databasePath) + image.TextGerman);
+            var bitmap = new Bitmap(Path.Combine(Path.GetDirectoryName(_databasePath), image.TextGerman));
             //For future uses remember the image
             _cachedImages.Add(id, bitmap);
             //Return the image

@@ -192,7 +192,7 @@ namespace Brarivik.Protocols.Mtxp.Excom
                     await WriteSlotIndexAsync(inSlot, 108 +port, new byte[] { }, 0);
                     await Task.Delay(100);
                     ret = await MtxpConnector.DoServiceAsync(MtxpServiceId.ExcomGetStreamData,
-                        new[] { slot, (byte)(port & 0x00FF), (byte)(port / 255) });
+                        new[] { slot, (byte)(port & 0x00FF), (byte)(port / 256) });
                     // The idle wait ends on a ready status, or when byte 4 is anything other than
                     // 242. All exceptions in this phase are ignored and the loop keeps polling.
                     if (((((int)ret[0] + ((int)ret[1]*256)) != 8191)))
@@ -215,7 +215,7 @@ namespace Brarivik.Protocols.Mtxp.Excom
                     await WriteSlotIndexAsync(inSlot, 108 + port, hartRawBytes, 0);
                     await Task.Delay(minTime);
                     ret = await MtxpConnector.DoServiceAsync(MtxpServiceId.ExcomGetStreamData,
-                        new[] { slot, (byte)(port & 0x00FF), (byte)(port / 255) });//ExcomGetStreamData
+                        new[] { slot, (byte)(port & 0x00FF), (byte)(port / 256) });//ExcomGetStreamData
                     break;
                 }
                 catch (BrarivikException tex)
@@ -238,7 +238,7 @@ namespace Brarivik.Protocols.Mtxp.Excom
                     await WriteSlotIndexAsync(inSlot, 108 +port, new byte[] {  }, 0);
                     await Task.Delay(100);
                     ret = await MtxpConnector.DoServiceAsync(MtxpServiceId.ExcomGetStreamData,
-                        new[] { slot, (byte)(port & 0x00FF), (byte)(port / 255) });
+                        new[] { slot, (byte)(port & 0x00FF), (byte)(port / 256) });
                     if (((((int)ret[0] + ((int)ret[1] * 256)) != 8191)))//Valid
                         return (ret).Skip(2).ToArray();
                     // Any byte 4 other than 242 stops polling and falls through to the HART error.
@@ -276,7 +276,7 @@ namespace Brarivik.Protocols.Mtxp.Excom
                     WriteSlotIndex(inSlot, 108 + port, new byte[] { }, 0);
                     Thread.Sleep(100);
                     ret = MtxpConnector.DoService(MtxpServiceId.ExcomGetStreamData,
-                        new[] { slot, (byte)(port & 0x00FF), (byte)(port / 255) });
+                        new[] { slot, (byte)(port & 0x00FF), (byte)(port / 256) });
                     if (((((int)ret[0] + ((int)ret[1] * 256)) != 8191)))
                         break;
                     if (ret[4] != 242)
@@ -297,7 +297,7 @@ namespace Brarivik.Protocols.Mtxp.Excom
                     WriteSlotIndex(inSlot, 108 + port, hartRawBytes, 0);
                     Thread.Sleep(minTime);
                     ret = MtxpConnector.DoService(MtxpServiceId.ExcomGetStreamData,
-                        new[] { slot, (byte)(port & 0x00FF), (byte)(port / 255) });
+                        new[] { slot, (byte)(port & 0x00FF), (byte)(port / 256) });
                     break;//We got it
                 }
                 catch (BrarivikException tex)
@@ -322,7 +322,7 @@ namespace Brarivik.Protocols.Mtxp.Excom
                     WriteSlotIndex(inSlot, 108 + port, new byte[]{  }, 0);
                     Thread.Sleep(100);
                     ret = MtxpConnector.DoService(MtxpServiceId.ExcomGetStreamData,
-                        new[] { slot, (byte)(port & 0x00FF), (byte)(port / 255) });
+                        new[] { slot, (byte)(port & 0x00FF), (byte)(port / 256) });
                     if (((((int)ret[0] + ((int)ret[1] * 256)) != 8191)))//Valid
                         return (ret).Skip(2).ToArray();
                     if (ret[4] !=242)

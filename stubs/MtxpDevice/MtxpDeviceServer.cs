@@ -24,7 +24,7 @@ namespace MtxpDevice
         }
     }
 
-    public class MtxpDeviceServer : IDisposable
+    public partial class MtxpDeviceServer : IDisposable
     {
         public MtxpDeviceState State { get; }
 
@@ -68,11 +68,13 @@ namespace MtxpDevice
             Add(MtxpServiceId.GetGwMacAddress, d => s.Mac.Reverse().ToArray());
             Add(MtxpServiceId.EnterPrivilegedMode, EnterPrivilegedMode);
             Add(MtxpServiceId.GetPrivilegedName, d => Padded(s.PrivilegedName, 32));
-            Add(MtxpServiceId.DownloadImageStart, d => { s.ImageLength = BitConverter.ToUInt32(d, 0); s.ImageBuffer.Clear(); return new byte[0]; });
+            Add(MtxpServiceId.DownloadImageStart, d => { s.ImageLength = BitConverter.ToUInt32(d, 0); s.ImageAddress = d.Length >= 8 ? BitConverter.ToInt32(d, 4) : -1; s.ImageBuffer.Clear(); s.FlashProgress = 0; return new byte[0]; });
             Add(MtxpServiceId.DownloadImage, d => { s.ImageBuffer.AddRange(d); return new byte[0]; });
             Add(MtxpServiceId.DownloadImageEnd, d => ImageEnd());
             Add(MtxpServiceId.SrvObjGet, ObjGet);
             Add(MtxpServiceId.SrvObjSet, ObjSet);
+            AddDownloadServices();
+            AddExcomServices();
         }
 
         void Add(MtxpServiceId id, Func<byte[], byte[]> handler)
@@ -102,6 +104,7 @@ namespace MtxpDevice
         byte[] Reset()
         {
             State.ResetCount++;
+            State.InBootloader = false;
             State.PrivilegedName = "";
             State.LoginResult = 0;
             State.StartTime = DateTime.Now;
@@ -155,6 +158,8 @@ namespace MtxpDevice
                 return new[] { string.IsNullOrEmpty(State.Password) ? (byte)1 : State.LoginResult };
             if (uid == ArgeeUserLevelObject)
                 return new[] { State.ArgeeUserLevel };
+            if (uid == DebusTunnelObject || uid == DebusDataObject)
+                return DebusGet(uid, instance);
             return State.GetObject(uid, instance) ?? throw new MtxpExecException($"object 0x{uid:X6}/{instance} unknown");
         }
 
@@ -169,6 +174,10 @@ namespace MtxpDevice
                 // Empty value logs out; otherwise 1 = unlocked, 0xFF = authorization denied.
                 var password = Encoding.ASCII.GetString(value);
                 State.LoginResult = value.Length == 0 ? (byte)0 : password == State.Password ? (byte)1 : (byte)0xFF;
+            }
+            else if (uid == DebusTunnelObject || uid == DebusDataObject)
+            {
+                DebusSet(uid, instance, value);
             }
             else if (uid == ArgeeUserLevelObject)
             {
@@ -231,6 +240,9 @@ namespace MtxpDevice
                     var reply = Process(header.Concat(rest).ToArray());
                     output.Write(reply, 0, reply.Length);
                     output.Flush();
+                    // A started hex loader takes this connection over until its end-of-file record.
+                    if (BitConverter.ToUInt16(reply, 1) == ((ushort)MtxpServiceId.HEX_LOADER_START_FW_DOWNLOAD | 0x4000))
+                        ServeHexLoader(input, output);
                 }
             }
             catch (IOException)

@@ -41,6 +41,24 @@ namespace MtxpDevice
         public byte[] Image = new byte[0];
         public uint ImageLength;
         public List<byte> ImageBuffer = new List<byte>();
+        /// <summary>Memory address of the last image (-1: none given); ARGEE programs go to 0x40000.</summary>
+        public int ImageAddress = -1;
+        /// <summary>Flashing progress in percent after an image; each status read moves it on.</summary>
+        public byte FlashProgress;
+        public bool InBootloader;
+
+        /// <summary>Bytes written by the hex loader, by absolute address.</summary>
+        public SortedDictionary<uint, byte> HexMemory = new SortedDictionary<uint, byte>();
+        public int HexRecordCount;
+        /// <summary>DeBus readers behind the MTXP tunnel, by channel; open tunnels; answers waiting to be fetched.</summary>
+        public Dictionary<ushort, DeBusReader.Reader> DebusReaders = new Dictionary<ushort, DeBusReader.Reader>();
+        public HashSet<ushort> DebusTunnels = new HashSet<ushort>();
+        public Dictionary<ushort, List<byte>> DebusOutput = new Dictionary<ushort, List<byte>>();
+
+        /// <summary>Excom records by (slot on the wire, index).</summary>
+        public Dictionary<Tuple<byte, ushort>, byte[]> ExcomRecords = new Dictionary<Tuple<byte, ushort>, byte[]>();
+        /// <summary>HART field devices by (slot on the wire, port).</summary>
+        public Dictionary<Tuple<byte, int>, HartDevice> HartDevices = new Dictionary<Tuple<byte, int>, HartDevice>();
 
         /// <summary>GOM objects by uid and instance.</summary>
         public Dictionary<Tuple<uint, ushort>, byte[]> Objects = new Dictionary<Tuple<uint, ushort>, byte[]>();

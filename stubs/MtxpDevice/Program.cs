@@ -11,7 +11,7 @@ namespace MtxpDevice
         /// <summary>
         /// MtxpDevice.exe [--address 127.0.0.1] [--port 58554] [--serial /path/to/pty]
         ///                [--mqtt host:port --group G --secret S --server ID]
-        ///                [--gateway-id N] [--name NAME] [--password PW]
+        ///                [--gateway-id N] [--name NAME] [--password PW] [--http http://ADDRESS:80/]
         /// </summary>
         public static int Main(string[] args)
         {
@@ -33,6 +33,11 @@ namespace MtxpDevice
                 var address = IPAddress.Parse(options.TryGetValue("address", out var a) ? a : "127.0.0.1");
                 var port = server.ListenTcp(address, int.Parse(options.TryGetValue("port", out var p) ? p : "58554"));
                 Console.WriteLine($"MTXP device listening on {address}:{port}");
+            }
+            if (options.TryGetValue("http", out var http))
+            {
+                server.ServeHttp(http);
+                Console.WriteLine($"MTXP device web services on {http}");
             }
             if (options.TryGetValue("serial", out var serial))
             {

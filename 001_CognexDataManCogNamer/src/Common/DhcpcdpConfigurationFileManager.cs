@@ -16,13 +16,13 @@ namespace Cognex.DataMan.CogNamer.Common
         /// <summary>
         /// Gets or sets the configuration file for network interfaces
         /// </summary>
-        private const string _interfacesFileName = "/etc/dhcpcd.conf";
+        private readonly string _interfacesFileName = CogNamerEnvironment.SystemRoot + "/etc/dhcpcd.conf";
 
         /// <summary>
         /// Gets or sets the temporary file (swap file) for the
         /// configuration file for network interfaces
         /// </summary>
-        private const string _interfacesTempFileName = "/etc/dhcpcd.conf.tmp";
+        private readonly string _interfacesTempFileName = CogNamerEnvironment.SystemRoot + "/etc/dhcpcd.conf.tmp";
 
         /// <summary>
         /// Logger
@@ -116,7 +116,7 @@ namespace Cognex.DataMan.CogNamer.Common
             {
                 // Write failures are logged and not thrown, so the caller cannot tell that the
                 // save failed.
-                _logger.Error($"Save", $"Error saving {_interfacesFileName}: " + ex.Message);
+                _logger.Error($"Save: Error saving {_interfacesFileName}: " + ex.Message);
             }
         }
 
@@ -133,7 +133,7 @@ namespace Cognex.DataMan.CogNamer.Common
         {
             List<NetworkInterfaceDefinition> parsedInterfaces = new List<NetworkInterfaceDefinition>();
 
-            _logger.Debug("GetInterfaces: Parsing /etc/dhcpcd.conf...");
+            _logger.Debug($"GetInterfaces: Parsing {_interfacesFileName}...");
 
             string line;
             using (StreamReader f = new StreamReader(_interfacesFileName))

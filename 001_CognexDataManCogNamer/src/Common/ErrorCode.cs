@@ -14,6 +14,11 @@ namespace Cognex.DataMan.CogNamer.Common
 		MissingInputData = 6,
 		InvalidInputData = 7,
 		CommandOnlySupportedAtBootup = 8,
-		NonExistantRecord = 9
+		NonExistantRecord = 9,
+
+		/// <summary>
+		/// Never sent: marks the placeholder returned when a request got no reply.
+		/// </summary>
+		NoResponse = -1
 	}
 }

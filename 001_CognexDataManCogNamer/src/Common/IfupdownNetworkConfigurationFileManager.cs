@@ -17,13 +17,13 @@ namespace Cognex.DataMan.CogNamer.Common
         /// <summary>
         /// Gets or sets the configuration file for network interfaces
         /// </summary>
-        private const string _interfacesFileName = "/etc/network/interfaces";
+        private readonly string _interfacesFileName = CogNamerEnvironment.SystemRoot + "/etc/network/interfaces";
 
         /// <summary>
         /// Gets or sets the temporary file (swap file) for the
         /// configuration file for network interfaces
         /// </summary>
-        private const string _interfacesTempFileName = "/etc/network/interfaces.tmp";
+        private readonly string _interfacesTempFileName = CogNamerEnvironment.SystemRoot + "/etc/network/interfaces.tmp";
 
         /// <summary>
         /// Logger
@@ -103,7 +103,7 @@ namespace Cognex.DataMan.CogNamer.Common
                 content.AppendLine();
             }
 
-            _logger.Debug($"{nameof(Save)}", $"Writing {_interfacesFileName} to disk");
+            _logger.Debug($"Save: Writing {_interfacesFileName} to disk");
             try
             {
                 lock (this)
@@ -117,7 +117,7 @@ namespace Cognex.DataMan.CogNamer.Common
             catch (Exception ex)
             {
                 // Write failures are only logged and are not thrown to the caller.
-                _logger.Error(nameof(Save), $"Error saving {_interfacesFileName}: " + ex.Message);
+                _logger.Error($"Save: Error saving {_interfacesFileName}: " + ex.Message);
             }
         }
 
@@ -155,7 +155,7 @@ namespace Cognex.DataMan.CogNamer.Common
         {
             List<NetworkInterfaceDefinition> parsedInterfaces = new List<NetworkInterfaceDefinition>();
 
-            _logger.Debug(nameof(GetInterfaces), "Parsing /etc/network/interfaces...");
+            _logger.Debug("GetInterfaces: Parsing /etc/network/interfaces...");
 
             using (StreamReader f = new StreamReader(_interfacesFileName))
             {
@@ -174,7 +174,7 @@ namespace Cognex.DataMan.CogNamer.Common
                 }
             }
 
-            _logger.Debug(nameof(GetInterfaces), $"Parsed {parsedInterfaces.Count} sections from {_interfacesFileName}.");
+            _logger.Debug($"GetInterfaces: Parsed {parsedInterfaces.Count} sections from {_interfacesFileName}.");
             return parsedInterfaces;
         }
 
@@ -225,7 +225,7 @@ namespace Cognex.DataMan.CogNamer.Common
                 line = reader.ReadLine();
             }
 
-            _logger.Debug(nameof(ParseDhcpInterfaceSection), $"Successfully parsed DHCP section for {ifaceName}.");
+            _logger.Debug($"ParseDhcpInterfaceSection: Successfully parsed DHCP section for {ifaceName}.");
             return new NetworkInterfaceDefinition()
             {
                 Name = ifaceName,
@@ -270,7 +270,7 @@ namespace Cognex.DataMan.CogNamer.Common
                     // letting one value win.
                     if (settings.Any(p => p.Key == key))
                     {
-                        _logger.Error(nameof(ParseStaticInterfaceSection), "Duplicate key under section " + ifaceName + " (" + key + ")! Skipping section.");
+                        _logger.Error("ParseStaticInterfaceSection: Duplicate key under section " + ifaceName + " (" + key + ")! Skipping section.");
                         return null;
                     }
 
@@ -280,19 +280,19 @@ namespace Cognex.DataMan.CogNamer.Common
 
             if (!settings.Any(p => p.Key == "address") || !settings.Any(p => p.Key == "netmask"))
             {
-                _logger.Error(nameof(ParseStaticInterfaceSection), "Mandatory setting (address, netmask) were not provided for " + ifaceName + " (" + ifaceName + ")! Skipping section.");
+                _logger.Error("ParseStaticInterfaceSection: Mandatory setting (address, netmask) were not provided for " + ifaceName + " (" + ifaceName + ")! Skipping section.");
                 return null;
             }
 
             if (!IPAddress.TryParse(settings["address"], out IPAddress ipAddress))
             {
-                _logger.Error(nameof(ParseStaticInterfaceSection), "Mandatory setting 'address' for " + ifaceName + " is not parsable (" + settings["address"] + ")! Skipping section.");
+                _logger.Error("ParseStaticInterfaceSection: Mandatory setting 'address' for " + ifaceName + " is not parsable (" + settings["address"] + ")! Skipping section.");
                 return null;
             }
 
             if (!IPAddress.TryParse(settings["netmask"], out IPAddress subnetMask))
             {
-                _logger.Error(nameof(ParseStaticInterfaceSection), "Mandatory setting 'netmask' for " + ifaceName + " is not parsable (" + settings["netmask"] + ")! Skipping section.");
+                _logger.Error("ParseStaticInterfaceSection: Mandatory setting 'netmask' for " + ifaceName + " is not parsable (" + settings["netmask"] + ")! Skipping section.");
                 return null;
             }
 
@@ -301,11 +301,11 @@ namespace Cognex.DataMan.CogNamer.Common
             if (settings.Any(p => p.Key == "gateway") &&
                 !IPAddress.TryParse(settings["gateway"], out gateway))
             {
-                _logger.Error(nameof(ParseStaticInterfaceSection), "Optional setting 'gateway' for " + ifaceName + " is not parsable (" + settings["gateway"] + ")! Skipping section.");
+                _logger.Error("ParseStaticInterfaceSection: Optional setting 'gateway' for " + ifaceName + " is not parsable (" + settings["gateway"] + ")! Skipping section.");
                 return null;
             }
 
-            _logger.Debug(nameof(ParseStaticInterfaceSection), $"Successfully parsed STATIC section for {ifaceName} ({ipAddress}; {subnetMask}; {gateway}).");
+            _logger.Debug($"ParseStaticInterfaceSection: Successfully parsed STATIC section for {ifaceName} ({ipAddress}; {subnetMask}; {gateway}).");
             return new NetworkInterfaceDefinition()
             {
                 Name = ifaceName,

@@ -18,7 +18,7 @@ namespace Cognex.DataMan.CogNamer.Common
         /// <summary>
         /// Gets or sets the configuration file for network interfaces
         /// </summary>
-        private const string _interfacesFileName = "/etc/netplan/01-netcfg.yaml";
+        private readonly string _interfacesFileName = CogNamerEnvironment.SystemRoot + "/etc/netplan/01-netcfg.yaml";
 
         /// <summary>
         /// Gets the collection of interface definitions for this instance of the constructor
@@ -98,7 +98,7 @@ namespace Cognex.DataMan.CogNamer.Common
                 }
             }
 
-            _logger.Debug($"{nameof(Save)}", $"Writing {_interfacesFileName} to disk");
+            _logger.Debug($"Save: Writing {_interfacesFileName} to disk");
             try
             {
                 lock (this)
@@ -110,7 +110,7 @@ namespace Cognex.DataMan.CogNamer.Common
             }
             catch (Exception ex)
             {
-                _logger.Error($"{nameof(Save)}", $"Error saving {_interfacesFileName}: " + ex.Message);
+                _logger.Error($"Save: Error saving {_interfacesFileName}: " + ex.Message);
             }
         }
 
@@ -148,7 +148,7 @@ namespace Cognex.DataMan.CogNamer.Common
         {
             List<NetworkInterfaceDefinition> parsedInterfaces = new List<NetworkInterfaceDefinition>();
 
-            _logger.Debug(nameof(GetInterfaces), $"Parsing {_interfacesFileName}...");
+            _logger.Debug($"GetInterfaces: Parsing {_interfacesFileName}...");
 
             try
             {
@@ -206,7 +206,7 @@ namespace Cognex.DataMan.CogNamer.Common
             }
             catch (Exception ex)
             {
-                _logger.Error(ex, "Error reading /etc/netplan/01-netcfg.yaml: " + ex.Message);
+                _logger.Error(ex, $"Error reading {_interfacesFileName}: " + ex.Message);
             }
 
             return parsedInterfaces;

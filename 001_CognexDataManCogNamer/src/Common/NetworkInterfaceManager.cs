@@ -94,9 +94,10 @@ namespace Cognex.DataMan.CogNamer.Common
 		private void SetHostName(string hostName)
 		{
 			// Writes the file first, then runs hostname -F so the running host name matches it.
-			File.WriteAllText("/etc/hostname", hostName);
+			var hostNameFile = CogNamerEnvironment.SystemRoot + "/etc/hostname";
+			File.WriteAllText(hostNameFile, hostName);
 
-			_logger.Debug(CommandExecutionUtils.RunProcess("/bin/hostname", "-F /etc/hostname", out var exitCode));
+			_logger.Debug(CommandExecutionUtils.RunProcess(CogNamerEnvironment.SystemRoot + "/bin/hostname", "-F " + hostNameFile, out var exitCode));
 		}
 
 		public event EventHandler<NetworkInterfacesChangedEventArgs> NetworkInterfacesChanged;

@@ -74,6 +74,7 @@ namespace Brarivik.Protocols.Mtxp.Connector.Adapter
                     break;
 
                 case MtxpTimings.UserDefined:
+                case MtxpTimings.Download:
                     SetUserDefinedTimings(readTimeout, writeTimeout, connectTimeout);
                     break;
 

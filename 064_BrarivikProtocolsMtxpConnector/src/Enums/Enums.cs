@@ -85,6 +85,11 @@ namespace Brarivik.Protocols.Mtxp.Connector.Enums
         PRIVILEGED_MODE_REJECTED = 0x10070,
         PRIVILEGED_MODE_UNKNOWN = 0x10071,
         DOWNLOAD_IMAGE_ABORTED = 0x10072,
+        /// <summary>
+        /// The device did not answer a stream request in time.
+        /// </summary>
+        ConnectorDeviceTimeoutError = 0x10080,
+        Common = ConnectorDeviceTimeoutError,
     }
 
     /// <summary>
@@ -160,11 +165,37 @@ namespace Brarivik.Protocols.Mtxp.Connector.Enums
 
         SetStreamData = 0x0048,
         GetStreamData = 0x0049,
+        /// <summary>
+        /// Excom stream: request (or, with data, write) a record by slot and index; fetch its
+        /// answer; cancel what is pending on a slot.
+        /// </summary>
+        ExcomRead = SetStreamData,
+        InitStreamData = SetStreamData,
+        ExcomGetStreamData = GetStreamData,
+        ExcomReadCancel = 0x004A,
+        Delay = ExcomReadCancel,
         GetConfigList = 0x0029,
         SetConfigList = 0x002A,
         WriteConfigList = 0x002B,
 
         GetFlashingProgress = 0x0123,
+        DEVICE_DAMPING = GetFlashingProgress,
+        MTXP_SEBL_GET_STATUS = GetFlashingProgress,
+
+        /// <summary>
+        /// Restarts the gateway into its bootloader.
+        /// </summary>
+        STARTBOOTLOADER = 0x0140,
+        MTXP_SEBL_TO_BLDR = STARTBOOTLOADER,
+        ReBOOT = ExecHardwareReset,
+        Reboot = ExecHardwareReset,
+        MTXP_SEBL_RESET = ExecHardwareReset,
+        /// <summary>
+        /// Starts the hex loader: the connection then carries raw Intel-hex records, each answered
+        /// by one status character.
+        /// </summary>
+        HEX_LOADER_START_FW_DOWNLOAD = DownloadNewFirmware,
+        MTXP_SEBL_START_FW = DownloadNewFirmware,
         SetUsbBootMode = 0x0142,
 
         GetSlaveList = 0x0150,
@@ -229,7 +260,11 @@ namespace Brarivik.Protocols.Mtxp.Connector.Enums
         Default,
         Fast,
         FirmwareDownload,
-        UserDefined
+        UserDefined,
+        /// <summary>
+        /// Download with the timeouts passed along, like UserDefined.
+        /// </summary>
+        Download
     }
 
     public enum MtxpProxyCommandTypes

@@ -40,7 +40,9 @@ namespace Brarivik.Protocols.DeBus
         public enum DeBusMsgType
         {
             DeBusRequest,
-            DeBusResponse
+            DeBusResponse,
+            /// <summary>The converter's name for a request (SOC) frame.</summary>
+            DeBusCommand = DeBusRequest
         }
     }
 }

@@ -35,10 +35,9 @@ namespace Brarivik.Protocols.Mtxp.Debus
         private int _channelIndex;
         private bool _isTunnelOpened;
         /// <summary>
-        /// Static. CloseTunnel on any instance stops every polling loop, and it is only ever set to
-        /// true here.
+        /// Set by CloseTunnel; it stops this instance's polling loop.
         /// </summary>
-        private static bool _cancelled;
+        private bool _cancelled;
         private readonly string _ipAddress;
         private readonly IMtxpConnector _sender;
         private readonly DeBusMessageConverter _converter;
@@ -136,10 +135,10 @@ namespace Brarivik.Protocols.Mtxp.Debus
             int offset = 0;
             while (length > 0 && length < 65534)
             {
-                // The chunk starts after the prefix and is length + 2 bytes long. The next prefix
-                // is read at offset + length + 2. Example: prefix 02 00 gives a 4-byte chunk, and
-                // the next prefix is read at index 4.
-                var rawMessage = rawMsg.Skip(offset + 2).Take(length + 2).ToArray();
+                // The chunk starts after the prefix and is length bytes long. The next prefix is
+                // read at offset + length + 2. Example: prefix 02 00 gives a 2-byte chunk, and the
+                // next prefix is read at index 4.
+                var rawMessage = rawMsg.Skip(offset + 2).Take(length).ToArray();
                 rawDeBusMessages.Add(rawMessage);
                 offset = offset + length + 2;
                 if (offset + 1 >= rawMsg.Length)

@@ -59,7 +59,7 @@ namespace Brarivik.Protocols.Mtxp.Debus.Model
                     TransmitPower = BitConverter.ToInt16(new[] { bytes[10], bytes[9] }, 0),
                     ReversePower = BitConverter.ToInt16(new[] { bytes[12], bytes[11] }, 0),
                     AntennaDcResistance =
-                        BitConverter.ToInt16(new[] { bytes[16], bytes[15], bytes[14], bytes[13] }, 0),
+                        BitConverter.ToInt32(new[] { bytes[16], bytes[15], bytes[14], bytes[13] }, 0),
                     JammerPower = BitConverter.ToInt16(new[] { bytes[18], bytes[17] }, 0),
                     Channel = bytes[19],
                 };

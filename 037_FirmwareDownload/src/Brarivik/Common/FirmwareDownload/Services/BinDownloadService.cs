@@ -45,7 +45,7 @@ namespace Brarivik.Common.FirmwareDownload.Services
             bool validateFile = true,
             bool useHttp = false)
         {
-            return RunSync(() => DownloadAsync(filePath, reportStatus, reportProgress, validateFile));
+            return RunSync(() => DownloadAsync(filePath, reportStatus, reportProgress, validateFile, useHttp));
         }
 
         public override async Task<ExecutionResponse> DownloadAsync(string filePath, Action<string> reportStatus,
@@ -273,15 +273,15 @@ namespace Brarivik.Common.FirmwareDownload.Services
 
         /// <summary>
         /// fileName holds only the first moduleType.Length characters, so the plain branch is a
-        /// case-insensitive equality check. A name starting with TBEN-LX becomes a regex in which X
-        /// matches any one digit after TBEN-L.
+        /// case-insensitive equality check. A name starting with TBEN_LX becomes a regex in which X
+        /// matches any one digit after TBEN_L (module types are compared with underscores).
         /// </summary>
         private bool CheckModuleType(string moduleType, string fileName)
         {
             bool found;
-            if (fileName.ToUpper().StartsWith("TBEN-LX", StringComparison.InvariantCultureIgnoreCase))
+            if (fileName.ToUpper().StartsWith("TBEN_LX", StringComparison.InvariantCultureIgnoreCase))
             {
-                string pattern = fileName.ToUpper().Replace("TBEN-LX", "TBEN-L\\d");
+                string pattern = fileName.ToUpper().Replace("TBEN_LX", "TBEN_L\\d");
                 found = Regex.IsMatch(moduleType.ToUpper(), pattern);
             }
             else

@@ -5,6 +5,7 @@ using Brarivik.Common.FirmwareDownload.Model;
 using Brarivik.Common.Logging;
 using Brarivik.Protocols.Mtxp.Debus;
 using Brarivik.Protocols.Mtxp.Debus.Model;
+using Status = Brarivik.Common.FirmwareDownload.Model.Status;
 
 namespace Brarivik.Common.FirmwareDownload.Services
 {

@@ -86,11 +86,10 @@ namespace Brarivik.Common.FirmwareDownload.Services
 
                 var execution = await _datService.DownloadAsync(_datFile.FullName, reportStatus, reportProgress, validateFile);
 
-                // The returned status is the hex part's. The dat part contributes only its
-                // message.
+                // The dat part adds its message; a failed dat part fails the whole download.
                 er.AddMessage(execution.Message);
 
-                return er;
+                return execution.Status == Status.Success ? er : execution;
             }
             catch (ArgumentException Ex)
             {

@@ -48,7 +48,8 @@ namespace Brarivik.Common.FirmwareDownload.Services
 
                 var binResponse = await _binService.DownloadAsync(_binFile.FullName, reportStatus, reportProgress, validateFile, useHttp);
                 response.AddMessage(binResponse.Message);
-                return response;
+                // A failed main image fails the whole download.
+                return binResponse.Status == Status.Success ? response : binResponse;
             }
             catch (ArgumentException ex)
             {

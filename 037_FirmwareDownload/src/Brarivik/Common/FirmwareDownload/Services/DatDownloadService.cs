@@ -198,10 +198,31 @@ namespace Brarivik.Common.FirmwareDownload.Services
                 return new InvalidFirmwareValidationResult(Messages.UnsupportedExtensionMessage);
             }
 
+            var nameResult = CheckFilename(filePath, GatewayInfo.ModuleType, GatewayInfo.GatewayId);
+            if (nameResult.Status != ValidationStatus.Valid)
+            {
+                return nameResult;
+            }
+            // The downloader's own filename check is applied last, after the gateway-specific
+            // checks have passed.
+            if (!MtxpBinaryFirmwareDownload.FilenameIsSupported(filePath))
+            {
+                return new InvalidFirmwareValidationResult(Messages.UnsupportedFileMessage);
+            }
+            return new ValidFirmwareValidationResult();
+        }
+
+        /// <summary>
+        /// Expects names of the form MODULE_SERIAL_Vversion[_bbuild].ext, and takes each part off
+        /// the front in turn.
+        /// </summary>
+        public override FirmwareValidationResult CheckFilename(string filePath, string moduleType, uint gwId)
+        {
+            var fi = new FileInfo(filePath);
             var fileName = fi.Name; //XMI_38952701_V1211_b31.dat
             // The module type is normalized as it appears in file names: '-', ' ' and '/' become
             // '_', upper case.
-            var gatewayNameInFilename = GatewayInfo.ModuleType.Replace("-", "_").Replace(" ", "_").Replace("/", "_").ToUpper();
+            var gatewayNameInFilename = moduleType.Replace("-", "_").Replace(" ", "_").Replace("/", "_").ToUpper();
             if (!fi.Name.StartsWith(gatewayNameInFilename))  //XMI
             {
                 return new InvalidFirmwareValidationResult(Messages.UnsupportedFilenameMessage);
@@ -212,7 +233,7 @@ namespace Brarivik.Common.FirmwareDownload.Services
             fileName = fileName.Replace(gatewayNameInFilename, string.Empty).Trim(new char[] { '_' });
             // Formatting as eight hex digits and parsing back gives the same 32-bit pattern as an
             // int, which the mask is then applied to.
-            int gatewayId = Convert.ToInt32(GatewayInfo.GatewayId.ToString("X8"), 16) & serialMask;
+            int gatewayId = Convert.ToInt32(gwId.ToString("X8"), 16) & serialMask;
 
             string gatewayIdInFilename = fileName.Split('_')[0];
             // A serial part that is not hexadecimal throws FormatException here instead of
@@ -243,12 +264,6 @@ namespace Brarivik.Common.FirmwareDownload.Services
                 {
                     return new InvalidFirmwareValidationResult(Messages.UnsupportedVersionMessage);
                 }
-            }
-            // The downloader's own filename check is applied last, after the gateway-specific
-            // checks have passed.
-            if (!MtxpBinaryFirmwareDownload.FilenameIsSupported(filePath))
-            {
-                return new InvalidFirmwareValidationResult(Messages.UnsupportedFileMessage);
             }
             return new ValidFirmwareValidationResult();
         }

@@ -1,0 +1,103 @@
+// Stand-in for an MTXP gateway device: its web server's Ajax GOM services (GET reads, POST writes
+// /ajax?uid=0xUID&inst=N), on the same objects as MTXP, with the login of the web password.
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Text;
+using System.Threading;
+
+namespace MtxpDevice
+{
+    public partial class MtxpDeviceServer
+    {
+        const uint WebChangePasswordObject = 0x36000E;
+        const uint WebUserTypeObject = 0x36000F;
+
+        /// <summary>Serves the Ajax GOM services on an HttpListener prefix such as http://10.0.0.2:80/.</summary>
+        public void ServeHttp(string prefix)
+        {
+            var listener = new HttpListener();
+            listener.Prefixes.Add(prefix);
+            listener.Start();
+            lock (_open) _open.Add(listener);
+            new Thread(() =>
+            {
+                try
+                {
+                    while (true)
+                        Answer(listener.GetContext());
+                }
+                catch (Exception)
+                {
+                }
+            }) { IsBackground = true, Name = "MtxpDevice web" }.Start();
+        }
+
+        void Answer(HttpListenerContext context)
+        {
+            var response = context.Response;
+            try
+            {
+                var request = context.Request;
+                if (request.Url.AbsolutePath != "/ajax")
+                {
+                    response.StatusCode = 404;
+                    return;
+                }
+                var uid = Convert.ToUInt32(request.QueryString["uid"], 16);
+                var instance = ushort.Parse(request.QueryString["inst"] ?? "0");
+                byte[] reply;
+                lock (_lock)
+                {
+                    if (request.HttpMethod == "POST")
+                    {
+                        var data = new MemoryStream();
+                        request.InputStream.CopyTo(data);
+                        reply = WebSet(uid, instance, data.ToArray());
+                    }
+                    else
+                        reply = WebGet(uid, instance);
+                }
+                Console.WriteLine($"ajax {request.HttpMethod} {uid:X6}/{instance}");
+                response.OutputStream.Write(reply, 0, reply.Length);
+            }
+            catch (MtxpExecException)
+            {
+                response.StatusCode = 404;
+            }
+            catch (Exception)
+            {
+                response.StatusCode = 400;
+            }
+            finally
+            {
+                response.Close();
+            }
+        }
+
+        byte[] WebGet(uint uid, ushort instance)
+        {
+            if (uid == WebUserTypeObject)
+                return new[] { string.IsNullOrEmpty(State.Password) || State.LoginResult == 1 ? (byte)1 : (byte)0 };
+            if (uid == WebPasswordObject)
+                return new[] { State.LoginResult == 0xFF ? (byte)0 : State.LoginResult };
+            return ObjGet(BitConverter.GetBytes(uid).Concat(BitConverter.GetBytes(instance)).Concat(BitConverter.GetBytes((ushort)1)).ToArray());
+        }
+
+        byte[] WebSet(uint uid, ushort instance, byte[] value)
+        {
+            if (uid == WebChangePasswordObject)
+            {
+                // Only a logged-in user may change it; a refused change answers with a byte.
+                if (State.LoginResult != 1)
+                    return new byte[] { 0xFF };
+                State.Password = Encoding.UTF8.GetString(value);
+                return new byte[0];
+            }
+            ObjSet(BitConverter.GetBytes(uid).Concat(BitConverter.GetBytes(instance)).Concat(BitConverter.GetBytes((ushort)value.Length)).Concat(value).ToArray());
+            // A refused password answers with a byte, an accepted one or a logoff with nothing.
+            return uid == WebPasswordObject && State.LoginResult == 0xFF ? new byte[] { 0xFF } : new byte[0];
+        }
+    }
+}
