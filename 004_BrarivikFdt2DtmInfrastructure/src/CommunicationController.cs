@@ -371,9 +371,9 @@ namespace Brarivik.Fdt2.Dtm.Infrastructure
             var operation = new DtmOperation("CommunicationController.DeviceTypeCheck", (context, cancellationToken) =>
             {
                 Logger.LogVerbose(this, "BeginDeviceTypeCheck... (--> async call DeviceTypeCheck)");
-                // Starts as Failed, so an exception from DeviceTypeCheck leaves online functions
+                // Starts as MatchNotFound, so an exception from DeviceTypeCheck leaves online functions
                 // disabled and leads to the disconnect below.
-                var result = DeviceTypeCheckResult.Failed;
+                var result = DeviceTypeCheckResult.MatchNotFound;
                 try
                 {
                     result = DeviceTypeCheck(cancellationToken);
@@ -384,12 +384,12 @@ namespace Brarivik.Fdt2.Dtm.Infrastructure
                 }
                 try
                 {
-                    ParentChannel.Communication.SetDeviceTypeCheckResult(Fdt.Dtm.DeviceTypeCheckResult.Successful);
-                    DeviceModel.EnableOnlineFunctions(result == Fdt.Dtm.DeviceTypeCheckResult.Successful, string.Empty);
-                    // Any result other than Successful disconnects, including NotSupported from
+                    ParentChannel.Communication.SetDeviceTypeCheckResult(result);
+                    DeviceModel.EnableOnlineFunctions(result == Fdt.Dtm.DeviceTypeCheckResult.MatchFound, string.Empty);
+                    // Any result other than MatchFound disconnects, including NotSupported from
                     // the default implementation. The disconnect is not forced, so Disconnect acts
                     // on it only in OnlineOnDemand mode.
-                    if (result != Fdt.Dtm.DeviceTypeCheckResult.Successful)
+                    if (result != Fdt.Dtm.DeviceTypeCheckResult.MatchFound)
                     {
                         // device type check failed => disconnect from parent channel
                         Disconnect(false, false);

@@ -1,5 +1,7 @@
 using Fdt.Dtm.Network;
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Runtime.Serialization;
 using Brarivik.Model.DataModel.DaoWrapper;
 using Brarivik.Model.DataModel.Resources;
@@ -47,8 +49,29 @@ namespace Brarivik.Fdt2.Dtm.Infrastructure
         public int subDeviceType { get; set; }
 
 
-        [DataMember]
         public IndexedDictionary<String> modelData { get; set; }
+
+        /// <summary>
+        /// modelData as the data contract serializer stores it: the entries in their order. The
+        /// serializer cannot take IndexedDictionary itself (it has no Add method of one argument).
+        /// </summary>
+        [DataMember(Name = "modelData")]
+        private List<KeyValuePair<string, string>> ModelDataEntries
+        {
+            get { return modelData?.Kvp.ToList(); }
+            set
+            {
+                modelData = null;
+                if (value != null)
+                {
+                    modelData = new IndexedDictionary<String>();
+                    foreach (var entry in value)
+                    {
+                        modelData.Add(entry.Value, entry.Key);
+                    }
+                }
+            }
+        }
 
 
     }

@@ -65,7 +65,7 @@ namespace Brarivik.Fdt2.Dtm.Infrastructure
         /// <summary>
         /// Returns the <see cref="IInstanceData"/> container to access the instance data for the DTM.
         /// </summary>
-        private readonly IInstanceData _instanceDataDummy;
+        private IInstanceData _instanceDataDummy;
 
         /// <summary>
         /// Returns the <see cref="IReporting"/> container to access the reporting resource related data.
@@ -181,7 +181,6 @@ namespace Brarivik.Fdt2.Dtm.Infrastructure
             _runningFunctions = new Dictionary<Guid, int>();
             _useOfOnlineFunctionAllowed = false;
             _useOfOnlineFunctionAllowedErrorMessage = String.Empty;
-            _instanceDataDummy = new InstanceData(DtmComponent);
             _reportingDummy = new Reporting(this);
             _knownUiMessageTypes = new List<Type>();
             KnownDtmMessageTypes = new List<Type>();
@@ -215,7 +214,7 @@ namespace Brarivik.Fdt2.Dtm.Infrastructure
 
         private void ProcessDemoDataset(DatasetState datasetState) {
             switch (datasetState) {
-                case DatasetState.New:
+                case DatasetState.Created:
                     // Create default dataset
                     LockResult transactionLock = DtmComponent.Dataset.StartTransaction();
                     if (!transactionLock.IsLocked) {
@@ -228,11 +227,11 @@ namespace Brarivik.Fdt2.Dtm.Infrastructure
                     SavePersistentData("BrarivikDataset", this.DeviceDataset);
                     break;
 
-                case DatasetState.Unknown:
+                case DatasetState.Modified:
                     DeviceDataset = (DeviceDataset)LoadPersistentData("BrarivikDataset", GetDatasetType());
                     break;
 
-                case DatasetState.Loaded:
+                case DatasetState.Initialized:
                     DeviceDataset = (DeviceDataset)LoadPersistentData("BrarivikDataset", GetDatasetType());
                     break;
 
@@ -264,6 +263,7 @@ namespace Brarivik.Fdt2.Dtm.Infrastructure
             if (dtmComponent == null)
                 throw new ArgumentNullException("dtmComponent");
             DtmComponent = dtmComponent;
+            _instanceDataDummy = new InstanceData(DtmComponent);
             // load common resources
             try {
                 string commonResFileName = Path.Combine(DtmComponent.RuntimeInformation.DtmRootPath, "CommonResource", "TE_ControlsRes.db");
@@ -1138,7 +1138,7 @@ namespace Brarivik.Fdt2.Dtm.Infrastructure
         /// If a client is not present yet, the message is discarded.
         /// </summary>
         public void SendUiMessage(DtmEventMessage message, string from = null) {
-            string instanceName = InstanceDataModel.IBase_GuiModule_id;
+            string instanceName = InstanceDataModel.Gui.id;
             log.Debug(string.Format("[{0}]\t--({1})-->|{2}", instanceName, message.GetType().Name, message));
             DtmComponent.Functions.SendUiFunctionEvent(message);
         }        

@@ -135,7 +135,28 @@ namespace Brarivik.Fdt2.Dtm.Infrastructure
 
         public void EndReadDataFromDevice(IAsyncResult asyncResult)
         {
-            _modelCommunication.GoOffline();
+            EndTransfer(asyncResult, "Reading the data from the device");
+        }
+
+        /// <summary>
+        /// Waits for a transfer, so the connection is closed after it, and hands a failure on to the frame.
+        /// </summary>
+        private void EndTransfer(IAsyncResult asyncResult, string transfer)
+        {
+            bool success;
+            try
+            {
+                success = ((DtmOperation<bool>)asyncResult).GetResult();
+            }
+            finally
+            {
+                _modelCommunication.GoOffline();
+            }
+
+            if (!success)
+            {
+                throw new FdtOperationFailedException(transfer + " failed.");
+            }
         }
 
         public IAsyncResult BeginWriteDataToDevice(ProgressCallback progress, AsyncCallback callback, object asyncState)
@@ -211,7 +232,7 @@ namespace Brarivik.Fdt2.Dtm.Infrastructure
 
         public void EndWriteDataToDevice(IAsyncResult asyncResult)
         {
-            _modelCommunication.GoOffline();
+            EndTransfer(asyncResult, "Writing the data to the device");
         }
 
         public IAsyncResult BeginReadDeviceStatus(ProgressCallback progress, AsyncCallback callback, object asyncState)

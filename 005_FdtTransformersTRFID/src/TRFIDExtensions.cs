@@ -413,8 +413,8 @@ namespace Fdt.Transformers.TRFID
                 int index;
                 switch( GetEnumVariable( GetVariableNode( "pollingAddressRange", "TRFIDNetworkData" ), out index ) )
                 {
-                    case "0 to 15":     return TRFIDNetworkData.PollingAddressRangeSelection.Range0to15;
-                    case "0 to 63":     return TRFIDNetworkData.PollingAddressRangeSelection.Range0to63;
+                    case "0 to 15":     return TRFIDNetworkData.PollingAddressRangeSelection.From_0_to_15;
+                    case "0 to 63":     return TRFIDNetworkData.PollingAddressRangeSelection.From_0_to_63;
                     default:            throw new FdtXmlTransformationException( "Undefined enum value in addressingMode" );
                 }
             }
@@ -423,10 +423,10 @@ namespace Fdt.Transformers.TRFID
             {
                 switch( value )
                 {
-                    case TRFIDNetworkData.PollingAddressRangeSelection.Range0to15:
+                    case TRFIDNetworkData.PollingAddressRangeSelection.From_0_to_15:
                         SetEnumVariable( GetVariableNode( "pollingAddressRange", "TRFIDNetworkData" ), "0 to 15", 0 );
                         break;
-                    case TRFIDNetworkData.PollingAddressRangeSelection.Range0to63:
+                    case TRFIDNetworkData.PollingAddressRangeSelection.From_0_to_63:
                         SetEnumVariable( GetVariableNode( "pollingAddressRange", "TRFIDNetworkData" ), "0 to 63", 1 );
                         break;
                 }

@@ -6,7 +6,6 @@ using System.Xml.Linq;
 using Fdt;
 using Fdt.Communication;
 using Fdt.Datatypes;
-using Fdt.Expressions;
 using Fdt.Frame;
 
 using Brarivik.Fdt2.Datatypes.Trfid;

@@ -73,6 +73,11 @@ namespace Brarivik.Fdt2.RfidDtm.CommDtm
                     operationCancellationToken.ThrowIfCancellationRequested();
 
                     TRFIDTransactionResponse transactionResponse = ProcessTrfidTransactionRequest((TRFIDTransactionRequest)transactionRequest);
+                    if (transactionResponse == null)
+                    {
+                        throw new FdtOperationFailedException("The transaction with command " + ((TRFIDTransactionRequest)transactionRequest).CommandNumber + " failed.");
+                    }
+
                     transactionResponse.CommunicationReference = communicationReference;
 
                     transactionResponseList.Add(transactionResponse);

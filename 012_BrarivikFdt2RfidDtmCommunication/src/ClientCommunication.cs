@@ -71,7 +71,7 @@ namespace Brarivik.Fdt2.RfidDtm.Communication
             {
                 string rw = Conversions.ToString(Interaction.IIf(doWrite, "W", "R"));
 
-                if (dataGUI is Dictionary<string, string> || dataGUI is IBase_SpecParameter || dataGUI is IBase_SpecGroup || dataGUI is IBase_GuiBlock || 
+                if (dataGUI is IndexedDictionary<string> || dataGUI is IBase_SpecParameter || dataGUI is IBase_SpecGroup || dataGUI is IBase_GuiBlock || 
                     dataGUI is IBase_SpecChannel || dataGUI is IBase_SpecModule)
                 {
                     if (progress != null)
@@ -329,6 +329,101 @@ namespace Brarivik.Fdt2.RfidDtm.Communication
             }
         }
 
+        /// <summary>
+        /// Starts the first queued job unless a job is running: builds the job's transactions from
+        /// its parameters (for a write, fills the write buffers) and sends the first one.
+        /// </summary>
+        private void NextJob()
+        {
+            log.Trace("+++");
+
+            if (m_jobsProcessing || m_Jobs.Count == 0)
+            {
+                return;
+            }
+
+            m_curJob = m_Jobs[0];
+            m_jobsProcessing = true;
+            m_CancelJob = false;
+            m_transIndex = 0;
+            try
+            {
+                CallAddTransactionForEachParameterInObject(m_curJob.GUIobj, ref m_curJob);
+                if (Operators.CompareString(m_curJob.readwrite, "W", false) == 0)
+                {
+                    CalcWriteTransactions(ref m_curJob.colHARTkeys, ref m_curJob);
+                }
+            }
+            catch (Exception exc)
+            {
+                log.Error("An error occured while building the transactions of job " + m_curJob.JobID, exc);
+                JobFinished(false, exc.Message);
+                return;
+            }
+
+            NextTransaction();
+        }
+
+        /// <summary>
+        /// Files a parameter under the transaction that carries it. The descriptors cmdRead/cmdWrite
+        /// name the command, DataRead/DataWrite the request bytes (hex) sent with it; parameters
+        /// without a command for this direction, or of another kind than the job's, are not
+        /// transferred. Parameters with the same command and request bytes share one transaction,
+        /// keyed "command:request", and are listed in colHARTkeys under "R"/"W" plus that key.
+        /// </summary>
+        private void AddTransaction(ref IBase_SpecParameter mpara, string readwrite, ref IndexedDictionary<IndexedDictionary<IBase_SpecParameter>> colHARTkeys, ref tJobArgs4 job)
+        {
+            log.Trace("+++");
+
+            if (((int)mpara.kind & job.kind) == 0)
+            {
+                return;
+            }
+
+            bool isWrite = Operators.CompareString(readwrite, "W", false) == 0;
+            string command = Conversions.ToString(helpers.TolerateNull(mpara.desc(isWrite ? "cmdWrite" : "cmdRead", true), ""));
+            if (string.IsNullOrEmpty(command))
+            {
+                return;
+            }
+
+            string requestData = Conversions.ToString(helpers.TolerateNull(mpara.desc(isWrite ? "DataWrite" : "DataRead", true), ""));
+            string key = command + ":" + requestData;
+            if (!job.CommTransactions.Contains(key))
+            {
+                var transaction = new TransAction();
+                transaction.InvokedId = job.JobID;
+                transaction.Parameter = mpara;
+                transaction.Readwrite = readwrite;
+                transaction.command = Conversions.ToInteger(command);
+                transaction.Key = key;
+                transaction.WriteBuffer = requestData;
+                job.CommTransactions.Add(transaction, key);
+            }
+
+            IndexedDictionary<IBase_SpecParameter> parameters;
+            if (colHARTkeys.Contains(readwrite + key))
+            {
+                parameters = colHARTkeys[readwrite + key];
+            }
+            else
+            {
+                parameters = new IndexedDictionary<IBase_SpecParameter>(true);
+                colHARTkeys.Add(parameters, readwrite + key);
+            }
+
+            string pointer = helpers.ObjPtr(mpara);
+            if (!parameters.Contains(pointer))
+            {
+                parameters.Add(mpara, pointer);
+            }
+
+            if (isWrite && !job.colWritePara.Contains(pointer))
+            {
+                job.colWritePara.Add(pointer, pointer);
+            }
+        }
+
         private void CallCommand(object vArguments)
         {
             try
@@ -362,7 +457,7 @@ namespace Brarivik.Fdt2.RfidDtm.Communication
                     Information.Err().Clear();
                     IBase_SpecParameter mpara;
                     var myTransaction = (TransAction)m_curJob.CommTransactions[0];
-                    if ((myTransaction.Parameter.direction == eParameterDirection.ReadOnly | myTransaction.Parameter.direction == eParameterDirection.ReadWrite) & Operators.CompareString(myTransaction.WriteBuffer, "", false) != 0)
+                    if ((myTransaction.Parameter.direction == eParameterDirection.eParameterDirectionRead | myTransaction.Parameter.direction == eParameterDirection.eParameterDirectionReadWrite) & Operators.CompareString(myTransaction.WriteBuffer, "", false) != 0)
                     {
                         if (Information.Err().Number != 0)
                         {
@@ -387,11 +482,11 @@ namespace Brarivik.Fdt2.RfidDtm.Communication
                                         // last device status, not from the response buffer.
                                         if (Conversions.ToBoolean(mpara.desc("HARTStatus", true)))
                                         {
-                                            mpara.ImportFromHexStringMapByMemory(ref mHartStatus, 0, Conversions.ToInteger(mpara.desc("DBlengthRead", true)), Conversions.ToInteger(mpara.desc("DBstartRead", true)), eByteOrder.LsbMsb);
+                                            mpara.ImportFromHexStringMapByMemory(ref mHartStatus, 0, Conversions.ToInteger(mpara.desc("DBlengthRead", true)), Conversions.ToInteger(mpara.desc("DBstartRead", true)), eByteOrder.eLittleEndian);
                                         }
                                         else
                                         {
-                                            mpara.ImportFromHexStringMapByMemory(ref myTransaction.WriteBuffer, 0, Conversions.ToInteger(mpara.desc("DBlengthRead", true)), Conversions.ToInteger(mpara.desc("DBstartRead", true)), eByteOrder.LsbMsb);
+                                            mpara.ImportFromHexStringMapByMemory(ref myTransaction.WriteBuffer, 0, Conversions.ToInteger(mpara.desc("DBlengthRead", true)), Conversions.ToInteger(mpara.desc("DBstartRead", true)), eByteOrder.eLittleEndian);
                                         }
                                     }
                                 }
@@ -421,7 +516,7 @@ namespace Brarivik.Fdt2.RfidDtm.Communication
             int i;
             for (i = 0; (i <= m_Jobs.Count - 1); i++)
             {
-                IndexedDictionary<IBase_SpecParameter> writeParametersCollection = m_Jobs[i].colWritePara;
+                IndexedDictionary<string> writeParametersCollection = m_Jobs[i].colWritePara;
                 // A parameter counts as pending only if a job targets the same module instance and
                 // its write collection holds the parameter's pointer key.
                 if (ReferenceEquals(GetModuleFromObject(m_Jobs[i].GUIobj), para.group.channel.modul) && writeParametersCollection != null && writeParametersCollection.Contains(objStrPointer))
@@ -458,7 +553,7 @@ namespace Brarivik.Fdt2.RfidDtm.Communication
                     transaction = (TransAction)job.CommTransactions[0];
                 }
 
-                if (transaction.Parameter.direction == eParameterDirection.WriteOnly | transaction.Parameter.direction == eParameterDirection.ReadWrite)
+                if (transaction.Parameter.direction == eParameterDirection.eParameterDirectionWrite | transaction.Parameter.direction == eParameterDirection.eParameterDirectionReadWrite)
                 {
                     strOutput = String.Empty;
                     key = transaction.Key;
@@ -472,7 +567,7 @@ namespace Brarivik.Fdt2.RfidDtm.Communication
                         foreach (IBase_SpecParameter currentMpara in mparacol)
                         {
                             mpara = currentMpara;
-                            if ((int)mpara.Gui.configState == (int)eParameterConfigState.ConfigFromDevice)
+                            if ((int)mpara.Gui.configState == (int)eParameterConfigState.eParameterValid)
                             {
                                 // An empty buffer skips the export, but the parameter still sets
                                 // strOutput, so the transaction is kept.
@@ -484,7 +579,7 @@ namespace Brarivik.Fdt2.RfidDtm.Communication
                                                 0,
                                                 Conversions.ToInteger(mpara.desc("DBlengthWrite", true)),
                                                 Conversions.ToInteger(mpara.desc("DBstartWrite", true)),
-                                                eByteOrder.LsbMsb);
+                                                eByteOrder.eLittleEndian);
                                     }
                                     catch (Exception exc)
                                     {
@@ -510,7 +605,7 @@ namespace Brarivik.Fdt2.RfidDtm.Communication
                                                 0,
                                                 Conversions.ToInteger(mpara.desc("DBlengthWrite", true)),
                                                 Conversions.ToInteger(mpara.desc("DBstartWrite", true)),
-                                                eByteOrder.LsbMsb);
+                                                eByteOrder.eLittleEndian);
                                     }
                                     catch (Exception exc)
                                     {

@@ -7,6 +7,21 @@ namespace Brarivik.Fdt2.RfidDtm.Communication
 {
     internal static class helpers
     {
+        /// <summary>
+        /// The bytes of a hex string ("0A1B" gives 0x0A, 0x1B); an empty string gives no bytes.
+        /// </summary>
+        public static byte[] Str2Array(string hex)
+        {
+            hex = hex ?? "";
+            var bytes = new byte[hex.Length / 2];
+            for (int i = 0; i < bytes.Length; i++)
+            {
+                bytes[i] = Convert.ToByte(hex.Substring(i * 2, 2), 16);
+            }
+
+            return bytes;
+        }
+
         public static byte HigherNibble(int b)
         {
             // Integer division by 16 gives the upper four bits, e.g. 171 gives 10; Convert.ToByte

@@ -37,7 +37,13 @@ namespace Brarivik.Fdt2.Datatypes.Trfid
             /// The device address is defined by the long TRFID frame address.
             /// </summary>
             [EnumMember]
-            LongAddress
+            LongAddress,
+
+            /// <summary>
+            /// The addressing mode is not known (an address found by a scan or given by a connect).
+            /// </summary>
+            [EnumMember]
+            Undefined
         }
 
         /// <summary>
@@ -79,6 +85,15 @@ namespace Brarivik.Fdt2.Datatypes.Trfid
             this.LongTag = longTag;
             this.ShortTag = shortTag;
             this.AddressingMode = addressingMode;
+        }
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="TRFIDDeviceAddress"/> class addressed by its short address.
+        /// </summary>
+        /// <param name="shortAddress">Short Address of the device.</param>
+        public TRFIDDeviceAddress(int shortAddress)
+            : this(shortAddress, string.Empty, string.Empty, AddressingModeSelection.ShortAddress)
+        {
         }
 
         /// <inheritdoc />

@@ -149,7 +149,7 @@ namespace Brarivik.Fdt2.RfidDtm.CommDtm.Configuration
                         myModuleModel.Load(key, "", "", true);
                         // Single quotes in the module type are doubled so the name stays inside
                         // the SQL string literal.
-                        DaoWrapper.Recordset rs = myModuleModel.mDB.Execute("Select vendor, version from Versions where VERSION_IDX = (Select FDTVersion from ModuleTypes where ModuleType='"+key.Replace("'", "''")+"')");
+                        Recordset rs = myModuleModel.mDB.Execute("Select vendor, version from Versions where VERSION_IDX = (Select FDTVersion from ModuleTypes where ModuleType='"+key.Replace("'", "''")+"')");
                         int FDT2Id = (int)myModuleModel.Spec.desc["FDT2ID"];
                         string IdentityStr = FDT2Id.ToString("00000000");
                         // Module types with no matching Versions row are skipped and get no device
@@ -224,7 +224,7 @@ namespace Brarivik.Fdt2.RfidDtm.CommDtm.Configuration
 
         public Bitmap GetBitmap(string bitmapId)
         {
-            return new Bitmap(Path.Combine(_dtmRootPath, @"DTMresource\images\" + bitmapId));
+            return new Bitmap(Path.Combine(_dtmRootPath, "DTMresource", "images", bitmapId));
         }
 
         string GetBitmapFromDb(Guid deviceTypeId)
@@ -233,12 +233,10 @@ namespace Brarivik.Fdt2.RfidDtm.CommDtm.Configuration
             {
                 string modeltypeId = deviceTypeId.ToString();
                 // Characters 9 to 12 of the GUID string are its second group, the name id written
-                // by CreateDeviceTypeList; it must be all decimal digits or int.Parse throws and
-                // an empty name is returned.
+                // by CreateDeviceTypeList, the registry value name under Database.
                 string sIndex = modeltypeId.Substring(9, 4);
-                int RefId = int.Parse(sIndex);
 
-                string NameId = (string)Registry.GetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\Brarivik\FDT2\Database", RefId.ToString(), "");
+                string NameId = (string)Registry.GetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\Brarivik\FDT2\Database", sIndex, "");
 
                 using (CBase_Module myModule = new CBase_Module())
                 {

@@ -393,7 +393,7 @@ namespace Brarivik.Fdt2.RfidDtm.DeviceDtm
             {
                 // Connect blocks until it completes, so callers may use the connection right after
                 // GoOnline returns.
-                Connect(synchronous: true);  // For Framework this seems to be synchronous. See dm operation!
+                Connect(synchronously: true);  // For Framework this seems to be synchronous. See dm operation!
             }
         }
         public void GoOffline()

@@ -9,7 +9,6 @@ using Microsoft.Win32;
 using Fdt;
 using Fdt.Datatypes;
 using Fdt.Dtm;
-using Fdt.Interfaces;
 using Fdt.Dtm.CommonComponent.Contract;
 
 using Brarivik.Fdt2.Datatypes.Trfid;
@@ -259,16 +258,15 @@ namespace Brarivik.Fdt2.RfidDtm.DeviceDtm.Configuration
             => new Icon(Path.Combine(_dtmRootPath, @"DTMresource\images\" + iconId));
 
         public Bitmap GetBitmap(string bitmapId)
-            => new Bitmap(Path.Combine(_dtmRootPath, @"DTMresource\images\" + bitmapId));
+            => new Bitmap(Path.Combine(_dtmRootPath, "DTMresource", "images", bitmapId));
 
         private string GetBitmapFromDb(Guid deviceTypeId)
         {
             try
             {
                 // Characters 9 to 12 of the guid text are the second group, which holds the nameId
-                // written in CreateDeviceTypeList; parsing it as a number drops leading zeros so
-                // it matches the registry value name, e.g. "0003" becomes "3".
-                string dbName = (string)Registry.GetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\Brarivik\FDT2\Database", int.Parse(deviceTypeId.ToString().Substring(9, 4)).ToString(), "");
+                // written in CreateDeviceTypeList, the registry value name under Database, e.g. "0003".
+                string dbName = (string)Registry.GetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\Brarivik\FDT2\Database", deviceTypeId.ToString().Substring(9, 4), "");
 
                 using (CBase_Module dbObject = new CBase_Module())
                 {

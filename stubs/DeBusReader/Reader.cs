@@ -1,6 +1,6 @@
 // Stand-in for a DeBus RFID reader: decodes command frames (FF FF SOC DST SRC CMD data CRC STOP, F8-stuffed) and
-// answers them (SOM DST SRC CMD ERR data CRC STOP) from the state it keeps: version, status, bootloader mode and the
-// firmware records it was sent.
+// answers them (SOM DST SRC CMD ERR data CRC STOP) from the state it keeps: version, status, parameter memory,
+// bootloader mode and the firmware records it was sent.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -24,12 +24,25 @@ namespace DeBusReader
         public ushort HardwareVersion = 0x0201;
         /// <summary>Status block of command 13 (20 bytes).</summary>
         public byte[] Status = { 0x80, 0x00, 0x00, 0x08, 0, 24, 0xF6, 30, 31, 0x01, 0x2C, 0x00, 0x05, 0x00, 0x01, 0x86, 0xA0, 0x00, 0x03, 7 };
+        /// <summary>Parameter memory, read with command 9 (start, count) and written with command 10 (start, bytes).
+        /// 0x07/0x08: reader type id (LSB first); 0x10: power, 0x11/0x12: cycle time (LSB first), 0x13: mode.</summary>
+        public byte[] Memory = new byte[256];
         public bool InBootloader;
         public int ResetCount;
         /// <summary>Records taken in bootloader mode: command byte, then data.</summary>
         public List<byte[]> FirmwareRecords = new List<byte[]>();
         /// <summary>Every command received, in order.</summary>
         public List<byte> Received = new List<byte>();
+
+        public Reader()
+        {
+            Memory[0x07] = 0x34;
+            Memory[0x08] = 0x12;
+            Memory[0x10] = 80;
+            Memory[0x11] = 0xF4;
+            Memory[0x12] = 0x01;
+            Memory[0x13] = 1;
+        }
 
         readonly List<byte> _buffer = new List<byte>();
         readonly object _lock = new object();
@@ -69,7 +82,8 @@ namespace DeBusReader
             var src = body[2];
             var cmd = body[3];
             var data = body.Skip(4).ToArray();
-            if (dst != Address)
+            // Destination 0 reaches any reader (scan).
+            if (dst != Address && dst != 0)
                 return null;
             Received.Add(cmd);
             byte error = 0;
@@ -92,6 +106,15 @@ namespace DeBusReader
             {
                 reply = BitConverter.GetBytes(SerialNumber).Concat(ReaderType)
                     .Concat(BitConverter.GetBytes(FirmwareVersion)).Concat(BitConverter.GetBytes(HardwareVersion)).ToArray();
+            }
+            else if (cmd == 9 && data.Length == 2 && data[0] + data[1] <= Memory.Length)
+            {
+                reply = new[] { data[0] }.Concat(Memory.Skip(data[0]).Take(data[1])).ToArray();
+            }
+            else if (cmd == 10 && data.Length >= 1 && data[0] + data.Length - 1 <= Memory.Length)
+            {
+                Array.Copy(data, 1, Memory, data[0], data.Length - 1);
+                reply = new[] { data[0] };
             }
             else if (cmd == 13)
             {

@@ -116,14 +116,6 @@ namespace Fdt.Dtm
         {
             return new DeviceIdentValue<string>(name, value);
         }
-
-        public Guid ProtocolId => GetProtocolId();
-        public DeviceIdentValue<string> ManufacturerId => TransformManufacturerId();
-        public DeviceIdentValue<string> DeviceTypeId => TransformDeviceTypeId();
-        public DeviceIdentValue<string> SoftwareRevision => TransformSoftwareRevision();
-        public DeviceIdentValue<string> HardwareRevision => TransformHardwareRevision();
-        public DeviceIdentValue<string> IdentificationProfile => TransformProtocolIdentificationProfile();
-        public FdtList<DeviceIdentValue<string>> ProtocolSpecificProperties => TransformProtocolSpecificProperties();
     }
 }
 
@@ -142,21 +134,5 @@ namespace Fdt.Datatypes
         public string Pattern { get; set; }
 
         public bool IsMatch(string value) => System.Text.RegularExpressions.Regex.IsMatch(value ?? "", "^(" + Pattern + ")$");
-    }
-}
-
-namespace Fdt.Interfaces
-{
-    /// <summary>Actions a frame offers every user interface function.</summary>
-    public enum StandardActionId
-    {
-        OK,
-        Ok = OK,
-        Cancel,
-        Apply,
-        Close,
-        Help,
-        Save,
-        OpenWindow
     }
 }

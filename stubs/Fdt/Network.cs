@@ -125,35 +125,5 @@ namespace Fdt.Dtm.Network
         protected abstract DeviceScanValue TransformTag();
         protected abstract FdtList<DeviceScanValue> TransformProtocolSpecificProperties();
         protected abstract DeviceScanValue TransformProtocolIdentificationProfile();
-
-        public Guid ProtocolId => GetProtocolId();
-        public PhysicalLayer PhysicalLayer => GetPhysicalLayer();
-        public DeviceAddress Address => GetAddress();
-        public DeviceScanValue ManufacturerId => TransformManufacturerId();
-        public DeviceScanValue DeviceTypeId => TransformDeviceTypeId();
-        public DeviceScanValue SoftwareRevision => TransformSoftwareRevision();
-        public DeviceScanValue HardwareRevision => TransformHardwareRevision();
-        public DeviceScanValue SerialNumber => TransformSerialNumber();
-        public DeviceScanValue Tag => TransformTag();
-        public DeviceScanValue IdentificationProfile => TransformProtocolIdentificationProfile();
-        public FdtList<DeviceScanValue> ProtocolSpecificProperties => TransformProtocolSpecificProperties();
-    }
-
-    /// <summary>The result of a scan: the devices found.</summary>
-    [DataContract]
-    public class ScanResult : FdtDatatype
-    {
-        public ScanResult()
-        {
-            Devices = new FdtList<ProtocolDeviceScanInfo>();
-        }
-
-        public ScanResult(IEnumerable<ProtocolDeviceScanInfo> devices)
-        {
-            Devices = new FdtList<ProtocolDeviceScanInfo>(devices ?? Enumerable.Empty<ProtocolDeviceScanInfo>());
-        }
-
-        [DataMember]
-        public FdtList<ProtocolDeviceScanInfo> Devices { get; set; }
     }
 }

@@ -123,8 +123,6 @@ namespace Fdt.Dtm.CommonComponent.Infrastructure.DtmOperations
         }
 
         public DtmOperation Operation { get; }
-
-        public string Name => Operation.Name;
     }
 
     /// <summary>An asynchronous operation: the body runs once; Wait and GetResult hand on its exception.</summary>
