@@ -62,7 +62,9 @@ namespace Brarivik.Model.Ui.Grid
             Type returnType = null;
             var paramType = parameter.Spec.desc("Type", false).ToString();
             var paramSubType = parameter.Spec.desc("SubType", false).ToString();
-            int paramSize = 0;
+            // Bit length of the parameter (32 when the description has none), as the data model reads it.
+            var bitLength = parameter.Spec.desc("bitlength", false);
+            int paramSize = bitLength == null || bitLength is DBNull ? 32 : Convert.ToInt32(bitLength);
             object paramMin = parameter.Min;
 
             switch (paramType.ToUpper())

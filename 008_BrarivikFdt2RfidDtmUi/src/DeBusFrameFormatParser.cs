@@ -349,7 +349,7 @@ namespace Brarivik.Fdt2.RfidDtm.Ui
             if (parseData)
             {
                 // DeBus_Standard_Frame_Format: tag data
-                if (this._rawData.Count >= currentPosition + 1 + 5)
+                if (this._rawData.Count >= currentPosition + 5)
                 {
                     // Reads the five header fields in frame order. Any change to the order moves
                     // every later offset.

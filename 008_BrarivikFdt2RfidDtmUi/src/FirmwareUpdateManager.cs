@@ -185,11 +185,13 @@ namespace Brarivik.Fdt2.RfidDtm.Ui
 
         if (response != default)
         {
-          // Error numbers 0x00, 0x2F and 0x34 all count as a successful switch. Any other response
-          // is retried, but the success message is still logged for it.
-          if (response.CommErrorNumber == 0x00 || response.CommErrorNumber == 0x2F || response.CommErrorNumber == 0x34)
+          // Device error numbers 0x00, 0x2F and 0x34 all count as a successful switch. Any other
+          // response is retried.
+          if (response.ErrorNumber == 0x00 || response.ErrorNumber == 0x2F || response.ErrorNumber == 0x34)
+          {
             result = true;
-          AddUiLog(ELogType.Success, _rfidResources.GetText("IDS_INFO_SWITCHED_TO_BOOTLOADER_MODE"));
+            AddUiLog(ELogType.Success, _rfidResources.GetText("IDS_INFO_SWITCHED_TO_BOOTLOADER_MODE"));
+          }
         }
         else
         {

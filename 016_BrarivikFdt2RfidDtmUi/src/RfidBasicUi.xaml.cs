@@ -140,7 +140,7 @@ namespace Brarivik.Fdt2.RfidDtm.Ui
                     {
                         // Initially save the docking layout as settings file if this settings file doesn't exist. 
                         // The saved file will be loaded on the next startup when all layout configs were reset.
-                        if (!list.Contains(FilenameContainerSettings))
+                        if (!list.Contains(FilenameDefaultContainerSettings))
                         {
                             using (IsolatedStorageFileStream stream = new IsolatedStorageFileStream(FilenameDefaultContainerSettings, FileMode.Create, configPath))
                             {
@@ -466,6 +466,7 @@ namespace Brarivik.Fdt2.RfidDtm.Ui
                     return this._viewModelShell.VMHFDiagnosis.GetButtonStatus(button, property);
 
                 case ERfidBasicButton.StartStopContinousReadingCommonValues:
+                case ERfidBasicButton.ReadDeviceInformationsCommonValues:
                     return this._viewModelShell.VMCommonReaderValues.GetButtonStatus(button, property);
 
                 case ERfidBasicButton.SwitchToPollOrReportMode:
@@ -502,6 +503,7 @@ namespace Brarivik.Fdt2.RfidDtm.Ui
                     break;
 
                 case ERfidBasicButton.StartStopContinousReadingCommonValues:
+                case ERfidBasicButton.ReadDeviceInformationsCommonValues:
                     this._viewModelShell.VMCommonReaderValues.SetButtonStatus(button, property, enable);
                     break;
                 

@@ -4,6 +4,7 @@ using Fdt;
 using Fdt.Dtm;
 using Fdt.Dtm.Functions;
 using Fdt.Interfaces;
+using StandardActionId = Fdt.Dtm.Functions.StandardActionId;
 
 namespace Brarivik.Fdt2.Ui.ConfigContainer
 {

@@ -250,6 +250,29 @@ namespace Brarivik.Fdt2.Ui.ConfigContainer
             }
         }
 
+        /// <summary>
+        /// asks the DTM to connect to its device; the answer arrives asynchronously and the
+        /// online state change that follows is reported through OnOnlineStateChanged
+        /// </summary>
+        protected void Connect()
+        {
+            DtmUiMessaging.BeginSendMessages(new FdtList<DtmRequestMessage> { new ConnectRequestMessage() }, null, (IAsyncResult handle) =>
+            {
+                try
+                {
+                    ConnectResponseMessage response = DtmUiMessaging.EndSendMessages(handle).FirstOrDefault() as ConnectResponseMessage;
+                    if (response != null && response.ErrorOccured)
+                    {
+                        log.Warn($"Connect failed: {response.ErrorMessage}");
+                    }
+                }
+                catch (Exception ex)
+                {
+                    log.Error("An error occurred when resolving Connect message!", ex);
+                }
+            });
+        }
+
         public void SetFunction(GuiFunction function)
         {
             _function = function;

@@ -379,7 +379,7 @@ namespace Brarivik.Fdt2.Ui.ConfigContainer
 			                             Function.FunctionId == (int)EUiFunction.ParaOnline;
 			string parameterIndex = parameter.GetFullPath();
 
-			if (parameter.direction == eParameterDirection.io || parameter.direction == eParameterDirection.output)
+			if (parameter.direction == eParameterDirection.eParameterDirectionReadWrite || parameter.direction == eParameterDirection.eParameterDirectionWrite)
 			{
 				// Build list of all parameters that need to be written to the device
 				if (_writeParameterList.Contains(parameterIndex))
@@ -441,8 +441,8 @@ namespace Brarivik.Fdt2.Ui.ConfigContainer
 					{
 						// The value must be consistent before it goes to the device; an
 						// inconsistent edit is not written.
-						if ((e.Parameter.Spec.direction == eParameterDirection.io ||
-						     e.Parameter.Spec.direction == eParameterDirection.output) &&
+						if ((e.Parameter.Spec.direction == eParameterDirection.eParameterDirectionReadWrite ||
+						     e.Parameter.Spec.direction == eParameterDirection.eParameterDirectionWrite) &&
 						    e.Parameter.consistent("\u001B"))
 						{
 							DtmOperation jobWrite = new DtmOperation("Read.Job", delegate(DtmOperationContext context)
@@ -493,8 +493,8 @@ namespace Brarivik.Fdt2.Ui.ConfigContainer
 			}
 			else
 			{
-				_currentChannel.CheckConsistency();
-				_currentChannel.UpdateDependencies();
+				((IBase_SpecChannel)_currentChannel).CheckConsistency();
+				((IBase_SpecChannel)_currentChannel).UpdateDependencies();
 				isConsistent = _currentChannel.Gui.consistent(_kinds);
 				if (_currentChannel.Gui.modified(_kinds) && _statusParameter != ParametersSummaryState.Modified ||
 				    !_currentChannel.Gui.modified(_kinds) && _statusParameter == ParametersSummaryState.Modified)
@@ -578,7 +578,7 @@ namespace Brarivik.Fdt2.Ui.ConfigContainer
 						? "DTM_DOWNLOAD_PARAON_CHECK_CHANGED"
 						: "CLOSE_MOECHTEN_SIE_SPEICHERN_DB");
 					// Guests are not asked and their changes are always discarded.
-					MessageBoxResult result = GuiComponent.GetUserInfo().Level == EUserLevel.Guest
+					MessageBoxResult result = GuiComponent.GetUserInfo().Level == UserLevel.Guest
 						? MessageBoxResult.No
 						: MessageBox.Show(msg, _resourceServer.GetText("IDS_QUESTION_HEADER"), MessageBoxButton.YesNoCancel,
 							MessageBoxImage.Question);
@@ -729,7 +729,7 @@ namespace Brarivik.Fdt2.Ui.ConfigContainer
 				    Function.FunctionId == (int) EUiFunction.Ident)
 				{
 					string msg = _resourceServer.GetText("CLOSE_MOECHTEN_SIE_SPEICHERN_DB");
-					var x = GuiComponent.GetUserInfo().Level == EUserLevel.Guest
+					var x = GuiComponent.GetUserInfo().Level == UserLevel.Guest
 						? MessageBoxResult.No
 						: MessageBox.Show(msg, _resourceServer.GetText("IDS_QUESTION_HEADER"), MessageBoxButton.YesNo,
 							MessageBoxImage.Question);
@@ -767,7 +767,7 @@ namespace Brarivik.Fdt2.Ui.ConfigContainer
 				else if (message is EnvironmentEventMessage)
 				{
 					EnvironmentEventMessage environmentMessage = (EnvironmentEventMessage)message;
-					_dataModel.Spec.Environment.Variable[environmentMessage.Key] = environmentMessage.Value;
+					_dataModel.Spec.Environment[environmentMessage.Key] = environmentMessage.Value;
 				}
 				else
 				{
@@ -825,7 +825,7 @@ namespace Brarivik.Fdt2.Ui.ConfigContainer
 								.ForEach(x =>
 								{
 									// Guests can read but never write.
-									x.IsEnabled = _communicationAllowed && GuiComponent.GetUserInfo().Level > EUserLevel.Guest;
+									x.IsEnabled = _communicationAllowed && GuiComponent.GetUserInfo().Level > UserLevel.Guest;
 								});
 							break;
 						case (int)EUiFunction.Ident:
@@ -1650,7 +1650,7 @@ namespace Brarivik.Fdt2.Ui.ConfigContainer
 				dtmControl1.ToolbarItems
 					.ToList()
 					.FindAll(x => x.CommandAction == ECommandAction.Save)
-					.ForEach(x => { x.IsEnabled = GuiComponent.GetUserInfo().Level > EUserLevel.Guest; });
+					.ForEach(x => { x.IsEnabled = GuiComponent.GetUserInfo().Level > UserLevel.Guest; });
 
 				dtmControl1.ShowProcessingContent(false);
 				dtmControl1.IsToolbarEnabled = true;
@@ -1799,7 +1799,7 @@ namespace Brarivik.Fdt2.Ui.ConfigContainer
 			_dataModel.SetSourcePath(_pathToDtm + "\\DTMresource\\database\\" + _dataContainer.DatabaseFile);
 			_dataModel.Load(_dataContainer.ModuleType, "", "", true);
 			// Marks the model as running under FDT 2.0.
-			_dataModel.Spec.Environment.Variable["FDT20"] = 1;
+			_dataModel.Spec.Environment["FDT20"] = 1;
 			SetupLanguage();
 			_stopWatch.Stop();
 			log.Info("Data model loaded.");
@@ -2103,7 +2103,7 @@ namespace Brarivik.Fdt2.Ui.ConfigContainer
 							.FindAll(x => x.CommandAction == ECommandAction.Save)
 							.ForEach(x =>
 							{
-								x.IsEnabled = GuiComponent.GetUserInfo().Level > EUserLevel.Guest;
+								x.IsEnabled = GuiComponent.GetUserInfo().Level > UserLevel.Guest;
 							});
 					}
 					break;
@@ -2200,14 +2200,14 @@ namespace Brarivik.Fdt2.Ui.ConfigContainer
 							.FindAll(x => x.CommandAction == ECommandAction.Write)
 							.ForEach(x =>
 							{
-								x.IsEnabled = GuiComponent.GetUserInfo().Level > EUserLevel.Guest;
+								x.IsEnabled = GuiComponent.GetUserInfo().Level > UserLevel.Guest;
 							});
 						dtmControl1.ToolbarItems
 							.ToList()
 							.FindAll(x => x.CommandAction == ECommandAction.Save)
 							.ForEach(x =>
 							{
-								x.IsEnabled = GuiComponent.GetUserInfo().Level > EUserLevel.Guest;
+								x.IsEnabled = GuiComponent.GetUserInfo().Level > UserLevel.Guest;
 							});
 						if (withAction)
 						{
@@ -2230,14 +2230,14 @@ namespace Brarivik.Fdt2.Ui.ConfigContainer
 							.FindAll(x => x.CommandAction == ECommandAction.Write)
 							.ForEach(x =>
 							{
-								x.IsEnabled = GuiComponent.GetUserInfo().Level > EUserLevel.Guest;
+								x.IsEnabled = GuiComponent.GetUserInfo().Level > UserLevel.Guest;
 							});
 						dtmControl1.ToolbarItems
 							.ToList()
 							.FindAll(x => x.CommandAction == ECommandAction.Save)
 							.ForEach(x =>
 							{
-								x.IsEnabled = GuiComponent.GetUserInfo().Level > EUserLevel.Guest;
+								x.IsEnabled = GuiComponent.GetUserInfo().Level > UserLevel.Guest;
 							});
 						dtmControl1.ToolbarItems
 							.ToList()
@@ -2262,7 +2262,7 @@ namespace Brarivik.Fdt2.Ui.ConfigContainer
 							.FindAll(x => x.CommandAction == ECommandAction.Save)
 							.ForEach(x =>
 							{
-								x.IsEnabled = GuiComponent.GetUserInfo().Level > EUserLevel.Guest;
+								x.IsEnabled = GuiComponent.GetUserInfo().Level > UserLevel.Guest;
 							});
 						break;
 					case (int) EUiFunction.Ident:
@@ -2275,7 +2275,7 @@ namespace Brarivik.Fdt2.Ui.ConfigContainer
 							.FindAll(x => x.CommandAction == ECommandAction.Save)
 							.ForEach(x =>
 							{
-								x.IsEnabled = GuiComponent.GetUserInfo().Level > EUserLevel.Guest;
+								x.IsEnabled = GuiComponent.GetUserInfo().Level > UserLevel.Guest;
 							});
 						// Ident reads only when communication is allowed; unlike Monitor, no
 						// connection is started.

@@ -2,6 +2,7 @@ using Fdt.Dtm.CommonComponent.Contract.Configuration;
 using Fdt.Dtm.Functions;
 using Fdt.Deployment;
 using Fdt.Interfaces;
+using StandardActionId = Fdt.Dtm.Functions.StandardActionId;
 using Fdt;
 using log4net;
 

@@ -41,6 +41,12 @@ namespace Brarivik.Fdt2.RfidDtm.DeviceDtm
         /// <summary>Id of the parameter editor user interface function.</summary>
         public const int ParameterFunctionId = 11;
 
+        /// <summary>Id of the licence page user interface function.</summary>
+        public const int LicenseFunctionId = 20;
+
+        /// <summary>Id of the RFID test user interface function.</summary>
+        public const int RfidTestFunctionId = 20002;
+
         private IOnlineOperation _onlineOperations;
 
         public DeviceModel()
@@ -100,7 +106,12 @@ namespace Brarivik.Fdt2.RfidDtm.DeviceDtm
 
         protected override FunctionInfo CreateFunctions()
         {
-            return new FunctionInfo(new FunctionItem[] { new DtmFunction(ParameterFunctionId, "Parameter", "Parameters of the reader").CreateNewUiFunction() });
+            return new FunctionInfo(new FunctionItem[]
+            {
+                new DtmFunction(ParameterFunctionId, "Parameter", "Parameters of the reader").CreateNewUiFunction(),
+                new DtmFunction(LicenseFunctionId, "Licence", "Licence of the DTM").CreateNewUiFunction(),
+                new DtmFunction(RfidTestFunctionId, "RFID test", "Tag and reader actions").CreateNewUiFunction()
+            });
         }
 
         protected override FunctionResult ExecuteCommandFunction(int functionId, IEnumerable<FunctionArgument> parameters, Action<string, int> progress, DtmOperationContext context, DtmOperationCancellationToken cancellationToken)

@@ -26,6 +26,8 @@ using Brarivik.Model.DataModel;
 using Brarivik.Model.DataModel.DaoWrapper;
 using Brarivik.Model.DataModel.Resources;
 using Brarivik.Model.Ui.IdentArea;
+using Brarivik.Model.Ui.Common.Enums;
+using UiToolbarCommand = Brarivik.Model.Ui.ConfigContainer.Models.UiToolbarCommand;
 using System.Reflection;
 using log4net;
 

@@ -18,7 +18,21 @@ namespace Brarivik.Model.Ui.ConfigContainer.Plugin
         Force,
         Identification,
         All,
-        DtmTrend
+        DtmTrend,
+        // names used by the grid (Recommended, Enhanced up to InformationMode: an ordered range)
+        Recommended,
+        Enhanced,
+        InformationMode,
+        // names used by the grid view model
+        Diagnose,
+        Ident,
+        Test,
+        // names used by the container view model
+        DISPLAYMODE_PARAMETER,
+        DISPLAYMODE_DIAGNOSIS,
+        DISPLAYMODE_MONITOR,
+        DISPLAYMODE_FORCE_PARAMETER,
+        DISPLAYMODE_IDENT
     }
 
     /// <summary>

@@ -14,7 +14,7 @@ using Brarivik.Model.License;
 
 namespace Brarivik.Model.Ui.License;
 
-public class LicenseUi : UserControl, IDisposable, IComponentConnector
+public partial class LicenseUi : UserControl, IDisposable, IComponentConnector
 {
     private static readonly ILog log = LogManager.GetLogger(typeof(LicenseUi));
 
@@ -24,59 +24,32 @@ public class LicenseUi : UserControl, IDisposable, IComponentConnector
 
     private IResourceServer? _resourceServer;
 
-    internal GroupBox? IDS_CUR_LICENSE;
 
-    internal TextBox? TB_CurLic;
 
-    internal GroupBox? IDS_LIC_STEP1;
 
-    internal Label? IDS_COMPANY;
 
-    internal TextBox? TB_Company;
 
-    internal Label? IDS_NAME;
 
-    internal TextBox? TB_Name;
 
-    internal Label? IDS_STREET;
 
-    internal TextBox? TB_Street;
 
-    internal Label? IDS_CITY;
 
-    internal TextBox? TB_City;
 
-    internal Label? IDS_CUSTOMERID;
 
-    internal TextBox? TB_Customer;
 
-    internal Label? IDS_PHONE;
 
-    internal TextBox? TB_Phone;
 
-    internal Label? IDS_MAIL;
 
-    internal TextBox? TB_Mail;
 
-    internal Label? IDS_LICENSE;
 
-    internal ComboBox? CB_License;
 
-    internal GroupBox? IDS_LIC_STEP2;
 
-    internal TextBlock? IDS_INFO_COPY;
 
-    internal Button? ButClipBoard;
 
-    internal GroupBox? IDS_LIC_STEP3;
 
-    internal Label? IDS_INFO_SEND;
 
-    internal GroupBox? IDS_LIC_STEP4;
 
-    internal TextBox? TB_Code;
 
-    private bool _contentLoaded;
 
     public event EventHandler? OnLicenseChanged;
 
@@ -216,109 +189,5 @@ public class LicenseUi : UserControl, IDisposable, IComponentConnector
     private void TB_Code_GotFocus(object sender, RoutedEventArgs e)
     {
         TB_Code!.SelectAll();
-    }
-
-    [DebuggerNonUserCode]
-    [GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
-    public void InitializeComponent()
-    {
-        if (!_contentLoaded)
-        {
-            _contentLoaded = true;
-            Application.LoadComponent(this, new Uri("/Brarivik.Model.Ui.License.LicenseUi;component/licenseui.xaml", UriKind.Relative));
-        }
-    }
-
-    [DebuggerNonUserCode]
-    [GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
-    [EditorBrowsable(EditorBrowsableState.Never)]
-    void IComponentConnector.Connect(int connectionId, object target)
-    {
-        switch (connectionId)
-        {
-            case 1:
-                IDS_CUR_LICENSE = (GroupBox)target;
-                break;
-            case 2:
-                TB_CurLic = (TextBox)target;
-                break;
-            case 3:
-                IDS_LIC_STEP1 = (GroupBox)target;
-                break;
-            case 4:
-                IDS_COMPANY = (Label)target;
-                break;
-            case 5:
-                TB_Company = (TextBox)target;
-                break;
-            case 6:
-                IDS_NAME = (Label)target;
-                break;
-            case 7:
-                TB_Name = (TextBox)target;
-                break;
-            case 8:
-                IDS_STREET = (Label)target;
-                break;
-            case 9:
-                TB_Street = (TextBox)target;
-                break;
-            case 10:
-                IDS_CITY = (Label)target;
-                break;
-            case 11:
-                TB_City = (TextBox)target;
-                break;
-            case 12:
-                IDS_CUSTOMERID = (Label)target;
-                break;
-            case 13:
-                TB_Customer = (TextBox)target;
-                break;
-            case 14:
-                IDS_PHONE = (Label)target;
-                break;
-            case 15:
-                TB_Phone = (TextBox)target;
-                break;
-            case 16:
-                IDS_MAIL = (Label)target;
-                break;
-            case 17:
-                TB_Mail = (TextBox)target;
-                break;
-            case 18:
-                IDS_LICENSE = (Label)target;
-                break;
-            case 19:
-                CB_License = (ComboBox)target;
-                break;
-            case 20:
-                IDS_LIC_STEP2 = (GroupBox)target;
-                break;
-            case 21:
-                IDS_INFO_COPY = (TextBlock)target;
-                break;
-            case 22:
-                ButClipBoard = (Button)target;
-                ButClipBoard.Click += ButClipBoard_Click;
-                break;
-            case 23:
-                IDS_LIC_STEP3 = (GroupBox)target;
-                break;
-            case 24:
-                IDS_INFO_SEND = (Label)target;
-                break;
-            case 25:
-                IDS_LIC_STEP4 = (GroupBox)target;
-                break;
-            case 26:
-                TB_Code = (TextBox)target;
-                TB_Code.GotFocus += TB_Code_GotFocus;
-                break;
-            default:
-                _contentLoaded = true;
-                break;
-        }
     }
 }

@@ -5,7 +5,7 @@ using Brarivik.Model.DataModel.Resources;
 
 namespace Brarivik.Fdt2.RfidDtm.Ui.ViewModels
 {
-    internal class ViewModelBaseResourceServer : Brarivik.Model.Ui.BaseViewModel, IDisposable
+    internal class ViewModelBaseResourceServer : Brarivik.Model.Ui.BaseViewModel.BaseViewModel, IDisposable
     {
         private static readonly ILog log = LogManager.GetLogger(typeof(ViewModelBaseResourceServer));
 

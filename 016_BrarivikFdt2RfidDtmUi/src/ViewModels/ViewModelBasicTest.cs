@@ -4,11 +4,10 @@ using System.Linq;
 using System.Threading;
 using System.Windows;
 using log4net;
-using Brarivik.Fdt2.RfidDtm.Ui.BasicUi;
 using Brarivik.Fdt2.RfidDtm.Ui.Helpers;
 using Brarivik.Fdt2.RfidDtm.Ui.Models;
 using Brarivik.Model.DataModel.Resources;
-using Brarivik.Model.Ui;
+using Brarivik.Model.Ui.BaseViewModel;
 using Brarivik.Model.Ui.IdentArea;
 
 namespace Brarivik.Fdt2.RfidDtm.Ui.ViewModels

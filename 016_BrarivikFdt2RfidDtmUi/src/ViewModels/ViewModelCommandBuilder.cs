@@ -7,7 +7,7 @@ namespace Brarivik.Fdt2.RfidDtm.Ui.ViewModels
    
   using Brarivik.Fdt2.RfidDtm.Ui.Helpers;
   using Brarivik.Model.DataModel.Resources;
-  using Brarivik.Model.Ui;
+  using Brarivik.Model.Ui.BaseViewModel;
 
   /// <summary>
   /// Command builder screen. Only sets its caption and header from resources. It has no toolbar, no

@@ -10,7 +10,7 @@ using Brarivik.Fdt2.RfidDtm.Ui.Helpers;
 using Brarivik.Fdt2.RfidDtm.Ui.Interfaces;
 using Brarivik.Fdt2.RfidDtm.Ui.Models;
 using Brarivik.Model.DataModel.Resources;
-using Brarivik.Model.Ui;
+using Brarivik.Model.Ui.BaseViewModel;
 
 namespace Brarivik.Fdt2.RfidDtm.Ui.ViewModels
 {

@@ -11,7 +11,7 @@ namespace Brarivik.Fdt2.RfidDtm.Ui.ViewModels
   using Brarivik.Fdt2.RfidDtm.Ui.Models;
   using Brarivik.Fdt2.RfidDtm.Ui.Models.ReaderStatus;
   using Brarivik.Model.DataModel.Resources;
-  using Brarivik.Model.Ui;
+  using Brarivik.Model.Ui.BaseViewModel;
 
   internal class ViewModelCommonReaderValues : BaseViewModel, IViewModelHeader, IBasicUiButtons, IFeatureReaderCommonValues
   {

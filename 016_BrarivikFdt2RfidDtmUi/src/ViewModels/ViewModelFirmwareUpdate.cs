@@ -11,7 +11,7 @@ namespace Brarivik.Fdt2.RfidDtm.Ui.ViewModels
   using Brarivik.Fdt2.RfidDtm.Ui.Helpers;
   using Brarivik.Fdt2.RfidDtm.Ui.Models;
   using Brarivik.Model.DataModel.Resources;
-  using Brarivik.Model.Ui;
+  using Brarivik.Model.Ui.BaseViewModel;
 
   /// <summary>
   /// Firmware update screen. All update, file-select and read commands are disabled while

@@ -9,7 +9,7 @@ using System.Linq;
 using System.Windows;
 using Brarivik.Model.Common.ExtensionLib;
 using Brarivik.Model.DataModel.Resources;
-using Brarivik.Model.Ui;
+using Brarivik.Model.Ui.BaseViewModel;
 using Action = System.Action;
 
 namespace Brarivik.Fdt2.RfidDtm.Ui.ViewModels
@@ -1293,6 +1293,9 @@ namespace Brarivik.Fdt2.RfidDtm.Ui.ViewModels
                 case ERfidBasicButton.WriteTagMemoryDecrement:
 
                     return property == ERfidBasicButtonProperty.IsChecked ? _decrement.IsChecked : _decrement.IsEnabled;
+                case ERfidBasicButton.PasswordAccess:
+
+                    return property == ERfidBasicButtonProperty.IsChecked ? _commandAccessPasswordTransmission.IsChecked : _commandAccessPasswordTransmission.IsEnabled;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(button), button, null);
             }

@@ -19,7 +19,7 @@ namespace Brarivik.Model.Ui.ConfigContainer.ViewModels {
     /// <summary>
     /// ViewModel for the DTM-Control
     /// </summary>
-    internal class ViewModelBaseDtm : BaseViewModel, IDisposable {
+    internal class ViewModelBaseDtm : Brarivik.Model.Ui.BaseViewModel.BaseViewModel, IDisposable {
         #region fields
         protected const string ALL_PARAMS = "ALL";
         protected IResourceServer _resourceServer;
@@ -298,7 +298,7 @@ namespace Brarivik.Model.Ui.ConfigContainer.ViewModels {
         protected void OnLanguageChangedByModule(IBase_GuiModule module) {
             // GERMAN maps to de-DE and ENGLISH to en-US. Any other code throws, including when
             // called from the module's language event.
-            switch (module.GetLanguage()) {
+            switch ((long)module.GetLanguage()) {
                 case (long)gui.t_Language.GERMAN:
                     SetLanguage(new CultureInfo("de-DE"));
                     break;

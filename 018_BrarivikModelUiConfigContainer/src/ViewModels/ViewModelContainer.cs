@@ -118,7 +118,7 @@ namespace Brarivik.Model.Ui.ConfigContainer.ViewModels {
                     SetProperty(ref _parameterAccessLevel, value);
                     // Becomes null when no known level matches the value (or the level list is
                     // null), which then leaves UserLevel as an empty string below.
-                    SelectedUserLevel = _userLevels?.FirstOrDefault(x => x.AccessLevel == value);
+                    SelectedUserLevel = _userLevels?.FirstOrDefault(x => x.cv == value);
                     // Runs after the field is set because the visibility checks read
                     // ParameterAccessLevel to compare against each parameter's expertOnly value.
                     CheckAndSetPanelsForInvisibleChannelsOrGroups();
@@ -375,7 +375,7 @@ namespace Brarivik.Model.Ui.ConfigContainer.ViewModels {
             try {
                 // Find returns null when no level matches the current access level; the catch only
                 // logs, leaving SelectedUserLevel null.
-                SelectedUserLevel = _userLevels.ToList().Find(x => x.AccessLevel == _parameterAccessLevel);
+                SelectedUserLevel = _userLevels.ToList().Find(x => x.cv == _parameterAccessLevel);
             } catch (Exception ex) {
                 log.Error("UserLevel not found!", ex);
             }

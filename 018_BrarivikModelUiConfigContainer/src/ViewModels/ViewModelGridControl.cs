@@ -132,7 +132,7 @@ namespace Brarivik.Model.Ui.ConfigContainer.ViewModels
                     //Change level
                     SetProperty(ref _parameterAccessLevel, value);
                     // Find returns null when the module defines no level with this number.
-                    SelectedUserLevel = _userLevels.ToList().Find(x => x.AccessLevel == value);
+                    SelectedUserLevel = _userLevels.ToList().Find(x => x.cv == value);
                     // Pushes the new level into every grid and re-evaluates which channel or group
                     // panels still have visible parameters. Expert-only data points appear or
                     // disappear as a result.
@@ -625,7 +625,7 @@ namespace Brarivik.Model.Ui.ConfigContainer.ViewModels
 
             try
             {
-                SelectedUserLevel = _userLevels.ToList().Find(x => x.AccessLevel == _parameterAccessLevel);
+                SelectedUserLevel = _userLevels.ToList().Find(x => x.cv == _parameterAccessLevel);
             }
             catch (Exception e)
             {
@@ -831,7 +831,7 @@ namespace Brarivik.Model.Ui.ConfigContainer.ViewModels
                 // The level name is shown only when the expert drop-down exists. Without expert
                 // parameters, the user level text keeps whatever value it had before.
                 AccessLevel accessLevel = _module.GetUserAccessLevels().ToList()
-                  .Find(x => x.AccessLevel == ParameterAccessLevel);
+                  .Find(x => x.cv == ParameterAccessLevel);
                 if (accessLevel != null)
                 {
                     if (hasExpertParameters)
@@ -919,12 +919,12 @@ namespace Brarivik.Model.Ui.ConfigContainer.ViewModels
                 // Throws when nothing is selected. The catch logs the error, and the finally block
                 // still forwards the command.
                 var userLevel = _userLevels.ToList().Find(x => SelectedUserLevel.Equals(x));
-                if (Password == userLevel.Password || userLevel.AccessLevel == 0)
+                if (Password == userLevel.Password || userLevel.cv == 0)
                 {
                     ErrorMessageLogin = string.Empty;
                     // Going through the property also refreshes panel visibility and the
                     // comparison.
-                    ParameterAccessLevel = userLevel.AccessLevel;
+                    ParameterAccessLevel = userLevel.cv;
                     OnUserLogin?.Invoke(this, new UserLoginEventArgs(cCmd, true));
                 }
                 else

@@ -574,7 +574,7 @@ namespace Brarivik.Fdt2.Ui.PluginContainer.Container
                     {
                         // Environment changes are applied directly on the calling thread, without
                         // an operation.
-                        _module.Spec.Environment.set_Variable(envMessage.Key, envMessage.Value);
+                        _module.Spec.Environment[envMessage.Key] = envMessage.Value;
                     }
                     else
                     {
@@ -815,7 +815,7 @@ namespace Brarivik.Fdt2.Ui.PluginContainer.Container
             switch (button.CommandAction)
             {
                 case ECommandAction.HelpHandler:
-                    StartProcess(Path.Combine(_module.Base.Gui.deviceHelpFile));
+                    StartProcess(Path.Combine(_module.Gui.deviceHelpFile));
                     break;
                 case ECommandAction.OpenManual:
                     // The language number fills the file name pattern; for example, language 9

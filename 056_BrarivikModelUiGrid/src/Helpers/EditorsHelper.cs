@@ -333,7 +333,7 @@ namespace Brarivik.Model.Ui.Grid.Helpers
             switch (parameter.editType)
             {
                 // Combobox
-                case eEditType.Select:
+                case eEditType.enumeration:
 
                     // Only a select list with exactly two options can be shown as a checkbox; this
                     // cast throws if editValues is not a string dictionary.
@@ -380,12 +380,12 @@ namespace Brarivik.Model.Ui.Grid.Helpers
                     break;
 
                 // Textfield
-                case eEditType.TextfieldMultiline:
-                case eEditType.Textfield:
+                case eEditType.MultiLine:
+                case eEditType.standard:
 
                     // The second argument to desc depends on whether the module's model version
                     // index is above zero.
-                    string type = parameter.Spec.desc("type", (parameter.group.channel.modul.Base.GetModelVersionIndex() > 0)).ToString().ToUpper();
+                    string type = parameter.Spec.desc("type", (parameter.Spec.group.channel.modul.Base.GetModelVersionIndex() > 0)).ToString().ToUpper();
 
                     switch (type)
                     {
