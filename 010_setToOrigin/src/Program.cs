@@ -16,9 +16,7 @@ namespace setToOrigin
             // default.txt sends Chinese installs down the else branch.
             if (_strLang == "中文")
             {
-                // The default copy always comes from product.bin; only the destination name
-                // differs by language.
-                File.Copy(sPath + "product.bin", sPath1 + "product - Chinese.bin", true);
+                File.Copy(sPath + "product - Chinese.bin", sPath1 + "product - Chinese.bin", true);
             }
             else
             {
@@ -30,7 +28,7 @@ namespace setToOrigin
             File.Copy(sPath + "waterType.bin", sPath1 + "waterType.bin", true);
             MessageBox.Show("System Initialized!");
             // Runs only if every copy succeeded; any missing file throws first.
-            System.Diagnostics.Process.Start(Application.StartupPath + "\\QPlus.exe");
+            System.Diagnostics.Process.Start(Path.Combine(Application.StartupPath, "QPlus.exe"));
         }
     }
 }

@@ -6,7 +6,6 @@ using QPlusLib;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Threading;
 using DesignCanvas.Views;
-using SizingMembrane;
 using System.Data.Sql;
 using System.Security.Cryptography;
 using DesignCanvas;

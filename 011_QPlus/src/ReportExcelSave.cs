@@ -1,4 +1,4 @@
-using DrawingPanel;
+using System;
 using GemBox.Spreadsheet;
 using QPlusLib;
 using System.IO;
@@ -303,6 +303,15 @@ namespace QPlus
         }
 
         private string _pfdImgPath = string.Empty;
+
+        /// <summary>
+        /// Writes the summary and detail report of the project as a PDF into the folder. The
+        /// report generator is not in the repository.
+        /// </summary>
+        public void exportSummaryDetailReportToPDF(Project project, string selectedPath)
+        {
+            throw new NotSupportedException("The PDF report generator is not available in this version.");
+        }
 
 
     }

@@ -695,6 +695,12 @@ namespace QPlus
             newproject.Name = DateTime.Now.Ticks.ToString();
 
             newproject._Project = newproject._Project.loadFile(fileName);
+            // loadFile returns null for a file it cannot read.
+            if (newproject._Project == null)
+            {
+                MessageBox.Show("Weired file.");
+                return;
+            }
             newproject.clearResult();
             if (newproject._Project.passList[2].usePass == true)
             {
@@ -714,12 +720,6 @@ namespace QPlus
 
 
 
-            
-                if (newproject._Project == null)
-                {
-                    MessageBox.Show("Weired file.");
-                }
-                else
                 {
                     newproject.setParent(this);
                     FileInfo fi = new FileInfo(fileName);

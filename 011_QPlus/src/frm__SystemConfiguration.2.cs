@@ -1,11 +1,8 @@
 using QPlusLib;
-using QPlusLib.Lang;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Xml;
-using Int_Density_Chart;
-using Q_Plus;
 using QPlus;
 
 namespace QPlus
@@ -205,15 +202,17 @@ namespace QPlus
         }
 
         /// <summary>
-        /// Loads the project into the form: pass mode, direct flag, recirculation boxes and
-        /// permeate split boxes. Flows are converted into the current display unit. Many locals
-        /// here are read but never shown.
+        /// Loads the project into the form: pass mode, flows, plant capacity, energy values,
+        /// direct flag, recirculation boxes and permeate split boxes. Flows are converted into the
+        /// current display unit. While it loads, _isWriting keeps the pass radio handlers from
+        /// saving the half-loaded form back into the project.
         /// </summary>
         internal void updateProjectInfo()
         {
-            
+            bool wasWriting = _isWriting;
+            _isWriting = true;
 
-            string measurement;
+            FlowType measurement;
 
             double feed_1, permeate_1, rec_1, conc_1;
             double feed_2, permeate_2, rec_2, conc_2;
@@ -343,6 +342,19 @@ namespace QPlus
             rec_3 = _project.passList[2].Recovery;
             conc_3 = QPlusLib.Q_Conversion.flowChangeForPrint(_project.passList[2].ConcentrateFlow, measurement, true);
 
+            txt_Feed_1.EditValue = feed_1;
+            txt_Permeate_1.EditValue = permeate_1;
+            txt_Conc_1.EditValue = conc_1;
+            txt_Rec_1.EditValue = rec_1;
+            txt_Feed_2.EditValue = feed_2;
+            txt_Permeate_2.EditValue = permeate_2;
+            txt_Conc_2.EditValue = conc_2;
+            txt_Rec_2.EditValue = rec_2;
+            txt_Feed_3.EditValue = feed_3;
+            txt_Permeate_3.EditValue = permeate_3;
+            txt_Conc_3.EditValue = conc_3;
+            txt_Rec_3.EditValue = rec_3;
+
 
 
 
@@ -376,6 +388,9 @@ namespace QPlus
             OverallSystemRecovery = _project.plantCapacity.ConvertedOverallSystemRecovery;
             EnergyEfficiency = _project.energyEfficiency.ConvertedEnergyEfficiencyTotal;
             PumpEfficiency = _project.energyEfficiency.PumpEfficiency;
+            txtFinalFlowRate.EditValue = FinalFlowRate;
+            txtOverallRecovery.EditValue = OverallSystemRecovery;
+            txtPumpEfficiency.EditValue = PumpEfficiency;
 
 
             // Only the source values of the selected ERD type are read. With none, nothing is
@@ -387,6 +402,9 @@ namespace QPlus
                     HpDifferential = _project.ERD.isobaric_HPDifferential_Source;
                     VolumetricMixing = _project.ERD.isobaric_VolumetricMixing_Source;
                     Leakage = _project.ERD.isobaric_Leakage_Source;
+                    txtHp.EditValue = HpDifferential;
+                    txtVolumetric.EditValue = VolumetricMixing;
+                    txtLeakage.EditValue = Leakage;
                     break;
 
                 case ERDType.turboCharger:
@@ -395,6 +413,8 @@ namespace QPlus
 
                     ExhaustPressure = _project.ERD.turboCharger_ExhaustPressure_Source;
                     TurboEfficiency = _project.ERD.turboCharger_TurboEfficiency;
+                    txtExhaust.EditValue = ExhaustPressure;
+                    txtTurbo.EditValue = TurboEfficiency;
                     break;
 
                 case ERDType.none:
@@ -557,6 +577,7 @@ namespace QPlus
             // pass whose relation was read above.
             uc_permeateSplitBox1.updateProjectInfo(1,this);
             uc_permeateSplitBox2.updateProjectInfo(2,this);
+            _isWriting = wasWriting;
 
         }
 
@@ -568,8 +589,6 @@ namespace QPlus
         {
             autoSave();
         }
-
-        bool _isWriting;
 
         /// <summary>
         /// Writes every control on the form back into the project and then refreshes the parent.
@@ -684,7 +703,7 @@ namespace QPlus
         /// </summary>
         private void btnCancel_Click(object sender, EventArgs e)
         {
-            this.Hide();
+            this.DialogResult = DialogResult.Cancel;
         }
 
         private void frm__SystemConfiguration_Shown(object sender, EventArgs e)
@@ -780,12 +799,12 @@ namespace QPlus
             // permeate before the split is taken off.
             _project.passList[1].FeedFlow = Permeate;
 
-            // Partial permeate split of pass 1 reduces the pass 2 feed. With ValueType.Value it is
+            // Partial permeate split of pass 1 reduces the pass 2 feed. With ValueType.percent it is
             // taken as a percentage: permeate 40 and Partial 25 give 40 - 40 * 25 / 100 = 30.
             // Otherwise it is subtracted as a flow: 40 - 25 = 15. With Partial of zero or less the
             // feed stays equal to the permeate.
             if(_project.passList[0].PermeateSplitInfo.Partial > 0) {
-                if (_project.passList[0].PermeateSplitInfo.PartialValueType == QPlusLib.ValueType.Value) {
+                if (_project.passList[0].PermeateSplitInfo.PartialValueType == QPlusLib.ValueType.percent) {
                     _project.passList[1].FeedFlow = _project.passList[1].FeedFlow - _project.passList[1].FeedFlow * _project.passList[0].PermeateSplitInfo.Partial / 100;
                 } else {
                     _project.passList[1].FeedFlow = _project.passList[1].FeedFlow - _project.passList[0].PermeateSplitInfo.Partial;
@@ -844,7 +863,7 @@ namespace QPlus
             _project.passList[2].FeedFlow = Permeate;
 
             if (_project.passList[1].PermeateSplitInfo.Partial > 0) {
-                if (_project.passList[1].PermeateSplitInfo.PartialValueType == QPlusLib.ValueType.Value) {
+                if (_project.passList[1].PermeateSplitInfo.PartialValueType == QPlusLib.ValueType.percent) {
                     _project.passList[2].FeedFlow = _project.passList[2].FeedFlow - _project.passList[2].FeedFlow * _project.passList[1].PermeateSplitInfo.Partial / 100;
                 } else {
                     _project.passList[2].FeedFlow = _project.passList[2].FeedFlow - _project.passList[1].PermeateSplitInfo.Partial;

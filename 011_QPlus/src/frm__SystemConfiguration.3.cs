@@ -3,11 +3,7 @@ using System.Windows.Forms;
 using QPlusLib;
 using System.IO.Ports;
 using GemBox;
-using DevExpress.XtraTab;
 using DevExpress.XtraSpreadsheet;
-using DevExpress.XtraSpreadsheet.API.Native.Implementation;
-using static QPlus.ucGridSelect;
-using DevExpress.Office.Utils;
 
 namespace QPlus
 {

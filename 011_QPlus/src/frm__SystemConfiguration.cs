@@ -160,7 +160,7 @@ namespace QPlus
         {
             if (keyData == Keys.Escape)
             {
-                Hide();
+                this.DialogResult = DialogResult.Cancel;
             }
             return base.ProcessCmdKey(ref msg, keyData);
         }
@@ -176,7 +176,7 @@ namespace QPlus
         bool _chkRec1_hover = false;
         bool _chkRec2_hover = false;
         bool _chkRec3_hover = false;
-        private ucProjectBox _parent;
+        internal ucProjectBox _parent;
         private QPlusLib.Project _project;
         private frmMain _languageParent;
         private XmlDocument _xdoc = new XmlDocument();
@@ -335,7 +335,7 @@ namespace QPlus
         /// </summary>
         private void btnClose_Click(object sender, EventArgs e)
         {
-            Hide();
+            this.DialogResult = DialogResult.Cancel;
         }
 
         /// <summary>

@@ -199,7 +199,7 @@ namespace QPlus
         private void btnClose_Click(object sender, EventArgs e) {
             // Hide keeps this instance and its state, so it can be shown again. setParent and
             // setLanguageParent can be called again to refresh it.
-            this.Hide();
+            this.DialogResult = DialogResult.Cancel;
         }
 
         #endregion 
@@ -582,14 +582,42 @@ namespace QPlus
             }
         }
 
+        /// <summary>
+        /// Writes the chosen method and the values of all three methods back into the project,
+        /// the reverse of updateProjectInfo, and refreshes the project box.
+        /// </summary>
         private void btnSave_Click(object sender, EventArgs e) {
+            if (L06_R1_phAdjustment.Checked) {
+                _project.scalilngControl.type = ScalingControlType.pHAdjustment;
+            } else if (L06_R2_softening.Checked) {
+                _project.scalilngControl.type = ScalingControlType.lime_softening;
+            } else {
+                _project.scalilngControl.type = ScalingControlType.Degasser;
+            }
 
+            _project.scalilngControl.pH_targetpH = double.Parse(txtTargetpH.Text);
+            _project.scalilngControl.pH_TargetSDI = double.Parse(txtTargetSDi.Text);
+            if (cbChemical.Text == "H₂SO₄") {
+                _project.scalilngControl.pH_Chemical = ChemicalType.sulfuricAcid;
+            } else if (cbChemical.Text == "HCl") {
+                _project.scalilngControl.pH_Chemical = ChemicalType.hydrochloricAcid;
+            } else {
+                _project.scalilngControl.pH_Chemical = ChemicalType.NaOH;
+            }
+
+            _project.scalilngControl.soft_CaLeakage_ppm = double.Parse(txtCa.Text);
+            _project.scalilngControl.soft_MgLeakage_ppm = double.Parse(txtMg.Text);
+            _project.scalilngControl.de_OutletCO2_mgl = double.Parse(txtCo2.Text);
+
+            _project.dataChanged = true;
+            _parent.updateProjectBoxAllControls();
+            this.DialogResult = DialogResult.OK;
         }
 
         private void btnCancel_Click(object sender, EventArgs e) {
             // Hides without writing anything back. Edited text stays in the boxes until
             // updateProjectInfo runs again.
-            this.Hide();
+            this.DialogResult = DialogResult.Cancel;
 
         }
 

@@ -19,7 +19,7 @@ namespace QPlus
             // shown again. The key is still passed on to the base.
             if (keyData == Keys.Escape)
             {
-                this.Hide();
+                this.DialogResult = DialogResult.Cancel;
             }
             return base.ProcessCmdKey(ref msg, keyData);
         }
@@ -129,7 +129,7 @@ namespace QPlus
         private void btnClose_Click(object sender, EventArgs e)
         {
             // Close only hides the form, the same as Cancel and Escape.
-            this.Hide();
+            this.DialogResult = DialogResult.Cancel;
         }
 
         private bool _mouseDown = false;
@@ -523,12 +523,12 @@ namespace QPlus
             _parent.updateProjectBoxAllControls();
             _parent.updateControlsProjectInfo();
             MessageBox.Show(saved);
-            this.Hide();
+            this.DialogResult = DialogResult.Cancel;
         }
 
         private void btn_cancel_Click(object sender, EventArgs e)
         {
-            this.Hide();
+            this.DialogResult = DialogResult.Cancel;
         }
 
         private void frm_tankInfo2_Load(object sender, EventArgs e)

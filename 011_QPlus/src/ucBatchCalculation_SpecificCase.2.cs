@@ -5,9 +5,7 @@ using QPlusLib;
 using System.Web.UI.WebControls;
 using GemBox.Spreadsheet;
 using Newtonsoft.Json;
-using DevExpress.XtraBars.Docking2010.Views;
 using DevExpress.Utils;
-using DevExpress.XtraSpreadsheet.Menu;
 
 namespace QPlus
 {

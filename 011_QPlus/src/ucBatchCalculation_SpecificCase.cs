@@ -6,7 +6,6 @@ using DevExpress.XtraEditors;
 using System.Xml;
 using QPlusLib;
 using System.Diagnostics.CodeAnalysis;
-using QPlusLib.Method;
 
 namespace QPlus
 {

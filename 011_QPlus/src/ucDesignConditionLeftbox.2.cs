@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using System.Collections.Generic;
 using System.Drawing;
 using DevExpress.XtraEditors;
-using DevExpress.XtraBars.Docking;
 
 using QPlusLib;
 using ValueType = QPlusLib.ValueType;

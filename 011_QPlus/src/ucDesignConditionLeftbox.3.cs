@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using QPlusLib;
-using DevExpress.Data.Native;
 using System.Drawing.Drawing2D;
 using System.CodeDom.Compiler;
 using GemBox.Spreadsheet;

@@ -538,7 +538,6 @@ namespace QPlus
         }
 
 
-        double _split_gpd_pass1;
 
         private void flowRateCalculate2(object sender, EventArgs e)
         {
@@ -571,7 +570,7 @@ namespace QPlus
 
             // Pass 2 feed is pass 1 permeate minus the split. With permeate 200 and a split of 20,
             // the feed is 180.
-            _feed = Q_Conversion.flowChangeForSave((_project.passList[0].PermeateFlow), _project.nowUnit.Flow) - _split_gpd_pass1;
+            _feed = _project.passList[0].PermeateFlow - _split_gpd_pass1;
             _perm = Q_Conversion.flowChangeForSave(Q_Math.doubleParse(txt_Permeate_2.Text), _project.nowUnit.Flow);
             _recov = Q_Math.doubleParse(txt_Rec_2.Text);
             _conc = Q_Conversion.flowChangeForSave(Q_Math.doubleParse(txt_Conc_2.Text), _project.nowUnit.Flow);
@@ -654,7 +653,6 @@ namespace QPlus
         {
         }
 
-        double _split_gpd_pass2;
         private void flowRateCalculate3(object sender, EventArgs e)
         {
             _split_gpd_pass2 = 0;
@@ -687,7 +685,7 @@ namespace QPlus
 
             // Only the feed is known for pass 3, so permeate, recovery and concentrate stay 0. The
             // count below can only reach 1, when the feed is positive.
-            _feed = Q_Conversion.flowChangeForSave((_project.passList[1].PermeateFlow), _project.nowUnit.Flow) - _split_gpd_pass2;
+            _feed = _project.passList[1].PermeateFlow - _split_gpd_pass2;
             
 
             int i = 0;

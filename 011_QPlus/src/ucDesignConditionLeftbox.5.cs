@@ -4,10 +4,6 @@ using System.Windows.Forms;
 using QPlusLib;
 using DevExpress.XtraEditors;
 using DevExpress.LookAndFeel;
-using DevExpress.XtraEditors.Customization;
-using DevExpress.ClipboardSource.SpreadsheetML;
-using DevExpress.XtraEditors.Styles;
-using DevExpress.XtraSpreadsheet.FormulaEditor;
 namespace QPlus
 {
     public partial class ucDesignConditionLeftbox : UserControl

@@ -9,13 +9,8 @@ using DevExpress.XtraEditors.Repository;
 using System.Xml;
 using System.Web.UI.WebControls;
 using System.Web.Security;
-using DevExpress.XtraSpreadsheet.Model;
-using static QPlus.MyMessageBox;
-using QPlus.Expansion;
 using DevExpress.Utils;
-using DevExpress.Skins;
 using DevExpress.LookAndFeel;
-using QPlus.Tools;
 
 namespace QPlus
 {

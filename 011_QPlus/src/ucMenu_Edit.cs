@@ -1,5 +1,4 @@
 using QPlus.Properties;
-using QPlusLib.Globals;
 using System;
 using System.ComponentModel;
 using System.Drawing;

@@ -391,7 +391,7 @@ namespace QPlus
 
                 string msg = string.Format("{0}:{1}", fd1[i].ChildNodes.Item(0).Attributes[0].InnerText,  fd1[i].ChildNodes.Item(1).InnerText);
 
-                _FW funs = Q_Functions.Molecular_weight();
+                FormulaWeights funs = Q_Functions.Molecular_weight();
                 double d = 0;
 
                 // Symbols outside this switch still go into IonList with ppmAsCACo3 left at 0.
@@ -1381,7 +1381,7 @@ namespace QPlus
         /// </summary>
         private void label1_Click(object sender, EventArgs e)
         {
-            string exePath = System.Windows.Forms.Application.StartupPath + @"\setToOrigin.exe";
+            string exePath = System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "setToOrigin.exe");
             System.Diagnostics.Process.Start(exePath);
         }
 
@@ -1394,7 +1394,7 @@ namespace QPlus
 
             if (result == DialogResult.Yes)
             {
-                string exePath = System.Windows.Forms.Application.StartupPath + @"\setToOrigin.exe";
+                string exePath = System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "setToOrigin.exe");
                 try
                 {
                     System.Diagnostics.Process.Start(exePath);

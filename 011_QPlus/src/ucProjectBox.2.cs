@@ -11,7 +11,6 @@ using System.Windows.Forms.Integration;
 
 
 
-using DevExpress.XtraBars;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraGrid;
 using GemBox.Spreadsheet;
@@ -20,7 +19,6 @@ using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraSpreadsheet;
 
-using CanvasDraw;
 
 
 namespace QPlus
@@ -71,6 +69,7 @@ namespace QPlus
                 ucDesignConditionLeftbox1.setParent(this);
                 _windowDesignCondition.setParent(this);
                 _windowFeedWaterInformation.setParent(this);
+                _windowSystemConfiguration.setParent(this);
                 _windowScalingControl.setParent(this);
 
                 _windowWaterSource.setParent(this);
@@ -130,7 +129,7 @@ namespace QPlus
                     // Each pass is reset in its own try so a failure on one pass does not stop the
                     // others from being cleared.
                     this._Project.passList[0].TankInfo = new QPlusLib.CTankInfo();
-                    this._Project.passList[0].Per_TotalPPM3 = new QPlusLib._Ioncomposition();
+                    this._Project.passList[0].Per_TotalPPM3 = new _Ioncomposition();
                     this._Project.passList[0].TankInfo.selectedIonTypes = tankIonTypes;
                 }
                 catch { }
@@ -138,7 +137,7 @@ namespace QPlus
                 try
                 {
                     this._Project.passList[1].TankInfo = new QPlusLib.CTankInfo();
-                    this._Project.passList[1].Per_TotalPPM3 = new QPlusLib._Ioncomposition();
+                    this._Project.passList[1].Per_TotalPPM3 = new _Ioncomposition();
                     this._Project.passList[1].TankInfo.selectedIonTypes = tankiontypes1;
                 }
                 catch { }
@@ -146,7 +145,7 @@ namespace QPlus
                 try
                 {
                     this._Project.passList[2].TankInfo = new QPlusLib.CTankInfo();
-                    this._Project.passList[2].Per_TotalPPM3 = new QPlusLib._Ioncomposition();
+                    this._Project.passList[2].Per_TotalPPM3 = new _Ioncomposition();
                     this._Project.passList[2].TankInfo.selectedIonTypes = tankiontype2;
 
                 }

@@ -1,5 +1,4 @@
 using DevExpress.XtraEditors;
-using DevExpress.XtraSpreadsheet.Model;
 using GemBox.Spreadsheet;
 using Newtonsoft.Json;
 using QPlusLib;
@@ -10,7 +9,6 @@ using System.Drawing.Drawing2D;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using static QPlus.dlgAdvIon;
 
 namespace QPlus
 {

@@ -1,7 +1,5 @@
 using DesignCanvas.Views;
-using DevExpress.XtraBars.FluentDesignSystem;
 using DevExpress.XtraEditors;
-using DevExpress.XtraPrinting;
 using QPlusLib;
 using System;
 using System.Collections.Generic;
@@ -25,8 +23,7 @@ namespace QPlus
         string _IonCalculation = "_Invalid Ion Calculation reseult.";
         string _IonCalculation2 = "_Invalid Ion Calculation reseult\n- Please Check the Ion Composition.";
         public bool isAdminVersion = false; 
-        System.Windows.Forms.Integration.ElementHost _DrawingPanel = new System.Windows.Forms.Integration.ElementHost();
-        private ucWPFCanvas _ucWPFCanvas = new ucWPFCanvas();
+        private IDesignCanvas _ucWPFCanvas;
         public Project _Project = new Project();
         frm__designCondition _windowDesignCondition = new frm__designCondition();
         frm__feedWaterInformation _windowFeedWaterInformation = new frm__feedWaterInformation();
@@ -305,14 +302,8 @@ namespace QPlus
                 _Project.FeedWaterSource.WaterType.SiO2.BalancedPPM = _Project.BalancedPPM.SiO2;
             }
 
-            _DrawingPanel.Name = "_DrawingPanel";
-            _DrawingPanel.Text = "elementHost1";
-            _DrawingPanel.TabIndex = 0;
             // The WPF canvas is hosted in an ElementHost so it can sit in the WinForms panel.
-            _DrawingPanel.Child = _ucWPFCanvas;
-
-            panelForWPF.Controls.Add(_DrawingPanel);
-            _DrawingPanel.Dock = DockStyle.Fill;
+            _ucWPFCanvas = DesignCanvasHost.Host(panelForWPF);
 
             // The handlers are attached before the project is loaded so that canvas events raised
             // during setup reach this control.

@@ -408,6 +408,15 @@ namespace QPlus
             _parent = parent;
         }
 
+        /// <summary>
+        /// Shows the recirculation of the pass (0-based) of the system configuration's project.
+        /// </summary>
+        internal void updateProjectInfo(int passIndex, frm__SystemConfiguration configuration)
+        {
+            _parent = configuration._parent;
+            setData(_parent._Project.passList[passIndex].RecirculationInfo);
+        }
+
         private void txtPermeate_Leave(object sender, EventArgs e)
         {
             changeProjectData(ref _recirculationInfo, _parent._Project.nowUnit.Flow);

@@ -9,7 +9,6 @@ using QPlusLib;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 using DevExpress.XtraGrid;
-using DevExpress.XtraGrid.Views.Layout;
 
 namespace QPlus
 {

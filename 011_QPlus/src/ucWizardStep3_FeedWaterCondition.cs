@@ -1,4 +1,3 @@
-using DevExpress.Data.Browsing;
 using DevExpress.XtraEditors.Controls;
 using Newtonsoft.Json;
 using QPlusLib;

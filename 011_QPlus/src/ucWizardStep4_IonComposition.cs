@@ -1,7 +1,5 @@
-using DevExpress.XtraSpreadsheet.Model;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Schema;
-using Q3_Wizard_Congreat;
 using QPlusLib;
 using System;
 using System.Collections.Generic;
@@ -290,7 +288,7 @@ namespace QPlus
         }
 
         private double ppmToCaco3(string ionType, double ppm) {
-            _FW m_weight = Q_Functions.Molecular_weight();
+            FormulaWeights m_weight = Q_Functions.Molecular_weight();
             double caco3 = 0;
             switch (ionType) {
                 case "NH4":caco3 = ppm * 100 / (m_weight.NH4 * 2); break;
@@ -309,7 +307,7 @@ namespace QPlus
                 case "CO3":caco3 = ppm * 100 / (m_weight.CO3); break;
                 case "HCO3":caco3 = ppm * 100 / (m_weight.HCO3 * 2); break;
                 case "B":caco3 = ppm * 100 / (m_weight.B * 2); break;
-                case "PO4":caco3 = ppm * 100 / (m_weight.CO3 * 2 / 3); break;
+                case "PO4":caco3 = ppm * 100 / (m_weight.PO4 * 2 / 3); break;
                 case "SiO2":caco3 = ppm * 100 / (m_weight.SiO2 * 2); break;
             }
 
@@ -487,7 +485,7 @@ namespace QPlus
             DevExpress.XtraGrid.Views.Grid.GridView view = sender as DevExpress.XtraGrid.Views.Grid.GridView;
             if (view == null) return;
 
-            _FW m_weight = Q_Functions.Molecular_weight();
+            FormulaWeights m_weight = Q_Functions.Molecular_weight();
 
             if (e.Column.Name == "L10_ppm" || e.Column.Name == "L11_ppmascaco3") {
                 if (e.Column.Name == "L10_ppm") {
@@ -513,7 +511,7 @@ namespace QPlus
                         case "CO3":caco3 = double.Parse(ppm1) * 100 / (m_weight.CO3); break;
                         case "HCO3":caco3 = double.Parse(ppm1) * 100 / (m_weight.HCO3 * 2); break;
                         case "B":caco3 = double.Parse(ppm1) * 100 / (m_weight.B * 2); break;
-                        case "PO4":caco3 = double.Parse(ppm1) * 100 / (m_weight.CO3 * 2 / 3); break;
+                        case "PO4":caco3 = double.Parse(ppm1) * 100 / (m_weight.PO4 * 2 / 3); break;
                         case "SiO2":caco3 = double.Parse(ppm1) * 100 / (m_weight.SiO2 * 2); break;
                     }
 
@@ -553,7 +551,7 @@ namespace QPlus
                         case "CO3":ppm = double.Parse(ppm2) / 100 * (m_weight.CO3); break;
                         case "HCO3":ppm = double.Parse(ppm2) / 100 * (m_weight.HCO3 * 2); break;
                         case "B":ppm = double.Parse(ppm2) / 100 * (m_weight.B * 2); break;
-                        case "PO4":ppm = double.Parse(ppm2) / 100 * (m_weight.CO3 * 2 / 3); break;
+                        case "PO4":ppm = double.Parse(ppm2) / 100 * (m_weight.PO4 * 2 / 3); break;
                         case "SiO2":ppm = double.Parse(ppm2) / 100 * (m_weight.SiO2 * 2); break;
                     }
                     double ppm1 = double.Parse(view.GetRowCellValue(e.RowHandle, L10_ppm).ToString());

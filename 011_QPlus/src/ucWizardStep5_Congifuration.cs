@@ -884,9 +884,8 @@ namespace QPlus
             double prod = 0.0;
             double rec = 0.0;
             double conc = 0.0;
-            // The stored first-pass permeate is passed through flowChangeForSave again before the
-            // split is subtracted.
-            feed = Q_Conversion.flowChangeForSave(_refProject.passList[0].PermeateFlow, _refProject.nowUnit.Flow) - _split_gpd_pass1;
+            // The stored first-pass permeate is already in gpd, the unit the split is in.
+            feed = _refProject.passList[0].PermeateFlow - _split_gpd_pass1;
             prod = Q_Conversion.flowChangeForSave(Q_Math.doubleParse(txt_Permeate_2.Text), _refProject.nowUnit.Flow);
             rec = Q_Math.doubleParse(txt_Rec_2.Text);
             int num = 0;

@@ -305,6 +305,29 @@ namespace QPlus
         }
 
         /// <summary>
+        /// Shows the permeate split of the pass before the given pass number, whose permeate it
+        /// divides (box 1 splits pass 1's permeate ahead of pass 2).
+        /// </summary>
+        internal void updateProjectInfo(int passNumber, frm__SystemConfiguration configuration)
+        {
+            _parent = configuration._parent;
+            setData(_parent._Project.passList[passNumber - 1].PermeateSplitInfo);
+        }
+
+        /// <summary>How the split relates to the next pass: "All", "More" or "Less".</summary>
+        internal string _relationMode = "All";
+
+        internal void setRecirculationRelationMode(string mode)
+        {
+            _relationMode = mode;
+        }
+
+        internal void visibleChange(bool value)
+        {
+            this.Visible = value;
+        }
+
+        /// <summary>
         /// Edits are committed when focus leaves, not on each keystroke.
         /// </summary>
         private void txtSimple_Leave(object sender, EventArgs e)

@@ -31,6 +31,17 @@ namespace DevExpress.Xpf.Editors
         public static readonly DependencyProperty AcceptsReturnProperty = DependencyProperty.Register("AcceptsReturn", typeof(bool), typeof(TextEditBase));
         public static readonly DependencyProperty SelectAllOnGotFocusProperty = DependencyProperty.Register("SelectAllOnGotFocus", typeof(bool), typeof(TextEditBase));
         public string Text { get => (string)GetValue(TextProperty); set => SetValue(TextProperty, value); }
+
+        private readonly TextBox box = new TextBox();
+
+        /// <summary>The editor is a plain text box showing Text.</summary>
+        public TextEditBase()
+        {
+            box.SetBinding(TextBox.TextProperty, new System.Windows.Data.Binding("Text") { Source = this, Mode = System.Windows.Data.BindingMode.TwoWay });
+            Content = box;
+        }
+
+        public void SelectAll() => box.SelectAll();
     }
 
     public class TextEdit : TextEditBase { }

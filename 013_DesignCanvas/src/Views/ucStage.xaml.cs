@@ -1,5 +1,4 @@
 using DrawingPanel;
-using EnuComponents;
 using QPlusLib;
 using System;
 using System.Collections.Generic;

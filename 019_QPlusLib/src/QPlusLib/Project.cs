@@ -1050,8 +1050,8 @@ namespace QPlusLib
                 CPFD PFD2 = new CPFD();
                 CPFD PFD3 = new CPFD();
                 PFDList[0] = PFD1;
-                PFDList[1] = PFD1;
-                PFDList[2] = PFD1;
+                PFDList[1] = PFD2;
+                PFDList[2] = PFD3;
                 waterSource ws2 = editWaterSourceList.Where(x => x.Name == "Seawater-Open Intake (SDI<5)").First();
                 waterSource wsold = FeedWaterSource.WaterSource;
 

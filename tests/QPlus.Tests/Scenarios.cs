@@ -1,0 +1,183 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using DevExpress.XtraEditors;
+using QPlusLib;
+using Xunit;
+
+
+namespace QPlus.Tests
+{
+    /// <summary>
+    /// The main window's jobs, run through its own handlers on the files the build puts beside
+    /// the program (lang, DefaultDatas, ValueLog). Each runs in its own process started from the
+    /// test output folder (see Program), so that folder is the program's StartupPath.
+    /// </summary>
+    public class Scenarios : IDisposable
+    {
+        readonly string _dir = Path.Combine(Path.GetTempPath(), "qplus-tests-" + Guid.NewGuid().ToString("N"));
+        readonly frmMain _main;
+
+        public Scenarios()
+        {
+            Directory.CreateDirectory(_dir);
+            _main = new frmMain("");
+            _main.Show();
+            Application.DoEvents();
+        }
+
+        public void Dispose()
+        {
+            _main.Dispose();
+            Directory.Delete(_dir, true);
+        }
+
+        static T Field<T>(object o, string name)
+        {
+            return (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(o);
+        }
+
+        static T Find<T>(Control parent, string name) where T : Control
+        {
+            return (T)parent.Controls.Find(name, true).Single();
+        }
+
+        static void Raise(Control c, string onEvent)
+        {
+            typeof(Control).GetMethod(onEvent, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(c, new object[] { EventArgs.Empty });
+        }
+
+        ucProjectBox Selected => Field<ucProjectBox>(_main, "_selectedProject");
+
+        public void MainWindowOpensWithMenuTabsAndBottomProjectList()
+        {
+            ucBottomProjectList bottom = Field<ucBottomProjectList>(_main, "ucBottomProjectList1");
+            Assert.Single(bottom.Controls.OfType<ucProjectLabel>());
+            Assert.Equal("File", Field<LabelControl>(_main, "btnFile").Text);
+            Assert.Single(Selected.Controls.Find("panel_submenuBox", true)[0].Controls.OfType<ucMenu_File>());
+        }
+
+        public void NewProjectOpensBesideTheFirstAndTheBottomListSwitchesBetweenThem()
+        {
+            ucProjectBox first = Selected;
+            ucProjectBox second = _main.addNewProject();
+            Assert.Equal("NewFile2", second._Project.fileName);
+            Assert.Same(second, Selected);
+
+            ucProjectLabel label = Field<ucBottomProjectList>(_main, "ucBottomProjectList1").Controls.OfType<ucProjectLabel>().Single(x => x.fullFilePath == "NewFile1");
+            Raise(label.Controls.Find("lblName", true)[0], "OnClick");
+
+            Assert.Same(first, Selected);
+            Assert.Same(first, Field<Panel>(_main, "panelForProject").Controls[0]);
+        }
+
+        /// <summary>Permeate and recovery given on the left panel; feed and concentrate follow.</summary>
+        void enterPermeateAndRecovery(ucProjectBox box, string permeate, string recovery)
+        {
+            Find<CheckEdit>(box, "chkPermeate").Checked = true;
+            Find<CheckEdit>(box, "chkRecovery").Checked = true;
+            TextEdit txtPermeate = Find<TextEdit>(box, "txt_Permeate_1");
+            txtPermeate.EditValue = permeate;
+            Raise(txtPermeate, "OnLeave");
+            TextEdit txtRecovery = Find<TextEdit>(box, "txt_Rec_1");
+            txtRecovery.EditValue = recovery;
+            Raise(txtRecovery, "OnLeave");
+        }
+
+        public void DesignInputsComputeFeedAndConcentrateFromPermeateAndRecovery()
+        {
+            ucProjectBox box = Selected;
+            enterPermeateAndRecovery(box, "100", "45");
+
+            CPass pass = box._Project.passList[0];
+            Assert.Equal(100, Q_Conversion.flowChangeForPrint(pass.PermeateFlow, box._Project.nowUnit.Flow), 2);
+            Assert.Equal(45, pass.Recovery);
+            Assert.Equal("222.22", Find<TextEdit>(box, "txt_Feed_1").Text);
+            Assert.Equal("122.22", Find<TextEdit>(box, "txt_Conc_1").Text);
+        }
+
+        public void SavedProjectOpensAgainWithItsInputsAndCaseAsSavesANumberedCopy()
+        {
+            ucProjectBox box = _main.addNewProject();
+            enterPermeateAndRecovery(box, "100", "45");
+            string path = Path.Combine(_dir, "plant.qplus");
+            File.WriteAllText(path, string.Empty);
+            box._Project.fileName = path;
+            _main.projectSave();
+            _main.closeProject(path);
+
+            _main.loadProjectFile(path);
+            ucProjectBox opened = Selected;
+            Assert.NotSame(box, opened);
+            Assert.Equal(45, opened._Project.passList[0].Recovery);
+            Assert.Equal("100.00", Find<TextEdit>(opened, "txt_Permeate_1").Text);
+
+            _main.CaseAs();
+            Assert.True(File.Exists(Path.Combine(_dir, "plant_Case#1.qplus")));
+            Assert.EndsWith("plant_Case#1.qplus", Selected._Project.fileName);
+        }
+
+        public void ScalingControlSaveWritesIntoTheProject()
+        {
+            ucProjectBox box = Selected;
+            frm_scalingControl dialog = Field<frm_scalingControl>(box, "_windowScalingControl");
+            Find<TextEdit>(dialog, "txtTargetpH").Text = "7.5";
+            Find<ComboBoxEdit>(dialog, "cbChemical").Text = "HCl";
+            Raise(Find<Control>(dialog, "btnSave"), "OnClick");
+
+            Assert.Equal(7.5, box._Project.scalilngControl.pH_targetpH);
+            Assert.Equal(ChemicalType.HCl, box._Project.scalilngControl.pH_Chemical);
+        }
+
+        public void SystemConfigurationShowsTheProjectAndWritesEditsBack()
+        {
+            ucProjectBox box = Selected;
+            enterPermeateAndRecovery(box, "100", "45");
+            frm__SystemConfiguration dialog = Field<frm__SystemConfiguration>(box, "_windowSystemConfiguration");
+            dialog.updateProjectInfo();
+            TextEdit txtRec = Find<TextEdit>(dialog, "txt_Rec_1");
+            Assert.Equal("45", txtRec.Text);
+
+            txtRec.EditValue = "50";
+            Raise(Find<Control>(dialog, "btnSave"), "OnClick");
+            Assert.Equal(50, box._Project.passList[0].Recovery);
+        }
+
+        public void ChoosingALanguageChangesTheWindowTexts()
+        {
+            var chooser = new frm_selectDefaultLanguage { _openFromMainFrm = true };
+            try
+            {
+                chooser.selectLanguage("中文");
+                Assert.Equal("文件", Field<LabelControl>(_main, "btnFile").Text);
+                Assert.Equal("中文", File.ReadAllText(Path.Combine(Application.StartupPath, "lang", "default", "default.txt")));
+            }
+            finally
+            {
+                chooser.selectLanguage("English");
+                chooser.Dispose();
+            }
+            Assert.Equal("File", Field<LabelControl>(_main, "btnFile").Text);
+        }
+
+        public void SetToOriginRestoresTheDataFilesFromDefaultDatas()
+        {
+            string sp = Application.StartupPath;
+            string waterTypes = Path.Combine(sp, "waterType.bin");
+            File.WriteAllText(waterTypes, "[]");
+            var start = new ProcessStartInfo("mono", "\"" + Path.Combine(sp, "setToOrigin.exe") + "\"") { UseShellExecute = false };
+            using (Process p = Process.Start(start))
+            {
+                // It shows "System Initialized!" after the copies and waits for OK; the copies
+                // are what this checks, so the box is not answered.
+                var sw = Stopwatch.StartNew();
+                while (File.ReadAllText(waterTypes) == "[]" && sw.ElapsedMilliseconds < 20000) System.Threading.Thread.Sleep(200);
+                if (!p.HasExited) p.Kill();
+            }
+            Assert.Equal(File.ReadAllText(Path.Combine(sp, "DefaultDatas", "waterType.bin")), File.ReadAllText(waterTypes));
+        }
+    }
+}
