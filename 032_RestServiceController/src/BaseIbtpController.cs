@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using RestService.Main;
@@ -40,11 +41,38 @@ namespace RestService.Controller
 			}
 		}
 
-		protected static ScanProgress _lastScanProgress = new ScanProgress
+		/// <summary>
+		/// The scan progress handler of the controllers, run at once and in order. System.Progress
+		/// posts each report to the thread pool, where a late report could overwrite the completed
+		/// state of the scan.
+		/// </summary>
+		protected class Progress<T> : IProgress<T>
 		{
-			Completed = false,
-			Progress = 0,
-			Info = ""
-		};
+			private readonly Action<T> _handler;
+
+			public Progress(Action<T> handler)
+			{
+				_handler = handler;
+			}
+
+			public void Report(T value) => _handler(value);
+		}
+
+		/// <summary>
+		/// Progress of the last scan, one per controller (IBTP, ARGEE, BEEP, Diagnose), so that
+		/// one kind of scan does not report another's.
+		/// </summary>
+		private static readonly ConcurrentDictionary<Type, ScanProgress> LastScanProgress = new ConcurrentDictionary<Type, ScanProgress>();
+
+		protected ScanProgress _lastScanProgress
+		{
+			get => LastScanProgress.GetOrAdd(GetType(), t => new ScanProgress
+			{
+				Completed = false,
+				Progress = 0,
+				Info = ""
+			});
+			set => LastScanProgress[GetType()] = value;
+		}
 	}
 }

@@ -33,8 +33,6 @@ namespace RestService.Controller
             Task.Factory.StartNew(async () =>
             {
                 CheckAccess(json);
-                // Progress<T> runs this handler asynchronously, so _lastScanProgress can trail the
-                // scan by a report or two.
                 var prog = new Progress<ScanProgress>(prg =>
                 {
                     _lastScanProgress = prg;
@@ -115,6 +113,8 @@ namespace RestService.Controller
                 // keeps running on the same service instance and reports into the shared
                 // _lastScanProgress, which DynamicScanProgress polls.
                 var devs = await srv.BasicScan(); // fast scan
+                // The progress of an earlier scan must not read as this detail scan's end.
+                _lastScanProgress = new ScanProgress { Completed = false, Progress = 30, Info = "" };
                 var tmp = Task.Factory.StartNew(async () => // then start detail scan
                 {
                     var prog = new Progress<ScanProgress>(prg =>
@@ -365,7 +365,7 @@ namespace RestService.Controller
 
         [HttpGet]
         [Route("api/ibtp/GetOpenedDevices")]
-        public async Task<string> GetOpenedDevices([FromBody] SessionIdJson json)
+        public async Task<string> GetOpenedDevices([FromUri] SessionIdJson json)
         {
             CheckAccess(json);
 

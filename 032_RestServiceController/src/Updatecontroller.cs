@@ -1,4 +1,5 @@
 using System;
+using System.Configuration;
 using System.IO;
 using System.IO.Compression;
 using System.Net.Http;
@@ -21,7 +22,10 @@ namespace RestService.Controller
         public static string ProgramVersion = "";
         public static string CurrentExe = "";
 
-        private static string UpdateUrl = "http://updates.example/media/sw_updt/web20/taste";
+        /// <summary>
+        /// Where the update files are; the setting UpdateUrl (appSettings of the program's .config) points elsewhere.
+        /// </summary>
+        private static string UpdateUrl = ConfigurationManager.AppSettings["UpdateUrl"] ?? "http://updates.example/media/sw_updt/web20/taste";
 
 
         [HttpPost]
@@ -128,14 +132,24 @@ namespace RestService.Controller
             });
         }
 
+        /// <summary>
+        /// Writes and removes a probe file: reading the folder's access rules tells nothing of the
+        /// right to write (and is not supported on Mono).
+        /// </summary>
         private bool hasWriteAccessToFolder(string folderPath)
         {
             try
             {
-                Directory.GetAccessControl(folderPath);
+                var probe = Path.Combine(folderPath, Path.GetRandomFileName());
+                File.WriteAllText(probe, "");
+                File.Delete(probe);
                 return true;
             }
             catch (UnauthorizedAccessException)
+            {
+                return false;
+            }
+            catch (IOException)
             {
                 return false;
             }

@@ -66,7 +66,7 @@ namespace TrayServer
 
             // Controller events can be raised off the UI thread, so they are marshalled through
             // the menu before touching the tray icon.
-            Controller.SerialPortController.Notification += (info) =>
+            RestService.Controller.SerialPortController.Notification += (info) =>
             {
                 if (menu.InvokeRequired)
                     menu.Invoke((MethodInvoker)delegate () { Notification(info); });
@@ -74,7 +74,7 @@ namespace TrayServer
                     Notification(info);
             };
 
-            Controller.ServerBaseController.Notification += (info) =>
+            RestService.Controller.ServerbaseController.Notification += (info) =>
             {
                 if (menu.InvokeRequired)
                     menu.Invoke((MethodInvoker)delegate () { Notification(info); });
@@ -104,7 +104,7 @@ namespace TrayServer
 
         private void ReleaseLock(object sender, EventArgs e)
         {
-            User.UserService.Instance.Sessions.Clear();
+            RestService.User.UserService.Instance.Sessions.Clear();
         }
 
         private void OpenLogFile(object sender, EventArgs e)
@@ -114,7 +114,7 @@ namespace TrayServer
             {
                 // Opens the file with the application associated with its type. A failure shows
                 // the path and the error.
-                System.Diagnostics.Process.Start(logFile);
+                ShellStarter.Start(logFile);
             }
             catch (Exception ex)
             {
@@ -199,7 +199,7 @@ namespace TrayServer
 
         void Explorer_Click(object sender, EventArgs e)
         {
-            System.Diagnostics.Process.Start(Program.Options.StartIndexUrl);
+            ShellStarter.Start(Program.Options.StartIndexUrl);
         }
 
         async void SimulateDevice_Click(object sender, EventArgs e)

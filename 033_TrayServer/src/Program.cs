@@ -32,7 +32,6 @@ using Brarivik.Tas.Common;
 using Brarivik.Tas.Dcp.Restservice;
 using Brarivik.Tas.Dhcp.Restservice;
 using Brarivik.Tas.Resources;
-using Brarivik.UserService;
 using USBMasterRestService;
 using WindowsFirewallHelper;
 
@@ -95,7 +94,7 @@ namespace TrayServer
 
             // register for Restart
             UpdateController.ProgramVersion = Assembly.GetExecutingAssembly().GetName().Version.ToString();
-            UpdateController.CurrentExe = Process.GetCurrentProcess().MainModule.FileName;
+            UpdateController.CurrentExe = GetMainFileName(Process.GetCurrentProcess());
             // Application.Restart launches a new process, and Exit(0) ends this one immediately,
             // so no further code runs after a restart.
             UpdateController.RestartAction = () =>
@@ -125,7 +124,7 @@ namespace TrayServer
             // page.
             Options.ServerUrl = BaseAddressInUse;
             // update license.html with changed baseaddress
-            AboutBox.LicenseLink = Options.ServerUrl +
+            AboutBox.LicenseLink = Options.ServerUrl.TrimEnd('/') +
                                    "/Devices/Device/index.html?Action=TasteDocumentationWebPartController&selected=DocumentationWebPartController-0-0";
 
 
@@ -141,7 +140,7 @@ namespace TrayServer
 
                 // A browser that fails to open is only logged; the server keeps running, and the
                 // no-client check still warns.
-                Process.Start(Options.StartIndexUrl);
+                ShellStarter.Start(Options.StartIndexUrl);
             }
             catch (Exception ex)
             {
@@ -303,7 +302,7 @@ namespace TrayServer
         {
             try
             {
-                var exeName = Process.GetCurrentProcess().MainModule.FileName;
+                var exeName = GetMainFileName(Process.GetCurrentProcess());
 
                 var sb = new StringBuilder();
                 var rulesAllApps = FirewallManager.Instance.Rules.ToList();
@@ -428,7 +427,7 @@ namespace TrayServer
                         {
                             appUrl = options.StartIndexUrl;
                         });
-                    Process.Start(appUrl);
+                    ShellStarter.Start(appUrl);
                 }
 
                 return;
@@ -521,7 +520,7 @@ namespace TrayServer
                 // Rewrites the log header before the error is logged, so the log shows the system
                 // state at the time of failure.
                 SimpleFileLogger.LogInit(GetSystemInformation());
-                Logger.Error("Error while starting taste", ex.InnerException);
+                Logger.Error("Error while starting taste", ex.InnerException ?? ex);
                 if (ex.InnerException?.InnerException != null &&
                     ex.InnerException.InnerException is HttpListenerException)
                 {
@@ -684,7 +683,7 @@ namespace TrayServer
             {
                 // MainModule throws for processes that cannot be inspected; those get an empty
                 // name.
-                return process.MainModule.FileVersionInfo.ProductName;
+                return FileVersionInfo.GetVersionInfo(GetMainFileName(process)).ProductName;
             }
             catch (Exception)
             {
@@ -696,7 +695,43 @@ namespace TrayServer
         {
             try
             {
-                return process.MainModule.FileVersionInfo.FileVersion;
+                return FileVersionInfo.GetVersionInfo(GetMainFileName(process)).FileVersion;
+            }
+            catch (Exception)
+            {
+                return "";
+            }
+        }
+
+        /// <summary>
+        /// The program file of a process. Under Mono the main module is the runtime, so the
+        /// program is the first .exe on the process's command line.
+        /// </summary>
+        private static string GetMainFileName(Process process)
+        {
+            var fileName = process.MainModule.FileName;
+            if (!Path.GetFileName(fileName).StartsWith("mono"))
+                return fileName;
+            if (process.Id == Process.GetCurrentProcess().Id)
+                return Assembly.GetEntryAssembly().Location;
+            var exe = File.ReadAllText("/proc/" + process.Id + "/cmdline").Split('\0')
+                .FirstOrDefault(a => a.EndsWith(".exe", StringComparison.OrdinalIgnoreCase));
+            if (exe == null)
+                return fileName;
+            return Path.IsPathRooted(exe) ? exe : Path.Combine("/proc/" + process.Id + "/cwd", exe);
+        }
+
+        /// <summary>
+        /// Under Mono other processes are named after the runtime; their name is then the
+        /// program file's.
+        /// </summary>
+        private static string GetProcessName(Process process)
+        {
+            try
+            {
+                return process.ProcessName.StartsWith("mono")
+                    ? Path.GetFileNameWithoutExtension(GetMainFileName(process))
+                    : process.ProcessName;
             }
             catch (Exception)
             {
@@ -715,7 +750,7 @@ namespace TrayServer
         {
             var assemblyName = Assembly.GetExecutingAssembly().GetName().Name;
             // Processes whose product name cannot be read return an empty string and never match.
-            var processes = Process.GetProcesses().Where(p => p.ProcessName.ToLower().StartsWith(assemblyName.ToLower()))
+            var processes = Process.GetProcesses().Where(p => GetProcessName(p).ToLower().StartsWith(assemblyName.ToLower()))
                 .Where(p => GetAppNameFromProcess(p) == Settings.Default.AppName);
             return processes;
         }

@@ -68,6 +68,6 @@ namespace Brarivik.Protocols.Dcp
 
         //S64
         [FieldOffset(0)]
-        public ulong sl0;
+        public long sl0;
     }
 }

@@ -50,8 +50,8 @@ namespace Brarivik.Tas.Common
             }
         }
 
-        [Option("logLevel", Required = false, ResourceType = typeof(Messages), HelpText = "HelptextLogLevel", Default = SimpleLogger.LogLevel.INFO)]
-        public SimpleLogger.LogLevel LogLevel { get; set; }
+        [Option("logLevel", Required = false, ResourceType = typeof(Messages), HelpText = "HelptextLogLevel", Default = LogLevel.Info)]
+        public LogLevel LogLevel { get; set; }
 
         [Option("logSize", Required = false, ResourceType = typeof(Messages), HelpText = "HelptextLogSize", Default = 50000)]
         public int LogSize { get; set; }
@@ -62,7 +62,7 @@ namespace Brarivik.Tas.Common
         /// <summary>
         /// Null means no language was chosen on the command line.
         /// </summary>
-        [Option("locale", Required = false, ResourceType = typeof(Messages), HelpText = "HelpTextDhcpEnabled", Default = null)]
+        [Option("locale", Required = false, ResourceType = typeof(Messages), HelpText = "HelptextLocale", Default = null)]
         public LanguageType? locale { get; set; }
 
         [Option("dhcp", Required = false, ResourceType = typeof(Messages), HelpText = "HelpTextDhcpEnabled", Default = false)]
@@ -95,7 +95,7 @@ namespace Brarivik.Tas.Common
             {
                 // The query value changes with each assembly version, so a new build gets a
                 // different start address.
-                return AppUrl + string.Format("/Devices/Device/index.html?v={0}", System.Reflection.Assembly.GetExecutingAssembly().GetName().Version); 
+                return AppUrl.TrimEnd('/') + string.Format("/Devices/Device/index.html?v={0}", System.Reflection.Assembly.GetExecutingAssembly().GetName().Version); 
             }
         }
 

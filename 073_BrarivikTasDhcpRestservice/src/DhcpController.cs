@@ -24,6 +24,7 @@ namespace Brarivik.Tas.Dhcp.Restservice
         [Route("api/dhcp/StartServer")]
         public bool StartServer([FromBody] SessionIdIpLeaseJson json)
         {
+            CheckAccess(json);
             Task.Factory.StartNew(async () =>
             {
                 CheckAccess(json);

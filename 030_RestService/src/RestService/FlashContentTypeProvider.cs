@@ -14,26 +14,25 @@ namespace RestService
         {
             switch (SpiFileContent.GetContentType( subpath))
             {
-                case ContentType.HTML:
-                case ContentType.HTM:
+                case ContentType.WEBSERVER_PAGE_TYPE_HTML:
                     contentType = "text/html";
                     break;
-                case ContentType.CSS:
+                case ContentType.WEBSERVER_PAGE_TYPE_CSS:
                     contentType = "text/css";
                     break;
-                case ContentType.GIF:
+                case ContentType.WEBSERVER_PAGE_TYPE_GIF:
                     contentType = "image/gif";
                     break;
-                case ContentType.JPEG:
+                case ContentType.WEBSERVER_PAGE_TYPE_JPEG:
                     contentType = "image/jpeg";
                     break;
-                case ContentType.PNG:
+                case ContentType.WEBSERVER_PAGE_TYPE_PNG:
                     contentType = "image/png";
                     break;
-                case ContentType.JSON:
+                case ContentType.WEBSERVER_PAGE_TYPE_JS:
                     contentType = "text/javascript";
                     break;
-                case ContentType.ICON:
+                case ContentType.WEBSERVER_PAGE_TYPE_ICO:
                     contentType = "image/x-icon";
                     break;
                 default:

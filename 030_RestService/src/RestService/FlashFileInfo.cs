@@ -26,9 +26,9 @@ namespace RestService
             _name = GetNameFromPath($"file:/{path}");
             try
             {
-                // The OWIN subpath starts with '/', so after conversion it can be appended
-                // directly: "C:\app" + "\index.html".
-                var localpath = path.Replace('/', '\\');
+                // The OWIN subpath starts with '/', so after conversion to the system's separator
+                // it can be appended directly: "C:\app" + "\index.html".
+                var localpath = path.Replace('/', Path.DirectorySeparatorChar);
                 var hostDirectory = System.IO.Directory.GetCurrentDirectory();
                 var forhost = hostDirectory+localpath;
                 Trace.WriteLine(forhost);

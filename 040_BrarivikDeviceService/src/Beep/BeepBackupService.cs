@@ -3,7 +3,6 @@ using System.Net;
 using System.Threading.Tasks;
 using Brarivik.DeviceService.Base;
 using Brarivik.DeviceService.Beep.Model;
-using Brarivik.DeviceService.Model;
 using Brarivik.Protocols.Mtxp.Connector;
 using Brarivik.Protocols.Mtxp.Connector.Interface;
 

@@ -15,9 +15,6 @@ using Brarivik.Protocols.Ibtp.Scan;
 using Brarivik.Protocols.Mtxp.Connector;
 using Brarivik.Protocols.Mtxp.Connector.Interface;
 
-#if !WINDOWS_UWP
-using Brarivik.Protocols.Mtxp.UnsupportedDevices.Interface;
-#endif
 
 namespace Brarivik.DeviceService.Beep
 {

@@ -100,7 +100,7 @@ namespace Brarivik.DeviceService.Codesys
             int iVerbose = Verbose ? 1 : 0;
 
             string commandLine = $"-u {QuoteArgument(user)} -p {QuoteArgument(password)} -a {QuoteArgument(ip)} -v \"{iVerbose}\"";
-            ProcessStartInfo si = new ProcessStartInfo(PlcServiceExe, aCommandLine + commandLine)
+            ProcessStartInfo si = new ProcessStartInfo(PlcServiceExe, aCommandLine + " " + commandLine)
             {
                 CreateNoWindow = true,
                 UseShellExecute = false,

@@ -2,12 +2,9 @@ namespace Brarivik.Protocols.Dcp.Enums
 {
     public enum ServiceIdValue
     {
-        /// <summary>
-        /// Values 3 and 4 are not defined here.
-        /// </summary>
         NotSet = 0x00,
-        Get = 0x01,
-        Set = 0x02,
+        Get = 0x03,
+        Set = 0x04,
         Identify = 0x05,
     }
 }

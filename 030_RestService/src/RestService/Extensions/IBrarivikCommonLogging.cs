@@ -5,6 +5,13 @@ namespace RestService.Extensions
 {
     using M = System.Reflection;
 
+    /// <summary>
+    /// Marks a class that logs through LogExtensions under its own type.
+    /// </summary>
+    public interface IBrarivikCommonLogging
+    {
+    }
+
     public enum LogLevel
     {
         Trace,
