@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using GemBox.Spreadsheet;
 using QPlusLib;
 using System.IO;
@@ -305,12 +307,313 @@ namespace QPlus
         private string _pfdImgPath = string.Empty;
 
         /// <summary>
-        /// Writes the summary and detail report of the project as a PDF into the folder. The
-        /// report generator is not in the repository.
+        /// Writes the summary and detail report of the project as a PDF into the folder, named
+        /// after the project.
         /// </summary>
         public void exportSummaryDetailReportToPDF(Project project, string selectedPath)
         {
-            throw new NotSupportedException("The PDF report generator is not available in this version.");
+            _savePdfPathName = Path.Combine(selectedPath, reportFileName(project) + ".pdf");
+            buildReport(project, true).Save(_savePdfPathName);
+        }
+
+        /// <summary>Writes the whole design report (summary and details) to an .xlsx file.</summary>
+        public void exportDesignToExcel(Project project, string fileName)
+        {
+            buildReport(project, true).Save(fileName);
+        }
+
+        /// <summary>Writes the summary part of the report to "name_Summary.xlsx" in the folder and returns its path.</summary>
+        public string exportSummaryToExcel(Project project, string selectedPath)
+        {
+            string fileName = Path.Combine(selectedPath, reportFileName(project) + "_Summary.xlsx");
+            buildReport(project, false).Save(fileName);
+            return fileName;
+        }
+
+        #region 리포트 생성
+        private ExcelWorksheet _ws;
+        private const int _lastColumn = 10;
+        private static readonly SpreadsheetColor _titleColor = SpreadsheetColor.FromArgb(189, 215, 238);
+        private static readonly SpreadsheetColor _headerColor = SpreadsheetColor.FromArgb(221, 235, 247);
+        private static readonly SpreadsheetColor _blueRowColor = SpreadsheetColor.FromArgb(242, 247, 252);
+
+        /// <summary>
+        /// Lays the report out on one sheet: the project header in rows 0 to 17, then the system
+        /// summary, each used pass's stages, and (detailed) its water analysis, vessels and
+        /// solubility, then the warnings. Results come from passExportList where a run filled it;
+        /// otherwise the design values of the passes are shown.
+        /// </summary>
+        internal ExcelFile buildReport(Project project, bool detailed)
+        {
+            _project = project;
+            ExcelFile file = new ExcelFile();
+            _ws = file.Worksheets.Add("Report");
+            _ws.Columns[0].Width = 26 * 256;
+            for (int c = 1; c <= _lastColumn; c++)
+                _ws.Columns[c].Width = 12 * 256;
+
+            writeProjectHeader();
+            var passes = Enumerable.Range(0, project.passList.Count).Where(i => project.passList[i].usePass).ToList();
+            writeSystemSummary(passes);
+            foreach (int pi in passes)
+            {
+                writePassInfo(pi);
+                if (detailed)
+                {
+                    writeWaterAnalysis(pi);
+                    writeVessels(pi);
+                    writeSolubility(pi);
+                }
+            }
+            writeWarnings(passes);
+            return file;
+        }
+
+        private ProjectExportData exportData(int pi)
+        {
+            return pi < _project.passExportList.Count ? _project.passExportList[pi] : null;
+        }
+
+        private double flow(double gpd) { return Q_Conversion.flowChangeForPrint(gpd, _project.nowUnit.Flow); }
+        private double pressure(double psi) { return Q_Conversion.pressureChangeForPrint(psi, _project.nowUnit.Pressure); }
+        private double flux(double gfd) { return Q_Conversion.fluxChangeForPrint(gfd, _project.nowUnit.Flux); }
+        private string flowUnit { get { return "(" + Q_Conversion.flowConvert(_project.nowUnit.Flow) + ")"; } }
+        private string pressureUnit { get { return "(" + _project.nowUnit.Pressure + ")"; } }
+        private string fluxUnit { get { return "(" + _project.nowUnit.Flux + ")"; } }
+
+        private void addRow()
+        {
+            _ws.Rows[_startRow].Height = (int)_oneCellHeight;
+            _rowSum += _oneCellHeight;
+            _startRow++;
+        }
+
+        private CellRange mergedRow(string text, bool title)
+        {
+            CellRange r = _ws.Cells.GetSubrangeAbsolute(_startRow, 0, _startRow, _lastColumn);
+            r.Merged = true;
+            r.Value = text;
+            if (title)
+            {
+                r.Style.Font.Weight = ExcelFont.BoldWeight;
+                r.Style.FillPattern.SetSolid(_titleColor);
+            }
+            addRow();
+            return r;
+        }
+
+        /// <summary>kind: 0 header, 1 white row, 2 blue row. Numbers are rounded to two decimals.</summary>
+        private CellRange tableRow(int kind, params object[] values)
+        {
+            CellRange r = _ws.Cells.GetSubrangeAbsolute(_startRow, 0, _startRow, values.Length - 1);
+            for (int i = 0; i < values.Length; i++)
+                _ws.Cells[_startRow, i].Value = values[i] is double d ? (object)System.Math.Round(d, 2) : values[i];
+            if (kind == 0)
+            {
+                r.Style.Font.Weight = ExcelFont.BoldWeight;
+                r.Style.FillPattern.SetSolid(_headerColor);
+            }
+            else if (kind == 2)
+                r.Style.FillPattern.SetSolid(_blueRowColor);
+            addRow();
+            return r;
+        }
+
+        private void writeProjectHeader()
+        {
+            _startRow = 0;
+            _rowSum = _pageStartRow;
+            mergedRow("QPlus " + _stringSystem + " Report", true);
+            CFeedWaterSource fw = _project.FeedWaterSource;
+            object[][] info =
+            {
+                new object[] { "Project", _project.ProjectName }, new object[] { "Case", _project.ProjectCase },
+                new object[] { "Customer", _project.customerName }, new object[] { "Designed by", _project.designedBy },
+                new object[] { "Created", _project.createDate.ToString("yyyy-MM-dd") }, new object[] { "Updated", _project.updateDate.ToString("yyyy-MM-dd") },
+                new object[] { "Program version", _project.programVersion }, new object[] { "Water type", fw.WaterType.Name },
+                new object[] { "Water source", fw.WaterSource.Name }, new object[] { "Feed TDS (ppm)", fw.TotalDissolvedSolid },
+                new object[] { "Temperature (" + _project.nowUnit.temperature + ")", _project.DesignCondition.temperature },
+                new object[] { "pH", _project.DesignCondition.ph },
+                new object[] { "Flow unit", Q_Conversion.flowConvert(_project.nowUnit.Flow) },
+                new object[] { "Pressure unit", _project.nowUnit.Pressure.ToString() },
+                new object[] { "Flux unit", _project.nowUnit.Flux.ToString() },
+                new object[] { "Pump efficiency (%)", _project.energyEfficiency.PumpEfficiency },
+            };
+            for (int i = 0; i < info.Length; i++)
+                tableRow(i % 2 + 1, info[i]);
+            addRow();
+        }
+
+        private void writeSystemSummary(List<int> passes)
+        {
+            _systemSummary_Title_Range = mergedRow(_stringSystem + " Performance Summary", true);
+            _systemSummary_TableHeader_Range = tableRow(0, _stringPass, "Feed " + flowUnit, _stringProductFlow + " " + flowUnit,
+                "Concentrate " + flowUnit, "Recovery (%)", "Avg. flux " + fluxUnit, "Feed pressure " + pressureUnit,
+                "Permeate TDS (ppm)", "Energy (kWh/m3)", "Elements");
+            for (int n = 0; n < passes.Count; n++)
+            {
+                CPass pass = _project.passList[passes[n]];
+                ProjectExportData e = exportData(passes[n]);
+                bool run = e != null && e.FeedFlow_gpd > 0;
+                CellRange r = tableRow(n % 2 + 1, _stringPass + " " + (passes[n] + 1),
+                    flow(run ? e.FeedFlow_gpd : pass.FeedFlow), flow(run ? e.PermeateFlow_gpd : pass.PermeateFlow),
+                    flow(run ? e.ConcentrateFlow_gpd : pass.ConcentrateFlow), run ? e.Recovery : pass.Recovery,
+                    flux(run ? e.AverageFlux : pass.AverageFlux), run ? (object)pressure(e.FeedPressure_psi) : null,
+                    run ? (object)e.PermeateTDS_ppm : null, run ? (object)e.SpecificEnergy_kwh : null,
+                    pass.StageList.Sum(s => s.NumberOfVessels * s.ElementList.Sum(p => p.Length)));
+                if (n % 2 == 0) _systemSummary_Table_whiteRow_Range = r; else _systemSummary_Table_blueRow_Range = r;
+            }
+            addRow();
+        }
+
+        private void writePassInfo(int pi)
+        {
+            CPass pass = _project.passList[pi];
+            ProjectExportData e = exportData(pi);
+            _passInfo_Title_Range = mergedRow(_stringPass + " " + (pi + 1), true);
+            _stage_tableHeader_Range = tableRow(0, _stringStage, "Vessels", "Elements/vessel", "Element", "Feed " + flowUnit,
+                _stringProductFlow + " " + flowUnit, "Concentrate " + flowUnit, "Feed pressure " + pressureUnit,
+                "Conc. pressure " + pressureUnit, "Avg. flux " + fluxUnit, "Permeate TDS (ppm)");
+            for (int j = 0; j < pass.StageList.Count; j++)
+            {
+                CStage stage = pass.StageList[j];
+                StageTable st = e != null && j < e.stageTableList.Count ? e.stageTableList[j] : null;
+                CellRange r = tableRow(j % 2 + 1, _stringStage + " " + (j + 1), stage.NumberOfVessels, stage.ElementList.Sum(p => p.Length),
+                    string.Join(", ", stage.ElementList.Select(p => p.ProductName).Distinct()),
+                    st == null ? null : (object)flow(st.RoFeedFlow_gpd), st == null ? null : (object)flow(st.PermeateFlow_gpd),
+                    st == null ? null : (object)flow(st.ConcentrateFlow_gpd), st == null ? null : (object)pressure(st.ROFeedPressure_psi),
+                    st == null ? null : (object)pressure(st.ConcentratePressure_psi), st == null ? null : (object)flux(st.AverageFlux_gfd),
+                    st == null ? null : (object)st.PermeateTDS_ppm);
+                if (j % 2 == 0) _stage_Table_whiteRow_Range = r; else _stage_Table_blueRow_Range = r;
+            }
+            if (pi == 0 && _project.RawWaterBlending > 0)
+                _bypass_Range = tableRow(1, _rawWaterBlending, _project.RawWaterBlending, _project.RawWaterBlendingType.ToString());
+            if (pass.RecirculationInfo.UseRecirculation)
+            {
+                if (pass.RecirculationInfo.Permeate > 0)
+                    tableRow(1, _stringPermeateRecirculation, pass.RecirculationInfo.Permeate, pass.RecirculationInfo.PermeateValueType.ToString(), _stringPass + " " + pass.RecirculationInfo.targetPassNumber);
+                else if (pass.RecirculationInfo.Concentrate > 0)
+                    tableRow(1, _stringBrineRecirculation, pass.RecirculationInfo.Concentrate, pass.RecirculationInfo.ConcentrateValueType.ToString(), _stringPass + " " + pass.RecirculationInfo.targetPassNumber);
+            }
+            if (pass.PermeateSplitInfo.UsePermeateSplit)
+            {
+                _splitPermeateAnalysis_Range = tableRow(0, _stringSplitPermeateAnalysis, _stringFeedEnd, _stringTailEnd);
+                _blendedFlow_Range = tableRow(1, pass.PermeateSplitInfo.Partial > 0 ? _stringFeedEndProductFlow : _stringProductFlow,
+                    pass.PermeateSplitInfo.Partial > 0 ? pass.PermeateSplitInfo.Partial : pass.PermeateSplitInfo.Simple,
+                    (pass.PermeateSplitInfo.Partial > 0 ? pass.PermeateSplitInfo.PartialValueType : pass.PermeateSplitInfo.SimpleValueType).ToString(),
+                    pass.PermeateSplitInfo.useBypass ? _stringByPassEndProductFlow : null);
+            }
+            addRow();
+        }
+
+        private static double ion(_Ioncomposition composition, IonType type)
+        {
+            var f = typeof(_Ioncomposition).GetField(type.ToString());
+            return f == null ? 0 : (double)f.GetValue(composition);
+        }
+
+        private void writeWaterAnalysis(int pi)
+        {
+            ProjectExportData e = exportData(pi);
+            _waterAnalysis_Title_Range = mergedRow(_stringPass + " " + (pi + 1) + " " + _stringWaterAnalysis, true);
+            _waterAnalysis_TableHeader_Range = tableRow(0, "Ion (ppm)", "Raw feed", "Balanced feed", "Feed", _stringProductFlow, "Concentrate");
+            int first = _startRow;
+            List<CFeedWaterIon> ions = _project.FeedWaterSource.WaterType.IonList;
+            for (int k = 0; k < ions.Count; k++)
+            {
+                bool raw = pi == 0;
+                CellRange r = tableRow(k % 2 + 1, ions[k].Name, raw ? (object)ions[k].ppm : null, raw ? (object)ions[k].BalancedPPM : null,
+                    e == null ? null : (object)ion(e.Feed, ions[k].ionType), e == null ? null : (object)ion(e.TPer, ions[k].ionType),
+                    e == null ? null : (object)ion(e.TConc, ions[k].ionType));
+                if (k % 2 == 0) _waterAnalysis_Table_whiteRow_Range = r; else _waterAnalysis_Table_blueRow_Range = r;
+            }
+            if (e != null)
+                tableRow(ions.Count % 2 + 1, "TDS", null, null, e.Feed.TDS, e.TPer.TDS, e.TConc.TDS);
+            _waterAnalysis_all_Range = _ws.Cells.GetSubrangeAbsolute(first, 0, _startRow - 1, 5);
+            addRow();
+        }
+
+        private void writeVessels(int pi)
+        {
+            ProjectExportData e = exportData(pi);
+            if (e == null || e.stageTableList.Count == 0)
+                return;
+            _vessels_Title_Range = mergedRow(_stringPass + " " + (pi + 1) + " " + _stringWithinVessels, true);
+            foreach (StageTable st in e.stageTableList)
+            {
+                _vessels_stageHeader_Range = mergedRow(_stringStage + " " + st.stageNumber, false);
+                _vessels_TableHeader_Range = tableRow(0, "Element", "Feed " + flowUnit, _stringProductFlow + " " + flowUnit, "Flux " + fluxUnit,
+                    "Recovery (%)", "dP " + pressureUnit, "NDP " + pressureUnit, "Polarization", "Feed TDS (ppm)", "Perm. TDS (ppm)");
+                for (int k = 0; k < st.ROFeedFlowList.Count; k++)
+                {
+                    CellRange r = tableRow(k % 2 + 1, k + 1, flow(st.ROFeedFlowList[k]), at(st.PermeateFlowList, k, flow), at(st.FluxList, k, flux),
+                        at(st.ElementRecoveryList, k, v => v), at(st.PressuredropList, k, pressure), at(st.NetDrivingPressureList, k, pressure),
+                        at(st.PolarizationList, k, v => v), at(st.FeedSalinityList, k, v => v), at(st.PermeateSalinityList, k, v => v));
+                    if (k % 2 == 0) _vessels_Table_whiteRow_Range = r; else _vessels_Table_blueRow_Range = r;
+                }
+            }
+            addRow();
+        }
+
+        private static object at(List<double> list, int k, Func<double, double> convert)
+        {
+            return k < list.Count ? (object)convert(list[k]) : null;
+        }
+
+        private void writeSolubility(int pi)
+        {
+            ProjectExportData e = exportData(pi);
+            if (e == null)
+                return;
+            Solubility s = e.solubility;
+            _solubility_Title_Range = mergedRow(_stringPass + " " + (pi + 1) + " " + _stringSolubility, true);
+            _solubility_TableHeader_Range = tableRow(0, _stringSolubility, "Feed", "Concentrate");
+            int first = _startRow;
+            object[][] rows =
+            {
+                new object[] { "LSI", s.Feed_LSI, s.Concentrate_LSI }, new object[] { "Stiff & Davis index", s.Feed_StiffDavisIndex, s.Concentrate_StiffDavisIndex },
+                new object[] { "CaSO4 (%)", s.Feed_CaSO4_percent, s.Concentrate_CaSO4_percent }, new object[] { "SrSO4 (%)", s.Feed_SrSO4_percent, s.Concentrate_SrSO4_percent },
+                new object[] { "BaSO4 (%)", s.Feed_BaSO4_percent, s.Concentrate_BaSO4_percent }, new object[] { "CaF2 (%)", s.Feed_CaF2_percent, s.Concentrate_CaF2_percent },
+                new object[] { "SiO2 (%)", s.Feed_SiO2_percent, s.Concentrate_SiO2_percent },
+            };
+            for (int k = 0; k < rows.Length; k++)
+            {
+                CellRange r = tableRow(k % 2 + 1, rows[k]);
+                if (k % 2 == 0) _solubility_Table_whiteRow_Range = r; else _solubility_Table_blueRow_Range = r;
+            }
+            _solubility_allRange = _ws.Cells.GetSubrangeAbsolute(first, 0, _startRow - 1, 2);
+            addRow();
+        }
+
+        private void writeWarnings(List<int> passes)
+        {
+            _warnings_Title_Range = mergedRow(_stringWarnings, true);
+            _designWarnings_Title_Range = tableRow(0, _stringPass, _stringStage, _stringWarnings);
+            int first = _startRow;
+            foreach (int pi in passes)
+                for (int j = 0; j < _project.passList[pi].StageList.Count; j++)
+                    foreach (string msg in _project.passList[pi].StageList[j].warningMsgs ?? new List<string>())
+                    {
+                        tableRow(1, _stringPass + " " + (pi + 1), _stringStage + " " + (j + 1));
+                        CellRange m = _ws.Cells.GetSubrangeAbsolute(_startRow - 1, 2, _startRow - 1, _lastColumn);
+                        m.Merged = true;
+                        m.Value = msg;
+                    }
+            _designWarnings_Range = _ws.Cells.GetSubrangeAbsolute(first, 0, System.Math.Max(first, _startRow - 1), _lastColumn);
+            addRow();
+            if (_lastMessage != string.Empty)
+                mergedRow(_lastMessage, true);
+            foreach (string line in _lastMessages.Where(x => x != null))
+                mergedRow(line, false);
+        }
+        #endregion
+
+        private static string reportFileName(Project project)
+        {
+            string name = string.IsNullOrEmpty(project.ProjectName) ? project.fileName : project.ProjectName;
+            foreach (char c in Path.GetInvalidFileNameChars())
+                name = name.Replace(c, '_');
+            return name;
         }
 
 

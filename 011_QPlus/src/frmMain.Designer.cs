@@ -67,36 +67,8 @@ namespace QPlus
         #endregion
         public frmMain(string filepath = "")
         {
-            RemoveTmpFolderFiles();
-          UpdateBinFiles();
-            InitializeComponent();
-            lbl_version.Text = System.Reflection.Assembly.GetExecutingAssembly().GetName().Version.ToString();
-            lbl_version.Visible = false;
-            _selectedProject = this.ucProjectBox1;
-
-            ucProjectBox1.changeMenuBox("File");
-
-            ucProjectBox1._Project.fileName ="NewFile1";
-
-          
-
-            _projectBoxList.Add(ucProjectBox1);
-
-            ucProjectBox1.fileDragged += UcProjectBox1_fileDragged;
-
-
-            ucProjectBox1.Dock = DockStyle.Fill;
-
-            ucBottomProjectList1.setParent(this);
-            ucBottomProjectList1.addProject(ucProjectBox1);
-
-            this._fileArgs = filepath;
-            
-            if(!File.Exists(Application.StartupPath+ "\\lang\\default\\default.txt"))
-            {
-                frm_selectDefaultLanguage frm = new frm_selectDefaultLanguage();
-                frm.ShowDialog();
-            }
+            // The language folders are set up and the language chosen before anything reads
+            // lang\default (the bin files' update and the project box do).
 
             if(!File.Exists(Application.StartupPath+"\\_v3106"))
             {
@@ -130,8 +102,36 @@ namespace QPlus
             {
                 DirectoryCopy(Application.StartupPath+"\\lang\\Korean", Application.StartupPath + "\\lang\\한국어",true);
             }
+            if(!File.Exists(Application.StartupPath+ "\\lang\\default\\default.txt"))
+            {
+                frm_selectDefaultLanguage frm = new frm_selectDefaultLanguage();
+                frm.ShowDialog();
+            }
+            RemoveTmpFolderFiles();
+          UpdateBinFiles();
+            InitializeComponent();
+            lbl_version.Text = System.Reflection.Assembly.GetExecutingAssembly().GetName().Version.ToString();
+            lbl_version.Visible = false;
+            _selectedProject = this.ucProjectBox1;
+
+            ucProjectBox1.changeMenuBox("File");
+
+            ucProjectBox1._Project.fileName ="NewFile1";
+
+          
+
+            _projectBoxList.Add(ucProjectBox1);
+
+            ucProjectBox1.fileDragged += UcProjectBox1_fileDragged;
 
 
+            ucProjectBox1.Dock = DockStyle.Fill;
+
+            ucBottomProjectList1.setParent(this);
+            ucBottomProjectList1.addProject(ucProjectBox1);
+
+            this._fileArgs = filepath;
+            
             this.Invalidated += FrmMain_Invalidated;
         }
         private void UpdateBinFiles()

@@ -222,7 +222,49 @@ namespace QPlus
 
         internal List<BatckCalculationOneRow> getRows()
         {
+            // One row per step of the chosen input, from start to end by the increment (stored
+            // units); the other inputs keep the project's design values.
             List<BatckCalculationOneRow> rows = new List<BatckCalculationOneRow>();
+            saveProject();
+            CBatchCalculation b = _project.batchCalculation;
+            Func<BatckCalculationOneRow, double>[] values;
+            Action<BatckCalculationOneRow[], double>[] set;
+            switch (b.nomalCaseType)
+            {
+                case NomalCaseType.Temp:
+                    values = new Func<BatckCalculationOneRow, double>[] { r => r.FeedTemperature };
+                    set = new Action<BatckCalculationOneRow[], double>[] { (r, v) => r[0].FeedTemperature = v };
+                    break;
+                case NomalCaseType.pH:
+                    values = new Func<BatckCalculationOneRow, double>[] { r => r.FeedpH };
+                    set = new Action<BatckCalculationOneRow[], double>[] { (r, v) => r[0].FeedpH = v };
+                    break;
+                case NomalCaseType.MembraneAge:
+                    values = new Func<BatckCalculationOneRow, double>[] { r => r.MembraneAge_1stPass, r => r.MembraneAge_2ndPass, r => r.MembraneAge_3rdPass };
+                    set = new Action<BatckCalculationOneRow[], double>[] { (r, v) => r[0].MembraneAge_1stPass = v, (r, v) => r[0].MembraneAge_2ndPass = v, (r, v) => r[0].MembraneAge_3rdPass = v };
+                    break;
+                default:
+                    values = new Func<BatckCalculationOneRow, double>[] { r => r.FlowParameter_1stPass, r => r.FlowParameter_2ndPass, r => r.FlowParameter_3rdPass };
+                    set = new Action<BatckCalculationOneRow[], double>[] { (r, v) => r[0].FlowParameter_1stPass = v, (r, v) => r[0].FlowParameter_2ndPass = v, (r, v) => r[0].FlowParameter_3rdPass = v };
+                    break;
+            }
+            // The first input of the group with a step decides the number of rows.
+            int lead = Array.FindIndex(values, v => v(b.Increment) != 0);
+            if (lead < 0) return rows;
+            int count = (int)Math.Floor((values[lead](b.EndPoint) - values[lead](b.StartPoint)) / values[lead](b.Increment) + 1e-9) + 1;
+            for (int i = 0; i < count; i++)
+            {
+                BatckCalculationOneRow[] row = { new BatckCalculationOneRow
+                {
+                    FeedTemperature = _project.DesignCondition.temperature, FeedpH = _project.DesignCondition.ph,
+                    MembraneAge_1stPass = _project.passList[0].MembraneAge, MembraneAge_2ndPass = _project.passList[1].MembraneAge,
+                    MembraneAge_3rdPass = _project.passList[2].MembraneAge, FlowParameter_1stPass = _project.passList[0].PermeateFlow,
+                    FlowParameter_2ndPass = _project.passList[1].PermeateFlow, FlowParameter_3rdPass = _project.passList[2].PermeateFlow,
+                } };
+                for (int k = 0; k < values.Length; k++)
+                    set[k](row, values[k](b.StartPoint) + i * values[k](b.Increment));
+                rows.Add(row[0]);
+            }
             return rows;
         }
 

@@ -7,7 +7,7 @@ namespace QPlus
 {
     /// <summary>
     /// Menu UI for the "Design" tab: opens the system configuration, scaling control, permeate
-    /// tank and unit windows of the project.
+    /// tank and unit windows and the design wizard of the project.
     /// </summary>
     public class ucMenu_Design : UserControl
     {
@@ -17,6 +17,7 @@ namespace QPlus
         private CButton btnScalingControl;
         private CButton btnPermeateTank;
         private CButton btnUnits;
+        private CButton btnWizard;
 
         public ucMenu_Design()
         {
@@ -61,6 +62,11 @@ namespace QPlus
             _parent.openform("_windowUnits");
         }
 
+        private void btnWizard_Click(object sender, EventArgs e)
+        {
+            _parent.showWizardForm();
+        }
+
         private CButton addButton(string name, string text, EventHandler click)
         {
             CButton b = new CButton();
@@ -81,6 +87,7 @@ namespace QPlus
             this.btnScalingControl = addButton("btnScalingControl", "Scaling Control", this.btnScalingControl_Click);
             this.btnPermeateTank = addButton("btnPermeateTank", "Permeate Tank", this.btnPermeateTank_Click);
             this.btnUnits = addButton("btnUnits", "Units", this.btnUnits_Click);
+            this.btnWizard = addButton("btnWizard", "Design Wizard", this.btnWizard_Click);
             this.BackColor = Color.White;
             this.Font = new Font("Segoe UI", 12F, FontStyle.Regular, GraphicsUnit.Pixel);
             this.Name = "ucMenu_Design";

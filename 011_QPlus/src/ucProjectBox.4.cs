@@ -50,6 +50,8 @@ namespace QPlus
 
         internal void showRecircIteration()
         {
+            // The project box relinks the other dialogs on each update; this one only here.
+            _windowRecircIteration.setParent(this);
             _windowRecircIteration.Owner = _parent;
             _windowRecircIteration.ShowDialog();
         }
@@ -105,17 +107,6 @@ namespace QPlus
             product.No = _Project.editProductList.Count == 0 ? 1 : _Project.editProductList.Max(x => x.No) + 1;
             _Project.editProductList.Add(product);
             saveProductDataToBinary(_Project.editProductList);
-        }
-
-        /// <summary>
-        /// Thread body of a design run. The orchestration of the membrane calculation over the
-        /// passes, stages, recirculations and splits is not in the repository, so a run ends here:
-        /// the buttons come back and the user is told that no result was computed.
-        /// </summary>
-        internal void START_CALCULATION(object state)
-        {
-            hideloading();
-            MessageBox.Show("The design calculation is not available in this version.");
         }
     }
 }

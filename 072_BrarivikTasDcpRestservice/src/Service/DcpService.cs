@@ -13,13 +13,12 @@ using Brarivik.Protocols.Dcp.Entities;
 using Brarivik.Protocols.Dcp.Enums;
 using Brarivik.Tas.Dcp.Resource;
 using NPCat;
-using USBMasterRestService;
 
 namespace Brarivik.Tas.Dcp.Service
 {
     /// <summary>
-    /// PROFINET DCP for the tray server: scans the adapters (those of --adapterIps, which the host keeps in
-    /// Startup.Adapters, else all) and configures one device on the adapter it answered on.
+    /// PROFINET DCP for the tray server: scans the adapters (those of --adapterIps, else all) and configures
+    /// one device on the adapter it answered on.
     /// </summary>
     public class DcpService : BaseService
     {
@@ -134,8 +133,8 @@ namespace Brarivik.Tas.Dcp.Service
 
         private static List<IPAddress> GetAdapterIps()
         {
-            if (Startup.Adapters != null && Startup.Adapters.Length > 0)
-                return Startup.Adapters.Select(IPAddress.Parse).ToList();
+            if (BaseIbtpService.Adapters != null && BaseIbtpService.Adapters.Length > 0)
+                return BaseIbtpService.Adapters.Select(IPAddress.Parse).ToList();
 
             return NetworkInterface.GetAllNetworkInterfaces()
                 .Where(nic => nic.OperationalStatus == OperationalStatus.Up && nic.NetworkInterfaceType != NetworkInterfaceType.Loopback)
