@@ -1,0 +1,104 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using Xunit;
+
+// The scenarios share the data files beside the program, so they run one after another.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace QPlusDialogs.Tests
+{
+    /// <summary>
+    /// Runs one scenario of <see cref="Scenarios"/> (name, then its string arguments) on an STA
+    /// thread: QPlus finds its language and data files beside the started executable.
+    /// </summary>
+    public static class Program
+    {
+        [STAThread]
+        public static int Main(string[] args)
+        {
+            Exception failure = null;
+            var t = new Thread(() =>
+            {
+                try
+                {
+                    using (var s = new Scenarios())
+                        typeof(Scenarios).GetMethod(args[0]).Invoke(s, args.Skip(1).ToArray());
+                }
+                catch (TargetInvocationException e) { failure = e.InnerException; }
+                catch (Exception e) { failure = e; }
+            });
+            t.SetApartmentState(ApartmentState.STA);
+            t.Start();
+            t.Join();
+            if (failure == null) return 0;
+            Console.Error.WriteLine(failure);
+            return 1;
+        }
+    }
+
+    public class QPlusDialogsTests
+    {
+        static void Run(params string[] scenario)
+        {
+            string exe = new Uri(typeof(Program).Assembly.CodeBase).LocalPath;
+            var start = new ProcessStartInfo("mono", "\"" + exe + "\" " + string.Join(" ", scenario.Select(a => "\"" + a + "\"")))
+            {
+                UseShellExecute = false,
+                RedirectStandardError = true,
+                RedirectStandardOutput = true,
+                WorkingDirectory = Path.GetDirectoryName(exe),
+            };
+            // QPlus names its files with backslashes.
+            start.EnvironmentVariables["MONO_IOMAP"] = "all";
+            using (Process p = Process.Start(start))
+            {
+                p.OutputDataReceived += (s, e) => { };
+                p.BeginOutputReadLine();
+                string err = p.StandardError.ReadToEnd();
+                Assert.True(p.WaitForExit(60000), scenario[0] + " did not finish");
+                Assert.True(p.ExitCode == 0, err);
+            }
+        }
+
+        [Fact] public void WizardWritesSourceIonsFlowsAndErdIntoTheProject() => Run(nameof(WizardWritesSourceIonsFlowsAndErdIntoTheProject));
+
+        [Theory]
+        [InlineData("_windowProducts", "productsName", "product.bin")]
+        [InlineData("_windowWaterSource", "Name", "waterSource.bin")]
+        [InlineData("_windowWaterTypes", "Name", "waterType.bin")]
+        [InlineData("_windowTestConditions", "Name", "TestCondition.bin")]
+        public void MasterDataEditIsSavedAndReadBackAtTheNextStart(string window, string nameProperty, string file)
+            => Run(nameof(Scenarios.MasterDataEditIsSavedAndReadBackAtTheNextStart), window, nameProperty, file);
+
+        // Design tools: a click on the diagram element (or the menu's show call), one box edited,
+        // Save; the value lands in the pass the element name gives, in the stored unit.
+        [Theory]
+        [InlineData("injection", "injection_2", "txtTargetpH", "6.5", "passList.1.Chemical.TargetpH", "6.5")]
+        [InlineData("recirculation_permeate", "tankRecirculation_1", "cbPumpBeforeAfter", "after", "passList.0.RecirculationInfo.pumpBeforeAfter", "after")]
+        [InlineData("recirculation_concentrate", "ConcentrationRecirculation_2", "cbConcentrateValueType", "percent", "passList.1.RecirculationInfo.ConcentrateValueType", "percent")]
+        [InlineData("split_simple_bypass", "simpleSplit_1_bypass", "chkBypass", "True", "passList.0.PermeateSplitInfo.useBypass", "True")]
+        [InlineData("split_partial", "partialSplit_2", "cbRelation", "Less", "passList.1.PermeateSplitInfo.Relation", "Less")]
+        [InlineData("rawWaterBlending", "", "txtRawWaterBlending", "1", "RawWaterBlending", "6340.15")]
+        [InlineData("TurboChargerClick", "TurboCharger_1", "txtExhaustPressure", "2", "ERD.turboCharger_ExhaustPressure", "29.01")]
+        [InlineData("stage_info_click", "pass0_stage0", "txtNumberOfVessels", "7", "passList.0.StageList.0.NumberOfVessels", "7")]
+        [InlineData("showInterStage", "", "txtBoost_0_0", "1", "passList.0.StageList.0.boostPressurePSI", "14.5")]
+        [InlineData("showRecircIteration", "", "txtIterations", "30", "DesignCondition.noOfKIterations", "30")]
+        // Input dialogs: the left panel's, the Design and Properties menus' windows.
+        [InlineData("_windowDesignCondition", "", "txtTemperature", "30", "DesignCondition.temperature", "30")]
+        [InlineData("_windowFeedWaterInformation", "", "cbWaterSource", "Well Water (SDI<3)", "FeedWaterSource.WaterSource.SDI", "")]
+        [InlineData("_windowUnits", "", "cbFlow", "GallonsPerDay", "nowUnit.Flow", "GallonsPerDay")]
+        [InlineData("showProjectInfoEditBox", "", "txtProjectName", "Plant A", "ProjectName", "Plant A")]
+        public void DialogWritesItsValueBackIntoTheProject(string open, string name, string box, string value, string path, string expected)
+            => Run(nameof(Scenarios.DialogWritesItsValueBackIntoTheProject), open, name, box, value, path, expected);
+
+        [Fact] public void DesignToolMenuMarksTheElementsAndTheirDoubleClickOpensTheDialog() => Run(nameof(DesignToolMenuMarksTheElementsAndTheirDoubleClickOpensTheDialog));
+
+        [Fact] public void AdminOnlyDesignToolsStayHidden() => Run(nameof(AdminOnlyDesignToolsStayHidden));
+
+        [Fact] public void FirstStartWithoutDefaultLanguageAsksForOneAndKeepsIt() => Run(nameof(FirstStartWithoutDefaultLanguageAsksForOneAndKeepsIt));
+    }
+}
