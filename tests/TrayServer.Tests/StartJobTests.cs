@@ -49,8 +49,9 @@ namespace TrayServer.Tests
         public void SecondStartOpensTheRunningServersPageAndEnds()
         {
             Assert.True(_host.SecondStart(60), _host.Output);
+            // The second start hands the page to xdg-open and ends without waiting for it.
+            Assert.True(TrayHost.WaitFor(() => _host.OpenedPages.Length == 2, 10), _host.Output);
             var pages = _host.OpenedPages;
-            Assert.Equal(2, pages.Length);
             Assert.Equal(pages[0], pages[1]);
             Assert.EndsWith("/Devices/Device/index.html?v=1.0.0.0", pages[0]);
             Assert.DoesNotContain("//Devices", pages[0]);

@@ -14,6 +14,8 @@ namespace TrayServer.Tests
     /// xvfb-run mono TrayServer.exe in a folder and a PID namespace of its own (so no other running
     /// tray server meets its single-instance check); a recorder stands in for the browser. With
     /// secondStart the same namespace starts the program once more when SecondStart() is called.
+    /// With tray a system tray (trayer) runs on the display before the program, and the display
+    /// is written to the file x11 for xdotool.
     /// </summary>
     public sealed class TrayHost : IDisposable
     {
@@ -29,12 +31,22 @@ namespace TrayServer.Tests
         public string Output => _output.ToString();
         private readonly StringBuilder _output = new StringBuilder();
 
-        public TrayHost(string arguments, bool secondStart = false, bool waitForServer = true)
+        public TrayHost(string arguments, bool secondStart = false, bool waitForServer = true, bool tray = false)
         {
             Directory.CreateDirectory(Path.Combine(Dir, "web"));
             File.WriteAllText(Path.Combine(Dir, "browser"), "#!/bin/sh\necho \"$@\" >> " + Dir + "/open.log\n");
             Process.Start("chmod", "+x " + Dir + "/browser").WaitForExit();
-            var start = $"xvfb-run -a mono {Exe} {arguments}";
+            var program = "mono " + Exe;
+            if (tray)
+            {
+                File.WriteAllText(Path.Combine(Dir, "tray.sh"), "printf '%s\\n%s\\n' \"$DISPLAY\" \"$XAUTHORITY\" > x11\n"
+                    + "until xdotool getdisplaygeometry > /dev/null 2>&1; do sleep 0.1; done\n"
+                    + "trayer --edge top --align left --widthtype pixel --width 64 --heighttype pixel --height 32 &\n"
+                    + "until xdotool search --onlyvisible --name '^panel$' > /dev/null 2>&1; do sleep 0.1; done\n"
+                    + "exec " + program + " \"$@\"\n");
+                program = "sh tray.sh";
+            }
+            var start = $"xvfb-run -a {program} {arguments}";
             var script = secondStart
                 ? $"{start} & while [ ! -f second ]; do sleep 0.2; done; {start} > second.out 2>&1; touch second.done; wait"
                 : start;
@@ -57,7 +69,11 @@ namespace TrayServer.Tests
             {
                 // The program opens the browser on its start page once the server listens.
                 if (!WaitFor(() => OpenedPages.Length > 0, 60))
-                    throw new InvalidOperationException("The tray server did not start: " + Output);
+                {
+                    var output = Output;
+                    Dispose();
+                    throw new InvalidOperationException("The tray server did not start: " + output);
+                }
                 Http.BaseAddress = new Uri(new Uri(OpenedPages[0]).GetLeftPart(UriPartial.Authority) + "/");
             }
         }
