@@ -6,8 +6,6 @@ using System.Windows.Forms;
 using System.Xml;
 using QPlusLib;
 
-[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("QPlusCalc.Tests")]
-
 namespace QPlus
 {
     /// <summary>

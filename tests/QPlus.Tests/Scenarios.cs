@@ -14,7 +14,7 @@ namespace QPlus.Tests
     /// <summary>
     /// The main window's jobs, run through its own handlers on the files the build puts beside
     /// the program (lang, DefaultDatas, ValueLog). Each runs in its own process started from the
-    /// test output folder (see Program), so that folder is the program's StartupPath.
+    /// test output folder (see ScenarioRunner.cs), so that folder is the program's StartupPath.
     /// </summary>
     public class Scenarios : IDisposable
     {

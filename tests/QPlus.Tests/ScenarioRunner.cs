@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using Xunit;
@@ -8,11 +9,13 @@ using Xunit;
 // The scenarios share the data files beside the program, so they run one after another.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-namespace QPlusCalc.Tests
+namespace QPlusScenarioRunner
 {
     /// <summary>
-    /// Runs one scenario of <see cref="Scenarios"/> on an STA thread: QPlus finds its language
-    /// and data files through Application.StartupPath, the folder of the started executable.
+    /// The QPlus test projects are executables: each test starts its own project's executable on one
+    /// scenario of its Scenarios class (name, then its string arguments), run on an STA thread.
+    /// QPlus finds its language and data files through Application.StartupPath, the folder of the
+    /// started executable.
     /// </summary>
     public static class Program
     {
@@ -24,8 +27,9 @@ namespace QPlusCalc.Tests
             {
                 try
                 {
-                    using (var s = new Scenarios())
-                        typeof(Scenarios).GetMethod(args[0]).Invoke(s, null);
+                    Type scenarios = typeof(Program).Assembly.GetTypes().Single(x => x.Name == "Scenarios");
+                    using (var s = (IDisposable)Activator.CreateInstance(scenarios))
+                        scenarios.GetMethod(args[0]).Invoke(s, args.Skip(1).ToArray());
                 }
                 catch (TargetInvocationException e) { failure = e.InnerException; }
                 catch (Exception e) { failure = e; }
@@ -37,35 +41,29 @@ namespace QPlusCalc.Tests
             Console.Error.WriteLine(failure);
             return 1;
         }
-    }
 
-    public class QPlusCalcTests
-    {
-        static void Run(string scenario)
+        /// <summary>Runs one scenario in its own process; a failing scenario fails the test with its error.</summary>
+        public static void Run(params string[] scenario)
         {
+            // CodeBase, not Location: the runner may run a shadow copy, away from QPlus.exe and its files.
             string exe = new Uri(typeof(Program).Assembly.CodeBase).LocalPath;
-            var start = new ProcessStartInfo("mono", "\"" + exe + "\" " + scenario)
+            var start = new ProcessStartInfo("mono", "\"" + exe + "\" " + string.Join(" ", scenario.Select(a => "\"" + a + "\"")))
             {
                 UseShellExecute = false,
                 RedirectStandardError = true,
                 RedirectStandardOutput = true,
                 WorkingDirectory = Path.GetDirectoryName(exe),
             };
+            // QPlus names its files with backslashes.
             start.EnvironmentVariables["MONO_IOMAP"] = "all";
             using (Process p = Process.Start(start))
             {
                 p.OutputDataReceived += (s, e) => { };
                 p.BeginOutputReadLine();
                 string err = p.StandardError.ReadToEnd();
-                Assert.True(p.WaitForExit(120000), scenario + " did not finish");
+                Assert.True(p.WaitForExit(120000), scenario[0] + " did not finish");
                 Assert.True(p.ExitCode == 0, err);
             }
         }
-
-        [Fact] public void OnePassSeawaterDesignGivesElementAndPassResultsAndWarnings() => Run(nameof(OnePassSeawaterDesignGivesElementAndPassResultsAndWarnings));
-        [Fact] public void TwoPassDesignWithPermeateSplitAndRecirculation() => Run(nameof(TwoPassDesignWithPermeateSplitAndRecirculation));
-        [Fact] public void BatchNormalCaseGivesOneRowPerTemperature() => Run(nameof(BatchNormalCaseGivesOneRowPerTemperature));
-        [Fact] public void BatchSpecificCaseGivesOneRowPerCase() => Run(nameof(BatchSpecificCaseGivesOneRowPerCase));
-        [Fact] public void CheckedInputsGiveTheirMessage() => Run(nameof(CheckedInputsGiveTheirMessage));
     }
 }

@@ -1,69 +1,10 @@
-using System;
-using System.Diagnostics;
-using System.IO;
-using System.Linq;
-using System.Reflection;
-using System.Threading;
 using Xunit;
-
-// The scenarios share the data files beside the program, so they run one after another.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
+using static QPlusScenarioRunner.Program;
 
 namespace QPlusDialogs.Tests
 {
-    /// <summary>
-    /// Runs one scenario of <see cref="Scenarios"/> (name, then its string arguments) on an STA
-    /// thread: QPlus finds its language and data files beside the started executable.
-    /// </summary>
-    public static class Program
-    {
-        [STAThread]
-        public static int Main(string[] args)
-        {
-            Exception failure = null;
-            var t = new Thread(() =>
-            {
-                try
-                {
-                    using (var s = new Scenarios())
-                        typeof(Scenarios).GetMethod(args[0]).Invoke(s, args.Skip(1).ToArray());
-                }
-                catch (TargetInvocationException e) { failure = e.InnerException; }
-                catch (Exception e) { failure = e; }
-            });
-            t.SetApartmentState(ApartmentState.STA);
-            t.Start();
-            t.Join();
-            if (failure == null) return 0;
-            Console.Error.WriteLine(failure);
-            return 1;
-        }
-    }
-
     public class QPlusDialogsTests
     {
-        static void Run(params string[] scenario)
-        {
-            string exe = new Uri(typeof(Program).Assembly.CodeBase).LocalPath;
-            var start = new ProcessStartInfo("mono", "\"" + exe + "\" " + string.Join(" ", scenario.Select(a => "\"" + a + "\"")))
-            {
-                UseShellExecute = false,
-                RedirectStandardError = true,
-                RedirectStandardOutput = true,
-                WorkingDirectory = Path.GetDirectoryName(exe),
-            };
-            // QPlus names its files with backslashes.
-            start.EnvironmentVariables["MONO_IOMAP"] = "all";
-            using (Process p = Process.Start(start))
-            {
-                p.OutputDataReceived += (s, e) => { };
-                p.BeginOutputReadLine();
-                string err = p.StandardError.ReadToEnd();
-                Assert.True(p.WaitForExit(60000), scenario[0] + " did not finish");
-                Assert.True(p.ExitCode == 0, err);
-            }
-        }
-
         [Fact] public void WizardWritesSourceIonsFlowsAndErdIntoTheProject() => Run(nameof(WizardWritesSourceIonsFlowsAndErdIntoTheProject));
 
         [Theory]

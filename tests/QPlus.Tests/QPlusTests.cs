@@ -1,0 +1,17 @@
+using Xunit;
+using static QPlusScenarioRunner.Program;
+
+namespace QPlus.Tests
+{
+    public class QPlusTests
+    {
+        [Fact] public void MainWindowOpensWithMenuTabsAndBottomProjectList() => Run(nameof(MainWindowOpensWithMenuTabsAndBottomProjectList));
+        [Fact] public void NewProjectOpensBesideTheFirstAndTheBottomListSwitchesBetweenThem() => Run(nameof(NewProjectOpensBesideTheFirstAndTheBottomListSwitchesBetweenThem));
+        [Fact] public void DesignInputsComputeFeedAndConcentrateFromPermeateAndRecovery() => Run(nameof(DesignInputsComputeFeedAndConcentrateFromPermeateAndRecovery));
+        [Fact] public void SavedProjectOpensAgainWithItsInputsAndCaseAsSavesANumberedCopy() => Run(nameof(SavedProjectOpensAgainWithItsInputsAndCaseAsSavesANumberedCopy));
+        [Fact] public void ScalingControlSaveWritesIntoTheProject() => Run(nameof(ScalingControlSaveWritesIntoTheProject));
+        [Fact] public void SystemConfigurationShowsTheProjectAndWritesEditsBack() => Run(nameof(SystemConfigurationShowsTheProjectAndWritesEditsBack));
+        [Fact] public void ChoosingALanguageChangesTheWindowTexts() => Run(nameof(ChoosingALanguageChangesTheWindowTexts));
+        [Fact] public void SetToOriginRestoresTheDataFilesFromDefaultDatas() => Run(nameof(SetToOriginRestoresTheDataFilesFromDefaultDatas));
+    }
+}
