@@ -425,13 +425,15 @@ namespace QPlus
             _rowSum = _pageStartRow;
             mergedRow("QPlus " + _stringSystem + " Report", true);
             CFeedWaterSource fw = _project.FeedWaterSource;
+            // After a run the feed water's TDS holds the last pass's feed; the raw feed is pass 1's.
+            ProjectExportData run1 = exportData(0);
             object[][] info =
             {
                 new object[] { "Project", _project.ProjectName }, new object[] { "Case", _project.ProjectCase },
                 new object[] { "Customer", _project.customerName }, new object[] { "Designed by", _project.designedBy },
                 new object[] { "Created", _project.createDate.ToString("yyyy-MM-dd") }, new object[] { "Updated", _project.updateDate.ToString("yyyy-MM-dd") },
                 new object[] { "Program version", _project.programVersion }, new object[] { "Water type", fw.WaterType.Name },
-                new object[] { "Water source", fw.WaterSource.Name }, new object[] { "Feed TDS (ppm)", fw.TotalDissolvedSolid },
+                new object[] { "Water source", fw.WaterSource.Name }, new object[] { "Feed TDS (ppm)", run1 != null && run1.FeedFlow_gpd > 0 ? run1.Feedsalinity_ppm : fw.TotalDissolvedSolid },
                 new object[] { "Temperature (" + _project.nowUnit.temperature + ")", _project.DesignCondition.temperature },
                 new object[] { "pH", _project.DesignCondition.ph },
                 new object[] { "Flow unit", Q_Conversion.flowConvert(_project.nowUnit.Flow) },
@@ -528,7 +530,10 @@ namespace QPlus
                 if (k % 2 == 0) _waterAnalysis_Table_whiteRow_Range = r; else _waterAnalysis_Table_blueRow_Range = r;
             }
             if (e != null)
+            {
                 tableRow(ions.Count % 2 + 1, "TDS", null, null, e.Feed.TDS, e.TPer.TDS, e.TConc.TDS);
+                tableRow(ions.Count % 2 == 0 ? 2 : 1, "Osmotic pressure " + pressureUnit, null, null, pressure(e.OsmoticPressureFeed_psi), null, pressure(e.OsmoticPressureConcentrate_psi));
+            }
             _waterAnalysis_all_Range = _ws.Cells.GetSubrangeAbsolute(first, 0, _startRow - 1, 5);
             addRow();
         }

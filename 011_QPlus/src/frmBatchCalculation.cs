@@ -119,7 +119,11 @@ namespace QPlus
                 string error;
                 try
                 {
-                    error = _parent.calculateProject(copy);
+                    // A specific case left unfilled keeps 0 °C and pH 0: it is refused as the run
+                    // refuses incomplete inputs.
+                    error = rdoSpecific.Checked && (row.FeedTemperature <= 0 || row.FeedpH <= 0)
+                        ? string.Format("Case {0}: enter the feed temperature and pH.", i + 1)
+                        : _parent.calculateProject(copy);
                 }
                 catch (Exception ex)
                 {

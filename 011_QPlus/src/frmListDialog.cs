@@ -3,15 +3,16 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 
 namespace QPlus
 {
     /// <summary>
     /// Plain edit window for one of the master-data lists (products, water sources, water types,
-    /// test conditions): a grid of the list's entries, rows may be added, changed and deleted.
-    /// Save gives new rows the next free No and hands the list to the project box, which writes
-    /// its .bin file and reads the lists back.
+    /// test conditions): a grid of the list's entries, rows may be added (Add), changed and deleted.
+    /// Save keeps the named rows, gives new rows the next free No and hands the list to the project
+    /// box, which writes its .bin file and reads the lists back.
     /// </summary>
     public abstract class frmListDialog<T> : frmPlainDialog where T : class, new()
     {
@@ -20,6 +21,9 @@ namespace QPlus
         protected readonly DataGridView grid = new DataGridView();
         protected readonly Button btnSave = new Button();
         protected readonly Button btnClose = new Button();
+        private readonly Button btnAdd = new Button { Name = "btnAdd", Text = "Add" };
+        /// <summary>The entry's name (Name, or productsName of a product).</summary>
+        private static readonly PropertyInfo nameProperty = typeof(T).GetProperties().First(p => p.Name.EndsWith("Name"));
 
         protected frmListDialog()
         {
@@ -27,12 +31,16 @@ namespace QPlus
             this.Size = new Size(820, 460);
             grid.Name = "grid";
             grid.Dock = DockStyle.Fill;
-            grid.AllowUserToAddRows = true;
+            // Rows come from Add: the grid's own new row on a BindingList throws in Mono's
+            // DataGridView.OnUserAddedRow.
+            grid.AllowUserToAddRows = false;
             grid.AllowUserToDeleteRows = true;
             grid.DataError += (s, e) => { MessageBox.Show(e.Exception.Message); e.ThrowException = false; };
             btnSave.Click += (s, e) => { save(); this.Close(); };
             this.Controls.Add(grid);
             frmFieldDialog.addButtons(this, btnSave, btnClose);
+            btnAdd.Click += (s, e) => _rows.Add(new T());
+            btnSave.Parent.Controls.Add(btnAdd);
         }
 
         protected override void OnVisibleChanged(EventArgs e)
@@ -45,7 +53,6 @@ namespace QPlus
         internal void showList()
         {
             _rows = new BindingList<T>(_list.Select(copy).ToList());
-            _rows.AllowNew = true;
             grid.DataSource = _rows;
         }
 
@@ -54,11 +61,11 @@ namespace QPlus
             return Newtonsoft.Json.JsonConvert.DeserializeObject<T>(Newtonsoft.Json.JsonConvert.SerializeObject(item));
         }
 
-        /// <summary>Writes the grid's rows back as the list and saves it.</summary>
+        /// <summary>Writes the grid's named rows back as the list and saves it.</summary>
         internal void save()
         {
             grid.EndEdit();
-            List<T> rows = _rows.ToList();
+            List<T> rows = _rows.Where(x => !string.IsNullOrWhiteSpace((string)nameProperty.GetValue(x))).ToList();
             int next = rows.Count == 0 ? 1 : rows.Max(getNo) + 1;
             foreach (T row in rows.Where(x => getNo(x) == 0)) setNo(row, next++);
             _list = rows;

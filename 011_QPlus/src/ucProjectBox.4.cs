@@ -65,6 +65,7 @@ namespace QPlus
 
         internal void showCompaction()
         {
+            _windowCompaction.setParent(this);
             _windowCompaction.Owner = _parent;
             _windowCompaction.ShowDialog();
         }

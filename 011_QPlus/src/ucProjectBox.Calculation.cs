@@ -238,7 +238,7 @@ namespace QPlus
                     ref r.PPM, ref r.Per_flow, ref r.Per_PPM, ref r.negativeFlux, ref r.NextFlux,
                     r.feedPressure, r.elements, tds, flow / r.vessels, T, FF, PF, OSMOTIC_COEFFICIENT, VISCOSITY, stage.backPressurePSI, BETA, pH,
                     stageUncharged, ions, elementNumber, it, 0, 0, false, RELAX, ref r.error, ref newFP0, ref r.fpError);
-                if (r.error || r.fpError || double.IsNaN(r.totalRec) || r.totalRec <= 0) return null;
+                if (r.error || r.fpError || double.IsNaN(r.totalRec) || r.totalRec <= 0 || double.IsNaN(r.Total_PPM[it - 1])) return null;
 
                 // Ion by ion: the salt passage of each ion (ComputeBeta) scaled to the stage's
                 // permeate TDS (Ion_calculation2).
@@ -278,6 +278,7 @@ namespace QPlus
             CPass pass = p.passList[pi];
             ProjectExportData ex = p.passExportList[pi];
             int it = p.DesignCondition.noOfKIterations, last = it - 1;
+            feed.TDS = feedTDS;
             ex.Feed_original = pi == 0 ? feed : p.passExportList[pi - 1].TPer;
             ex.Feed = feed;
             ex.AdjFeed = runs[0].qf.AdjFeed;
@@ -296,7 +297,19 @@ namespace QPlus
             tper.pH = Q_Functions.Perm_pH_New(tper.HCO3, tper.CO3, pass.CO2, tper.NH4, uncharged.NH3, 0, uncharged.BOH3 * tper.B / Math.Max(feed.B, 1e-9), tper.TDS, p.DesignCondition.temperature);
             ex.TPer = tper;
             ex.TPer_Comp = tper;
-            ex.TConc = runs[runs.Count - 1].qf.Conc;
+            _Ioncomposition tconc = runs[runs.Count - 1].qf.Conc;
+            tconc.pH = Q_Functions.Conc_pH_New(tconc.HCO3, tconc.CO3, pass.CO2, tconc.NH4, uncharged.NH3, 0, uncharged.BOH3 * tconc.B / Math.Max(feed.B, 1e-9), tconc.TDS, p.DesignCondition.temperature);
+            ex.TConc = tconc;
+            _S_AdjFeed sFeed = new _S_AdjFeed();
+            _S_Conc sConc = new _S_Conc();
+            Q_Functions.Solubility(ref sFeed, ref sConc, ex.AdjFeed, Q_Functions.Molecular_weight(), Q_Functions.Charge(), p.DesignCondition.temperature, feed, tconc, pH);
+            ex.solubility = new Solubility
+            {
+                Feed_LSI = sFeed.LangelierIndex, Feed_StiffDavisIndex = sFeed.Stiff_Davis_Index, Feed_CaSO4_percent = sFeed.CaSO4, Feed_SrSO4_percent = sFeed.SrSO4,
+                Feed_BaSO4_percent = sFeed.BaSO4, Feed_CaF2_percent = sFeed.CaF2, Feed_SiO2_percent = sFeed.SiO2,
+                Concentrate_LSI = sConc.LangelierIndex, Concentrate_StiffDavisIndex = sConc.Stiff_Davis_Index, Concentrate_CaSO4_percent = sConc.CaSO4, Concentrate_SrSO4_percent = sConc.SrSO4,
+                Concentrate_BaSO4_percent = sConc.BaSO4, Concentrate_CaF2_percent = sConc.CaF2, Concentrate_SiO2_percent = sConc.SiO2,
+            };
 
             ex.FeedFlow_gpd = pass.FeedFlow;
             ex.PermeateFlow_gpd = permeate;
@@ -305,8 +318,9 @@ namespace QPlus
             ex.PermeateTDS_ppm = tper.TDS;
             ex.Feedsalinity_ppm = feedTDS;
             ex.OsmoticPressureFeed_psi = feedOP;
-            StageRun tail = runs[runs.Count - 1];
-            ex.OsmoticPressureConcentrate_psi = tail.T_OP3[last, tail.elements - 1];
+            double concOP = 0;
+            Q_Functions.Osmotic_pressure(ref concOP, tconc, Q_Functions.Molecular_weight(), 2, tconc.TDS, p.DesignCondition.temperature);
+            ex.OsmoticPressureConcentrate_psi = concOP;
             ex.FeedPressure_psi = runs[0].feedPressure;
             ex.PumpEfficiency_percent = p.energyEfficiency.PumpEfficiency > 0 ? p.energyEfficiency.PumpEfficiency : 80;
             // Pump power (kW) = flow (m3/h) x pressure (bar) / 36 / efficiency.
@@ -319,7 +333,6 @@ namespace QPlus
             double area = runs.Sum(r => r.vessels * Enumerable.Range(0, r.elements).Sum(j => r.area[0, j]));
             ex.AverageFlux = permeate / area;
             pass.AverageFlux = ex.AverageFlux;
-            pass.PermeateFlow = permeate;
             pass.Per_TotalPPM3 = tper;
 
             string watertype = pi > 0 ? "roperm" : p.FeedWaterSource.WaterSource.Name.ToLower().Contains("well") ? "seawaterwell" : "seawatersurface";

@@ -108,50 +108,26 @@ namespace QPlus
             this.panelTopBoxForButtons.Controls.Add(this.btnDesignExport);
             this.panelTopBoxForButtons.Controls.Add(this.btnBatchCalculation);
             this.panelTopBoxForButtons.Controls.Add(this.btnRun);
-            this.panelTopBoxForButtons.Controls.Add(this.simpleButton4);
-            this.panelTopBoxForButtons.Controls.Add(this.simpleButton3);
-            this.panelTopBoxForButtons.Controls.Add(this.simpleButton2);
-            this.panelTopBoxForButtons.Controls.Add(this.simpleButton1);
             this.panelTopBoxForButtons.Dock = System.Windows.Forms.DockStyle.Top;
             this.panelTopBoxForButtons.Name = "panelTopBoxForButtons";
             this.panelTopBoxForButtons.Padding = new System.Windows.Forms.Padding(0, 6, 0, 6);
             this.panelTopBoxForButtons.Size = new System.Drawing.Size(1000, 42);
             this.panelTopBoxForButtons.TabIndex = 1;
             // 
-            // simpleButton1..4: run, batch calculation, design export, summary
+            // simpleButton1..4: not shown; the code still sets their Enabled
             // 
-            this.simpleButton1.Dock = System.Windows.Forms.DockStyle.Left;
-            this.simpleButton1.Name = "simpleButton1";
-            this.simpleButton1.Size = new System.Drawing.Size(110, 30);
-            this.simpleButton1.Text = "Run";
-            this.simpleButton1.Click += new System.EventHandler(this.btnRun_Click);
-            this.simpleButton2.Dock = System.Windows.Forms.DockStyle.Left;
-            this.simpleButton2.Name = "simpleButton2";
-            this.simpleButton2.Size = new System.Drawing.Size(150, 30);
-            this.simpleButton2.Text = "Batch Calculation";
-            this.simpleButton2.Click += new System.EventHandler(this.btnBatchCalculation_Click);
-            this.simpleButton3.Dock = System.Windows.Forms.DockStyle.Left;
-            this.simpleButton3.Enabled = false;
-            this.simpleButton3.Name = "simpleButton3";
-            this.simpleButton3.Size = new System.Drawing.Size(130, 30);
-            this.simpleButton3.Text = "Design Export";
-            this.simpleButton3.Click += new System.EventHandler(this.btnDesignExport_Click);
-            this.simpleButton4.Dock = System.Windows.Forms.DockStyle.Left;
-            this.simpleButton4.Name = "simpleButton4";
-            this.simpleButton4.Size = new System.Drawing.Size(110, 30);
-            this.simpleButton4.Text = "Summary";
-            this.simpleButton4.Click += new System.EventHandler(this.btnSummaryExcel_Click);
+            // btnRun, btnBatchCalculation, btnDesignExport, btnSummaryExcel: run, batch calculation,
+            // design export (shown by the code after a run), summary; btnAddPass, btnReport: hidden
             // 
-            // btnRun, btnBatchCalculation, btnDesignExport, btnAddPass, btnReport, btnSummaryExcel:
-            // hidden until the code shows them (btnDesignExport after a run)
-            // 
+            this.btnRun.Dock = System.Windows.Forms.DockStyle.Left;
             this.btnRun.Name = "btnRun";
+            this.btnRun.Size = new System.Drawing.Size(110, 30);
             this.btnRun.Text = "Run";
-            this.btnRun.Visible = false;
             this.btnRun.Click += new System.EventHandler(this.btnRun_Click);
+            this.btnBatchCalculation.Dock = System.Windows.Forms.DockStyle.Left;
             this.btnBatchCalculation.Name = "btnBatchCalculation";
+            this.btnBatchCalculation.Size = new System.Drawing.Size(150, 30);
             this.btnBatchCalculation.Text = "Batch Calculation";
-            this.btnBatchCalculation.Visible = false;
             this.btnBatchCalculation.Click += new System.EventHandler(this.btnBatchCalculation_Click);
             this.btnDesignExport.Dock = System.Windows.Forms.DockStyle.Left;
             this.btnDesignExport.Name = "btnDesignExport";
@@ -167,9 +143,10 @@ namespace QPlus
             this.btnReport.Text = "Report";
             this.btnReport.Visible = false;
             this.btnReport.Click += new System.EventHandler(this.btnReport_Click);
+            this.btnSummaryExcel.Dock = System.Windows.Forms.DockStyle.Left;
             this.btnSummaryExcel.Name = "btnSummaryExcel";
+            this.btnSummaryExcel.Size = new System.Drawing.Size(110, 30);
             this.btnSummaryExcel.Text = "Summary";
-            this.btnSummaryExcel.Visible = false;
             this.btnSummaryExcel.Click += new System.EventHandler(this.btnSummaryExcel_Click);
             // 
             // ucProjectBox

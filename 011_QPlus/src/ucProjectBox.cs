@@ -409,6 +409,7 @@ namespace QPlus
                     LanguageSupporter.changeText(btnRun, node, "Main_Diagram_Run");
                     LanguageSupporter.changeText(btnBatchCalculation, node, "Main_Diagram_BatchCalculate");
                     LanguageSupporter.changeText(btnDesignExport, node, "Main_Diagram_DesignExport");
+                    LanguageSupporter.changeText(btnSummaryExcel, node, "Main_Diagram_Summary");
 
                 }
             }

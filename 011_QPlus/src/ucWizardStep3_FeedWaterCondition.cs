@@ -153,6 +153,9 @@ namespace QPlus
         internal void setProject(ref QPlusLib.Project newProject)
         {
             _refProject = newProject;
+            // The source list comes first: choosing the project's source fills the flow loss and
+            // salt passage boxes, which the project's own values below then overwrite.
+            loadWaterSourceListToCombobox();
 
             if (_refProject.nowUnit.temperature == TempType.C)
             {
@@ -347,8 +350,13 @@ namespace QPlus
         /// </summary>
         internal void save()
         {
-            //Water Source 화면에서 받아온 값 저장.
-            _refProject.FeedWaterSource.WaterSource.Name = cbFeedWaterSource.Text;
+            //Water Source 화면에서 받아온 값 저장. A listed source is stored whole, so its No (which
+            // the list selects it by) and SDI go with its name.
+            waterSource chosen = _refProject.editWaterSourceList.FirstOrDefault(x => x.Name == cbFeedWaterSource.Text);
+            if (chosen != null)
+                _refProject.FeedWaterSource.WaterSource = chosen;
+            else
+                _refProject.FeedWaterSource.WaterSource.Name = cbFeedWaterSource.Text;
 
             // The project always stores Celsius; Fahrenheit input is converted back before saving.
             if (_refProject.nowUnit.temperature == TempType.C)

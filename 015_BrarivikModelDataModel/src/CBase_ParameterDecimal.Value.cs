@@ -40,7 +40,12 @@ namespace Brarivik.Model.DataModel
 		string IBase_GuiParameter.value
 		{
 			get { this.CheckDataModelDisposed(); return this.FormatValue(this.mValue, true); }
-			set { this.SetValue(Conversions.ToDecimal(value.Replace(ModelHelper.Localization.DecimalChar, CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator)), true); }
+			set
+			{
+				decimal number;
+				// A text that is no number is refused, as a value outside the limits is.
+				if (decimal.TryParse(value.Replace(ModelHelper.Localization.DecimalChar, CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator), NumberStyles.Any, CultureInfo.CurrentCulture, out number)) this.SetValue(number, true);
+			}
 		}
 
 		private void SetValue(object input, bool byGui)

@@ -561,13 +561,13 @@ namespace Brarivik.Model.DataModel
                 try
                 {
                     // A known display text maps to its number. Any other text must parse as an
-                    // integer, or Convert.ToInt32 throws out of the setter with the state
-                    // untouched.
+                    // integer; one that is no number is refused, as a value outside the
+                    // enumeration is.
                     ivalue = mCollNumbers[value];
                 }
                 catch (Exception e)
                 {
-                    ivalue = Convert.ToInt32(value);
+                    if (!int.TryParse(value, out ivalue)) return;
                 }
 
                 // The first explicit set after a default moves to iniStateValueSet, which lets

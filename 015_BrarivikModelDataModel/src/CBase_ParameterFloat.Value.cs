@@ -45,7 +45,10 @@ namespace Brarivik.Model.DataModel
 			set
 			{
 				this.CheckDataModelDisposed();
-				this.SetValue(value.Trim() == "QNAN" ? (object)value : Conversion.Val(value.Replace(ModelHelper.Localization.DecimalChar, ".")), true);
+				double number = 0;
+				// A text that is no number is refused, as a value outside the limits is.
+				if (value.Trim() != "QNAN" && !double.TryParse(value.Replace(ModelHelper.Localization.DecimalChar, "."), NumberStyles.Float, CultureInfo.InvariantCulture, out number)) return;
+				this.SetValue(value.Trim() == "QNAN" ? (object)value : number, true);
 			}
 		}
 

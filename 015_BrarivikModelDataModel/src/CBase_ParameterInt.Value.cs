@@ -75,11 +75,15 @@ namespace Brarivik.Model.DataModel
 				object raw;
 				if (this.mSpecialFormat == eSpecialFormat.eSpecialFormatNone && (this.mRealGain != 1.0 || this.mRealOffset != 0.0))
 				{
-					raw = Math.Round(this.mRealOffset + Conversion.Val(value.Replace(ModelHelper.Localization.DecimalChar, ".")) * this.mRealGain);
+					// A text that is no number is refused, as a value outside the limits is.
+					double number;
+					if (!double.TryParse(value.Replace(ModelHelper.Localization.DecimalChar, "."), NumberStyles.Float, CultureInfo.InvariantCulture, out number)) return;
+					raw = Math.Round(this.mRealOffset + number * this.mRealGain);
 				}
 				else
 				{
-					raw = ParseValue(value);
+					try { raw = ParseValue(value); }
+					catch (Exception) { return; }
 				}
 				this.SetValue(Conversions.ToInteger(raw), true);
 			}

@@ -59,6 +59,9 @@ namespace Brarivik.Fdt2.Ui.ConfigContainer
                     if (responses.First() is DatasetLoadResponseMessage)
                     {
                         DatasetLoadResponseMessage response = (DatasetLoadResponseMessage)responses.First();
+                        // the licence file is named after the DTM's module database (TRFIDDevice.db: TRFIDDevice.lic)
+                        licenseUi.Init(Path.ChangeExtension(response.VarialbleContainer.DatabaseFile, ".lic"), response.VarialbleContainer.ModuleType, tLicTypes.Light | tLicTypes.Prof);
+                        mLicType = licenseUi.GetLicenceLevel();
                     }
                     else
                     {

@@ -203,7 +203,7 @@ namespace SPIGenTool
             // Grab the content from the file
             // Do a direct memcompare against flash content
 
-            var flashPath = aFileName.Replace(aPath, "");
+            var flashPath = aFileName.Substring(aPath.Length);
             // Prefix directory separator char if not there, as the generator does
             if (flashPath[0] != Path.DirectorySeparatorChar)
             {

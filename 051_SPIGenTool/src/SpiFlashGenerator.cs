@@ -42,7 +42,7 @@ namespace SPIGenTool
             {
                 // Strips the source folder to form the stored path. The leading separator is
                 // needed so it hashes like the device path "/...".
-                var shortPath = filePath.Replace(srcPath, "");
+                var shortPath = filePath.Substring(srcPath.Length);
                 // Prefix directory separator char if not there
                 if (shortPath[0] != Path.DirectorySeparatorChar)
                 {

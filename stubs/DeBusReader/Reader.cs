@@ -1,6 +1,6 @@
 // Stand-in for a DeBus RFID reader: decodes command frames (FF FF SOC DST SRC CMD data CRC STOP, F8-stuffed) and
 // answers them (SOM DST SRC CMD ERR data CRC STOP) from the state it keeps: version, status, parameter memory,
-// bootloader mode and the firmware records it was sent.
+// the tags in its field (tag commands 0x83/0x88, UhfTagReader), bootloader mode and the firmware records it was sent.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -13,9 +13,11 @@ namespace DeBusReader
     {
         const byte SHFT = 0xF8, SOM = 0xFB, SOC = 0xFD, STOP = 0xFE;
 
-        /// <summary>Error byte the bootloader answers with while it takes firmware records.</summary>
+        /// <summary>Error byte the bootloader answers with when it takes a firmware record.</summary>
         public const byte BootloaderAck = 47;
         public const byte BadCommand = 0x20;
+        /// <summary>Error byte the bootloader answers with when it refuses a broken firmware record (one without data).</summary>
+        public const byte InvalidData = 0x22;
 
         public byte Address = 0x3F;
         public int SerialNumber = 12345678;
@@ -33,6 +35,8 @@ namespace DeBusReader
         public List<byte[]> FirmwareRecords = new List<byte[]>();
         /// <summary>Every command received, in order.</summary>
         public List<byte> Received = new List<byte>();
+        /// <summary>The tag side: the tags in the field and the answers to the tag commands.</summary>
+        public UhfTagReader.TagReader TagReader = new UhfTagReader.TagReader();
 
         public Reader()
         {
@@ -99,8 +103,24 @@ namespace DeBusReader
             }
             else if (InBootloader)
             {
-                FirmwareRecords.Add(new[] { cmd }.Concat(data).ToArray());
-                error = BootloaderAck;
+                // A record is taken and answered with the number of data bytes taken; a broken one (no data) is refused.
+                if (data.Length > 0)
+                {
+                    FirmwareRecords.Add(new[] { cmd }.Concat(data).ToArray());
+                    error = BootloaderAck;
+                    reply = new[] { (byte)data.Length };
+                }
+                else
+                {
+                    error = InvalidData;
+                }
+            }
+            else if (TagReader.Handles(cmd))
+            {
+                var answer = TagReader.Answer(cmd, data);
+                cmd = answer.Item1;
+                error = answer.Item2;
+                reply = answer.Item3;
             }
             else if (cmd == 2)
             {
@@ -225,7 +245,7 @@ namespace DeBusReader
 
     public static class Program
     {
-        /// <summary>DeBusReader.exe --serial /path/to/pty [--address 63]</summary>
+        /// <summary>DeBusReader.exe --serial /path/to/pty [--address 63] [--tag EPC[:ACCESSPASSWORD][,EPC...]] (hex)</summary>
         public static int Main(string[] args)
         {
             var options = new Dictionary<string, string>();
@@ -233,15 +253,29 @@ namespace DeBusReader
                 options[args[i].TrimStart('-')] = args[i + 1];
             if (!options.TryGetValue("serial", out var serial))
             {
-                Console.Error.WriteLine("usage: DeBusReader.exe --serial /path/to/pty [--address 63]");
+                Console.Error.WriteLine("usage: DeBusReader.exe --serial /path/to/pty [--address 63] [--tag EPC[:ACCESSPASSWORD][,EPC...]]");
                 return 1;
             }
             var reader = new Reader();
             if (options.TryGetValue("address", out var address))
                 reader.Address = byte.Parse(address);
-            Console.WriteLine($"DeBus reader {reader.Address} on serial line {serial}");
-            reader.ServeSerial(serial).Join();
+            if (options.TryGetValue("tag", out var tags))
+            {
+                foreach (var epcAndPassword in tags.Split(','))
+                {
+                    var parts = epcAndPassword.Split(':');
+                    var tag = new UhfTagReader.Tag(Hex(parts[0]));
+                    if (parts.Length > 1)
+                        Array.Copy(Hex(parts[1]), 0, tag.Reserved, 4, 4);
+                    reader.TagReader.Tags.Add(tag);
+                }
+            }
+            var thread = reader.ServeSerial(serial);
+            Console.WriteLine($"DeBus reader {reader.Address} on serial line {serial}, {reader.TagReader.Tags.Count} tag(s) in the field");
+            thread.Join();
             return 0;
         }
+
+        static byte[] Hex(string text) => Enumerable.Range(0, text.Length / 2).Select(i => Convert.ToByte(text.Substring(2 * i, 2), 16)).ToArray();
     }
 }

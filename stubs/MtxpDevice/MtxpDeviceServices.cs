@@ -18,10 +18,12 @@ namespace MtxpDevice
         void AddDownloadServices()
         {
             Add(MtxpServiceId.STARTBOOTLOADER, d => { State.InBootloader = true; return new byte[0]; });
-            // Flashing starts once the image is complete; each status read moves it on by half.
+            // Flashing runs on the image that DownloadImageEnd took (all the announced bytes); each
+            // status read flashes half of it. Without such an image it stays at 0.
             Add(MtxpServiceId.GetFlashingProgress, d =>
             {
-                State.FlashProgress = (byte)Math.Min(100, State.FlashProgress + 50);
+                if (State.ImageLength > 0 && State.Image.Length == State.ImageLength && State.ImageBuffer.Count == State.ImageLength)
+                    State.FlashProgress = (byte)Math.Min(100, State.FlashProgress + 50);
                 return new byte[] { 0, State.FlashProgress, 0, 0 };
             });
             Add(MtxpServiceId.HEX_LOADER_START_FW_DOWNLOAD, d => new byte[0]);

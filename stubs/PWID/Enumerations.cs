@@ -12,10 +12,11 @@ namespace PWID.Enumerations
         Offline,
         Online,
         ProxyConnected,
-        kernelConnect,
-        kernelNoConnection,
         DeviceConnect,
-        deviceNoConnection
+        deviceNoConnection,
+        // Other names of the frame's connected and disconnected states; some actions of the add-in read these.
+        kernelConnect = Online,
+        kernelNoConnection = Offline
     }
 
     public enum PACTwareEnumSaveMode

@@ -172,7 +172,9 @@ namespace PropertyGridEx
 
             public CustomProperty CustomProperty => _property;
             public override string DisplayName => _property.Name;
-            public override string Category => _property.Category;
+            // Mono's grid looks a category up among the rows by label too, so a row named like its category (a port's
+            // Instance row) would vanish into itself, where the Windows grid shows it; a trailing space keeps the two apart.
+            public override string Category => _property.Category + " ";
             public override string Description => _property.Description;
             public override Type ComponentType => typeof(CustomPropertyCollection);
             public override bool IsReadOnly => _property.IsReadOnly;

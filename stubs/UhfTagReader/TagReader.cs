@@ -7,12 +7,13 @@ using System.Linq;
 
 namespace UhfTagReader
 {
-    /// <summary>A Gen2 tag: reserved bank (kill and access password), EPC bank (CRC, PC, EPC), TID and user memory.</summary>
+    /// <summary>A Gen2 tag: reserved bank (kill and access password), EPC bank (CRC, PC, EPC), TID and user memory
+    /// (sized as the chip its TID names: maker 0x801, model 0x105, 32 words).</summary>
     public class Tag
     {
         public byte[] Reserved = new byte[8];
         public byte[] Tid = { 0xE2, 0x80, 0x11, 0x05, 0x20, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x01 };
-        public byte[] User = new byte[16];
+        public byte[] User = new byte[64];
         public byte[] Epc;
 
         public Tag(byte[] epc) { Epc = epc; }

@@ -39,6 +39,28 @@ namespace Common.Tests
         }
 
         [Fact]
+        public void ImageFromARelativeFolderKeepsItsPaths()
+        {
+            Directory.CreateDirectory(Path.Combine(_dir, "site", "sitemap"));
+            File.WriteAllText(Path.Combine(_dir, "site", "website.html"), "<p>site</p>");
+            File.WriteAllText(Path.Combine(_dir, "site", "sitemap", "a.xml"), "<a/>");
+            var cwd = Environment.CurrentDirectory;
+            Environment.CurrentDirectory = _dir;
+            try
+            {
+                new SpiFlashGenerator().ExportToFile("site", _bin);
+                Assert.True(new SpiFlashVerification().Verify(_bin, "site"));
+            }
+            finally
+            {
+                Environment.CurrentDirectory = cwd;
+            }
+            var content = SpiFlashContent.FromBytes(File.ReadAllBytes(_bin));
+            Assert.Equal("<p>site</p>", System.Text.Encoding.ASCII.GetString(content.GetFlashContent("/website.html")));
+            Assert.Equal("<a/>", System.Text.Encoding.ASCII.GetString(content.GetFlashContent("/sitemap/a.xml")));
+        }
+
+        [Fact]
         public void VerifyThrowsWhenAFileChanged()
         {
             new SpiFlashGenerator().ExportToFile(_src, _bin);

@@ -106,7 +106,11 @@ namespace DataModel.Tests
         [InlineData("Length", "-1")]
         [InlineData("Factor", "10.5")]
         [InlineData("Mode", "7")]
-        public void GuiValue_OutsideTheLimitsIsRolledBack(string id, string input)
+        [InlineData("Length", "abc")]
+        [InlineData("Factor", "abc")]
+        [InlineData("Price", "abc")]
+        [InlineData("Mode", "abc")]
+        public void GuiValue_OutsideTheLimitsOrNoNumberIsRolledBack(string id, string input)
         {
             IBase_SpecParameter p = Settings(_db.LoadModule()).parameters[id];
             string before = p.Gui.value;

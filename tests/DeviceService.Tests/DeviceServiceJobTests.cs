@@ -30,16 +30,16 @@ namespace DeviceService.Tests
             var lines = Run("ibtp");
             Assert.Contains("progress True 100", lines);
             // Device 1 read over MTXP (order number, type from the gateway list, ARGEE) and its web server.
-            Assert.Contains("device 021B00000001 198.18.7.11 198.18.7.1 order=6814100 type=TBEN-S2-4IOL argee=1.9.1.0 ping=True web20=True", lines);
+            Assert.Contains("device 021B00000001 198.18.7.11 198.18.7.1 order=6814100 type=BL20-E-GW-EN argee=1.9.1.0 ping=True web20=True", lines);
             // Device 2 over IBTP only; device 3 (other subnet) answers IBTP alone.
-            Assert.Contains("device 021B00000002 198.18.7.12 198.18.7.1 order=6814101 type=FEN20-4DIP argee=2.3.0.0 ping=True web20=False", lines);
+            Assert.Contains("device 021B00000002 198.18.7.12 198.18.7.1 order=6814101 type= argee=2.3.0.0 ping=True web20=False", lines);
             Assert.Contains("device 021B00000003 198.18.9.13 198.18.7.1 order= type= argee= ping=False web20=False", lines);
             var all = "021B00000001/198.18.7.11 021B00000002/198.18.7.12 021B00000003/198.18.9.13";
             Assert.Contains("refresh " + all, lines);
             Assert.Contains("scan " + all, lines);
             Assert.Contains("dynamic " + all, lines);
             Assert.Contains("dynamicprogress True " + all, lines);
-            Assert.Contains("getdevice 021B00000001 6814100 TBEN-S2-4IOL", lines);
+            Assert.Contains("getdevice 021B00000001 6814100 BL20-E-GW-EN", lines);
             Assert.Contains("readdeviceinfo 198.18.7.11 6814100 1.9.1.0", lines);
             Assert.Contains("checkdevice True False", lines);
             // The time over MTXP (device 1) and over IBTP (device 3), both read back.
@@ -108,6 +108,15 @@ namespace DeviceService.Tests
             Assert.Contains("refreshed True", lines);
             Assert.Contains("scan 3", lines);
             Assert.Contains("scanrefresh 1", lines);
+        }
+
+        [Fact]
+        public void ScanTexts_EndReadableInEnglishAndGerman()
+        {
+            var lines = Run("texts");
+            Assert.Equal(new[] { "text en argee ARGEE scan finished.", "text en beep BEEP scan finished.", "text en diagnose Diagnosis scan finished.",
+                "text de argee ARGEE-Scan beendet.", "text de beep BEEP-Scan beendet.", "text de diagnose Diagnose-Scan beendet." },
+                lines.Where(l => l.StartsWith("text ")));
         }
 
         [Fact]

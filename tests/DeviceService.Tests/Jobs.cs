@@ -36,7 +36,7 @@ namespace DeviceService.Tests
             try
             {
                 devsvc::Brarivik.DeviceService.Base.BaseIbtpService.IbtpScanTimeout = 500;
-                devsvc::Brarivik.DeviceService.Base.BaseIbtpService.ReadGatewayList(Encoding.UTF8.GetBytes("{\"6814100\":\"tben-s2-4iol\",\"6814101\":\"fen20-4dip\"}"));
+                devsvc::Brarivik.DeviceService.Base.BaseIbtpService.ReadGatewayList(File.ReadAllBytes(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "gw_db.json")));
                 USBMasterRestService.Startup.WebRoot = Directory.CreateDirectory(Path.Combine(_work, "web")).FullName;
                 // The web host finds the controllers among the loaded assemblies.
                 Out("controllers " + typeof(RestService.Controller.IbtpController).Assembly.GetName().Name);
@@ -53,6 +53,7 @@ namespace DeviceService.Tests
                         case "diagnose": Diagnose(); break;
                         case "update": Update(); break;
                         case "services": Services(); break;
+                        case "texts": Texts(); break;
                         default: return 2;
                     }
                 }
@@ -249,6 +250,25 @@ namespace DeviceService.Tests
             Out("scanrefresh " + Post("api/diagnose/ScanRefresh").Count(d => (bool)d["DiagnosticsRead"]));
         }
 
+        /// <summary>
+        /// The text each scan ends with, in the language the browser asks for.
+        /// </summary>
+        private static void Texts()
+        {
+            foreach (var language in new[] { "en", "de" })
+            {
+                Http.DefaultRequestHeaders.AcceptLanguage.Clear();
+                Http.DefaultRequestHeaders.AcceptLanguage.ParseAdd(language);
+                foreach (var scan in new[] { "argee", "beep", "diagnose" })
+                {
+                    Post($"api/{scan}/AsyncScanStart");
+                    // Until the scan reports, the progress is the last scan's.
+                    Thread.Sleep(300);
+                    Out($"text {language} {scan} {WaitCompleted($"api/{scan}/AsyncScanProgress")["Info"]}");
+                }
+            }
+        }
+
         private static void Update()
         {
             // The update stand-in: the files of version 2.0.0 under UpdateUrl (App.config).
@@ -324,8 +344,6 @@ namespace DeviceService.Tests
                 + " " + firmware.CheckFileName(System.Net.IPAddress.Parse(Ip1), "BL20-E-GW-EN", 0x0100801F, "OTHER_0100801F_V3.2.2.bin"));
             var image = new FileInfo(Path.Combine(_work, "BL20_E_GW_EN_0100801F_V3.2.2.bin"));
             File.WriteAllBytes(image.FullName, Enumerable.Range(0, 4096).Select(i => (byte)i).ToArray());
-            // The gateway descriptions are the host's to give (037); the stand-in's gateway, without bootloader switch.
-            Brarivik.Common.FirmwareDownload.Model.DownloadService.GatewayDescriptions.Add(new Brarivik.Common.FirmwareDownload.Model.GatewayDescription { GatewayId = 0x0100801F, EnableBootloader = false, Address = 0x10000, FileExtension = "bin" });
             var id = firmware.Download(new List<string> { Ip1 }, image, Brarivik.Common.FirmwareDownload.Model.DownloadMode.AUTO);
             Brarivik.DeviceService.Firmware.Model.DeviceProgressInfo last = null;
             for (var i = 0; i < 600 && firmware.SessionProgress(id.ToString()) != null; i++)

@@ -1,8 +1,6 @@
 using System;
 using System.Data.SQLite;
 using System.Diagnostics;
-using System.Drawing;
-using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -18,8 +16,7 @@ using DeviceConfiguration = Brarivik.Fdt2.RfidDtm.DeviceDtm.Configuration.DtmCon
 namespace Dtm.Tests
 {
     /// <summary>
-    /// Installs both DTMs in a folder of its own as a setup would: module databases (built from their SQL scripts),
-    /// the common resource database, images, and the type catalogue in the registry (HKLM\SOFTWARE\Brarivik\FDT2).
+    /// Installs both DTMs in a folder of its own with their setup step (RfidDtmSetup, shipped with the frame stand-in).
     /// The folder is the working directory while the tests run, so a pty linked there as "COMn" is serial port n.
     /// </summary>
     public sealed class DtmFixture : IDisposable
@@ -37,54 +34,9 @@ namespace Dtm.Tests
             Thread.CurrentThread.CurrentCulture = System.Globalization.CultureInfo.InvariantCulture;
             Folder = Path.Combine(Path.GetTempPath(), "DtmTests_" + Guid.NewGuid().ToString("N"));
             DtmRoot = Path.Combine(Folder, "dtms");
-            Install("TRFIDComm", "TRFIDComm", "trfidcomm.png");
-            Install("TRFIDDevice", "TRFIDDevice", "trfidreader.png");
-            using (var fdt2 = Registry.LocalMachine.CreateSubKey(Fdt2Key))
-            {
-                using (var comm = fdt2.CreateSubKey("TRFIDComm")) { comm.SetValue("NameId0", "0001"); comm.SetValue("Type", "0001"); }
-                using (var device = fdt2.CreateSubKey("TRFIDDevice")) { device.SetValue("NameId0", "0002"); device.SetValue("Type", "0002"); }
-                using (var database = fdt2.CreateSubKey("Database")) { database.SetValue("0001", "TRFIDComm.db"); database.SetValue("0002", "TRFIDDevice.db"); }
-                using (var types = fdt2.CreateSubKey("DtmType")) { types.SetValue("0001", "Communication"); types.SetValue("0002", "Device"); }
-            }
+            RfidDtmSetup.Install(DtmRoot);
             _oldDirectory = Environment.CurrentDirectory;
             Environment.CurrentDirectory = Folder;
-        }
-
-        private void Install(string dtm, string database, string image)
-        {
-            string root = Path.Combine(DtmRoot, "Brarivik", dtm);
-            Directory.CreateDirectory(Path.Combine(root, "DTMresource", "database"));
-            Directory.CreateDirectory(Path.Combine(root, "DTMresource", "images"));
-            Directory.CreateDirectory(Path.Combine(root, "CommonResource"));
-            Build(database, Path.Combine(root, "DTMresource", "database", database + ".db"));
-            Build("TE_ControlsRes", Path.Combine(root, "CommonResource", "TE_ControlsRes.db"));
-            using (var bitmap = new Bitmap(3, 2)) { bitmap.Save(Path.Combine(root, "DTMresource", "images", image), ImageFormat.Png); }
-            File.WriteAllBytes(Path.Combine(root, "DTMresource", "images", "Brarivik.ico"), Icon1x1());
-        }
-
-        private static void Build(string script, string path)
-        {
-            using (var connection = new SQLiteConnection("Data Source=" + path))
-            {
-                connection.Open();
-                using (var cmd = connection.CreateCommand())
-                {
-                    cmd.CommandText = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, script + ".sql"));
-                    cmd.ExecuteNonQuery();
-                }
-            }
-        }
-
-        /// <summary>A 1x1 32-bit icon file.</summary>
-        private static byte[] Icon1x1()
-        {
-            var ms = new MemoryStream();
-            var w = new BinaryWriter(ms);
-            w.Write((short)0); w.Write((short)1); w.Write((short)1);
-            w.Write((byte)1); w.Write((byte)1); w.Write((byte)0); w.Write((byte)0); w.Write((short)1); w.Write((short)32); w.Write(48); w.Write(22);
-            w.Write(40); w.Write(1); w.Write(2); w.Write((short)1); w.Write((short)32); w.Write(0); w.Write(8); w.Write(0); w.Write(0); w.Write(0); w.Write(0);
-            w.Write(unchecked((int)0xFF0000FF)); w.Write(0);
-            return ms.ToArray();
         }
 
         /// <summary>A frame with the communication DTM (serial port: a pty with the reader stand-in) and one device DTM below it.</summary>

@@ -66,9 +66,9 @@ namespace Dtm.Tests
                 var bitmapId = dtm.Resources.GetFdtBitmaps(type.Identity.Id).Single().BitmapId;
                 Assert.Equal(image, bitmapId);
                 using (var bitmap = dtm.Resources.GetBitmap(bitmapId))
-                    Assert.Equal(3, bitmap.Width);
+                    Assert.Equal(16, bitmap.Width);
                 using (var icon = dtm.Resources.GetIcon(dtm.Resources.GetFdtIcons(type.Identity.Id).Single().IconId))
-                    Assert.Equal(1, icon.Width);
+                    Assert.Equal(16, icon.Width);
             }
             Assert.Equal(new Guid("00000002-0002-0002-0000-000000000000"),
                 frame.LoadDtm(typeof(Brarivik.Fdt2.RfidDtm.DeviceDtm.Configuration.DtmConfiguration)).GetDeviceTypes().Single().Identity.Id);

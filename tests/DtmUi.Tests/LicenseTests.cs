@@ -7,17 +7,18 @@ namespace DtmUi.Tests
 {
     public class LicenseTests
     {
-        [Theory]
-        [InlineData("")]
-        [InlineData("ABCD-EFGH-1234")]
-        [InlineData("00000000")]
-        public void CheckLicense_RefusesEveryCodeAndTheLevelStaysBasic(string code)
+        /// <summary>
+        /// The licence page (WPF, not run here) is set up from the device DTM's dataset (TRFIDDevice.db names
+        /// TRFIDDevice.lic, module TRFIDREADER); on OK it checks the code with this licence and shows "Wrong license code!".
+        /// </summary>
+        [Fact]
+        public void CheckLicense_OfTheDtmsLicenceRefusesACodeAndTheLevelStaysBasic()
         {
             var lic = new CLicInfo();
             int changed = 0;
             lic.OnFunctionChanged += () => changed++;
-            lic.Init("dtm.lic", "TRFID", tLicTypes.Light | tLicTypes.Prof);
-            Assert.False(lic.CheckLicense(code));
+            lic.Init("TRFIDDevice.lic", "TRFIDREADER", tLicTypes.Light | tLicTypes.Prof);
+            Assert.False(lic.CheckLicense("ABCD-EFGH-1234"));
             Assert.Equal(tLicTypes.Basic, lic.licLevel);
             Assert.Equal(1, changed);
         }

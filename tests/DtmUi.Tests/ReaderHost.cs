@@ -1,9 +1,12 @@
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Drawing;
 using System.Globalization;
+using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Threading.Tasks;
 using Brarivik.Fdt2.RfidDtm.Trfid.Messages;
 using Brarivik.Model.DataModel.Resources;
@@ -15,25 +18,55 @@ using Fdt.Dtm.CommonComponent.Contract.DtmOperations;
 namespace DtmUi.Tests
 {
     /// <summary>
-    /// Does the DTM's part for the RFID test screen: each CommandRequestMessage goes to the reader
-    /// stand-ins and comes back as CommandResponseMessage. Tag commands go to the tag reader; all
-    /// others are framed as DeBus command frames (059 converter) for the DeBus reader stand-in, whose
-    /// answer frames are decoded the same way.
+    /// Does the DTM's part for the RFID test screen: each CommandRequestMessage is framed as a DeBus
+    /// command frame (059 converter) for the DeBus reader stand-in, in this process or (Started) as
+    /// DeBusReader.exe on a pty, and its answer frame comes back decoded as CommandResponseMessage.
     /// </summary>
-    internal sealed class ReaderHost : IDtmUiMessaging
+    internal sealed class ReaderHost : IDtmUiMessaging, IDisposable
     {
         public readonly DeBusReader.Reader Reader = new DeBusReader.Reader();
-        public readonly UhfTagReader.TagReader TagReader = new UhfTagReader.TagReader();
         public readonly List<CommandRequestMessage> Requests = new List<CommandRequestMessage>();
         /// <summary>Commands the device refuses (answers with device error 0x20 instead of handling them).</summary>
         public readonly HashSet<int> Refused = new HashSet<int>();
 
         private readonly ConcurrentQueue<DeBusMessage> _received = new ConcurrentQueue<DeBusMessage>();
         private readonly DeBusMessageConverter _converter;
+        private Process _socat, _program;
+        private FileStream _line;
+        private string _pty;
 
         public ReaderHost()
         {
             _converter = new DeBusMessageConverter(_received, new List<DeBusMessage>());
+        }
+
+        /// <summary>Starts DeBusReader.exe with the given options on a pty pair; the requests go over the line.</summary>
+        public static ReaderHost Started(string options)
+        {
+            var host = new ReaderHost();
+            var pty = host._pty = Path.Combine(Path.GetTempPath(), "DtmUiTests_" + Guid.NewGuid().ToString("N"));
+            host._socat = Process.Start(new ProcessStartInfo("socat", $"pty,raw,echo=0,link={pty}.host pty,raw,echo=0,link={pty}.reader") { UseShellExecute = false });
+            var end = DateTime.Now.AddSeconds(5);
+            while (!(File.Exists(pty + ".host") && File.Exists(pty + ".reader")) && DateTime.Now < end)
+                Thread.Sleep(20);
+            var exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DeBusReader.exe");
+            host._program = Process.Start(new ProcessStartInfo("mono", $"\"{exe}\" --serial {pty}.reader {options}") { UseShellExecute = false, RedirectStandardOutput = true });
+            host._program.StandardOutput.ReadLine();
+            // Separate streams: one FileStream that both reads and writes a tty writes read bytes back.
+            var input = new FileStream(pty + ".host", FileMode.Open, FileAccess.Read, FileShare.ReadWrite, 1);
+            host._line = new FileStream(pty + ".host", FileMode.Open, FileAccess.Write, FileShare.ReadWrite, 1);
+            new Thread(() =>
+            {
+                var buffer = new byte[256];
+                int n;
+                try
+                {
+                    while ((n = input.Read(buffer, 0, buffer.Length)) > 0)
+                        host._converter.ReceiveRawData(buffer.Take(n).ToArray());
+                }
+                catch (IOException) { }
+            }) { IsBackground = true }.Start();
+            return host;
         }
 
         private CommandResponseMessage Transact(CommandRequestMessage request)
@@ -43,17 +76,39 @@ namespace DtmUi.Tests
                 Requests.Add(request);
                 if (Refused.Contains(request.CommandNumber))
                     return new CommandResponseMessage(request.CommandNumber, new byte[0], 0x20, 1, 0, string.Empty, Reader.Address);
-                if (TagReader.Handles(request.CommandNumber))
-                {
-                    var answer = TagReader.Answer((byte)request.CommandNumber, request.Buffer);
-                    return new CommandResponseMessage(answer.Item1, answer.Item3, answer.Item2, 1, 0, string.Empty, 1);
-                }
                 var frame = _converter.EncodeCommandFrame(new DeBusMessage { Destination = Reader.Address, Source = 1, Command = (byte)request.CommandNumber, Data = request.Buffer });
-                foreach (var raw in Reader.Receive(frame))
-                    _converter.ReceiveRawData(raw);
-                if (!_received.TryDequeue(out DeBusMessage reply))
+                if (_line != null)
+                {
+                    _line.Write(frame, 0, frame.Length);
+                    _line.Flush();
+                }
+                else
+                {
+                    foreach (var raw in Reader.Receive(frame))
+                        _converter.ReceiveRawData(raw);
+                }
+                DeBusMessage reply;
+                var end = DateTime.Now.AddSeconds(2);
+                while (!_received.TryDequeue(out reply) && DateTime.Now < end)
+                    Thread.Sleep(5);
+                if (reply == null)
                     return new CommandResponseMessage(0xFF, new byte[0], 0, 0, 1000, "timeout", 1);
                 return new CommandResponseMessage(reply.Command, reply.Data ?? new byte[0], reply.Error, 1, 0, string.Empty, reply.Source);
+            }
+        }
+
+        public void Dispose()
+        {
+            foreach (var process in new[] { _program, _socat }.Where(p => p != null))
+            {
+                try { process.Kill(); } catch (InvalidOperationException) { }
+                process.WaitForExit(5000);
+            }
+            _line?.Dispose();
+            if (_pty != null)
+            {
+                File.Delete(_pty + ".host");
+                File.Delete(_pty + ".reader");
             }
         }
 

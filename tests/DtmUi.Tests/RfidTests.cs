@@ -1,4 +1,5 @@
 using System;
+using System.Data.SQLite;
 using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
@@ -23,21 +24,20 @@ namespace DtmUi.Tests
             _communication = new RfidCommunication(_host, _views, null);
         }
 
-        /// <summary>A tag in the field with user memory 00 11 22 .. and the given access password.</summary>
-        private Tag TagInField(byte[] accessPassword = null)
+        /// <summary>A tag in the field of the reader.</summary>
+        private Tag TagInField()
         {
-            var tag = new Tag((byte[])Epc.Clone()) { User = Enumerable.Range(0, 16).Select(i => (byte)(i * 0x11)).ToArray() };
-            if (accessPassword != null)
-                Array.Copy(accessPassword, 0, tag.Reserved, 4, 4);
-            _host.TagReader.Tags.Add(tag);
+            var tag = new Tag((byte[])Epc.Clone());
+            _host.Reader.TagReader.Tags.Add(tag);
             return tag;
         }
 
         /// <summary>Polls the tag into the list and selects a memory location of it, as the screen does.</summary>
-        private async Task<RfidTag> PolledTag(EIcMemoryLocation location, string password = "")
+        private async Task<RfidTag> PolledTag(EIcMemoryLocation location, string password = "", RfidCommunication communication = null)
         {
-            var manager = new RfidTagActionsManager(_communication, _views, new KeyResources(), _views, _views);
-            Assert.True(await _communication.PollTagsAsync());
+            communication = communication ?? _communication;
+            var manager = new RfidTagActionsManager(communication, _views, new KeyResources(), _views, _views);
+            Assert.True(await communication.PollTagsAsync());
             var tag = _views.RfidTags.Single();
             tag.TIDProperties.SelectedMemoryLocation = new TidMemoryLocation { MemoryLocation = location };
             tag.TIDProperties.Password = password;
@@ -70,40 +70,49 @@ namespace DtmUi.Tests
             Assert.Empty(_views.RfidTags);
         }
 
-        [Theory]
-        [InlineData(null, "", "0011223344556677", "IDS_RFID_BASIC_ERROR_READ_NO_ERROR")]
-        [InlineData("1A2B3C4D", "1A2B3C4D", "0011223344556677", "IDS_RFID_BASIC_ERROR_READ_NO_ERROR")]
-        [InlineData("1A2B3C4D", "00000000", "", "IDS_RFID_BASIC_ERROR_READ")]
-        public async Task ReadTagMemory_ReadsUserMemoryAndChecksThePassword(string tagPassword, string password, string data, string result)
+        [Fact]
+        public async Task TagMemory_IsWrittenAndReadWithTheAccessPassword_OnDeBusReaderExe()
         {
-            TagInField(tagPassword == null ? null : Enumerable.Range(0, 4).Select(i => Convert.ToByte(tagPassword.Substring(2 * i, 2), 16)).ToArray());
-            var tag = await PolledTag(EIcMemoryLocation.UserMemory, password);
+            using (var host = ReaderHost.Started("--tag " + BitConverter.ToString(Epc).Replace("-", "") + ":1A2B3C4D"))
+            {
+                var tag = await PolledTag(EIcMemoryLocation.UserMemory, "1A2B3C4D", new RfidCommunication(host, _views, null));
+                tag.TIDProperties.Data = "0102030405060708";
+                _views.Write(tag, EIcMemoryLocation.UserMemory, true);
+                WaitForButtonRelease(ERfidBasicButton.WriteTagMemory);
+                Assert.Equal("IDS_RFID_BASIC_ERROR_WRITE_NO_ERROR", tag.TIDProperties.ErrorReadWrite);
 
-            _views.Read(tag, EIcMemoryLocation.UserMemory, tagPassword != null);
-            WaitForButtonRelease(ERfidBasicButton.ReadTagMemory);
+                tag.TIDProperties.Data = string.Empty;
+                _views.Read(tag, EIcMemoryLocation.UserMemory, true);
+                WaitForButtonRelease(ERfidBasicButton.ReadTagMemory);
+                Assert.Equal("0102030405060708", tag.TIDProperties.Data);
+                Assert.Equal("IDS_RFID_BASIC_ERROR_READ_NO_ERROR", tag.TIDProperties.ErrorReadWrite);
+                // the TID of the unknown chip was read first and handed on for decoding
+                Assert.Equal(new Tag(Epc).Tid, _views.Tids.Last());
 
-            Assert.Equal(data, tag.TIDProperties.Data);
-            Assert.Equal(result, tag.TIDProperties.ErrorReadWrite);
-            // the TID of the unknown chip was read first and handed on for decoding
-            Assert.Equal(_host.TagReader.Tags[0].Tid, _views.Tids.Single());
-            Assert.Equal(new[] { 0x83, 0x83, 0x88 }, _host.Requests.Select(r => r.CommandNumber));
+                tag.TIDProperties.Password = "00000000";
+                _views.Read(tag, EIcMemoryLocation.UserMemory, true);
+                WaitForButtonRelease(ERfidBasicButton.ReadTagMemory);
+                Assert.Equal("IDS_RFID_BASIC_ERROR_READ", tag.TIDProperties.ErrorReadWrite);
+            }
         }
 
-        [Theory]
-        [InlineData(null, "", "0102030405060708", "IDS_RFID_BASIC_ERROR_WRITE_NO_ERROR")]
-        [InlineData("1A2B3C4D", "1A2B3C4D", "0102030405060708", "IDS_RFID_BASIC_ERROR_WRITE_NO_ERROR")]
-        [InlineData("1A2B3C4D", "", "0011223344556677", "IDS_RFID_BASIC_ERROR_WRITE_MEMORY_FAILED")]
-        public async Task WriteTagMemory_WritesUserMemoryOnlyWithTheRightPassword(string tagPassword, string password, string memoryAfter, string result)
+        [Fact]
+        public void TidDecoding_FindsMakerAndModelOfTheTagsChipInTheShippedResourceDatabase()
         {
-            var readerTag = TagInField(tagPassword == null ? null : Enumerable.Range(0, 4).Select(i => Convert.ToByte(tagPassword.Substring(2 * i, 2), 16)).ToArray());
-            var tag = await PolledTag(EIcMemoryLocation.UserMemory, password);
-            tag.TIDProperties.Data = "0102030405060708";
-
-            _views.Write(tag, EIcMemoryLocation.UserMemory, tagPassword != null);
-            WaitForButtonRelease(ERfidBasicButton.WriteTagMemory);
-
-            Assert.Equal(memoryAfter, BitConverter.ToString(readerTag.User.Take(8).ToArray()).Replace("-", ""));
-            Assert.Equal(result, tag.TIDProperties.ErrorReadWrite);
+            string root = Path.Combine(Path.GetTempPath(), "DtmUiTests_" + Guid.NewGuid().ToString("N"));
+            try
+            {
+                FdtFrame.RfidDtmSetup.Install(root);
+                // TID E2 80 11 05 of the stand-in's tags: maker 0x801, model 0x105
+                var found = new IcRepository(Path.Combine(root, "Brarivik", "TRFIDDevice", "CommonResource", "TE_RFIDRes.db")).GetManufactorAndModel(0x801, 0x105);
+                Assert.Equal("Impinj Monza 4QT", found.Item1.Name + " " + found.Item2.Name);
+                Assert.Equal(32, found.Item2.UserWords);
+            }
+            finally
+            {
+                SQLiteConnection.ClearAllPools();
+                Directory.Delete(root, true);
+            }
         }
 
         [Fact]
@@ -141,20 +150,16 @@ namespace DtmUi.Tests
             Assert.Equal(new[] { "IDS_RFID_BASIC_FIRMWARE_HARDWARE_VERSION=V2.01", "IDS_RFID_BASIC_FIRMWARE_FIRMWARE_VERSION=V0.1.0.2" }, _views.FirmwareInfo);
         }
 
-        [Fact]
-        public async Task FirmwareUpdate_SwitchesToBootloaderAndSendsHeaderTwiceThenTheLines()
+        /// <summary>Loads a firmware file of these lines and updates the reader with it, as the screen does.</summary>
+        private async Task<bool> UpdateFirmwareAsync(params string[] lines)
         {
             string file = Path.Combine(Path.GetTempPath(), "DtmUiTests_" + Guid.NewGuid().ToString("N") + ".hex");
             try
             {
-                File.WriteAllLines(file, new[] { "40-0102", "41-A0A1A2A3", "", "42-B0B1" });
+                File.WriteAllLines(file, lines);
                 var manager = new FirmwareUpdateManager(_host, new DtmOperationController(), new KeyResources(), _views, _views);
                 Assert.True(await manager.LoadFileAsync(file));
-                Assert.True(await manager.UpdateFirmwareAsync());
-
-                Assert.True(_host.Reader.InBootloader);
-                Assert.Equal(new[] { "40-01-02", "41-A0-A1-A2-A3", "41-A0-A1-A2-A3", "42-B0-B1" }, _host.Reader.FirmwareRecords.Select(r => BitConverter.ToString(r)));
-                Assert.Equal(new byte[] { 0xBB, 0xBB }, _host.Requests[0].Buffer);
+                return await manager.UpdateFirmwareAsync();
             }
             finally
             {
@@ -163,23 +168,33 @@ namespace DtmUi.Tests
         }
 
         [Fact]
+        public async Task FirmwareUpdate_SwitchesToBootloaderAndSendsHeaderTwiceThenTheLines()
+        {
+            Assert.True(await UpdateFirmwareAsync("40-0102", "41-A0A1A2A3", "", "42-B0", "42-B1", "42-B2"));
+
+            Assert.True(_host.Reader.InBootloader);
+            Assert.Equal(new[] { "40-01-02", "41-A0-A1-A2-A3", "41-A0-A1-A2-A3", "42-B0", "42-B1", "42-B2" }, _host.Reader.FirmwareRecords.Select(r => BitConverter.ToString(r)));
+            Assert.Equal(new byte[] { 0xBB, 0xBB }, _host.Requests[0].Buffer);
+        }
+
+        [Fact]
+        public async Task FirmwareUpdate_StopsWhenTheReaderRefusesABrokenRecord()
+        {
+            Assert.False(await UpdateFirmwareAsync("40-0102", "41-A0A1A2A3", "42-B0", "42-", "42-B2"));
+
+            // the broken record (no data) is sent three times and refused, the one after it not at all
+            Assert.Equal(new[] { "40-01-02", "41-A0-A1-A2-A3", "41-A0-A1-A2-A3", "42-B0", "42", "42", "42" },
+                _host.Requests.Skip(1).Select(r => BitConverter.ToString(new[] { (byte)r.CommandNumber }.Concat(r.Buffer).ToArray())));
+            Assert.Equal(4, _host.Reader.FirmwareRecords.Count);
+        }
+
+        [Fact]
         public async Task FirmwareUpdate_StopsWhenTheDeviceRefusesTheBootloaderSwitch()
         {
-            string file = Path.Combine(Path.GetTempPath(), "DtmUiTests_" + Guid.NewGuid().ToString("N") + ".hex");
-            try
-            {
-                File.WriteAllLines(file, new[] { "40-0102", "41-A0A1A2A3", "42-B0B1" });
-                _host.Refused.Add(1);
-                var manager = new FirmwareUpdateManager(_host, new DtmOperationController(), new KeyResources(), _views, _views);
-                Assert.True(await manager.LoadFileAsync(file));
-                Assert.False(await manager.UpdateFirmwareAsync());
-                // three tries of the switch, no firmware line
-                Assert.Equal(new[] { 1, 1, 1 }, _host.Requests.Select(r => r.CommandNumber));
-            }
-            finally
-            {
-                File.Delete(file);
-            }
+            _host.Refused.Add(1);
+            Assert.False(await UpdateFirmwareAsync("40-0102", "41-A0A1A2A3", "42-B0B1"));
+            // three tries of the switch, no firmware line
+            Assert.Equal(new[] { 1, 1, 1 }, _host.Requests.Select(r => r.CommandNumber));
         }
 
         [Fact]

@@ -77,18 +77,25 @@ namespace EthernetIp.Tests
         }
 
         [Fact]
-        public void WrittenValueIsReadBack()
+        public void WrittenValueIsReadBackOnPortTwo()
         {
             Open("en", "", IPAddress.Loopback);
             ClassButton("InterfaceModeClass").PerformClick();
             Button("toolStripButton_ReadAll").PerformClick();
 
+            // Port 2 is chosen in the Instance row as the grid shows it, under its category of the same name.
+            var root = PropertyGrid().SelectedGridItem;
+            while (root.Parent != null)
+                root = root.Parent;
+            root.GridItems.Cast<GridItem>().SelectMany(x => x.GridItems.Cast<GridItem>()).Single(x => x.Label == "Instance").PropertyDescriptor.SetValue(null, "2");
             Row("ForcedInterfaceSpeed").Value = "10";
             Button("toolStripButton_WriteAll").PerformClick();
-            Assert.Equal(new byte[] { 0x01, 0x00, 0x0A, 0x00 }, _device[0xF6, 1, 0x06]);
+            Assert.Equal(new byte[] { 0x01, 0x00, 0x0A, 0x00 }, _device[0xF6, 2, 0x06]);
+            Assert.Equal(new byte[] { 0x01, 0x00, 0x64, 0x00 }, _device[0xF6, 1, 0x06]);
 
+            _device[0xF6, 2, 0x06] = new byte[] { 0x00, 0x00, 0xE8, 0x03 };
             Button("toolStripButton_ReadAll").PerformClick();
-            Assert.Equal("10", RowValue("ForcedInterfaceSpeed"));
+            Assert.Equal("1000", RowValue("ForcedInterfaceSpeed"));
         }
 
         [Fact]

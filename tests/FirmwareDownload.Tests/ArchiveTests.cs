@@ -81,13 +81,11 @@ namespace FirmwareDownload.Tests
             }
         }
 
-        /// <summary>Gateway 0x0200801F: no bootloader switch before the .bin part.</summary>
         string Dat3(string binName)
         {
-            _gateway.Device.State.GatewayId = Gateway.DirectGatewayId;
             var bl = _gateway.BlFile("reader.bl");
             var bin = _gateway.File(binName, Gateway.Image(900));
-            return _gateway.Zip("BL20_E_GW_EN_0200801F_V3.2.2.dat3", bl, bin);
+            return _gateway.Zip(Gateway.Name + "_V3.2.2.dat3", bl, bin);
         }
 
         [Fact]
@@ -95,12 +93,12 @@ namespace FirmwareDownload.Tests
         {
             using (var service = new Dat3DownloadService(_gateway.Ip, null))
             {
-                var response = await service.DownloadAsync(Dat3("BL20_E_GW_EN_0200801F_V3.2.2.bin"), x => { }, x => { }, true);
+                var response = await service.DownloadAsync(Dat3(Gateway.Name + "_V3.2.2.bin"), x => { }, x => { }, true);
                 Assert.Equal(Status.Success, response.Status);
             }
             var state = _gateway.Device.State;
             Assert.Equal(Gateway.Image(900), state.Image);
-            Assert.Equal(0x20000, state.ImageAddress);
+            Assert.Equal(0x10000, state.ImageAddress);
             Assert.Equal(new byte[] { 0x05, 0xAA }, state.DebusReaders[0].FirmwareRecords.Last());
         }
 

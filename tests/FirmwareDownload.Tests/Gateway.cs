@@ -4,7 +4,6 @@ using System.IO;
 using System.IO.Compression;
 using System.Linq;
 using System.Net;
-using Brarivik.Common.FirmwareDownload.Model;
 using MtxpDevice;
 
 // DebusService keeps its received messages in one static collection, as one download runs at a time.
@@ -20,17 +19,8 @@ namespace FirmwareDownload.Tests
     {
         static readonly Random Random = new Random();
 
-        /// <summary>The stand-in's gateway id (0x0100801F): switched to its bootloader, image at 0x10000.</summary>
+        /// <summary>The stand-in's module and gateway id (0x0100801F, in the shipped gateway data: switched to its bootloader, image at 0x10000).</summary>
         public const string Name = "BL20_E_GW_EN_0100801F";
-
-        /// <summary>Gateway id 0x0200801F: no bootloader switch, so a download needs no bootloader wait.</summary>
-        public const uint DirectGatewayId = 0x0200801F;
-
-        static Gateway()
-        {
-            DownloadService.GatewayDescriptions.Add(new GatewayDescription { GatewayId = 0x0100801F, EnableBootloader = true, Address = 0x10000, FileExtension = "dat" });
-            DownloadService.GatewayDescriptions.Add(new GatewayDescription { GatewayId = DirectGatewayId, EnableBootloader = false, Address = 0x20000, FileExtension = "dat" });
-        }
 
         public Gateway()
         {

@@ -112,16 +112,14 @@ namespace FirmwareDownload.Tests
         public void BinDownload_OverHttp_PostsTheFileToAj()
         {
             var image = Gateway.Image(3000);
-            // Upgrade status object: the web server has taken the file (100 %).
-            _gateway.Device.State.SetObject(0x1F0004, 0, new byte[] { 0, 100 });
-            using (var web = new WebServerAj(_gateway.Ip))
+            _gateway.Device.ServeHttp($"http://{_gateway.Ip}:80/");
             using (var service = new BinDownloadService(_gateway.Ip, null) { RebootWaitingTime = 10 })
             {
                 var response = service.Download(_gateway.File(Gateway.Name + "_V3.2.2.bin", image), x => { }, x => { }, true, true);
                 Assert.Equal(Status.Success, response.Status);
-                Assert.Equal(image, web.Firmware);
             }
             var state = _gateway.Device.State;
+            Assert.Equal(image, state.Image);
             Assert.Equal(BitConverter.GetBytes(3000).Concat(BitConverter.GetBytes(262144)), state.GetObject(0x1F0001, 0));
             Assert.Equal(1, state.ResetCount);
         }

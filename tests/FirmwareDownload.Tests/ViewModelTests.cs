@@ -19,14 +19,13 @@ namespace FirmwareDownload.Tests
         {
             using (var gateway = new Gateway())
             {
-                gateway.Device.State.GatewayId = Gateway.DirectGatewayId;
                 var window = new FirmwareDownloadViewModel();
                 await window.InitDevices(new List<Device> { new Device { IpAddress = gateway.Ip } });
                 var device = window.Devices[0];
                 Assert.Equal("3.2.1.0", device.FullVersion);
                 Assert.Equal("dat", device.FileExtension);
 
-                var file = gateway.File("BL20_E_GW_EN_0200801F_V3.3.0_b2.dat", Gateway.Image(800));
+                var file = gateway.File(Gateway.Name + "_V3.3.0_b2.dat", Gateway.Image(800));
                 Assert.False(await device.CheckDevice(file, "wrong"));
                 Assert.Equal(Strings.UnableToLoginStatusMessage, device.StatusMessage);
                 Assert.True(await device.CheckDevice(file, "password"));
@@ -39,7 +38,7 @@ namespace FirmwareDownload.Tests
                 Assert.Equal(Strings.SuccessExecutionStatusMessage, device.StatusMessage);
                 Assert.Contains("100%", progress);
                 Assert.Equal(Gateway.Image(800), gateway.Device.State.Image);
-                Assert.Equal(0x20000, gateway.Device.State.ImageAddress);
+                Assert.Equal(0x10000, gateway.Device.State.ImageAddress);
                 device.Dispose();
             }
         }

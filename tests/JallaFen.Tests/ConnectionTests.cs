@@ -30,5 +30,21 @@ namespace JallaFen.Tests
                 Assert.False(host.Connector.IsConnected);
             }
         }
+
+        [Fact]
+        public void TwentyReconnectsOnOneConnectorAllAnswer()
+        {
+            using (var host = Host.OverTcp())
+            {
+                for (int i = 0; i < 20; i++)
+                {
+                    host.Connector.Disconnect();
+                    Assert.True(host.Connector.Connect().Result);
+                    System.Threading.Thread.Sleep(50);
+                    host.Ask<ReadSoftwareInfoResponseMessage>(new ReadSoftwareInfoRequestMessage());
+                    Assert.True(host.Connector.IsConnected);
+                }
+            }
+        }
     }
 }

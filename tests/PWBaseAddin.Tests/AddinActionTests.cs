@@ -103,6 +103,11 @@ namespace PWBaseAddin.Tests
             Assert.Equal(PACTwareEnumNodeOnlineState.Offline, node.OnlineState);
             Assert.Equal(2, node.Downloads);
             Assert.Equal(2, node.Uploads);
+
+            // On a node that is already connected, upload-with-connect leaves it connected.
+            Assert.Equal(enumActionState.DONESUCCESS, Run(new clsActionConnectNode(addin, node)));
+            Assert.Equal(enumActionState.DONESUCCESS, Run(new clsActionUploadNodeWithConnect(addin, node)));
+            Assert.Equal(PACTwareEnumNodeOnlineState.Online, node.OnlineState);
         }
 
         [Fact]

@@ -153,6 +153,10 @@ namespace QPlus.Tests
             {
                 chooser.selectLanguage("中文");
                 Assert.Equal("文件", Field<LabelControl>(_main, "btnFile").Text);
+                // The buttons above the diagram; Design Export shows after a run.
+                Control buttons = Selected.Controls.Find("panelTopBoxForButtons", true)[0];
+                Assert.Equal(new[] { "摘要", "批量计算", "运行" }, buttons.Controls.Cast<Control>().Where(b => b.Visible).Select(b => b.Text));
+                Assert.Equal("设计导出", Field<CButton>(Selected, "btnDesignExport").Text);
                 Assert.Equal("中文", File.ReadAllText(Path.Combine(Application.StartupPath, "lang", "default", "default.txt")));
             }
             finally

@@ -135,8 +135,8 @@ namespace QPlusCalc.Tests
             pass2.RecirculationInfo.Concentrate = 50;
             pass2.RecirculationInfo.ConcentrateValueType = QPlusLib.ValueType.percent;
             pass2.StageList[0].NumberOfVessels = 4;
-            pass2.StageList[0].ElementList[0] = new CProduct { ProductName = "SW 400 R", ProductNumebr = 1, Length = 7, ElementSize = 8 };
-            pass2.StageList.Add(new CStage { NumberOfVessels = 2, ElementList = { new CProduct { ProductName = "SW 400 R", ProductNumebr = 1, Length = 7, ElementSize = 8 } } });
+            pass2.StageList[0].ElementList[0] = new CProduct { ProductName = "BW 400 R", ProductNumebr = 2, Length = 7, ElementSize = 8 };
+            pass2.StageList.Add(new CStage { NumberOfVessels = 2, ElementList = { new CProduct { ProductName = "BW 400 R", ProductNumebr = 2, Length = 7, ElementSize = 8 } } });
             run(box);
 
             Assert.Empty(_messages);
@@ -153,6 +153,49 @@ namespace QPlusCalc.Tests
             Assert.True(ex2.QFlowDataList[1].Feed.Na > ex2.QFlowDataList[0].Feed.Na);
             Assert.True(ex2.PermeateTDS_ppm < ex1.PermeateTDS_ppm / 5, "the second pass desalts the first pass's permeate");
             Assert.True(ex2.FeedPressure_psi < ex1.FeedPressure_psi);
+        }
+
+        public void RunFillsReportFiguresAndKeepsTheEnteredPermeate()
+        {
+            ucProjectBox box = Selected;
+            Project p = box._Project;
+            enterSeawaterDesign(p);
+            double entered = p.passList[0].PermeateFlow = Q_Conversion.flowChangeForSave(100, p.nowUnit.Flow);
+            run(box);
+            run(box);
+
+            Assert.Equal(entered, p.passList[0].PermeateFlow);
+            var f = new frmExcelExport();
+            f.setProjectData(p);
+            f.txtPath.Text = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "qpluscalc-" + Guid.NewGuid().ToString("N") + ".xlsx");
+            f.btnExcel_Click(null, EventArgs.Empty);
+            GemBox.Spreadsheet.ExcelWorksheet ws = GemBox.Spreadsheet.ExcelFile.Load(f.txtPath.Text).Worksheets[0];
+            System.IO.File.Delete(f.txtPath.Text);
+            var rows = Enumerable.Range(0, 100).Select(r => Enumerable.Range(0, 6).Select(c => ws.Cells[r, c].Value).ToArray()).ToList();
+            near(p.passExportList[0].Feedsalinity_ppm, (double)rows.First(r => "TDS".Equals(r[0]))[3]);
+            object[] op = rows.First(r => r[0] is string s && s.StartsWith("Osmotic pressure"));
+            Assert.True((double)op[5] > (double)op[3] * 1.5, "concentrate osmotic pressure " + op[5]);
+            Assert.InRange((double)rows.First(r => "CaSO4 (%)".Equals(r[0]))[2], 1, 100);
+        }
+
+        /// <summary>Design Tools, Compaction: the maximum temperature set through its button, then the correction ticked.</summary>
+        public void CompactionComputedForARunDesign()
+        {
+            ucProjectBox box = Selected;
+            enterSeawaterDesign(box._Project);
+            run(box);
+            var compaction = Field<frmCompactionCalculation>(box, "_windowCompaction");
+            var maxTemp = Field<frmMaxTempConfig>(box, "_windowMaxTempConfig");
+            Timer t = new Timer { Interval = 50 }, t2 = new Timer { Interval = 50 };
+            t2.Tick += (s, e) => { t2.Stop(); maxTemp.Controls.Find("txtMaxTemp", true)[0].Text = "40"; ((Button)maxTemp.Controls.Find("btnSave", true)[0]).PerformClick(); };
+            t.Tick += (s, e) => { t.Stop(); t2.Start(); compaction.btnMaxTemp.PerformClick(); compaction.chkCorrection.Checked = true; compaction.Close(); };
+            t.Start();
+            box.showCompaction();
+
+            Assert.Equal(40, box._Project.DesignCondition.maxTemperature);
+            var m = System.Text.RegularExpressions.Regex.Match(compaction.lblResult.Text, @"Pass 1: feed pressure ([\d.]+) \w+, with compaction ([\d.]+)");
+            Assert.True(m.Success, compaction.lblResult.Text);
+            Assert.InRange(double.Parse(m.Groups[2].Value) - double.Parse(m.Groups[1].Value), 0.5, 10);
         }
 
         frmBatchCalculation openBatch(ucProjectBox box)

@@ -15,6 +15,10 @@ namespace QPlusDialogs.Tests
         public void MasterDataEditIsSavedAndReadBackAtTheNextStart(string window, string nameProperty, string file)
             => Run(nameof(Scenarios.MasterDataEditIsSavedAndReadBackAtTheNextStart), window, nameProperty, file);
 
+        [Fact] public void SetElementAfterSwitchingToChineseShowsTheChineseProducts() => Run(nameof(SetElementAfterSwitchingToChineseShowsTheChineseProducts));
+
+        [Fact] public void BatchSpecificCaseLeftUnfilledGivesAMessage() => Run(nameof(BatchSpecificCaseLeftUnfilledGivesAMessage));
+
         // Design tools: a click on the diagram element (or the menu's show call), one box edited,
         // Save; the value lands in the pass the element name gives, in the stored unit.
         [Theory]

@@ -107,11 +107,13 @@ namespace QPlusDialogs.Tests
             OnDialog<QPlus.frm_wizardForm>(w =>
             {
                 Button next = Find<Button>(w, "btnNext");
-                Find<ComboBoxEdit>(Field<Control>(w, "step3"), "cbFeedWaterSource").Text = "Well Water (SDI<3)";
+                ComboBoxEdit source = Find<ComboBoxEdit>(Field<Control>(w, "step3"), "cbFeedWaterSource");
+                source.SelectedIndex = source.FindStringExact("Well Water (SDI<3)");
                 Find<TextEdit>(Field<Control>(w, "step3"), "txtTemp").EditValue = "30";
                 Click(next);
                 Assert.Equal(30, project.DesignCondition.temperature);
                 Assert.Equal("Well Water (SDI<3)", project.FeedWaterSource.WaterSource.Name);
+                Assert.Equal(3, project.FeedWaterSource.WaterSource.SDI);
 
                 // Choosing the water type loads its ions and balances them.
                 Find<ComboBoxEdit>(Field<Control>(w, "step4"), "cbWaterTypeList").SelectedIndex = 1;
@@ -152,9 +154,10 @@ namespace QPlusDialogs.Tests
                 var rows = (IList)Find<DataGridView>(dialog, "grid").DataSource;
                 PropertyInfo name = rows[0].GetType().GetProperty(nameProperty);
                 name.SetValue(rows[0], "Edited first");
-                object added = Activator.CreateInstance(rows[0].GetType());
-                name.SetValue(added, "Added entry");
-                rows.Add(added);
+                // Two rows added, one named: the nameless one is not saved.
+                Click(Find<Button>(dialog, "btnAdd"));
+                Click(Find<Button>(dialog, "btnAdd"));
+                name.SetValue(rows[rows.Count - 2], "Added entry");
                 Click(Find<Button>(dialog, "btnSave"));
             });
             box.openform(window);
@@ -173,6 +176,51 @@ namespace QPlusDialogs.Tests
             Assert.Equal("Added entry", nameOf.GetValue(last));
             Assert.Equal(list.Cast<object>().Max(x => (int)no.GetValue(x)), (int)no.GetValue(last));
             Assert.Equal(list.Count, list.Cast<object>().Select(x => no.GetValue(x)).Distinct().Count());
+        }
+
+        public void SetElementAfterSwitchingToChineseShowsTheChineseProducts()
+        {
+            // The first start is in English; the language is switched later.
+            startMain();
+            chooseLanguage("中文");
+            try
+            {
+                QPlus.ucProjectBox box = Selected(startMain());
+                int shown = -1;
+                OnDialog<QPlus.frm_edit_products>(dialog => shown = Find<DataGridView>(dialog, "grid").Rows.Count);
+                box.openform("_windowProducts");
+                Assert.True(shown > 0);
+            }
+            finally
+            {
+                chooseLanguage("English");
+            }
+        }
+
+        static void chooseLanguage(string language)
+        {
+            using (var chooser = new QPlus.frm_selectDefaultLanguage())
+            {
+                Find<ListBox>(chooser, "lstLanguage").SelectedItem = language;
+                Click(Find<Control>(chooser, "btnOk"));
+            }
+        }
+
+        public void BatchSpecificCaseLeftUnfilledGivesAMessage()
+        {
+            QPlus.ucProjectBox box = Selected(startMain());
+            box._Project.fileName = Path.Combine(Path.GetTempPath(), "qplus-batch-" + Guid.NewGuid().ToString("N") + ".qplus");
+            File.WriteAllText(box._Project.fileName, string.Empty);
+            DataGridView grid = null;
+            OnDialog<QPlus.frmBatchCalculation>(form =>
+            {
+                Find<RadioButton>(form, "rdoSpecific").Checked = true;
+                Click(Find<Button>(form, "btnCalculate"));
+                grid = Find<DataGridView>(form, "gridResult");
+            });
+            Call(box, "btnBatchCalculation_Click", null, EventArgs.Empty);
+            File.Delete(box._Project.fileName);
+            Assert.Equal("Case 1: enter the feed temperature and pH.", grid.Rows[0].Cells[9].Value);
         }
 
         public void DialogWritesItsValueBackIntoTheProject(string open, string name, string boxName, string value, string path, string expected)

@@ -13,6 +13,9 @@ namespace QPlusLib
         // Passes of the element solver (Calculation20180206); it stops earlier once every
         // element's flux has converged.
         public int noOfKIterations = 20;
+        // Highest feed temperature (°C) the plant sees (frmMaxTempConfig); the compaction is
+        // corrected to it.
+        public double maxTemperature;
 
         public bool useFeed;
         public bool usePermeate, usePermeate2, usePermeate3;

@@ -40,8 +40,8 @@ namespace TorvoTo.JallaFen.Api.Connection.Ports
         {
             // A fresh client and token source are created on every call, so a later Disconnect
             // cancels only the reader started here.
-            _client = new System.Net.Sockets.TcpClient();
-            _cts = new CancellationTokenSource();
+            var client = _client = new System.Net.Sockets.TcpClient();
+            var cts = _cts = new CancellationTokenSource();
 
             // Connection attempts are limited to 1000 ms. On timeout the method reports false, but
             // the pending connect is not cancelled.
@@ -55,7 +55,7 @@ namespace TorvoTo.JallaFen.Api.Connection.Ports
             }
             // The reader is started without being awaited. Its failures surface only through
             // InvokeTransmittingFailed.
-            Task.Run(ReadMessages);
+            Task.Run(() => ReadMessages(client, cts));
             return true;
         }
 
@@ -65,7 +65,8 @@ namespace TorvoTo.JallaFen.Api.Connection.Ports
         public override void Disconnect()
         {
             // Cancelling before closing lets the pending ReadAsync end the loop. A read
-            // interrupted by Close ends in ObjectDisposedException, which the reader ignores.
+            // interrupted by Close ends in an exception, which the reader ignores once its own
+            // token is cancelled.
             _cts?.Cancel();
             ClearTimers();
             _client?.Close();
@@ -109,7 +110,7 @@ namespace TorvoTo.JallaFen.Api.Connection.Ports
             }
         }
 
-        private async Task ReadMessages()
+        private async Task ReadMessages(System.Net.Sockets.TcpClient client, CancellationTokenSource cts)
         {
             await Task.Delay(10);
 
@@ -118,9 +119,9 @@ namespace TorvoTo.JallaFen.Api.Connection.Ports
 
             try
             {
-                while (!_cts.IsCancellationRequested && _client != null)
+                while (!cts.IsCancellationRequested)
                 {
-                    var read = await _client.GetStream().ReadAsync(buffer, 0, buffer.Length, _cts.Token);
+                    var read = await client.GetStream().ReadAsync(buffer, 0, buffer.Length, cts.Token);
                     if (read == 0)
                     {
                         break;
@@ -172,7 +173,7 @@ namespace TorvoTo.JallaFen.Api.Connection.Ports
             { }
             catch (Exception)
             {
-                InvokeTransmittingFailed();
+                if (!cts.IsCancellationRequested) InvokeTransmittingFailed();
             }
         }
     }

@@ -76,6 +76,8 @@ namespace Brarivik.FirmwareDownload.ViewModel
         /// </summary>
         public async Task InitDevices(List<Device> devices)
         {
+            // The extended gateways join the shipped ones before the devices look up theirs.
+            DownloadService.GatewayDescriptions.AddRange(ExtendedGateways.Except(DownloadService.GatewayDescriptions).ToList());
             foreach (var item in devices)
             {
                 var device = new DeviceViewModel(item);

@@ -11,6 +11,7 @@ using Brarivik.Protocols.Mtxp.Connector;
 using Brarivik.Protocols.Mtxp.Connector.Enums;
 using Brarivik.Protocols.Mtxp.Connector.Interface;
 using Brarivik.Protocols.Mtxp.Download;
+using Newtonsoft.Json;
 
 namespace Brarivik.Common.FirmwareDownload.Model
 {
@@ -31,9 +32,12 @@ namespace Brarivik.Common.FirmwareDownload.Model
         private const string PrivilegedClientDescription = "FirmwareDownload";
 
         /// <summary>
-        /// Known gateways and how firmware goes to them; GetGatewayDescription looks them up here.
+        /// Known gateways and how firmware goes to them, read from the gateway data shipped in this
+        /// assembly (GatewayDescriptions.json; its names and order numbers also fill the tray server's
+        /// gw_db.json); GetGatewayDescription looks them up here.
         /// </summary>
-        public static List<GatewayDescription> GatewayDescriptions { get; } = new List<GatewayDescription>();
+        public static List<GatewayDescription> GatewayDescriptions { get; } = JsonConvert.DeserializeObject<List<GatewayDescription>>(
+            new StreamReader(typeof(DownloadService).Assembly.GetManifestResourceStream("GatewayDescriptions.json")).ReadToEnd());
 
         protected DownloadService(IMtxpConnector connector, string moduleType)
         {
