@@ -733,9 +733,9 @@ namespace QPlus
             }
             else
             {
-                simpleButton1.Enabled = true;
-                simpleButton2.Enabled = true;
-                simpleButton4.Enabled = true;
+                btnRun.Enabled = true;
+                btnBatchCalculation.Enabled = true;
+                btnSummaryExcel.Enabled = true;
             }
         }
         private void hideloading()
@@ -767,14 +767,12 @@ namespace QPlus
 
             btnDesignExport.Enabled = false;
             btnDesignExport.Visible = false;
-            simpleButton1.Enabled = false;
-            simpleButton2.Enabled = false;
-            simpleButton3.Enabled = false;
-            simpleButton4.Enabled = false;
-            simpleButton1.Update();
-            simpleButton2.Update();
-            simpleButton3.Update();
-            simpleButton4.Update();
+            btnRun.Enabled = false;
+            btnBatchCalculation.Enabled = false;
+            btnSummaryExcel.Enabled = false;
+            btnRun.Update();
+            btnBatchCalculation.Update();
+            btnSummaryExcel.Update();
             btnDesignExport.Update();
 
             _Project.energyEfficiency.TotalEnergy_kwh = 0;

@@ -495,7 +495,7 @@ namespace QPlus
                 if (pass.RecirculationInfo.Permeate > 0)
                     tableRow(1, _stringPermeateRecirculation, pass.RecirculationInfo.Permeate, pass.RecirculationInfo.PermeateValueType.ToString(), _stringPass + " " + pass.RecirculationInfo.targetPassNumber);
                 else if (pass.RecirculationInfo.Concentrate > 0)
-                    tableRow(1, _stringBrineRecirculation, pass.RecirculationInfo.Concentrate, pass.RecirculationInfo.ConcentrateValueType.ToString(), _stringPass + " " + pass.RecirculationInfo.targetPassNumber);
+                    tableRow(1, _stringBrineRecirculation, pass.RecirculationInfo.Concentrate, pass.RecirculationInfo.ConcentrateValueType.ToString(), _stringPass + " " + (pass.RecirculationInfo.targetPassNumber > 0 ? pass.RecirculationInfo.targetPassNumber : pi + 1));
             }
             if (pass.PermeateSplitInfo.UsePermeateSplit)
             {

@@ -45,7 +45,7 @@ namespace QPlus
                     return;
                 btnDesignExport.Visible = false;
 
-                simpleButton3.Enabled = false;
+                btnDesignExport.Enabled = false;
                 
                 if (_calculatingNow == false)
                 {                    

@@ -335,16 +335,15 @@ namespace QPlus
 
             btnDesignExport.Enabled = true;
             btnDesignExport.Visible = true;
-            simpleButton1.Enabled = true;
-            simpleButton2.Enabled = true;
-            simpleButton3.Enabled = true;
-            simpleButton4.Enabled = true;
+            btnRun.Enabled = true;
+            btnBatchCalculation.Enabled = true;
+            btnSummaryExcel.Enabled = true;
         }
 
         public delegate void showCancelStateDelegate();
         /// <summary>
         /// Puts the panel back into its cancelled state: the export button stays visible but
-        /// disabled, simpleButton3 is disabled, and the shown result is cleared.
+        /// disabled, and the shown result is cleared.
         /// </summary>
         private void showCancelState()
         {
@@ -359,10 +358,9 @@ namespace QPlus
 
             btnDesignExport.Enabled = false;
             btnDesignExport.Visible = true;
-            simpleButton1.Enabled = true;
-            simpleButton2.Enabled = true;
-            simpleButton3.Enabled = false;
-            simpleButton4.Enabled = true;
+            btnRun.Enabled = true;
+            btnBatchCalculation.Enabled = true;
+            btnSummaryExcel.Enabled = true;
             clearResult();
         }
         #region 워닝 체크

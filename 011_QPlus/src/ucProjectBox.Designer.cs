@@ -114,7 +114,7 @@ namespace QPlus
             this.panelTopBoxForButtons.Size = new System.Drawing.Size(1000, 42);
             this.panelTopBoxForButtons.TabIndex = 1;
             // 
-            // simpleButton1..4: not shown; the code still sets their Enabled
+            // simpleButton1..4: not shown
             // 
             // btnRun, btnBatchCalculation, btnDesignExport, btnSummaryExcel: run, batch calculation,
             // design export (shown by the code after a run), summary; btnAddPass, btnReport: hidden

@@ -66,6 +66,7 @@ namespace QPlusCalc.Tests
             waterType wt = p.FeedWaterSource.WaterType;
             wt.Na.ppm = 10556; wt.Cl.ppm = 18980; wt.Mg.ppm = 1262; wt.Ca.ppm = 400; wt.K.ppm = 380;
             wt.SO4.ppm = 2649; wt.HCO3.ppm = 140; wt.B.ppm = 4.5; wt.Sr.ppm = 13; wt.Br.ppm = 65;
+            wt.Na.BalancedPPM = 0; // the new project's sample balance; these ions are not balanced yet
             p.DesignCondition.temperature = 25;
             p.DesignCondition.ph = 8;
             p.DesignCondition.usePermeate = true;
@@ -84,8 +85,9 @@ namespace QPlusCalc.Tests
             box._showFinishedMessage = false;
             box.updateProjectBoxAllControls();
             Click(box, "btnRun_Click");
+            Assert.False(Field<CButton>(box, "btnRun").Enabled, "Run can be clicked again while the run goes");
             var sw = Stopwatch.StartNew();
-            while (!Field<SimpleButton>(box, "simpleButton1").Enabled || Field<bool>(box, "_calculatingNow"))
+            while (!Field<CButton>(box, "btnRun").Enabled || Field<bool>(box, "_calculatingNow"))
             {
                 Assert.True(sw.ElapsedMilliseconds < 90000, "the run did not end");
                 Application.DoEvents();
@@ -138,9 +140,15 @@ namespace QPlusCalc.Tests
             pass2.StageList[0].ElementList[0] = new CProduct { ProductName = "BW 400 R", ProductNumebr = 2, Length = 7, ElementSize = 8 };
             pass2.StageList.Add(new CStage { NumberOfVessels = 2, ElementList = { new CProduct { ProductName = "BW 400 R", ProductNumebr = 2, Length = 7, ElementSize = 8 } } });
             run(box);
+            double[] first = { p.passExportList[0].TPer.pH, p.passExportList[1].PermeateTDS_ppm };
+            run(box);
 
             Assert.Empty(_messages);
             ProjectExportData ex1 = p.passExportList[0], ex2 = p.passExportList[1];
+            // A repeated run gives the same figures, and the feed water keeps its own balance.
+            near(first[0], ex1.TPer.pH);
+            near(first[1], ex2.PermeateTDS_ppm);
+            Assert.InRange(p.FeedWaterSource.WaterType.Cl.BalancedPPM, 18000, 20000);
             // Pass 2 is fed by 80 % of pass 1's permeate; half its concentrate goes back to its feed.
             near(ex1.PermeateFlow_gpd * 0.8, ex2.FeedFlow_gpd);
             near(ex2.FeedFlow_gpd * 0.85, ex2.PermeateFlow_gpd);

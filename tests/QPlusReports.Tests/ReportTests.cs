@@ -78,6 +78,8 @@ namespace QPlusReports.Tests
         public static void DesignExport(string dir)
         {
             Project p = NewProject();
+            p.passList[0].RecirculationInfo.UseRecirculation = true;
+            p.passList[0].RecirculationInfo.Concentrate = 50;
             var f = new frmExcelExport();
             f.setProjectData(p);
             f.txtPath.Text = Path.Combine(dir, "design.xlsx");
@@ -89,6 +91,7 @@ namespace QPlusReports.Tests
             Check(rows.Any(r => "Pass 1".Equals(r[0]) && r[1] is double d && d == feed), "pass 1 feed " + feed);
             Check(rows.Any(r => "Stage 1".Equals(r[0]) && r[1] is double v && v == p.passList[0].StageList[0].NumberOfVessels), "stage 1 vessels");
             Check(rows.Any(r => r[0] is string s && s.EndsWith("Water Analysis")), "water analysis section");
+            Check(rows.Any(r => r[1] is double c && c == 50 && "Pass 1".Equals(r[3])), "concentrate recirculation back to pass 1");
 
             f.btnPdf_Click(null, EventArgs.Empty);
             byte[] pdf = File.ReadAllBytes(Path.Combine(dir, "Plant A.pdf"));

@@ -618,9 +618,9 @@ namespace QPlusLib {
             System.Console.WriteLine(string.Join(Environment.NewLine + "\t", Q_Math.PrintProperties(pHppm2_Applied)));
             System.Console.WriteLine("BalancedPPM---------------");
             System.Console.WriteLine(string.Join(Environment.NewLine + "\t", Q_Math.PrintProperties(adjFeed)));
-            // These writes always go to FeedWaterSource, even when passIndex is greater than 0, so
-            // a later pass overwrites the source's balanced ppm. The next call's
-            // FeedWaterSourceConc is derived from those values.
+            // Only pass 1 balances the source water: later passes balance the preceding permeate and
+            // leave the source's balanced ppm, from which the next call's FeedWaterSourceConc is derived.
+            if (passIndex == 0) {
             project.FeedWaterSource.WaterType.NH4.BalancedPPM = adjFeed.NH4;
             project.FeedWaterSource.WaterType.Na.BalancedPPM = adjFeed.Na;
             project.FeedWaterSource.WaterType.K.BalancedPPM = adjFeed.K;
@@ -639,6 +639,7 @@ namespace QPlusLib {
             project.FeedWaterSource.WaterType.B.BalancedPPM = adjFeed.B;
             project.FeedWaterSource.WaterType.PO4.BalancedPPM = adjFeed.PO4;
             project.FeedWaterSource.WaterType.SiO2.BalancedPPM = adjFeed.SiO2;
+            }
             project.BalancedPPM = adjFeed;
 
             bool permeate_pH_flag = false;
