@@ -87,6 +87,9 @@ namespace CogNamerHost
         {
             var info = e.PacketInfo;
             var packet = info.Packet;
+            // A device answers after a few milliseconds. An answer within microseconds can reach the sender's
+            // temporary broadcast socket, bound to the same address and port, before that socket is closed.
+            System.Threading.Thread.Sleep(5);
             Console.WriteLine($"RECEIVED {packet.Command} {info.AddressingType} from {info.SenderEndPoint} host {packet.ExtractHostName()}");
 
             switch (packet.Command)
