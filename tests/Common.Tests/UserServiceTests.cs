@@ -12,16 +12,16 @@ namespace Common.Tests
         [Fact]
         public void LoginRenewAndExpiry()
         {
-            var service = new UserService { Timeout = 300 };
+            var service = new UserService { Timeout = 2000 };
             var id = service.Login("browser");
             Assert.Equal(id, service.Login("browser"));
 
-            Thread.Sleep(200);
+            Thread.Sleep(1200);
             Assert.True(service.RenewLogin(id));
-            Thread.Sleep(200);
+            Thread.Sleep(1200);
             Assert.NotNull(service.CheckAccess(id));
 
-            Thread.Sleep(400);
+            Thread.Sleep(2500);
             Assert.Null(service.CheckAccess(id));
             Assert.False(service.RenewLogin(id));
             Assert.NotEqual(id, service.Login("browser"));

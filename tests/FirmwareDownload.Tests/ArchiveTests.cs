@@ -94,7 +94,7 @@ namespace FirmwareDownload.Tests
             using (var service = new Dat3DownloadService(_gateway.Ip, null))
             {
                 var response = await service.DownloadAsync(Dat3(Gateway.Name + "_V3.2.2.bin"), x => { }, x => { }, true);
-                Assert.Equal(Status.Success, response.Status);
+                Assert.True(response.Status == Status.Success, string.Join(",", response.AllMessages) + " " + response.Text);
             }
             var state = _gateway.Device.State;
             Assert.Equal(Gateway.Image(900), state.Image);

@@ -111,7 +111,9 @@ namespace Ibtp.Tests
         {
             var lines = _net.RunJob("vb6");
 
-            Assert.Equal(new[] { "open True", "send True" }, lines.Take(2));
+            // An answer event may come before the send call returns.
+            Assert.Equal("open True", lines.First());
+            Assert.Contains("send True", lines);
             Assert.Equal(new[] { "raw 255 1 02-1B-00-00-00-01", "raw 255 1 02-1B-00-00-00-02" },
                 lines.Where(l => l.StartsWith("raw ")).Distinct().OrderBy(l => l));
         }
