@@ -19,6 +19,13 @@ namespace TrayServer.Tests
     /// </summary>
     public sealed class TrayHost : IDisposable
     {
+        /// <summary>
+        /// Where xvfb-run -a starts looking for a free display. Its X server takes a display whose lock names a process
+        /// that its PID namespace cannot see, so hosts started at the same time must not look from the same number.
+        /// </summary>
+        private static int FirstDisplay() { lock (Displays) return Displays.Next(1000, 60000); }
+        private static readonly Random Displays = new Random(Guid.NewGuid().GetHashCode());
+
         public static readonly string Exe = Environment.GetEnvironmentVariable("TAS_EXE") ?? Path.GetFullPath(Path.Combine(
             AppDomain.CurrentDomain.BaseDirectory, "../../../../../033_TrayServer/bin",
             Path.GetFileName(Path.GetDirectoryName(AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/'))), "net48/TrayServer.exe"));
@@ -46,7 +53,7 @@ namespace TrayServer.Tests
                     + "exec " + program + " \"$@\"\n");
                 program = "sh tray.sh";
             }
-            var start = $"xvfb-run -a {program} {arguments}";
+            var start = $"xvfb-run -n {FirstDisplay()} -a {program} {arguments}";
             var script = secondStart
                 ? $"{start} & while [ ! -f second ]; do sleep 0.2; done; {start} > second.out 2>&1; touch second.done; wait"
                 : start;
