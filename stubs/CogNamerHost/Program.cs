@@ -87,9 +87,10 @@ namespace CogNamerHost
         {
             var info = e.PacketInfo;
             var packet = info.Packet;
-            // A device answers after a few milliseconds. An answer within microseconds can reach the sender's
-            // temporary broadcast socket, bound to the same address and port, before that socket is closed.
-            System.Threading.Thread.Sleep(5);
+            // A device answers after some milliseconds. An earlier answer can reach the sender's temporary
+            // broadcast socket, bound to the same address and port, before that socket is closed (a loaded
+            // sender took 20 ms to close it), and the sender's retries wait on the first request's window only.
+            System.Threading.Thread.Sleep(100);
             Console.WriteLine($"RECEIVED {packet.Command} {info.AddressingType} from {info.SenderEndPoint} host {packet.ExtractHostName()}");
 
             switch (packet.Command)

@@ -19,18 +19,28 @@ namespace CogNamer.Tests
                 server.NetworkInterfacesChanged += (s, e) => changes.Add(e);
                 server.Start();
 
-                string name;
+                // Test projects that run beside this one add and remove interfaces of their own: wait for the event that names this one.
+                NetworkInterfacesChangedEventArgs Next(System.Func<NetworkInterfacesChangedEventArgs, bool> namesIt)
+                {
+                    NetworkInterfacesChangedEventArgs e;
+                    while (changes.TryTake(out e, 10000) && !namesIt(e)) { }
+                    return e;
+                }
+
+                string name = null;
                 using (var veth = new VethPair())
                 {
                     name = veth.RootEnd;
-                    Assert.True(changes.TryTake(out var added, 10000));
+                    var added = Next(e => e.NewInterfaces.Any(i => i.Name == name));
+                    Assert.NotNull(added);
                     var info = Assert.Single(added.NewInterfaces, i => i.Name == name);
                     Assert.Equal(veth.RootAddress, info.IpAddress.ToString());
                     Assert.Equal("255.255.255.0", info.SubnetMask.ToString());
                     Assert.Contains(server.AvailableNetworkInterfaces, i => i.Name == name);
                 }
 
-                Assert.True(changes.TryTake(out var removed, 10000));
+                var removed = Next(e => e.RemovedInterfaces.Any(i => i.Name == name));
+                Assert.NotNull(removed);
                 Assert.Contains(removed.RemovedInterfaces, i => i.Name == name);
                 Assert.DoesNotContain(server.AvailableNetworkInterfaces, i => i.Name == name);
             }

@@ -60,9 +60,11 @@ namespace QPlusScenarioRunner
             {
                 p.OutputDataReceived += (s, e) => { };
                 p.BeginOutputReadLine();
-                string err = p.StandardError.ReadToEnd();
-                Assert.True(p.WaitForExit(120000), scenario[0] + " did not finish");
-                Assert.True(p.ExitCode == 0, err);
+                var err = p.StandardError.ReadToEndAsync();
+                bool finished = p.WaitForExit(120000);
+                if (!finished) p.Kill();
+                Assert.True(finished, scenario[0] + " did not finish: " + err.Result);
+                Assert.True(p.ExitCode == 0, err.Result);
             }
         }
     }
