@@ -41,7 +41,6 @@ namespace CogNamer.Tests
 
                 var removed = Next(e => e.RemovedInterfaces.Any(i => i.Name == name));
                 Assert.NotNull(removed);
-                Assert.Contains(removed.RemovedInterfaces, i => i.Name == name);
                 Assert.DoesNotContain(server.AvailableNetworkInterfaces, i => i.Name == name);
             }
         }

@@ -21,7 +21,7 @@ namespace DcpDhcp.Tests
         // its PID namespace cannot see, so servers started at the same time must not look from the same number.
         private static readonly Random Displays = new Random(Guid.NewGuid().GetHashCode());
 
-        private static int NextDisplay() { lock (Displays) return Displays.Next(1000, 60000); }
+        private static int FirstDisplay() { lock (Displays) return Displays.Next(1000, 60000); }
 
         public const string AdapterIp = "198.18.93.1";
         private static readonly string TrayServerExe = Path.GetFullPath(Path.Combine(Netns.Dir,
@@ -58,7 +58,7 @@ namespace DcpDhcp.Tests
                 string url = $"http://10.250.{net}.1:8088/";
                 // A PID namespace hides other running tray servers from its single-instance check.
                 _server = Process.Start(new ProcessStartInfo("ip",
-                    $"netns exec {_serverNs} unshare -pf --kill-child --mount-proc sh -c \"HOME={_dir} xvfb-run -n {NextDisplay()} -a mono {TrayServerExe} " +
+                    $"netns exec {_serverNs} unshare -pf --kill-child --mount-proc sh -c \"HOME={_dir} xvfb-run -n {FirstDisplay()} -a mono {TrayServerExe} " +
                     $"--serverUrl {url} --path {_dir}/web --adapterIps {AdapterIp} --logFile {_dir}/tas.log {options}\"")
                 { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true });
                 _server.BeginOutputReadLine();
