@@ -103,6 +103,19 @@ namespace CogNamer.Tests
         }
 
         [Fact]
+        public void DhcpcdSaveKeepsTheOtherInterfaceSections()
+        {
+            File.WriteAllText(Path.Combine(_root, "etc/dhcpcd.conf"), "hostname\n\ninterface eth7\nstatic ip_address=192.168.5.5/24\n\ninterface wlan0\nstatic ip_address=10.9.9.9/24\n\n");
+
+            new NetworkInterfaceManager(Open("dhcpcd")).SetNetworkSettings(_eth7, null, false,
+                IPAddress.Parse("10.1.2.3"), IPAddress.Parse("255.255.255.0"), IPAddress.Parse("10.1.2.1"));
+
+            var text = File.ReadAllText(Path.Combine(_root, "etc/dhcpcd.conf"));
+            Assert.Contains("interface wlan0\nstatic ip_address=10.9.9.9/24\n", text);
+            Assert.DoesNotContain("192.168.5.5", text);
+        }
+
+        [Fact]
         public void FailedSaveIsLoggedWithItsReason()
         {
             var logger = new RecordingLogger();

@@ -52,21 +52,27 @@ namespace Cognex.DataMan.CogNamer.Common
         /// </summary>
         public void Save()
         {
-            // The file is read again on every save so that the global settings above the first
-            // interface section are kept.
+            // The file is read again on every save so that the lines outside the static eth
+            // sections are kept.
             string[] lines = File.ReadAllLines(_interfacesFileName);
 
             StringBuilder content = new StringBuilder();
+            bool inEthSection = false;
 
             foreach (string line in lines)
             {
-                // Copying stops at the first line starting with "interface". Everything after it
-                // is dropped, including any non-interface lines that came later, and is rebuilt
-                // from _interfaces.
-                if (line.StartsWith("interface"))
+                // Sections starting with "interface eth", up to and including their closing empty
+                // line, are skipped and rebuilt from _interfaces. All other lines are copied.
+                if (line.StartsWith("interface eth"))
                 {
                     // skip the interface settings
-                    break;
+                    inEthSection = true;
+                    continue;
+                }
+                if (inEthSection)
+                {
+                    inEthSection = !string.IsNullOrEmpty(line);
+                    continue;
                 }
                 content.AppendLine(line);
             }
@@ -141,7 +147,7 @@ namespace Cognex.DataMan.CogNamer.Common
                 while ((line = f.ReadLine()) != null)
                 {
                     // Only sections for "eth" interfaces are parsed. Other interface sections are
-                    // ignored here, and Save drops them.
+                    // ignored here, and Save keeps them as they are.
                     if (line.StartsWith("interface eth"))
                     {
                         NetworkInterfaceDefinition nic = ParseInterfaceSection(line, f);
