@@ -116,6 +116,17 @@ namespace CogNamer.Tests
         }
 
         [Fact]
+        public void IfupdownStaticAddressWithoutGatewayIsWritten()
+        {
+            WriteInitialFile("ifupdown");
+
+            new NetworkInterfaceManager(Open("ifupdown")).SetNetworkSettings(_eth7, null, false,
+                IPAddress.Parse("10.1.2.3"), IPAddress.Parse("255.255.255.0"), IPAddress.None);
+
+            Assert.Equal(IPAddress.Parse("10.1.2.3"), Open("ifupdown").InterfaceDefinitions.Single(d => d.Name == "eth7").IpAddress);
+        }
+
+        [Fact]
         public void FailedSaveIsLoggedWithItsReason()
         {
             var logger = new RecordingLogger();

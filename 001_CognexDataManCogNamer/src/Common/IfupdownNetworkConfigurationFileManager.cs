@@ -128,9 +128,9 @@ namespace Cognex.DataMan.CogNamer.Common
         /// <returns>True if the addresses are valid, false if they are not</returns>
         private bool IsGatewayAddressValid(NetworkInterfaceDefinition nic)
         {
-            // DHCP interfaces and interfaces with no gateway (Any) always pass. A null gateway
+            // DHCP interfaces and interfaces with no gateway (Any or None) always pass. A null gateway
             // here would throw.
-            if (nic.IsDhcpEnabled || nic.DefaultGateway.Equals(IPAddress.Any))
+            if (nic.IsDhcpEnabled || nic.DefaultGateway.Equals(IPAddress.Any) || nic.DefaultGateway.Equals(IPAddress.None))
             {
                 return true;
             }
