@@ -29,6 +29,7 @@ namespace Cognex.DataMan.CogNamer.Common
 		/// removed.
 		/// </summary>
 		private List<NetworkInterfaceInfo> _lastAvailableInterfaces = new List<NetworkInterfaceInfo>();
+		private readonly object _interfacesLock = new object();
 		private Thread _interfaceStateScannerThread;
 
 		/// <summary>
@@ -215,7 +216,7 @@ namespace Cognex.DataMan.CogNamer.Common
 			var newInterfaces = new List<NetworkInterfaceInfo>();
 			var removedInterfaces = new List<NetworkInterfaceInfo>();
 
-			lock (_availableInterfaces)
+			lock (_interfacesLock)
 			{
 				foreach (var removedInterface in _lastAvailableInterfaces
 					.Where(p => !IsInterfaceConnected(p)).ToArray())
