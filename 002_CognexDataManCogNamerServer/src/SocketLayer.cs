@@ -250,8 +250,8 @@ namespace Cognex.DataMan.CogNamer.Server
 						tempSocket.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.Broadcast, true);
 						tempSocket.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.IpTimeToLive, true);
 						// Binding to the interface's own address makes the packet leave through
-						// that interface. The source port is Port.
-						tempSocket.Bind(new IPEndPoint(targetInterface.IpAddress, Port));
+						// that interface. Port 0 lets the OS choose the source port.
+						tempSocket.Bind(new IPEndPoint(targetInterface.IpAddress, 0));
 
 						tempSocket.SendTo(packetBytes, targetEP);
 					}
