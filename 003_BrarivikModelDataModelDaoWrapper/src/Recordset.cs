@@ -48,13 +48,12 @@ namespace Brarivik.Model.DataModel.DaoWrapper
                 try
                 {
                     count = 0;
-                    if (MoveFirst())
+                    if (MoveFirst() && !_eof)
                         ++count;
 
-                    while (_reader.NextResult())
+                    while (_reader.Read())
                     {
                         ++count;
-                        _reader.Read();
                     }
 
                     // Moves back to the first row so that counting does not leave the position
@@ -89,9 +88,9 @@ namespace Brarivik.Model.DataModel.DaoWrapper
                 // Skips past " from " to the text after it. For "select * from users where id=1",
                 // InStr gives 9, and Substring(14) leaves "users where id=1".
                 sql = sql.Substring((Strings.InStr(sql.ToLower(), " from ", CompareMethod.Text) + 5));
-                // Keeps the text up to the first space, giving "users". A space must follow the
-                // table name, or InStr returns 0 and Substring throws.
-                sql = sql.Substring(0, Strings.InStr(sql, " ",CompareMethod.Text) - 1);
+                // Keeps the text up to the first space, giving "users". With nothing after the
+                // table name, the whole remaining text is kept.
+                sql = sql.Substring(0, Strings.InStr(sql + " ", " ",CompareMethod.Text) - 1);
                 // The connection is looked up with a "table/property" key.
                 return _connection[sql + "/" + propertyName];
 
@@ -194,6 +193,7 @@ namespace Brarivik.Model.DataModel.DaoWrapper
                     sqlString = "Select * from " + sqlString;
                 }
 
+                _errorText = null;
                 _command.CommandText = sqlString;
                 _reader = _command.ExecuteReader();
                 _eof = !_reader.Read();
@@ -266,13 +266,12 @@ namespace Brarivik.Model.DataModel.DaoWrapper
 
             try
             {
-                while (_reader.NextResult())
+                while (_reader.Read())
                 {
-                    _reader.Read();
+                    InitFields();
                 }
 
                 _eof = true;
-                InitFields();
                 retVal = true;
             }
             catch (Exception)

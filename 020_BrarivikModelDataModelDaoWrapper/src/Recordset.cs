@@ -284,6 +284,7 @@ namespace Brarivik.Model.DataModel.DaoWrapper
                 }
 
                 // Update existing command logic with new tsql - DO NOT RECREATE OR CLOSE COMMAND!!! ...
+                this._errorText = null;
                 this._command.CommandText = tableName;
                 this._reader = this._command.ExecuteReader();
 
@@ -366,11 +367,10 @@ namespace Brarivik.Model.DataModel.DaoWrapper
 
             try {
                 // Loads reader to end ...
-                while(this._reader.NextResult()) this._reader.Read();
+                while(this._reader.Read()) this.InitFields();
 
                 // After MoveLast, EOF is always true.
                 this._eof = true;
-                this.InitFields();
             } catch(Exception ex) {
                 result = false;
             }
