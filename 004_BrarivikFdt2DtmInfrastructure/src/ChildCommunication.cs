@@ -217,7 +217,7 @@ namespace Brarivik.Fdt2.Dtm.Infrastructure
             var operation = asyncResult as DtmOperation<FdtList<TransactionResponse>>;
             if (operation == null)
                 throw new FdtInvalidReferenceException("The IAsyncResult object is invalid.");
-            // Any failure is logged and null is returned instead of rethrowing. The finally block
+            // Any failure is logged and then rethrown to the caller. The finally block
             // always unregisters and disposes the operation, which lets AbortConnections' wait
             // loop finish.
             try
@@ -227,6 +227,7 @@ namespace Brarivik.Fdt2.Dtm.Infrastructure
             catch (Exception exception)
             {
                 log.Error("An error occured!", exception);
+                throw;
             }
             finally
             {

@@ -187,7 +187,7 @@ namespace Dtm.Tests
             {
                 var response = (CommandResponseMessage)rig.Device.SendUiMessages(new CommandRequestMessage(2, new byte[0])).Single();
 
-                Assert.Equal(5000, response.CommErrorNumber);
+                Assert.Equal(4000, response.CommErrorNumber);
                 Assert.Equal(255, response.CommandNumber);
                 Assert.Empty(rig.Reader.Received);
             }
