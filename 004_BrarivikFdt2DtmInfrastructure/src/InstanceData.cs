@@ -21,6 +21,14 @@ namespace Brarivik.Fdt2.Dtm.Infrastructure
             _dtmComponent = dtmComponent;
         }
 
+        private static void InvokeCallbackOnCompletion(IAsyncResult asyncResult, AsyncCallback callback)
+        {
+            if (callback == null) return;
+
+            System.Threading.ThreadPool.RegisterWaitForSingleObject(asyncResult.AsyncWaitHandle,
+                (state, timedOut) => callback(asyncResult), null, System.Threading.Timeout.Infinite, true);
+        }
+
         public IAsyncResult BeginGetDataInfo(ProgressCallback progress, AsyncCallback callback, object asyncState)
         {
             DtmOperation<DataInfo> operation = new DtmOperation<DataInfo>("IInstanceData.BeginGetDataInfo",
@@ -29,6 +37,7 @@ namespace Brarivik.Fdt2.Dtm.Infrastructure
                     return new DataInfo();
                 });
             _dtmComponent.DtmOperation.Start(operation, DtmOperationExecutionType.OperationThread);
+            InvokeCallbackOnCompletion(operation, callback);
             return operation;
         }
 
@@ -57,6 +66,7 @@ namespace Brarivik.Fdt2.Dtm.Infrastructure
                     return null;
                 });
             _dtmComponent.DtmOperation.Start(operation, DtmOperationExecutionType.OperationThread);
+            InvokeCallbackOnCompletion(operation, callback);
             return operation;
         }
 
@@ -82,6 +92,7 @@ namespace Brarivik.Fdt2.Dtm.Infrastructure
                     return null;
                 });
             _dtmComponent.DtmOperation.Start(operation, DtmOperationExecutionType.OperationThread);
+            InvokeCallbackOnCompletion(operation, callback);
             return operation;
         }
 

@@ -102,6 +102,17 @@ namespace Dtm.Tests
         }
 
         [Fact]
+        public void InstanceData_CallsTheCallerBackWhenTheReadIsDone()
+        {
+            using (var rig = _fixture.NewRig())
+            {
+                var done = new ManualResetEventSlim();
+                rig.Device.Model.InstanceData.BeginRead(new FdtList<Fdt.Dtm.DataAccess.ReadRequest>(), null, result => done.Set(), null);
+                Assert.True(done.Wait(5000));
+            }
+        }
+
+        [Fact]
         public void Topology_ChannelTakesTwoChildrenAtMost()
         {
             using (var rig = _fixture.NewRig())
