@@ -662,6 +662,7 @@ namespace Fdt.Transformers.TRFID
             string byteString = "";
 
             dataExchangeResponse.Add(new XAttribute("commandNumber", TRFIDTransactionResponse.CommandNumber));
+            dataExchangeResponse.Add(new XAttribute("numberOfMessages", TRFIDTransactionResponse.NumberOfMessages));
 
             // With null data the hex string stays empty, and no CommunicationData element is
             // written.

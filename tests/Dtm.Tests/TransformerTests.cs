@@ -54,6 +54,17 @@ namespace Dtm.Tests
             Assert.Equal(3, back.Address.ShortAddress);
         }
 
+        [Fact]
+        public void TransactionResponse_ObjectToXmlAndBack()
+        {
+            var response = new TRFIDTransactionResponse(_reference, 9, false, new TRFIDStatus { CommandStatus = 0 }, 0, 2, 0) { CommunicationData = new byte[] { 0x34, 0x12 } };
+
+            var back = (TRFIDTransactionResponse)_transformer.CreateTransactionResponseFromXml(_transformer.CreateTransactionResponseXml(response));
+
+            Assert.Equal(new byte[] { 0x34, 0x12 }, back.CommunicationData);
+            Assert.Equal(2, back.NumberOfMessages);
+        }
+
         [Theory]
         [InlineData("")]
         [InlineData("<FDT xmlns=\"x-schema:FDTTRFIDCommunicationSchema.xml\"><Abort /></FDT>")]
