@@ -140,10 +140,16 @@ namespace Brarivik.Fdt2.RfidDtm.CommDtm
             CommandRequestMessage commandReadAddress = new CommandRequestMessage(9, new byte[] { 0x07, 0x40 }, 0);
             // The reply must be a CommandResponseMessage. Any other type throws here, and
             // EndScanRequest then returns null.
-            CommandResponseMessage responseMessageReadAddress = (CommandResponseMessage)_deviceModel.ProcessTRfidCommandMessage(commandReadAddress);
-
-            // Message: Disconnect
-            _deviceModel.ProcessDisconnectRequestMessage(new Brarivik.Fdt2.Ui.Messages.RequestResponse.DisconnectRequestMessage(/*forceDisconnect*/false));
+            CommandResponseMessage responseMessageReadAddress;
+            try
+            {
+                responseMessageReadAddress = (CommandResponseMessage)_deviceModel.ProcessTRfidCommandMessage(commandReadAddress);
+            }
+            finally
+            {
+                // Message: Disconnect
+                _deviceModel.ProcessDisconnectRequestMessage(new Brarivik.Fdt2.Ui.Messages.RequestResponse.DisconnectRequestMessage(/*forceDisconnect*/false));
+            }
 
             FdtList<DeviceScanInfo> responseScanList = new FdtList<DeviceScanInfo>();
 
