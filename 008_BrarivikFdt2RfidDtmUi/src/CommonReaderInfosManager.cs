@@ -143,11 +143,10 @@ namespace Brarivik.Fdt2.RfidDtm.Ui
         {
             if (!await GetTransmitAndReversePowerAsync())
             {
-                // The first failed read stops polling. The flag is inverted, not cleared, and this
-                // is safe because a tick only fires while the flag is true. The power fields are
+                // The first failed read stops polling. The flag is cleared. The power fields are
                 // cleared, the power button is unchecked, and an error is logged, so the UI does
                 // not show a running reader.
-                _continousReadStarted = !_continousReadStarted;
+                _continousReadStarted = false;
                 _pollTimer.IsEnabled = _continousReadStarted;
                 _infosView.TransmitPower = string.Empty;
                 _infosView.ReversePower = string.Empty;
