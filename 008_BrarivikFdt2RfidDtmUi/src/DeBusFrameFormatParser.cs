@@ -375,6 +375,10 @@ namespace Brarivik.Fdt2.RfidDtm.Ui
                             {
                                 this.Data = this._rawData.GetRange(currentPosition, this.BlockSize);
                             }
+                            else
+                            {
+                                this.Data = new List<byte>();
+                            }
 
                             currentPosition += this.BlockNumberSnr; // attention: is different!!!!
                         }
