@@ -307,8 +307,13 @@ namespace Brarivik.Fdt2.RfidDtm.Ui
               }
             }
           }
+          else
+          {
+            tempError = false;
+            retries = MAX_FIRMWARE_UPDATE_RETRIES;
+          }
         }
-        else
+        else if (cmdResponse != default && cmdResponse.ErrorNumber != (int)ERecoveryException.OutOfRange)
         {
           // Any accepted response clears the temporary error and refills the retry budget, so the
           // retry limit applies per line and not to the whole file.
@@ -395,7 +400,10 @@ namespace Brarivik.Fdt2.RfidDtm.Ui
 
     public async Task GetDeviceInformationsAsync()
     {
-      // _firmwareView is used here without the null check the other UI helpers do.
+      // Like the other UI helpers, nothing is done without a firmware view.
+      if (_firmwareView == null)
+        return;
+
       _firmwareView.CleanUpFirmwareDeviceInformations();
 
       CommandResponseMessage readDevInfoCmd = await SendRequestToReaderAsync((int)Command.ReadDeviceInformation);
@@ -407,7 +415,7 @@ namespace Brarivik.Fdt2.RfidDtm.Ui
           // Hardware version from bytes 9 and 8. Example: 0x1 and 0x05 give "V1.05".
           String hwVersion = $"V{readDevInfoCmd.Buffer[9]:X1}.{readDevInfoCmd.Buffer[8]:X2}";
           // Firmware version from bytes 7 and 6 with extra dots inserted. Example: 0x12 and 0x34
-          // give "V1234" after formatting, which becomes "V1.2.34" once both dots are in.
+          // give "V12.34" after formatting, which becomes "V1.2.3.4" once both dots are in.
           String swVersion = $"V{readDevInfoCmd.Buffer[7]:X2}.{readDevInfoCmd.Buffer[6]:X2}".Insert(2, ".").Insert(6, ".");
 
           _firmwareView.AddFirmwareDeviceInformation(_rfidResources.GetText("IDS_RFID_BASIC_FIRMWARE_HARDWARE_VERSION"), hwVersion);

@@ -28,6 +28,8 @@ namespace DtmUi.Tests
         public readonly List<CommandRequestMessage> Requests = new List<CommandRequestMessage>();
         /// <summary>Commands the device refuses (answers with device error 0x20 instead of handling them).</summary>
         public readonly HashSet<int> Refused = new HashSet<int>();
+        /// <summary>Commands the device refuses once, the first time they come.</summary>
+        public readonly HashSet<int> RefusedOnce = new HashSet<int>();
 
         private readonly ConcurrentQueue<DeBusMessage> _received = new ConcurrentQueue<DeBusMessage>();
         private readonly DeBusMessageConverter _converter;
@@ -74,7 +76,7 @@ namespace DtmUi.Tests
             lock (Requests)
             {
                 Requests.Add(request);
-                if (Refused.Contains(request.CommandNumber))
+                if (Refused.Contains(request.CommandNumber) || RefusedOnce.Remove(request.CommandNumber))
                     return new CommandResponseMessage(request.CommandNumber, new byte[0], 0x20, 1, 0, string.Empty, Reader.Address);
                 var frame = _converter.EncodeCommandFrame(new DeBusMessage { Destination = Reader.Address, Source = 1, Command = (byte)request.CommandNumber, Data = request.Buffer });
                 if (_line != null)

@@ -189,6 +189,16 @@ namespace DtmUi.Tests
         }
 
         [Fact]
+        public async Task FirmwareUpdate_SendsARecordRefusedOnceAgainAndGoesOn()
+        {
+            _host.RefusedOnce.Add(0x42);
+            var update = UpdateFirmwareAsync("40-0102", "41-A0A1A2A3", "42-B0", "42-B1");
+            Assert.Same(update, await Task.WhenAny(update, Task.Delay(10000)));
+            Assert.True(await update);
+            Assert.Equal(new[] { "40-01-02", "41-A0-A1-A2-A3", "41-A0-A1-A2-A3", "42-B0", "42-B1" }, _host.Reader.FirmwareRecords.Select(r => BitConverter.ToString(r)));
+        }
+
+        [Fact]
         public async Task FirmwareUpdate_StopsWhenTheDeviceRefusesTheBootloaderSwitch()
         {
             _host.Refused.Add(1);
