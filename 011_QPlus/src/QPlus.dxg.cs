@@ -569,8 +569,16 @@ namespace QPlus
 
                 case "_windowProducts":
                     {
-                        _Project.editConditionList = loadConditionList();
-                        _Project.editProductList = loadProductList();
+                        try
+                        {
+                            _Project.editConditionList = loadConditionList();
+                            _Project.editProductList = loadProductList();
+                        }
+                        catch (Exception ex)
+                        {
+                            MessageBox.Show(ex.Message);
+                            break;
+                        }
 
 
                         _windowProducts.Owner = _parent;
