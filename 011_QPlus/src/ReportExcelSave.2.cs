@@ -318,9 +318,10 @@ namespace QPlus
                 {
                     msgs.Add(string.Format(_warning_concMin, System.Math.Round(Q_Conversion.flowChangeForPrint(varWarning.MinimumElementConcentrageFlow, p.nowUnit.Flow, false), 1), Q_Conversion.flowConvert(p.nowUnit.Flow), feedWaterSource));
                     isWarningCnt += 1;
-                    st.ROFeedFlowErrList.Add(true);
+                    if (st.ROFeedFlowErrList.Count <= eidx)
+                        st.ROFeedFlowErrList.Add(true);
                 }
-                else
+                else if (st.ROFeedFlowErrList.Count <= eidx)
                 {
                     st.ROFeedFlowErrList.Add(false);
                 }
@@ -336,6 +337,10 @@ namespace QPlus
                             msgs.Add(string.Format(_warning_concOver, System.Math.Round(varWarning.MaxPolarizationIndex, 1), feedWaterSource));
                             isWarningCnt += 1;
                             st.PolarizationErrList.Add(true);
+                        }
+                        else
+                        {
+                            st.PolarizationErrList.Add(false);
                         }
                     }
                     else
