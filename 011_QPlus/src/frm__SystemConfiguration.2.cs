@@ -601,6 +601,8 @@ namespace QPlus
         {
             if (_isWriting) return;
             _isWriting = true;
+            try
+            {
             // The three radio checks set usePass cumulatively. One pass uses only the first, two
             // passes use the first two, and three passes use all. Passes below the selected count
             // are always on.
@@ -632,12 +634,12 @@ namespace QPlus
             _project.passList[0].Recovery = double.Parse(txt_Rec_1.EditValue.ToString());
             //----Pass2---
 
-            _project.passList[1].FeedFlow = _project.passList[0].PermeateFlow;
+            _project.passList[1].FeedFlow = Q_Conversion.flowChangeForSave(double.Parse(txt_Feed_2.EditValue.ToString()), _project.nowUnit.Flow);
             _project.passList[1].PermeateFlow = Q_Conversion.flowChangeForSave(double.Parse(txt_Permeate_2.EditValue.ToString()), _project.nowUnit.Flow);
             _project.passList[1].Recovery = double.Parse(txt_Rec_2.EditValue.ToString());
             _project.passList[1].ConcentrateFlow = Q_Conversion.flowChangeForSave(double.Parse(txt_Conc_2.EditValue.ToString()), _project.nowUnit.Flow);
             //----Pass3---//
-            _project.passList[2].FeedFlow = _project.passList[1].PermeateFlow;
+            _project.passList[2].FeedFlow = Q_Conversion.flowChangeForSave(double.Parse(txt_Feed_3.EditValue.ToString()), _project.nowUnit.Flow);
             _project.passList[2].PermeateFlow = Q_Conversion.flowChangeForSave(double.Parse(txt_Permeate_3.EditValue.ToString()), _project.nowUnit.Flow);
             _project.passList[2].Recovery = double.Parse(txt_Rec_3.EditValue.ToString());
             _project.passList[2].ConcentrateFlow = Q_Conversion.flowChangeForSave(double.Parse(txt_Conc_3.EditValue.ToString()), _project.nowUnit.Flow);
@@ -692,8 +694,11 @@ namespace QPlus
             _project.energyEfficiency.TotalEnergy_kwh = 0;
             _parent.updateProjectBoxAllControls();
             _parent.updateControlsProjectInfo();
-
+            }
+            finally
+            {
             _isWriting = false;
+            }
 
         }
 
