@@ -180,9 +180,9 @@ namespace QPlus
                 // The solution flow goes in the third slot here, where the first call had pQ.
                 QPlusLib.Q_Functions.Flowrate(ref pFlow, ref pReco, ref pSold, ref pConc); //permeate Flow, Recovery, SolutionFlow, Concentrate
 
-                // pFlow is written back as Flowrate left it. The conversion applied to the entered
-                // value is not repeated here.
-                t2.EditValue = pFlow;
+                // pFlow is converted back from the stored unit to the project's flow unit before
+                // it is shown.
+                t2.EditValue = pFlow / QPlusLib.Q_Conversion.flowChangeForSave(1, this._project.nowUnit.Flow);
             }
 
             //3 pass
@@ -207,7 +207,7 @@ namespace QPlus
 
                 QPlusLib.Q_Functions.Flowrate(ref pFlow, ref pReco, ref qSold, ref pConc); //permeate Flow, Recovery, SolutionFlow, Concentrate
 
-                t3.EditValue = pFlow;
+                t3.EditValue = pFlow / QPlusLib.Q_Conversion.flowChangeForSave(1, this._project.nowUnit.Flow);
             }
         }
         /// <summary>
