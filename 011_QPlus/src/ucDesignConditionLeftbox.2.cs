@@ -1390,7 +1390,7 @@ namespace QPlus
                         }
                         else
                         {
-                            recirculationPermeatePercent = (_project.passList[0].RecirculationInfo.Permeate / 100);
+                            recirculationPermeatePercent = _project.passList[0].RecirculationInfo.Permeate;
                         }
                     }
 
@@ -1851,6 +1851,7 @@ namespace QPlus
                     if (_project.DesignCondition.useFixedSysPermeate == true && _project.DesignCondition.useFixedSysRecovery == false)
                     {
                         double _p1_feed_gpd = 0;
+                        bool _useStoredSys = false;
 
                         if (_project.passList[1].usePass == false)
                         {
@@ -1915,8 +1916,8 @@ namespace QPlus
                             else
                             {
                                 // Without the recovery targets required by the formulas, the
-                                // stored system values are used. They are then overwritten below,
-                                // because _p1_feed_gpd stays 0.
+                                // stored system values are used. They are kept as they are.
+                                _useStoredSys = true;
                                 _sys_feed_gpd = _project.SystemVariables.SysFeedFlow;
                                 _sys_permeate_gpd = _project.SystemVariables.SysPermeateFlow;
                                 _sys_recovery_percent = _project.SystemVariables.SysRecovery;
@@ -2044,6 +2045,7 @@ namespace QPlus
                             }
                             else
                             {
+                                _useStoredSys = true;
                                 _sys_feed_gpd = _project.SystemVariables.SysFeedFlow;
                                 _sys_permeate_gpd = _project.SystemVariables.SysPermeateFlow;
                                 _sys_recovery_percent = _project.SystemVariables.SysRecovery;
@@ -2053,27 +2055,30 @@ namespace QPlus
 
 
 
-                        _sys_permeate_gpd = _project.SystemVariables.SysPermeateFlow;
-                        // System feed = fresh pass 1 feed + raw water blending.
-                        _sys_feed_gpd = _p1_feed_gpd + _project.RawWaterBlending;
-                        if (_sys_feed_gpd > 0)
+                        if (!_useStoredSys)
                         {
-                            // For example, permeate 100 from feed 125 gives 80 % recovery and 25
-                            // concentrate.
-                            _sys_recovery_percent = _sys_permeate_gpd / _sys_feed_gpd * 100;
-                            _sys_concentrate_gpd = _sys_feed_gpd - _sys_permeate_gpd;
-                            // A recovery of 100 % or more cannot be shown meaningfully, so
-                            // recovery and concentrate are both cleared.
-                            if (_sys_recovery_percent >= 100)
+                            _sys_permeate_gpd = _project.SystemVariables.SysPermeateFlow;
+                            // System feed = fresh pass 1 feed + raw water blending.
+                            _sys_feed_gpd = _p1_feed_gpd + _project.RawWaterBlending;
+                            if (_sys_feed_gpd > 0)
+                            {
+                                // For example, permeate 100 from feed 125 gives 80 % recovery and 25
+                                // concentrate.
+                                _sys_recovery_percent = _sys_permeate_gpd / _sys_feed_gpd * 100;
+                                _sys_concentrate_gpd = _sys_feed_gpd - _sys_permeate_gpd;
+                                // A recovery of 100 % or more cannot be shown meaningfully, so
+                                // recovery and concentrate are both cleared.
+                                if (_sys_recovery_percent >= 100)
+                                {
+                                    _sys_recovery_percent = 0;
+                                    _sys_concentrate_gpd = 0;
+                                }
+                            }
+                            else
                             {
                                 _sys_recovery_percent = 0;
                                 _sys_concentrate_gpd = 0;
                             }
-                        }
-                        else
-                        {
-                            _sys_recovery_percent = 0;
-                            _sys_concentrate_gpd = 0;
                         }
 
                     }
