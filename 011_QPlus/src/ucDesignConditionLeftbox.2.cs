@@ -1601,6 +1601,7 @@ namespace QPlus
                     this.txt_Rec_2.EditValue = _recovery_percent2;
                     txtAverageFlux2.EditValue = Q_Conversion.fluxChangeForPrint(_project.passList[1].AverageFlux, _project.nowUnit.Flux, false);
 
+                    _split_gpd_pass2 = 0;
                     if (_project.passList[1].PermeateSplitInfo.Simple > 0
                     && _project.passList[1].PermeateSplitInfo.SimpleValueType == ValueType.percent)
                     {

@@ -1023,16 +1023,16 @@ namespace QPlus
                             if (_project.passList[1].RecirculationInfo.ConcentrateValueType == ValueType.Percent)
                             {
                                 if (_project.passList[1].RecirculationInfo.targetPassNumber == 2)
-                                    pp2 = feed2 * (1 - rp2 / 100) / (1 - (rp2 / 100) * (_project.passList[1].RecirculationInfo.Permeate / 100) - (1 - rp2 / 100) * (_project.passList[1].RecirculationInfo.Concentrate / 100));
+                                    pp2 = feed2 * (rp2 / 100) / (1 - (rp2 / 100) * (_project.passList[1].RecirculationInfo.Permeate / 100) - (1 - rp2 / 100) * (_project.passList[1].RecirculationInfo.Concentrate / 100));
                                 else
-                                    pp2 = feed2 * (1 - rp2 / 100) / (1 - (rp2 / 100) * (_project.passList[1].RecirculationInfo.Permeate / 100));
+                                    pp2 = feed2 * (rp2 / 100) / (1 - (rp2 / 100) * (_project.passList[1].RecirculationInfo.Permeate / 100));
                             }
                             else
                             {
                                 if (_project.passList[1].RecirculationInfo.targetPassNumber == 2)
-                                    pp2 = (feed2 + _project.passList[1].RecirculationInfo.Concentrate) * (1 - rp2 / 100) / (1 - (rp2 / 100) * _project.passList[1].RecirculationInfo.Permeate / 100);
+                                    pp2 = (feed2 + _project.passList[1].RecirculationInfo.Concentrate) * (rp2 / 100) / (1 - (rp2 / 100) * _project.passList[1].RecirculationInfo.Permeate / 100);
                                 else
-                                    pp2 = feed2 * (1 - rp2 / 100) / (1 - (rp2 / 100) * (_project.passList[1].RecirculationInfo.Permeate / 100));
+                                    pp2 = feed2 * (rp2 / 100) / (1 - (rp2 / 100) * (_project.passList[1].RecirculationInfo.Permeate / 100));
                             }
                         }
                         else
@@ -1040,16 +1040,16 @@ namespace QPlus
                             if (_project.passList[1].RecirculationInfo.ConcentrateValueType == ValueType.Percent)
                             {
                                 if (_project.passList[1].RecirculationInfo.targetPassNumber == 2)
-                                    pp2 = (feed2 + _project.passList[1].RecirculationInfo.Permeate) * (1 - rp2 / 100) / (1 - (1 - rp2 / 100) * (_project.passList[1].RecirculationInfo.Concentrate / 100));
+                                    pp2 = (feed2 + _project.passList[1].RecirculationInfo.Permeate) * (rp2 / 100) / (1 - (1 - rp2 / 100) * (_project.passList[1].RecirculationInfo.Concentrate / 100));
                                 else
-                                    pp2 = (feed2 + _project.passList[1].RecirculationInfo.Permeate) * (1 - rp2 / 100);
+                                    pp2 = (feed2 + _project.passList[1].RecirculationInfo.Permeate) * (rp2 / 100);
                             }
                             else
                             {
                                 if (_project.passList[1].RecirculationInfo.targetPassNumber == 2)
-                                    pp2 = (feed2 + _project.passList[1].RecirculationInfo.Concentrate + _project.passList[1].RecirculationInfo.Permeate) * (1 - rp2 / 100);
+                                    pp2 = (feed2 + _project.passList[1].RecirculationInfo.Concentrate + _project.passList[1].RecirculationInfo.Permeate) * (rp2 / 100);
                                 else
-                                    pp2 = (feed2 + _project.passList[1].RecirculationInfo.Permeate) * (1 - rp2 / 100);
+                                    pp2 = (feed2 + _project.passList[1].RecirculationInfo.Permeate) * (rp2 / 100);
                             }
                         }
                     }
@@ -1102,6 +1102,7 @@ namespace QPlus
 
                     // The pass 2 split uses the same rules as pass 1. Its result, subtracted from
                     // pass 2 permeate, becomes the pass 3 feed.
+                    _split_gpd_pass2 = 0;
                     if (_project.passList[1].PermeateSplitInfo.Simple > 0 && _project.passList[1].PermeateSplitInfo.SimpleValueType == ValueType.Percent)
                     {
                         _split_gpd_pass2 = pp2 * _project.passList[1].PermeateSplitInfo.Simple / 100;
@@ -1299,6 +1300,7 @@ namespace QPlus
                     {
                         double fsys = 0;
                         double cp2ex = 0;
+                        bool keepStored = false;
 
                         if (_project.passList[1].usePass == false)
                         {
@@ -1363,8 +1365,9 @@ namespace QPlus
                             else
                             {
                                 // Without a single fixed recovery, the stored system values are
-                                // kept. fsys stays 0, though, and the lines after this block still
-                                // recompute the totals.
+                                // kept. fsys stays 0, and the lines after this block skip the
+                                // recomputation of the totals.
+                                keepStored = true;
                                 fp3 = _project.SystemVariables.SysFeedFlow;
                                 pp3 = _project.SystemVariables.SysPermeateFlow;
                                 rp3 = _project.SystemVariables.SysRecovery;
@@ -1487,6 +1490,7 @@ namespace QPlus
                             }
                             else
                             {
+                                keepStored = true;
                                 fp3 = _project.SystemVariables.SysFeedFlow;
                                 pp3 = _project.SystemVariables.SysPermeateFlow;
                                 rp3 = _project.SystemVariables.SysRecovery;
@@ -1494,32 +1498,35 @@ namespace QPlus
                             }
                         }
 
-                        // The fixed system permeate is always the reported system permeate in this
-                        // branch.
-                        pp3 = _project.SystemVariables.SysPermeateFlow;
-
-                        // System feed is the fresh feed plus raw-water blending. Example: 127 + 10
-                        // gives 137.
-                        fp3 = fsys + _project.RawWaterBlending;
-                        // A feed of 0 or below gives no meaningful recovery, and recovery at or
-                        // above 100 % means no concentrate. Both are reported as 0.
-                        if (fp3 > 0)
+                        if (keepStored == false)
                         {
-                            // Example: permeate 100 and feed 137 give 72.99 % recovery and 37
-                            // concentrate.
-                            rp3 = pp3 / fp3 * 100;
-                            cp3 = fp3 - pp3;
+                            // The fixed system permeate is always the reported system permeate in this
+                            // branch.
+                            pp3 = _project.SystemVariables.SysPermeateFlow;
 
-                            if (rp3 >= 100)
+                            // System feed is the fresh feed plus raw-water blending. Example: 127 + 10
+                            // gives 137.
+                            fp3 = fsys + _project.RawWaterBlending;
+                            // A feed of 0 or below gives no meaningful recovery, and recovery at or
+                            // above 100 % means no concentrate. Both are reported as 0.
+                            if (fp3 > 0)
+                            {
+                                // Example: permeate 100 and feed 137 give 72.99 % recovery and 37
+                                // concentrate.
+                                rp3 = pp3 / fp3 * 100;
+                                cp3 = fp3 - pp3;
+
+                                if (rp3 >= 100)
+                                {
+                                    rp3 = 0;
+                                    cp3 = 0;
+                                }
+                            }
+                            else
                             {
                                 rp3 = 0;
                                 cp3 = 0;
                             }
-                        }
-                        else
-                        {
-                            rp3 = 0;
-                            cp3 = 0;
                         }
                     }
                     else if (_project.DesignCondition.useFixedSysPermeate == true && _project.DesignCondition.useFixedSysRecovery == true)

@@ -13,5 +13,6 @@ namespace QPlus.Tests
         [Fact] public void SystemConfigurationShowsTheProjectAndWritesEditsBack() => Run(nameof(SystemConfigurationShowsTheProjectAndWritesEditsBack));
         [Fact] public void ChoosingALanguageChangesTheWindowTexts() => Run(nameof(ChoosingALanguageChangesTheWindowTexts));
         [Fact] public void SetToOriginRestoresTheDataFilesFromDefaultDatas() => Run(nameof(SetToOriginRestoresTheDataFilesFromDefaultDatas));
+        [Fact] public void SummaryDerivesThePass2FeedFromItsFixedRecovery() => Run(nameof(SummaryDerivesThePass2FeedFromItsFixedRecovery));
     }
 }

@@ -183,5 +183,23 @@ namespace QPlus.Tests
             }
             Assert.Equal(File.ReadAllText(Path.Combine(sp, "DefaultDatas", "waterType.bin")), File.ReadAllText(waterTypes));
         }
+
+        public void SummaryDerivesThePass2FeedFromItsFixedRecovery()
+        {
+            ucProjectBox box = Selected;
+            Project p = box._Project;
+            p.DesignCondition.usePermeate = true;
+            p.DesignCondition.useRecovery = true;
+            p.passList[0].PermeateFlow = 1000;
+            p.passList[0].Recovery = 50;
+            p.passList[1].usePass = true;
+            p.DesignCondition.useRecovery2 = true;
+            p.passList[1].Recovery = 80;
+            ucDesignConditionLeftbox left = Field<ucDesignConditionLeftbox>(box, "ucDesignConditionLeftbox1");
+            left.setParentForSummary(box);
+            left.updateProjectInfoForSummary();
+            // Pass 2 takes all of pass 1's permeate (no split or recirculation): 1000 at 80 %.
+            Assert.Equal(1000, p.passList[1].FeedFlow, 6);
+        }
     }
 }
