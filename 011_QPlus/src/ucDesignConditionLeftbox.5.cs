@@ -193,6 +193,7 @@ namespace QPlus
             _project.SystemVariables.SysConcentrateFlow = 0;
             _project.SystemVariables.SysFeedFlow = 0;
             _project.SystemVariables.SysRecovery = 0;
+            _project.energyEfficiency.TotalEnergy_kwh = 0;
             _parent.updateProjectBoxAllControls();
         }
 
