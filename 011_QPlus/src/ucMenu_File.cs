@@ -449,6 +449,7 @@ namespace QPlus
                         _parent._Project.FeedWaterSource.WaterType.Sr.ppm = feedWaterIon.ppm;
                         d = feedWaterIon.ppm * 100 / funs.Sr;
                         _parent._Project.FeedWaterSource.WaterType.Sr.ppmAsCACo3 = d;
+                        feedWaterIon.ppmAsCACo3 = d;
                         wt.Sr = feedWaterIon;
                         break;
 
