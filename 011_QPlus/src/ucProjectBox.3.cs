@@ -508,11 +508,7 @@ namespace QPlus
                         warnSum += 1;
                     }
 
-                    st.ROFeedFlowErrList.Add(true);
-                }
-                else
-                {
-                    st.ROFeedFlowErrList.Add(false);
+                    st.ROFeedFlowErrList[i] = true;
                 }
 
                 // Polarization is judged only on the first pass, never for "roperm" water, and
