@@ -157,9 +157,8 @@ namespace QPlus
                 wType = _Project.FeedWaterSource.WaterType;
                 wType.Name = waterSourceName;
                 // The new number is one more than the highest existing No. For example, numbers 3
-                // and 7 give 8, and gaps are never filled. Max throws InvalidOperationException if
-                // the reloaded list is empty.
-                int temp = _Project.editWaterTypeList.Max(x => x.No);
+                // and 7 give 8, and gaps are never filled. An empty reloaded list gives 1.
+                int temp = _Project.editWaterTypeList.Any() ? _Project.editWaterTypeList.Max(x => x.No) : 0;
                 temp++;
                 wType.No = temp;
                 _Project.editWaterTypeList.Add(wType);

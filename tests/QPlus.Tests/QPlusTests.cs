@@ -14,5 +14,6 @@ namespace QPlus.Tests
         [Fact] public void ChoosingALanguageChangesTheWindowTexts() => Run(nameof(ChoosingALanguageChangesTheWindowTexts));
         [Fact] public void SetToOriginRestoresTheDataFilesFromDefaultDatas() => Run(nameof(SetToOriginRestoresTheDataFilesFromDefaultDatas));
         [Fact] public void SummaryDerivesThePass2FeedFromItsFixedRecovery() => Run(nameof(SummaryDerivesThePass2FeedFromItsFixedRecovery));
+        [Fact] public void NewFeedWaterTypeIsSavedWhenTheSavedListIsEmpty() => Run(nameof(NewFeedWaterTypeIsSavedWhenTheSavedListIsEmpty));
     }
 }

@@ -201,5 +201,21 @@ namespace QPlus.Tests
             // Pass 2 takes all of pass 1's permeate (no split or recirculation): 1000 at 80 %.
             Assert.Equal(1000, p.passList[1].FeedFlow, 6);
         }
+
+        public void NewFeedWaterTypeIsSavedWhenTheSavedListIsEmpty()
+        {
+            string waterTypes = Path.Combine(Application.StartupPath, "waterType.bin");
+            File.WriteAllText(waterTypes, "[]");
+            try
+            {
+                Selected._Project.FeedWaterSource.WaterType.Name = "Plant water";
+                Selected.addWaterTypeIfNotExist();
+                Assert.Contains("Plant water", File.ReadAllText(waterTypes));
+            }
+            finally
+            {
+                File.Copy(Path.Combine(Application.StartupPath, "DefaultDatas", "waterType.bin"), waterTypes, true);
+            }
+        }
     }
 }
