@@ -337,26 +337,27 @@ namespace QPlus
                 // here.
                 recirculationInfo.PermeateValueType = Q_Conversion.StringToValueType(cbPermeate.EditValue.ToString());
                 recirculationInfo.ConcentrateValueType = Q_Conversion.StringToValueType(cbConcentrate.EditValue.ToString());
+                double amount;
 
                 if(recirculationInfo.PermeateValueType == QPlusLib.ValueType.percent)
                 {
-                    // Double.Parse uses the current culture and throws on empty text. Only the
-                    // pass-list handler catches exceptions.
-                    recirculationInfo.Permeate = Double.Parse(txtPermeate.Text);
+                    // Double.TryParse uses the current culture. Empty or unreadable text keeps
+                    // the stored amount.
+                    if (Double.TryParse(txtPermeate.Text, out amount)) recirculationInfo.Permeate = amount;
                 }
                 else
                 {
                     // This reverses flowChangeForPrint and stores the value in the save unit.
-                    recirculationInfo.Permeate = Q_Conversion.flowChangeForSave(Double.Parse(txtPermeate.Text), _parent._Project.nowUnit.Flow);
+                    if (Double.TryParse(txtPermeate.Text, out amount)) recirculationInfo.Permeate = Q_Conversion.flowChangeForSave(amount, _parent._Project.nowUnit.Flow);
                 }
 
                 if (recirculationInfo.ConcentrateValueType == QPlusLib.ValueType.percent)
                 {
-                    recirculationInfo.Concentrate = Double.Parse(txtConcentrate.Text);                    
+                    if (Double.TryParse(txtConcentrate.Text, out amount)) recirculationInfo.Concentrate = amount;
                 }
                 else
                 {
-                    recirculationInfo.Concentrate = Q_Conversion.flowChangeForSave(Double.Parse(txtConcentrate.Text), _parent._Project.nowUnit.Flow);
+                    if (Double.TryParse(txtConcentrate.Text, out amount)) recirculationInfo.Concentrate = Q_Conversion.flowChangeForSave(amount, _parent._Project.nowUnit.Flow);
                 }
 
                 // Index 0 is the placeholder and leaves the stored target pass unchanged.
