@@ -255,7 +255,7 @@ namespace QPlus
                     string text = File.ReadAllText(this._windowWaterSourceListBin);
                     List<waterSource> tmp = JsonConvert.DeserializeObject<List<waterSource>>(text);
 
-                    return tmp;
+                    return tmp ?? new List<waterSource>();
                 }
                 catch
                 {
@@ -357,6 +357,10 @@ namespace QPlus
                 _refProject.FeedWaterSource.WaterSource = chosen;
             else
                 _refProject.FeedWaterSource.WaterSource.Name = cbFeedWaterSource.Text;
+            var selectedSource = cbFeedWaterSource.SelectedItem as ListItem;
+            int selectedNo;
+            if (selectedSource != null && int.TryParse(selectedSource.Value, out selectedNo))
+                _refProject.FeedWaterSource.WaterSource.No = selectedNo;
 
             // The project always stores Celsius; Fahrenheit input is converted back before saving.
             if (_refProject.nowUnit.temperature == TempType.C)
@@ -397,16 +401,21 @@ namespace QPlus
         /// </summary>
         private void txtTemp_Leave(object sender, EventArgs e)
         {
+            double temp;
+            if (txtTemp.EditValue == null || !Double.TryParse(txtTemp.EditValue.ToString(), out temp))
+                return;
             if (_refProject.nowUnit.temperature == TempType.C)
-                _refProject.DesignCondition.temperature = Double.Parse(txtTemp.EditValue.ToString());
+                _refProject.DesignCondition.temperature = temp;
             else
-                _refProject.DesignCondition.temperature = Q_Conversion.FtoC(Double.Parse(txtTemp.EditValue.ToString()));
+                _refProject.DesignCondition.temperature = Q_Conversion.FtoC(temp);
 
         }
 
         private void txtpH_Leave(object sender, EventArgs e)
         {
-            _refProject.DesignCondition.ph = Double.Parse(txtpH.EditValue.ToString());
+            double ph;
+            if (txtpH.EditValue != null && Double.TryParse(txtpH.EditValue.ToString(), out ph))
+                _refProject.DesignCondition.ph = ph;
         }
         #region Event
 
