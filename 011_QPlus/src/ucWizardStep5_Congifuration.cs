@@ -352,7 +352,7 @@ namespace QPlus
             _split_gpd_pass1 = 0.0;
             if (_refProject.passList[0].PermeateSplitInfo.Simple > 0.0 && _refProject.passList[0].PermeateSplitInfo.SimpleValueType == ValueType.Percent)
             {
-                _split_gpd_pass1 = _refProject.passList[0].PermeateFlow * _refProject.passList[0].PermeateSplitInfo.Simple / 100.0;
+                _split_gpd_pass1 = prodFlow * _refProject.passList[0].PermeateSplitInfo.Simple / 100.0;
             }
             if (_refProject.passList[0].PermeateSplitInfo.Simple > 0.0 && _refProject.passList[0].PermeateSplitInfo.SimpleValueType != ValueType.Percent)
             {
@@ -360,7 +360,7 @@ namespace QPlus
             }
             if (_refProject.passList[0].PermeateSplitInfo.Partial > 0.0 && _refProject.passList[0].PermeateSplitInfo.PartialValueType == ValueType.Percent)
             {
-                _split_gpd_pass1 = _refProject.passList[0].PermeateFlow * _refProject.passList[0].PermeateSplitInfo.Partial / 100.0;
+                _split_gpd_pass1 = prodFlow * _refProject.passList[0].PermeateSplitInfo.Partial / 100.0;
             }
             if (_refProject.passList[0].PermeateSplitInfo.Partial > 0.0 && _refProject.passList[0].PermeateSplitInfo.PartialValueType != ValueType.Percent)
             {
