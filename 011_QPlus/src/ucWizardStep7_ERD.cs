@@ -46,8 +46,8 @@ namespace QPlus
 
             System.Xml.XmlDocument xmldoc = new System.Xml.XmlDocument();
             // The combo captions come from this file. If it is missing, the designer list stays in
-            // place and _none, _isobaric and _turbo stay empty, so setProject writes an empty
-            // caption into the combo.
+            // place and _none, _isobaric and _turbo stay empty; setProject selects by index, so
+            // the designer captions are shown.
             string filePath = System.Windows.Forms.Application.StartupPath + "\\lang\\default\\ERD.xml";
             if (System.IO.File.Exists(filePath))
             {
@@ -94,24 +94,24 @@ namespace QPlus
             _refProject = newProject;
             txtPumpEfficiency.EditValue = _refProject.energyEfficiency.PumpEfficiency;
 
-            // The first assignment is replaced by the localized caption in each known case. It is
+            // The first assignment is replaced by selecting the matching item in each known case. It is
             // left on screen only if the type falls outside the three cases, and then both panels
             // keep their previous visibility.
             cbERD.Text = _refProject.ERD.type.ToString();
             switch (_refProject.ERD.type)
             {
                 case ERDType.NONE:
-                    cbERD.Text = _none;
+                    cbERD.SelectedIndex = 0;
                     panelIsobaric.Visible = false;
                     panelTurboCharger.Visible = false;
                     break;
                 case ERDType.ISO:
-                    cbERD.Text = _isobaric;
+                    cbERD.SelectedIndex = 1;
                     panelIsobaric.Visible = true;
                     panelTurboCharger.Visible = false;
                     break;
                 case ERDType.TURBO:
-                    cbERD.Text = _turbo;
+                    cbERD.SelectedIndex = 2;
                     panelIsobaric.Visible = false;
                     panelTurboCharger.Visible = true;
                     break;
