@@ -200,8 +200,8 @@ namespace QPlus
             if (L30_permeatesplit.Checked)
             {
                 permeateSplitInfo.UsePermeateSplit = true;
-                permeateSplitInfo.Simple = double.Parse(txtSimple.EditValue.ToString());
-                permeateSplitInfo.Partial = double.Parse(txtPartial.EditValue.ToString());
+                permeateSplitInfo.Simple = double.TryParse(Convert.ToString(txtSimple.EditValue), out double simple) ? simple : 0;
+                permeateSplitInfo.Partial = double.TryParse(Convert.ToString(txtPartial.EditValue), out double partial) ? partial : 0;
                 permeateSplitInfo.SimpleValueType = Q_Conversion.StringToValueType(cbSimple.Text);
                 permeateSplitInfo.PartialValueType = Q_Conversion.StringToValueType(cbPartial.Text);
 
