@@ -296,6 +296,8 @@ namespace QPlus
                         IonSum.Ca += _project.passExportList[pass_index].QFlowDataList[q - 1].Per.Ca * _sumFlow;
                         IonSum.Sr += _project.passExportList[pass_index].QFlowDataList[q - 1].Per.Sr * _sumFlow;
                         IonSum.Ba += _project.passExportList[pass_index].QFlowDataList[q - 1].Per.Ba * _sumFlow;
+                        IonSum.Fe += _project.passExportList[pass_index].QFlowDataList[q - 1].Per.Fe * _sumFlow;
+                        IonSum.PO4 += _project.passExportList[pass_index].QFlowDataList[q - 1].Per.PO4 * _sumFlow;
                         IonSum.F += _project.passExportList[pass_index].QFlowDataList[q - 1].Per.F * _sumFlow;
                         IonSum.Cl += _project.passExportList[pass_index].QFlowDataList[q - 1].Per.Cl * _sumFlow;
                         IonSum.SO4 += _project.passExportList[pass_index].QFlowDataList[q - 1].Per.SO4 * _sumFlow;

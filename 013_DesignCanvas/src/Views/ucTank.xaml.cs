@@ -131,6 +131,8 @@ namespace DesignCanvas.Views
                                 c2.Ca += _project.passExportList[_passIndex].QFlowDataList[j - 1].Per.Ca * eachPermeateFlow;
                                 c2.Sr += _project.passExportList[_passIndex].QFlowDataList[j - 1].Per.Sr * eachPermeateFlow;
                                 c2.Ba += _project.passExportList[_passIndex].QFlowDataList[j - 1].Per.Ba * eachPermeateFlow;
+                                c2.Fe += _project.passExportList[_passIndex].QFlowDataList[j - 1].Per.Fe * eachPermeateFlow;
+                                c2.PO4 += _project.passExportList[_passIndex].QFlowDataList[j - 1].Per.PO4 * eachPermeateFlow;
                                 c2.F += _project.passExportList[_passIndex].QFlowDataList[j - 1].Per.F * eachPermeateFlow;
                                 c2.Cl += _project.passExportList[_passIndex].QFlowDataList[j - 1].Per.Cl * eachPermeateFlow;
                                 c2.SO4 += _project.passExportList[_passIndex].QFlowDataList[j - 1].Per.SO4 * eachPermeateFlow;
