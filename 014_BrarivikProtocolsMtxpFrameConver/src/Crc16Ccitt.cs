@@ -47,7 +47,7 @@ namespace Brarivik.Protocols.Mtxp.FrameConverter
 			ushort crc = 0xFFFF;
 			ushort data = 0;
 			ushort XORfactor = 0;
-			for (ushort i = 0; i < bytes.Length; ++i)
+			for (int i = 0; i < bytes.Length; ++i)
 			{
 				for (ushort count = 8; count > 0; --count)
 				{
@@ -78,7 +78,7 @@ namespace Brarivik.Protocols.Mtxp.FrameConverter
 			ushort data = 0;
 			ushort XORfactor = 0;
 
-			for (ushort i = 0; i < bytes.Length; ++i)
+			for (int i = 0; i < bytes.Length; ++i)
 			{
 				for (ushort count = 8; count > 0; --count)
 				{

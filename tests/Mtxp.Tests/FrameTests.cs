@@ -15,6 +15,14 @@ namespace Mtxp.Tests
         }
 
         [Fact]
+        public void Crc_OfMoreThan65535Bytes_Ends()
+        {
+            // A frame of 65535 data bytes plus its header is longer than a 16-bit index reaches.
+            var crc = System.Threading.Tasks.Task.Run(() => new Crc16Ccitt().CalculateChecksum(new byte[65540]));
+            Assert.True(crc.Wait(10000));
+        }
+
+        [Fact]
         public void EncodeDecode_RoundTripsWithValidCrc_AndFlagsABadOne()
         {
             var converter = new MtxpFrameConverter();
