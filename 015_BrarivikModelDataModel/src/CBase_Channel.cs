@@ -284,7 +284,7 @@ public partial class CBase_Channel : IBase_SpecChannel, IBase_GuiChannel, IBase_
 			this.m_Id = Conversions.ToString(mDescCollection["ChannelId"]);
 			this.mNameIdx = Conversions.ToInteger(ModelHelper.TolerateNull(mDescCollection["name"], 0));
 			this.mType = Conversions.ToInteger(ModelHelper.TolerateNull(mDescCollection["ChannelType"], 0));
-			result = false;
+			result = true;
 		}
 		catch (Exception ex)
 		{
@@ -769,6 +769,7 @@ public partial class CBase_Channel : IBase_SpecChannel, IBase_GuiChannel, IBase_
 
 		var data = new IndexedDictionary<string>();
 
+		if (this.LoadGroups() == true)
 		foreach (IBase_SpecGroup group in (IEnumerable<IBase_SpecGroup>)mSpecGroups)
 		{
 			foreach (IBase_SpecParameter parameter in (IEnumerable<IBase_SpecParameter>)group.parameters)
