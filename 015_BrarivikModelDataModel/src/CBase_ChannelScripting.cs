@@ -95,7 +95,7 @@ namespace Brarivik.Model.DataModel
             //Definitions for more useful return values
             //  TRUE could also be returned as a 1
             //  FALSE could also be returned as a 0
-            _ResultOfScriptExecution = null;
+            object resultOfScriptExecution = null;
 
             #region "Optimize String"
             // Only the exact strings "0" and "1" skip the engine and come back as false and true.
@@ -155,10 +155,10 @@ namespace Brarivik.Model.DataModel
                     // engine's own thread Wait pushes a nested dispatcher frame so the queued call
                     // can run meanwhile, and other queued work may run in that frame too.
                     dop.Wait(new TimeSpan(0, 0, 0, 3));
-                    _ResultOfScriptExecution = dop.Result;
+                    resultOfScriptExecution = dop.Result;
                     // Completed is not listed, so a normal finish logs nothing. A timed-out
                     // operation is not aborted here. If it finishes later, its value does not come
-                    // back, because the field was set right after the wait.
+                    // back, because the result was read right after the wait.
                     switch (dop.Status)
                     {
                         #region "Aborted"
@@ -206,7 +206,7 @@ namespace Brarivik.Model.DataModel
                                             }
                                         }), DispatcherPriority.Normal);
                                         syncDop.Wait(new TimeSpan(0, 0, 0, 3));
-                                        _ResultOfScriptExecution = syncDop.Result;
+                                        resultOfScriptExecution = syncDop.Result;
                                         switch (syncDop.Status)
                                         {
                                             case DispatcherOperationStatus.Aborted:
@@ -238,7 +238,7 @@ namespace Brarivik.Model.DataModel
 
                 #endregion
                 #endregion
-                return _ResultOfScriptExecution;
+                return resultOfScriptExecution;
             }
             #endregion
         }

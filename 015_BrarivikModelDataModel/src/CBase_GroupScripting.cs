@@ -165,9 +165,9 @@ namespace Brarivik.Model.DataModel
         /// <param name="ignoreError">Specifies whether errors should be ignored or not</param>  
         internal object Evaluate(string script, bool ignoreError = false)
         {
-            // Cleared first so a failed or timed-out evaluation returns null instead of the
-            // previous result.
-            _ResultOfScriptExecution = null;
+            // Null unless this call's evaluation gives a result, so a failed or timed-out
+            // evaluation returns null instead of another one's result.
+            object resultOfScriptExecution = null;
 
             // Lets scripts use the registered Val in place of clng. The match is case-sensitive
             // and replaces every occurrence, so "clng(P.x)+1" becomes "Val(P.x)+1" but "CLng(" is
@@ -224,7 +224,7 @@ namespace Brarivik.Model.DataModel
                         // status below is checked instead.
                         t.Wait(new TimeSpan(0, 0, 0, 3));
 
-                        _ResultOfScriptExecution = t.Result;
+                        resultOfScriptExecution = t.Result;
                         // Completed is not logged. Aborted or still Executing counts as a timeout,
                         // and Pending means the call never started.
                         switch (t.Status)
@@ -268,9 +268,9 @@ namespace Brarivik.Model.DataModel
                             }), DispatcherPriority.Normal);
                             t.Wait(new TimeSpan(0, 0, 0, 3));
 
-                            // Written to the field because the callback cannot return a value
+                            // Written to the local because the callback cannot return a value
                             // through Send.
-                            _ResultOfScriptExecution = t.Result;
+                            resultOfScriptExecution = t.Result;
                             switch (t.Status)
                             {
                                 case DispatcherOperationStatus.Aborted:
@@ -297,7 +297,7 @@ namespace Brarivik.Model.DataModel
                 }
                 // Null after any error or timeout, as well as when the script itself yields
                 // nothing.
-                return _ResultOfScriptExecution;
+                return resultOfScriptExecution;
 
             }
         }
