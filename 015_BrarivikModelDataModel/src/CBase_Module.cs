@@ -148,6 +148,7 @@ namespace Brarivik.Model.DataModel
         private string _TagInfo;
         private int _OwnerThreadId;
         private StaSynchronizationContext _SyncContext;
+        private bool _OwnsSyncContext;
         private IndexedDictionary<object> _CacheDynamicScripts;
         private IndexedDictionary<object> _CacheStaticScripts;
         private bool _CacheControl;
@@ -750,6 +751,7 @@ namespace Brarivik.Model.DataModel
             if (Information.IsNothing(syncContext))
             {
                 _SyncContext = new StaSynchronizationContext();
+                _OwnsSyncContext = true;
             }
             else
             {
@@ -1447,6 +1449,8 @@ namespace Brarivik.Model.DataModel
             catch (Exception ex)
             {
                 log.Error("An error occured!", ex);
+                CacheDynStop = false;
+                ClearCacheDynSripts();
             }
         }
 
@@ -1465,7 +1469,7 @@ namespace Brarivik.Model.DataModel
         #region IDisposable Support
         /// <summary>
         /// Unsubscribes from the environment on every call. Everything else runs only the first
-        /// time, with disposing true. Unload runs before the synchronization context is disposed. A
+        /// time, with disposing true. Unload runs before a synchronization context this module created is disposed. A
         /// failure there is logged, and the module is still marked disposed.
         /// </summary>
         protected virtual void Dispose(bool disposing)
@@ -1476,6 +1480,7 @@ namespace Brarivik.Model.DataModel
                 if (disposing)
                 {
                     Unload();
+                    if (_OwnsSyncContext)
                     try
                     {
                         _SyncContext.Dispose();

@@ -195,6 +195,15 @@ namespace DataModel.Tests
             Assert.False(module.Compare(clone));
         }
 
+        [Fact]
+        public void DisposingAClone_LeavesTheOriginalsScriptsWorking()
+        {
+            CBase_Module module = _db.LoadModule();
+            ((CBase_Module)module.Clone()).Dispose();
+            module.Environment["Site"] = "B";
+            Assert.Equal("B", Settings(module).EvaluateScript("ENV.S(\"Site\")"));
+        }
+
         [Theory]
         [InlineData("de-DE", "BTN_CANCEL", "Abbrechen", "hilfe.html", 255)]
         [InlineData("en-US", "btn_cancel", "Cancel", "help.html", 0)]
