@@ -376,7 +376,7 @@ namespace Brarivik.Model.DataModel
             get
             {
                 CheckDataModelDisposed();
-                return Conversions.ToBoolean(ModelHelper.TolerateNull(mDescCollection["trendvariable"], ""));
+                return Conversions.ToBoolean(ModelHelper.TolerateNull(mDescCollection["trendvariable"], false));
             }
         }
 

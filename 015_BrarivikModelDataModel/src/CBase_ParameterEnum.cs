@@ -497,7 +497,7 @@ namespace Brarivik.Model.DataModel
             get
             {
                 CheckDataModelDisposed();
-                bool result = Conversions.ToBoolean(ModelHelper.TolerateNull(mDescCollection["trendvariable"], ""));
+                bool result = Conversions.ToBoolean(ModelHelper.TolerateNull(mDescCollection["trendvariable"], false));
                 return result;
             }
         }
@@ -1021,14 +1021,17 @@ namespace Brarivik.Model.DataModel
                 }
                 // Conversion.Val always reads '.' as the decimal point, stops at the first
                 // character it can't read, and yields 0 for text with no number.
+                int storageOldValue = mValue;
+                eParameterValueExt storageOldValueExt = mValueExt;
                 realvalue = Conversion.Val(value);
 
                 //  Prüfen, ob ActionScript gekapselt werden muss
                 try
                 {
-                    // Runs after the assignment, whether or not the value changed.
+                    // Runs after the assignment only when the value did not change; a changed
+                    // value has already run it in the spec setter.
                     var actionOnChange = mDescCollection["actionOnChange"];
-                    if (actionOnChange != DBNull.Value && !string.IsNullOrEmpty(Conversions.ToString(actionOnChange)))
+                    if (actionOnChange != DBNull.Value && !string.IsNullOrEmpty(Conversions.ToString(actionOnChange)) && mValue == storageOldValue && mValueExt == storageOldValueExt)
                     {
                         log.Debug(string.Format("Executing action from integer parameter (realvalue SPEC) with id '{0}' and value '{1}'...", m_Id, mValue));
                         ExecuteAction();

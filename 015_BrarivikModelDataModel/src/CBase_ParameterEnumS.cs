@@ -463,7 +463,7 @@ namespace Brarivik.Model.DataModel
             get
             {
                 CheckDataModelDisposed();
-                return Conversions.ToBoolean(RuntimeHelpers.GetObjectValue(ModelHelper.TolerateNull(RuntimeHelpers.GetObjectValue(mDescCollection["trendvariable"]), "")));
+                return Conversions.ToBoolean(RuntimeHelpers.GetObjectValue(ModelHelper.TolerateNull(RuntimeHelpers.GetObjectValue(mDescCollection["trendvariable"]), false)));
             }
 
         }

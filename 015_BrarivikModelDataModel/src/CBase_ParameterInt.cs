@@ -476,7 +476,7 @@ namespace Brarivik.Model.DataModel
 			{
 				bool result;
 				this.CheckDataModelDisposed();
-				bool isTrend = Conversions.ToBoolean(ModelHelper.TolerateNull(this.mDescCollection["trendvariable"], ""));
+				bool isTrend = Conversions.ToBoolean(ModelHelper.TolerateNull(this.mDescCollection["trendvariable"], false));
 				result = isTrend;
 
 				return result;
