@@ -628,7 +628,7 @@ namespace Brarivik.Model.DataModel
             // dependencies. Dispose(true) calls it once.
             ModelHelper.Coll_Clear(this.mDescCollection);
             mTag = null;
-            mDepend.Dispose();
+            mDepend?.Dispose();
             mDepend = null;
         }
         #endregion

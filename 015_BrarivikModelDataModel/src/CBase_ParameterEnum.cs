@@ -823,7 +823,7 @@ namespace Brarivik.Model.DataModel
             mGroup = null;
             ModelHelper.Coll_Clear(mDescCollection);
             mTag = null;
-            mDepend.Dispose();
+            mDepend?.Dispose();
             mDepend = null;
             this.mCollNumbers.Dispose();
             mCollNumbers = null;

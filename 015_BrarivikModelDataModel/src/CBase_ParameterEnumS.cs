@@ -590,7 +590,7 @@ namespace Brarivik.Model.DataModel
             ModelHelper.Coll_Clear(mDescCollection);
             mTag = null;
             // 'reference to object is set to nothing
-            mDepend.Dispose();
+            mDepend?.Dispose();
             mDepend = null;
             mCollNumbers.Dispose();
             mCollNumbers = null;

@@ -539,7 +539,7 @@ namespace Brarivik.Model.DataModel
             get
             {
                 CheckDataModelDisposed();
-                return Conversions.ToBoolean(ModelHelper.TolerateNull(RuntimeHelpers.GetObjectValue(mDescCollection["trendvariable"]), ""));
+                return Conversions.ToBoolean(ModelHelper.TolerateNull(RuntimeHelpers.GetObjectValue(mDescCollection["trendvariable"]), false));
             }
         }
 
@@ -812,7 +812,7 @@ namespace Brarivik.Model.DataModel
             mGroup = null;
             ModelHelper.Coll_Clear(mDescCollection);
             mTag = null;
-            mDepend.Dispose();
+            mDepend?.Dispose();
             mDepend = null;
         }
 
@@ -1010,8 +1010,16 @@ namespace Brarivik.Model.DataModel
                 }
 
                 // Val reads the leading number and stops at the first character it cannot use
-                // ("12abc" gives 12). Text with no leading digits, including "QNAN", yields 0.
-                realvalue = Conversion.Val(value);
+                // ("12abc" gives 12). Text with no leading digits yields 0, except "QNAN", which
+                // restores the NaN state.
+                if (Operators.CompareString(value, "QNAN", false) == 0)
+                {
+                    realvalue = value;
+                }
+                else
+                {
+                    realvalue = Conversion.Val(value);
+                }
 
                 try
                 {

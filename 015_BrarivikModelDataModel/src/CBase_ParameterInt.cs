@@ -760,7 +760,7 @@ namespace Brarivik.Model.DataModel
 			ModelHelper.Coll_Clear(this.mDescCollection);
 			this.mTag = null;
 
-			this.mDepend.Dispose();
+			this.mDepend?.Dispose();
 			this.mDepend = null;
 		}
 

@@ -822,7 +822,7 @@ namespace Brarivik.Model.DataModel
             mGroup = default;
             ModelHelper.Coll_Clear(mDescCollection);
             mTag = null;
-            mDepend.Dispose();
+            mDepend?.Dispose();
             mDepend = default;
         }
 

@@ -150,6 +150,14 @@ namespace DataModel.Tests
         }
 
         [Fact]
+        public void StoredNotANumberFloat_IsRestored()
+        {
+            IBase_SpecParameter p = Settings(_db.LoadModule()).parameters["Factor"];
+            p.realvalueForStorage = "QNAN";
+            Assert.Equal("QNAN", p.realvalueForStorage);
+        }
+
+        [Fact]
         public void ScriptedDependency_DisablesAndReconfiguresOtherParameters()
         {
             IBase_SpecGroup g = Settings(_db.LoadModule());
