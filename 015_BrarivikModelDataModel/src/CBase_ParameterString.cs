@@ -546,7 +546,7 @@ namespace Brarivik.Model.DataModel
             get
             {
                 CheckDataModelDisposed();
-                bool ret = Conversions.ToBoolean(ModelHelper.TolerateNull(mDescCollection["trendvariable"], ""));
+                bool ret = Conversions.ToBoolean(ModelHelper.TolerateNull(mDescCollection["trendvariable"], false));
                 return ret;
             }
         }
@@ -674,7 +674,7 @@ namespace Brarivik.Model.DataModel
                     mError = mError + "Value (" + mValue + ") is not a valid date";
                 }
             }
-            if (ret & (mSubType == string_subtype.string_version4_4 | mSubType == string_subtype.string_version8_8 | mSubType == string_subtype.string_version8_8_reversed_hex))
+            if (ret & (mSubType == string_subtype.string_version4_4 | mSubType == string_subtype.string_version8_8 | mSubType == string_subtype.string_version8_8_reversed_hex | mSubType == string_subtype.string_version8_8_32))
             {
                 if (!CheckVersionString(mSubType, mValue, 0, 0, 0, 0))
                 {
