@@ -492,6 +492,7 @@ namespace Brarivik.Model.Ui.ConfigContainer
             _viewModelContainer.Build(control, block, actionHandler, parameterAccessLevel, allowedKinds);
             _currentBlock = block;
             _stopWatch.Stop();
+            _newPanelRequested = null;
             RaiseOnRequestDtmControlContextChangeCommon();
             log.Info(string.Format("Generic control container UI successfully created. Total elapsed time to build UI:{0}ms", _stopWatch.ElapsedMilliseconds));
         }
@@ -551,6 +552,7 @@ namespace Brarivik.Model.Ui.ConfigContainer
                     throw new ArgumentOutOfRangeException("mode", "Invalid grid mode!");
             }
             _stopWatch.Stop();
+            _newPanelRequested = null;
             RaiseOnRequestDtmControlContextChangeCommon();
             log.Info(string.Format("Generic datapoint UI successfully created. Total elapsed time to build UI:{0}ms",_stopWatch.ElapsedMilliseconds));
         }
@@ -906,7 +908,19 @@ namespace Brarivik.Model.Ui.ConfigContainer
                     //only one channel is requested to be displayed
                     if (tag != null)
                     {
-                        DtmControlContextChangeEventArgs args = new DtmControlContextChangeEventArgs(_currentContext, tag as IBase_GuiChannel, true, _currentBlock);                        
+                        DtmControlContextChangeEventArgs args;
+                        if (_currentContext == EDtmControlContext.Container)
+                        {
+                            args = new DtmControlContextChangeEventArgs(_currentContext, tag as IBase_SpecModule, true, _currentBlock);
+                        }
+                        else if (_viewModelGrid.BuildMode == EGridMode.IndependentGroupsChannelWise || _viewModelGrid.BuildMode == EGridMode.GroupWise)
+                        {
+                            args = new DtmControlContextChangeEventArgs(_currentContext, tag as IBase_GuiGroup, true, _currentBlock);
+                        }
+                        else
+                        {
+                            args = new DtmControlContextChangeEventArgs(_currentContext, tag as IBase_GuiChannel, true, _currentBlock);
+                        }
                         RaiseOnRequestDtmControlContextChange(args);
                         e.Cancel = args.Cancel;
                         return;
