@@ -97,6 +97,12 @@ namespace Brarivik.Model.Ui.ConfigContainer.Models
 
       if (info != null)
       {
+        if (_bitmap != null)
+        {
+          StopAnimate();
+          _bitmap.Dispose();
+        }
+
         _bitmap = new Bitmap(info.Stream);
 
         // The control takes on the GIF's pixel size.
@@ -155,6 +161,11 @@ namespace Brarivik.Model.Ui.ConfigContainer.Models
     /// </summary>
     private void FrameUpdatedCallback()
     {
+      if (_isDisposed)
+      {
+        return;
+      }
+
       // Moves the bitmap to the current frame before it is copied.
       ImageAnimator.UpdateFrames();
 
@@ -206,6 +217,7 @@ namespace Brarivik.Model.Ui.ConfigContainer.Models
       {
         if (_bitmap != null)
         {
+          StopAnimate();
           _bitmap.Dispose();
         }
 
