@@ -591,6 +591,7 @@ namespace Brarivik.Model.Ui.ConfigContainer.ViewModels
                 // every grid reported a successful comparison.
                 case (EGridMode.Channel):
                 case (EGridMode.ModuleChannelWise):
+                case (EGridMode.GroupWise):
                     bool allComparing = true;
                     foreach (var item in _documentPanels)
                     {
@@ -604,7 +605,7 @@ namespace Brarivik.Model.Ui.ConfigContainer.ViewModels
                         }
                     }
                     return allComparing;
-                // GroupWise is not handled here and ends up in this branch.
+                // Any other mode ends up in this branch.
                 default:
                     log.Fatal("Can't compare to another module! Unkwon grid mode!");
                     throw new InvalidOperationException("Can't compare to another module! Unkwon grid mode!");
@@ -1039,10 +1040,10 @@ namespace Brarivik.Model.Ui.ConfigContainer.ViewModels
                             model.DataPointAccessLevel = _parameterAccessLevel;
                         }
                         // ModuleChannelWise panels have no group Tag, so tag can be null here
-                        // before IsGroupVisible dereferences it.
+                        // and such a panel is always left visible.
                         var tag = dp.Tag as IBase_SpecGroup;
 
-                        if (!IsGroupVisible(tag, _block, _allowedKinds,true))
+                        if (tag != null && !IsGroupVisible(tag, _block, _allowedKinds,true))
                         {
                             dp.Visibility = Visibility.Collapsed;
                         }
