@@ -128,7 +128,7 @@ namespace QPlusLib
         {
             // The code must map to an Ion. An unknown code or Add1 to Add3 gives null here, and
             // the cast or the read throws.
-            double value = ((Ion)valueDB[code]).RawWater;
+            double value = ((Ion)(valueDB[code] == null ? null : GetType().GetField(code).GetValue(this))).RawWater;
             return value;
         }
     }
