@@ -358,8 +358,8 @@ namespace QPlusLib
         /// Both factors multiply, so kgal2m3 and m32kgal are not inverses of each other. Applying
         /// one and then the other scales the value by about 0.999.
         /// </summary>
-        public static double kgal2m3(double value) => twoPoint(value * 0.264);
-        public static double m32kgal(double value) => twoPoint(value * 3.785);
+        public static double kgal2m3(double value) => twoPoint(value * 3.785);
+        public static double m32kgal(double value) => twoPoint(value * 0.264);
 
     }
 }
