@@ -64,6 +64,20 @@ namespace QPlusLib.Tests
         }
 
         [Fact]
+        public void Calcium_fluoride_saturation_is_finite_at_zero_degrees()
+        {
+            _AdjFeed feed = new _AdjFeed { Na = 400, Ca = 40, Cl = 700, F = 1, HCO3 = 60 };
+            _Ioncomposition conc = new _Ioncomposition { Na = 1600, Ca = 160, Cl = 2800, F = 4, HCO3 = 240 };
+            _S_AdjFeed sFeed = new _S_AdjFeed();
+            _S_Conc sConc = new _S_Conc();
+
+            Q_Functions.Solubility(ref sFeed, ref sConc, feed, Q_Functions.Molecular_weight(), Q_Functions.Charge(), 0, new _Ioncomposition(), conc, 7);
+
+            Assert.InRange(sFeed.CaF2, 0.001, 1000);
+            Assert.InRange(sConc.CaF2, 0.001, 1000);
+        }
+
+        [Fact]
         public void Element_calculation_gives_permeate_flow_and_quality_per_element()
         {
             Project p = SeawaterPlant.Create();

@@ -302,7 +302,7 @@ namespace QPlusLib
             AdjFeed_Ksp_vii = (3.8720 * Q_Math.MathPow(AdjFeed_T_IS, 4) - 5.4453 * Q_Math.MathPow(AdjFeed_T_IS, 3) + 0.6729 * Q_Math.MathPow(AdjFeed_T_IS, 2) +
                                 8.2630 * AdjFeed_T_IS + 0.1374) * 1e-09;
 
-            AdjFeed_Ksp_CaF2 = Q_Math.MathPow(10, -10.6) * Q_Math.MathPow(10, -0.1669908814589666 * ((1 / T) - (1 / 298.15))); //Ksp-CaF2
+            AdjFeed_Ksp_CaF2 = Q_Math.MathPow(10, -10.6) * Q_Math.MathPow(10, -0.1669908814589666 * ((1 / (273.15 + T)) - (1 / 298.15))); //Ksp-CaF2
             AdjFeed_debye_huckel_Ca = Q_Math.MathPow(10, -(0.5 * Q_Math.MathPow(2, 2) * Q_Math.MathPow(AdjFeed_T_IS, 0.5) / (1 + 1.4 * Q_Math.MathPow(AdjFeed_T_IS, 0.5) - 0.2 * AdjFeed_T_IS))); // (gamca)
             AdjFeed_debye_huckel_F = Q_Math.MathPow(10, -(0.5 * Q_Math.MathPow(AdjFeed_T_IS, 0.5) / (1 + Q_Math.MathPow(AdjFeed_T_IS, 0.5)) - 0.2 * AdjFeed_T_IS));
 
@@ -467,7 +467,7 @@ namespace QPlusLib
             Conc_debye_huckel_Ca = Q_Math.MathPow(10, -(0.5 * Q_Math.MathPow(2.0, 2) * Q_Math.MathPow(Conc_T_IS, 0.5) / (1 + 1.4 * Q_Math.MathPow(Conc_T_IS, 0.5) - 0.2 * Conc_T_IS))); // (gamca)
             Console.WriteLine(string.Format("Conc_T_IS={0}", Conc_T_IS));
             Console.WriteLine(string.Format("Conc_debye_huckel_Ca={0}", Conc_debye_huckel_Ca));
-            Conc_Ksp_CaF2 = Q_Math.MathPow(10, -10.6) * Q_Math.MathPow(10, -0.1669908814589666 * ((1.0 / T) - (1.0 / 298.15)));	//Ksp-CaF2
+            Conc_Ksp_CaF2 = Q_Math.MathPow(10, -10.6) * Q_Math.MathPow(10, -0.1669908814589666 * ((1.0 / (273.15 + T)) - (1.0 / 298.15)));	//Ksp-CaF2
             Conc_debye_huckel_F = Q_Math.MathPow(10, -(0.5 * Q_Math.MathPow(Conc_T_IS, 0.5) / (1 + Q_Math.MathPow(Conc_T_IS, 0.5)) - 0.2 * Conc_T_IS));
             Conc_Debye_Huckel_coef_A = 0.5 * (Q_Math.MathPow(Conc_T_IS, 0.5) / (1.0 + Q_Math.MathPow(Conc_T_IS, 0.5)) - 0.3 * Conc_T_IS);
             Conc_Debye_Huckel_coef_B = 2 * (Q_Math.MathPow(Conc_T_IS, 0.5) / (1.0 + Q_Math.MathPow(Conc_T_IS, 0.5)) - 0.3 * Conc_T_IS);
