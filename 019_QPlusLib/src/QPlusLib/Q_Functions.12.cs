@@ -1333,7 +1333,7 @@ namespace QPlusLib
 							BoronPermeate[k1, i1] / ((BoronConcentrate[k1, i1] + BoronConcentrate[k1, i1 - 1]) / 2);
 						BoronCm2[k1, i1] = (BoronConcentrate[k1, i1] + BoronConcentrate2[k1, i1 - 1]) / 2 * BoronPolar[k1, i1];
 						BoronPermeate2[k1, i1] = BoronPermeability[k1, i1] / (Flux[k1, i1] + BoronPermeability[k1, i1]) * BoronCm2[k1, i1];
-						BoronConcentrate2[k1, i1] = (Jf[k1, i1] * BoronCm2[k1, i1 - 1] - Flux[k1, i1] * ElementArea[k1, i1] * BoronPermeate2[k1, i1]) / Jf[k1, i1 + 1];
+						BoronConcentrate2[k1, i1] = (Jf[k1, i1] * BoronConcentrate2[k1, i1 - 1] - Flux[k1, i1] * ElementArea[k1, i1] * BoronPermeate2[k1, i1]) / Jf[k1, i1 + 1];
 					}
 					if (i1 == 0)  // Effect of Fe on RO permeate
 					{
