@@ -78,6 +78,23 @@ namespace QPlusLib.Tests
         }
 
         [Fact]
+        public void Total_carbon_follows_the_blended_bicarbonate()
+        {
+            Func<double, double> totalCarbon = mixing =>
+            {
+                _Ioncomposition ppm = new _Ioncomposition(), feed = new _Ioncomposition { Na = 10556, Cl = 18980, HCO3 = 140 };
+                PhIonProfile pHppm = new PhIonProfile(); PhIonProfileSecond pHppm2 = new PhIonProfileSecond();
+                CarbonateSpeciesFractions mf = new CarbonateSpeciesFractions(); PpmIonProfile m = new PpmIonProfile();
+                double tPpm = 0, tPHppm2 = 0, tCarbon = 0, k1 = 0, k2 = 0;
+                Q_Functions.Ion_Balance1(ref ppm, ref tPpm, ref pHppm, ref pHppm2, ref tPHppm2, ref tCarbon, ref mf, ref m, ref k1, ref k2,
+                    feed, mixing, Q_Functions.Molecular_weight(), Q_Functions.Charge(), 25, 8, 35000);
+                return tCarbon;
+            };
+
+            Assert.Equal(2 * totalCarbon(1), totalCarbon(2), 9);
+        }
+
+        [Fact]
         public void Element_calculation_gives_permeate_flow_and_quality_per_element()
         {
             Project p = SeawaterPlant.Create();

@@ -297,7 +297,7 @@ namespace QPlusLib
             }
             else
             {
-                T_Carbon = HCO3 / FW.HCO3 / 1000 / MF.HCO3;
+                T_Carbon = ppm.HCO3 / FW.HCO3 / 1000 / MF.HCO3;
             }
 
             // Only the protonated share of ammonia is kept as NH4, 1/(1+10^(pH-pKa)). For example,
