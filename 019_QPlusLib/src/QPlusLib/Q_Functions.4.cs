@@ -610,10 +610,10 @@ namespace QPlusLib
             // / 2.
             BaCl2.f = 0.330351690196501;
 
-            if (MgBOH42.Ba < (NH42SO4.Cl / 2))
-                BaCl2.mol = NH42SO4.Ba;
+            if (MgBOH42.Ba < (MgBOH42.Cl / 2))
+                BaCl2.mol = MgBOH42.Ba;
             else
-                BaCl2.mol = NH42SO4.Cl / 2;
+                BaCl2.mol = MgBOH42.Cl / 2;
 
             BaCl2.cation = FW.Ba;
             BaCl2.anion = FW.Cl;
@@ -801,12 +801,11 @@ namespace QPlusLib
             #region * SrF2 *
             SrF2.Fraction = 0.34729908630964;
 
-            // The strontium limit is read from the state after BaF2, not after CaF2. The fluoride
-            // carried forward, however, comes from BaF2.F.
-            if (BaF2.Sr < BaF2.F / 2)
-                SrF2.Moles = BaF2.Sr;
+            // Strontium fluoride draws on the fluoride left after calcium fluoride.
+            if (CaF2.Sr < CaF2.F / 2)
+                SrF2.Moles = CaF2.Sr;
             else
-                SrF2.Moles = BaF2.F / 2;
+                SrF2.Moles = CaF2.F / 2;
 
             SrF2.cation = FW.Sr;
             SrF2.anion = FW.F;
@@ -815,21 +814,21 @@ namespace QPlusLib
             SrF2.ppm = SrF2.Moles * SrF2.sum * 1000;
             SrF2.beta = SrF2.ppm * SrF2.Fraction;
 
-            SrF2.NH4 = BaF2.NH4;
-            SrF2.Na = BaF2.Na;
-            SrF2.K = BaF2.K;
-            SrF2.Mg = BaF2.Mg;
-            SrF2.Ca = BaF2.Ca;
-            SrF2.Sr = BaF2.Sr - SrF2.Moles;
-            SrF2.Ba = BaF2.Ba;
-            SrF2.F = BaF2.F - (SrF2.Moles * 2);
-            SrF2.Cl = BaF2.Cl;
-            SrF2.SO4 = BaF2.SO4;
-            SrF2.NO3 = BaF2.NO3;
-            SrF2.Br = BaF2.Br;
-            SrF2.CO3 = BaF2.CO3;
-            SrF2.HCO3 = BaF2.HCO3;
-            SrF2.B = BaF2.B;
+            SrF2.NH4 = CaF2.NH4;
+            SrF2.Na = CaF2.Na;
+            SrF2.K = CaF2.K;
+            SrF2.Mg = CaF2.Mg;
+            SrF2.Ca = CaF2.Ca;
+            SrF2.Sr = CaF2.Sr - SrF2.Moles;
+            SrF2.Ba = CaF2.Ba;
+            SrF2.F = CaF2.F - (SrF2.Moles * 2);
+            SrF2.Cl = CaF2.Cl;
+            SrF2.SO4 = CaF2.SO4;
+            SrF2.NO3 = CaF2.NO3;
+            SrF2.Br = CaF2.Br;
+            SrF2.CO3 = CaF2.CO3;
+            SrF2.HCO3 = CaF2.HCO3;
+            SrF2.B = CaF2.B;
             #endregion
 
             #region * MgF2 *
@@ -1429,21 +1428,21 @@ namespace QPlusLib
             KCl.ppm = KCl.mol * KCl.sum * 1000;
             KCl.beta = KCl.ppm * KCl.f;
 
-            KCl.NH4 = NaHCO3.NH4;
-            KCl.Na = NaHCO3.Na;
-            KCl.K = NaHCO3.K - KCl.mol;
-            KCl.Mg = NaHCO3.Mg;
-            KCl.Ca = NaHCO3.Ca;
-            KCl.Sr = NaHCO3.Sr;
-            KCl.Ba = NaHCO3.Ba;
-            KCl.F = NaHCO3.F;
-            KCl.Cl = NaHCO3.Cl - KCl.mol;
-            KCl.SO4 = NaHCO3.SO4;
-            KCl.NO3 = NaHCO3.NO3;
-            KCl.Br = NaHCO3.Br;
-            KCl.CO3 = NaHCO3.CO3;
-            KCl.HCO3 = NaHCO3.HCO3;
-            KCl.B = NaHCO3.B;
+            KCl.NH4 = NaF.NH4;
+            KCl.Na = NaF.Na;
+            KCl.K = NaF.K - KCl.mol;
+            KCl.Mg = NaF.Mg;
+            KCl.Ca = NaF.Ca;
+            KCl.Sr = NaF.Sr;
+            KCl.Ba = NaF.Ba;
+            KCl.F = NaF.F;
+            KCl.Cl = NaF.Cl - KCl.mol;
+            KCl.SO4 = NaF.SO4;
+            KCl.NO3 = NaF.NO3;
+            KCl.Br = NaF.Br;
+            KCl.CO3 = NaF.CO3;
+            KCl.HCO3 = NaF.HCO3;
+            KCl.B = NaF.B;
             #endregion
 
             #region * KHCO3 *
