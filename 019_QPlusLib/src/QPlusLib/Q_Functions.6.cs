@@ -208,9 +208,8 @@ namespace QPlusLib {
 
                 Feed.CO3 = ppm.CO3;
                 // The carbonate branch is skipped only when both CO3 and HCO3 read zero. HCO3 is
-                // tested here before Feed.HCO3 is assigned further down, so it holds whatever the
-                // caller passed in.
-                if (Feed.CO3 == 0 && Feed.HCO3 == 0) {
+                // read from ppm here, since Feed.HCO3 is only assigned further down.
+                if (Feed.CO3 == 0 && ppm.HCO3 == 0) {
                     AdjFeed.CO3 = 0;
                     Per.CO3 = 0;
                     Conc.CO3 = 0;
