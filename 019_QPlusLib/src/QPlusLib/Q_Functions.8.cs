@@ -17,9 +17,8 @@ namespace QPlusLib
         {
             _Charge Charge = new _Charge();
             ChargeBalance CB = default(ChargeBalance);
-            // The log folder is taken as already existing. StreamWriter does not create
-            // directories, so a missing ValueLog folder makes the constructor throw before any
-            // balancing is done.
+            // StreamWriter does not create directories, so the ValueLog folder is created
+            // before the writer is opened when it is missing.
             string testPath = AppDomain.CurrentDomain.BaseDirectory + @"\ValueLog\";
             // One log file per calendar day. For example, a run on the fifth of a month writes to
             // a name of the form yyyyMMdd_Ion_Balance2.txt under ValueLog, and every call made
@@ -31,6 +30,7 @@ namespace QPlusLib
 
             // Append is used when the daily file exists, so entries from successive calls pile up
             // in order. Only the first call of the day creates the file.
+            Directory.CreateDirectory(testPath);
             if (!File.Exists(path))
             {
                 sw = new StreamWriter(path, false);
