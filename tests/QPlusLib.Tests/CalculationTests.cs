@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using QPlusLib;
 using Xunit;
@@ -92,6 +93,17 @@ namespace QPlusLib.Tests
             };
 
             Assert.Equal(2 * totalCarbon(1), totalCarbon(2), 9);
+        }
+
+        [Fact]
+        public void Ion_balance_runs_without_a_ValueLog_folder()
+        {
+            Project p = SeawaterPlant.Create();
+            Directory.Delete(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ValueLog"), true);
+
+            new QCalculate().startIonbanceCalculate(ref p, 0);
+
+            Assert.InRange(p.FeedWaterSource.TotalDissolvedSolid, 32500, 35500);
         }
 
         [Fact]

@@ -40,6 +40,7 @@ namespace QPlusLib
 
 			if (saveLogFile)
 			{
+				System.IO.Directory.CreateDirectory(logFilePathFolder);
 				if (!System.IO.File.Exists(logFilePath))
 				{
 					logValueFile = new System.IO.StreamWriter(logFilePath, false);

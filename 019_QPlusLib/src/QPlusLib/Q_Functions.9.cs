@@ -16,9 +16,8 @@ namespace QPlusLib
         public static void Ion_Balance2(ref _Ioncomposition CB2, ref double T_feed, ref _Uncharged Uncharged, ref double CO2, PhIonProfileSecond pHppm2, double T_pHppm2, double BM, FormulaWeights FW, ChargeFactors C, _Ioncomposition ppm, double T_Carbon, CarbonateSpeciesFractions MF, bool pass1TargetRecirculation = false, double Flowrawwater = 0, double Flowrecycle = 0, double RawCO2 = 0, double RecycleCO2 = 0, int stageIndex = 0)
         {
 
-            // The ValueLog folder under the application base directory must already exist.
-            // StreamWriter does not create folders, so opening the file throws if the folder is
-            // missing, and nothing is computed.
+            // The ValueLog folder under the application base directory is created below if it is
+            // missing, because StreamWriter does not create folders.
             string path = AppDomain.CurrentDomain.BaseDirectory + "\\ValueLog\\";
             // One log file per calendar day, for example 20240131_Ion_Balance2.txt, so every call
             // on the same day writes to the same file.
@@ -26,6 +25,7 @@ namespace QPlusLib
 
             // Both branches open the file for appending. When the file does not exist yet, the
             // append flag makes no difference, because StreamWriter creates the file either way.
+            Directory.CreateDirectory(path);
             StreamWriter sw = null;
             if (!(File.Exists(filePath)))
                 sw = new StreamWriter(filePath, false);
