@@ -15,10 +15,11 @@ namespace Brarivik.Fdt2.Ui.Messages.RequestResponse
 		/// <summary>
 		/// Unique id of the DTM of the node.
 		/// </summary>
+		[DataMember]
         public Guid DtmId
 		{
-			// None of these properties carries [DataMember], so the data contract serializer
-			// leaves them out of the message.
+			// Each of these properties carries [DataMember], so the data contract serializer
+			// puts them into the message.
 			get;
 			set;
 		}
@@ -26,6 +27,7 @@ namespace Brarivik.Fdt2.Ui.Messages.RequestResponse
 		/// <summary>
 		/// Name of the DTM to show in the progress bar.
 		/// </summary>
+		[DataMember]
 		public string DtmName
 		{
 			get;
@@ -35,6 +37,7 @@ namespace Brarivik.Fdt2.Ui.Messages.RequestResponse
 		/// <summary>
 		/// Progress state to show in the progress bar
 		/// </summary>
+		[DataMember]
 		public int ProgressState
 		{
 			get;
@@ -44,6 +47,7 @@ namespace Brarivik.Fdt2.Ui.Messages.RequestResponse
 		/// <summary>
         /// Message to show why the progress happend
 		/// </summary>
+		[DataMember]
 		public string ProgressMessage
 		{
 			get;
