@@ -1312,6 +1312,8 @@ namespace Brarivik.Fdt2.Ui.ConfigContainer
 						_dataModel.Spec.UpdateDependencies();
 						_dataModel.Gui.ClearModified(eParameterKind.all);
 						_dataModel.Gui.ClearUnknown(eParameterKind.all);
+						CloseAllowed(response.InvokeId, true);
+						DoCloseIfNecessary();
 						return;
 					}
 
@@ -1630,6 +1632,23 @@ namespace Brarivik.Fdt2.Ui.ConfigContainer
 		/// </summary>
 		private void SaveCompleted(IAsyncResult result)
 		{
+			try
+			{
+				DtmUiMessaging.EndSendMessages(result);
+			}
+			catch (Exception exc)
+			{
+				log.Error("An error occurred while saving the data model!", exc);
+				DispatchCall(() =>
+				{
+					dtmControl1.ShowProcessingContent(false);
+					dtmControl1.IsToolbarEnabled = true;
+					CloseAllowed("SAVE", true);
+					DoCloseIfNecessary();
+				}, DispatcherPriority.Normal, false);
+				return;
+			}
+
 			DtmOperation saveComplete = new DtmOperation("SaveComplete", delegate(DtmOperationContext context)
 			{
 				log.Info("Data model successfully saved.");
