@@ -11,6 +11,7 @@ namespace TorvoTo.JallaFen.Api.AnalogueChannels
         /// <summary>
         /// Stored with the configuration so it can be restored together with the base fields.
         /// </summary>
+        [DataMember]
         public float VoltageInputMultiplier { get; set; }
     }
 }
