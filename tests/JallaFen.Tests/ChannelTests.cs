@@ -1,5 +1,7 @@
 using System;
+using System.IO;
 using System.Linq;
+using System.Runtime.Serialization;
 using TorvoTo.InterfaceDrivers.Common;
 using TorvoTo.InterfaceDrivers.Kvaser;
 using TorvoTo.JallaFen.Api.AnalogueChannels;
@@ -139,6 +141,18 @@ namespace JallaFen.Tests
                     node.Close();
                 }
             }
+        }
+
+        [Fact]
+        public void AnalogueOutputConfigurationSurvivesADataContractRoundTrip()
+        {
+            var serializer = new DataContractSerializer(typeof(AnalogueOutputChannelConfiguration));
+            var stream = new MemoryStream();
+            serializer.WriteObject(stream, new AnalogueOutputChannel(AnalogueOutputChannelId.AnalogueChannel1) { MinOut = 500, MaxOut = 4500, StartBit = 2 }.GetConfiguration());
+            stream.Position = 0;
+            var copy = new AnalogueOutputChannel(AnalogueOutputChannelId.AnalogueChannel1);
+            copy.SetConfiguration((AnalogueOutputChannelConfiguration)serializer.ReadObject(stream));
+            Assert.Equal(((ushort)500, (ushort)4500, (byte)2), (copy.MinOut, copy.MaxOut, copy.StartBit));
         }
 
         [Fact]

@@ -11,8 +11,11 @@ namespace TorvoTo.JallaFen.Api.AnalogueChannels
 	public class AnalogueOutputChannelConfiguration : AnalogueChannelBaseConfiguration
 	{
 		#region Properties
+		[DataMember]
 		public UInt16 MinOut { get => _MinOut; set => _MinOut = value; }
+		[DataMember]
 		public UInt16 MaxOut { get => _MaxOut; set => _MaxOut = value; }
+		[DataMember]
 		public Int16 VoltageOutputMultiplier { get => _VoltageOutputMultiplier; set => _VoltageOutputMultiplier = value; }
 		#endregion
 
