@@ -171,6 +171,8 @@ namespace TorvoTo.JallaFen.Api.Connection.Ports
             }
             catch (ObjectDisposedException)
             { }
+            catch (OperationCanceledException)
+            { }
             catch (Exception)
             {
                 if (!cts.IsCancellationRequested) InvokeTransmittingFailed();
