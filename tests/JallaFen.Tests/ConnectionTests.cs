@@ -1,5 +1,10 @@
 using System;
+using System.Net;
+using System.Threading;
+using JallaFenBox;
 using TorvoTo.JallaFen.Api;
+using TorvoTo.JallaFen.Api.Connection;
+using TorvoTo.JallaFen.Api.Misc;
 using TorvoTo.JallaFen.Api.RequestMessages;
 using TorvoTo.JallaFen.Api.ResponseMessages.Miscellaneous;
 using TorvoTo.JallaFen.Api.ResponseMessages.ProductInformation;
@@ -27,6 +32,26 @@ namespace JallaFen.Tests
                 Assert.Equal(20240117u, sn.SerialNumber);
 
                 host.Connector.Disconnect();
+                Assert.False(host.Connector.IsConnected);
+            }
+        }
+
+        [Fact]
+        public void LinkClosedByTheBoxDisconnects()
+        {
+            using (var host = new Host())
+            {
+                var link = new TcpLink(host.Box, IPAddress.Loopback, 0);
+                host.Own(link).Connector = new Connector(InterfaceType.Ethernet);
+                host.Connector.EthernetConnectionInterface.IPAddressStr = "127.0.0.1";
+                host.Connector.EthernetConnectionInterface.EthernetPort = (ushort)link.Port;
+                host.Connect();
+                host.Ask<ReadSoftwareInfoResponseMessage>(new ReadSoftwareInfoRequestMessage());
+                var disconnected = new ManualResetEventSlim();
+                host.Connector.Disconnected += disconnected.Set;
+
+                link.Dispose();
+                Assert.True(disconnected.Wait(3000));
                 Assert.False(host.Connector.IsConnected);
             }
         }

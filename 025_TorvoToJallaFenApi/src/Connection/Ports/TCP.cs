@@ -124,6 +124,8 @@ namespace TorvoTo.JallaFen.Api.Connection.Ports
                     var read = await client.GetStream().ReadAsync(buffer, 0, buffer.Length, cts.Token);
                     if (read == 0)
                     {
+                        // The remote side closed the connection.
+                        if (!cts.IsCancellationRequested) InvokeTransmittingFailed();
                         break;
                     }
                     currBytes.AddRange(buffer.Take(read));

@@ -129,6 +129,13 @@ namespace TorvoTo.JallaFen.Api.Connection.Ports
                 {
                     int length = await client.GetStream().ReadAsync(tempArray, 0, tempArray.Length, _loopCts.Token);
 
+                    if (length == 0)
+                    {
+                        // The remote side closed the connection.
+                        InvokeTransmittingFailed();
+                        break;
+                    }
+
                     // Bytes accumulate across reads because a packet may be split over several TCP
                     // segments.
                     tempList.AddRange(tempArray.Take(length));
@@ -189,6 +196,10 @@ namespace TorvoTo.JallaFen.Api.Connection.Ports
                 }
             }
             catch (ObjectDisposedException)
+            {
+                // ignore
+            }
+            catch (OperationCanceledException)
             {
                 // ignore
             }
