@@ -144,9 +144,9 @@ namespace TorvoTo.JallaFen.Api.FrameMessages
 
             if (numDataNibbles.IsOdd())
             {
-                // Takes the array's last byte, not the byte at index numDataNibbles / 2, so the
-                // input must be exactly the packed length.
-                var packedByte = packedDataNibbles.Last();
+                // Takes the byte at index numDataNibbles / 2, so the input may be longer than the
+                // packed length.
+                var packedByte = packedDataNibbles[numDataNibbles / 2];
 
                 DataNibbles[DataNibbles.Length - 1] = packedByte.GetMaskedData(cFirstNibbleMask);
                 AuxDataNibble = packedByte.GetMaskedData(cSecondNibbleMask);
