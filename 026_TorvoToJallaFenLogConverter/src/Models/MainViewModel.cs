@@ -166,11 +166,12 @@ namespace TorvoTo.JallaFen.LogConverter.Models
             // the path and counters, so a file moved or locked since loading is caught by
             // IsFileReady here.
             using var logFile = new LogFileWrapper(OpenedLogFileInfo.FilePath);
+            if(!IsFileReady(logFile))
+                return;
             using var outputFile = new ExportedFileWrapper(saveFileDialog.FileName);
             // Both files are checked before any state change, so a failed check leaves AppState
             // Idle and only writes a line to the application log.
-            if(!IsFileReady(logFile) ||
-                !IsFileReady(outputFile))
+            if(!IsFileReady(outputFile))
                 return;
 
             BusyIndicatorMessage = Literals.ConvertingLogFileIndicatorMessage;
