@@ -322,9 +322,17 @@ namespace TorvoTo.InterfaceDrivers.Kvaser
 
                 readStatus = 0;
                 // Blocks until Listener has opened and bused on its own read handle, so frames are
-                // not missed right after Connect returns. If Listener throws before signalling,
-                // this waits forever.
-                _receiveReady.WaitOne();
+                // not missed right after Connect returns. If Listener ends before signalling,
+                // the bus is taken off and an error is returned.
+                bool ready;
+                while (!(ready = _receiveReady.WaitOne(50)) && _listener.IsAlive) { }
+                if (!ready && !_receiveReady.WaitOne(0))
+                {
+                    global::Kvaser.CanLib.Canlib.canBusOff(_writeHandle);
+                    IsConnected = false;
+                    logger.Error($"Interface: {this.ToString()} Connect failed when starting listener");
+                    return InterfaceResult.Error;
+                }
                 _receiveReady.Reset();
             }
             else
@@ -464,6 +472,7 @@ namespace TorvoTo.InterfaceDrivers.Kvaser
                 global::Kvaser.CanLib.Canlib.canStatus readStatusCode = global::Kvaser.CanLib.Canlib.canBusOn(__readHandle);
                 if (readStatusCode < global::Kvaser.CanLib.Canlib.canStatus.canOK)
                 {
+                    global::Kvaser.CanLib.Canlib.canClose(__readHandle);
                     __readHandle = -1;
                     throw new KvaserException("Pooling data failed.(Can't connect to bus.)", readStatusCode, this);
                 }
@@ -478,6 +487,7 @@ namespace TorvoTo.InterfaceDrivers.Kvaser
                     if (readStatusCode < global::Kvaser.CanLib.Canlib.canStatus.canOK)
                     {
                         global::Kvaser.CanLib.Canlib.canStatus busOffStatus = global::Kvaser.CanLib.Canlib.canBusOff(__readHandle);
+                        global::Kvaser.CanLib.Canlib.canClose(__readHandle);
                         __readHandle = -1;
                         throw new KvaserException("Setting TX echo off failed.", readStatusCode, this,
                             (busOffStatus >= global::Kvaser.CanLib.Canlib.canStatus.canOK)
@@ -544,15 +554,21 @@ namespace TorvoTo.InterfaceDrivers.Kvaser
                         listenerCancelationTokenSource.Cancel();
                     }
                 }
-                // After a forced stop the read handle is left as is and bus off is skipped.
+                // After a forced stop bus off is skipped and the read handle is only closed.
                 if (forcedTermination == false)
                 {
                     global::Kvaser.CanLib.Canlib.canStatus disconnectStatus = global::Kvaser.CanLib.Canlib.canBusOff(__readHandle);
+                    global::Kvaser.CanLib.Canlib.canClose(__readHandle);
                     __readHandle = -1;
                     if (disconnectStatus < global::Kvaser.CanLib.Canlib.canStatus.canOK)
                     {
                         throw new KvaserException("Exception while disconnecting bus on RX cahnnel.", disconnectStatus, this);
                     }
+                }
+                else
+                {
+                    global::Kvaser.CanLib.Canlib.canClose(__readHandle);
+                    __readHandle = -1;
                 }
             }
             else
@@ -602,10 +618,23 @@ namespace TorvoTo.InterfaceDrivers.Kvaser
         public void StartListener()
         {
             // A new token source is created on each start because a cancelled one cannot be reset.
-            _listener = new Thread(Listener) { IsBackground = true };
+            _listener = new Thread(RunListener) { IsBackground = true };
             listenerCancelationTokenSource = new CancellationTokenSource();
             listenerCancelationToken = listenerCancelationTokenSource.Token;
             _listener.Start();
+        }
+
+        private void RunListener()
+        {
+            try
+            {
+                Listener();
+            }
+            catch (KvaserException e)
+            {
+                logger.Error(e, "Interface: " + this.ToString() + " (Listener stopped with error)");
+                IsConnected = false;
+            }
         }
 
         /// <summary>
