@@ -61,7 +61,7 @@ namespace USBMasterRestService
                 config.Routes.MapHttpRoute(
                     "SerialApi",
                     "api/serialport/{action}/{sessionId}/{port}/{channel}/{cmd}/{data}",
-                    new { sessionId = RouteParameter.Optional, port = RouteParameter.Optional, action = RouteParameter.Optional, channel = RouteParameter.Optional, cmd = RouteParameter.Optional, controller = "serialport" });
+                    new { sessionId = RouteParameter.Optional, port = RouteParameter.Optional, action = RouteParameter.Optional, channel = RouteParameter.Optional, cmd = RouteParameter.Optional, data = RouteParameter.Optional, controller = "serialport" });
 
                 config.Routes.MapHttpRoute(
                     "ServerApi",
