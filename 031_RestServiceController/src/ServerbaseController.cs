@@ -14,6 +14,8 @@ namespace RestService.Controller
 
         static Dictionary<string, string> tempval = new Dictionary<string, string>();
 
+        static readonly object tempvalLock = new object();
+
         static ServerbaseController()
         {
             try
@@ -55,7 +57,10 @@ namespace RestService.Controller
                 try
                 {
                     
-                    return tempval[param1];
+                    lock (tempvalLock)
+                    {
+                        return tempval[param1];
+                    }
                 }
                 catch (Exception)
                 {
@@ -75,6 +80,8 @@ namespace RestService.Controller
                 {
                     value = await GetJsonStringFromResponse();
 
+                    lock (tempvalLock)
+                    {
                     if(tempval.ContainsKey(param1))
                     {
                         tempval.Remove(param1);
@@ -96,6 +103,7 @@ namespace RestService.Controller
 
                     File.WriteAllText(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData),
                          "TrayServer","TrayServer.json"), jsoncontent);
+                    }
 
                     return "OK";
                 }
