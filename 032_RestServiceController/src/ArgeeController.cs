@@ -62,9 +62,9 @@ namespace RestService.Controller
 		[Route("api/argee/AsyncScanStart")]
 		public string AsyncScanStart([FromBody] SessionIdAdditionalIpsJson json)
 		{
+			CheckAccess(json);
 			Task.Factory.StartNew(async () =>
 			{
-				CheckAccess(json);
 
 				var progressIndicator = new Progress<ScanProgress>(
 					prg =>
@@ -216,7 +216,7 @@ namespace RestService.Controller
 							return result;
 						}
 
-						string uploadFileName = fileData.Headers.ContentDisposition.FileName.Trim('\"');
+						string uploadFileName = Path.GetFileName(fileData.Headers.ContentDisposition.FileName.Trim('\"'));
 
 						FileInfo source = new FileInfo(Path.Combine(LocalDirectoryFirmware.FullName, fileData.LocalFileName));
 
@@ -246,7 +246,17 @@ namespace RestService.Controller
 					}
 					catch (Exception)
 					{
-						return new List<ArgeeDownloadResult>();
+						throw;
+					}
+					finally
+					{
+						foreach (var uploaded in multipartFormDataStreamProvider.FileData)
+						{
+							if (File.Exists(uploaded.LocalFileName))
+							{
+								File.Delete(uploaded.LocalFileName);
+							}
+						}
 					}
 				});
 		}

@@ -46,9 +46,9 @@ namespace RestService.Controller
 		[Route("api/diagnose/AsyncScanStart")]
 		public string AsyncScanStart([FromBody] SessionIdAdditionalIpsJson json)
 		{
+			CheckAccess(json);
 			Task.Factory.StartNew(async () =>
 			{
-				CheckAccess(json);
 
 				var progressIndicator = new Progress<ScanProgress>(
 					prg =>
@@ -102,9 +102,9 @@ namespace RestService.Controller
 		[Route("api/diagnose/AsyncRefreshStart")]
 		public string AsyncRefreshDiagnoseStart([FromBody] SessionIdAdditionalIpsJson json)
 		{
+			CheckAccess(json);
 			Task.Factory.StartNew(async () =>
 			{
-				CheckAccess(json);
 
 				var progressIndicator = new Progress<ScanProgress>(
 					prg =>

@@ -81,6 +81,8 @@ namespace DeviceService.Tests
             Assert.Contains("downloadother 198.18.7.11=3", lines);
             Assert.Contains("downloadnewer 198.18.7.11=5", lines);
             Assert.Contains("downloadbad 198.18.7.11=7", lines);
+            // A refused session is answered as such, and its upload is not left on disk.
+            Assert.Contains("downloadnosession 401 0", lines);
             // Deleting downloads an empty program and power-resets the device over IBTP.
             Assert.Contains("delete 198.18.7.11=0", lines);
             Assert.Contains("reset 02-1B-00-00-00-01", _net.DeviceLog);

@@ -216,6 +216,8 @@ namespace DeviceService.Tests
             Out("downloadother " + Upload(Ip1, ArgeeProgram(6814101, 1, 2)));
             Out("downloadnewer " + Upload(Ip1, ArgeeProgram(6814100, 1, 10)));
             Out("downloadbad " + Upload(Ip1, new byte[] { 1, 2, 3, 4, 5 }));
+            var refused = Http.PostAsync("api/argee/Download", new MultipartFormDataContent { { new StringContent(Guid.NewGuid().ToString()), "sessionId" }, { new StringContent(Ip1), "ip" }, { new ByteArrayContent(new byte[16]), "file", "program.argee" } }).Result;
+            Out($"downloadnosession {(int)refused.StatusCode} {Directory.GetFiles(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "RestService.Main.FirmwareController"), "BodyPart_*").Length}");
             var deleted = Post("api/argee/DeleteProgram", new { Ips = new[] { Ip1 } });
             Out("delete " + string.Join(" ", deleted.Select(r => $"{r["Ip"]}={(int)r["Error"]}")));
         }
