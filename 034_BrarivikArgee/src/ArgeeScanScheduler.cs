@@ -20,10 +20,10 @@ namespace Brarivik.Argee
         private bool _isProcessingRunning;
 
         /// <summary>
-        /// Non-generic Queue, written by callers of AddJob and read by the processing thread with
-        /// no lock between them.
+        /// Non-generic Queue, written by callers of AddJob and read by the processing thread through
+        /// a synchronized wrapper.
         /// </summary>
-        private Queue _jobQueue = new Queue();
+        private Queue _jobQueue = Queue.Synchronized(new Queue());
         
         public ArgeeScanScheduler()
         {
@@ -47,6 +47,7 @@ namespace Brarivik.Argee
                 !_isProcessingRunning)
             {
                 _isProcessingRunning = true;
+                _processingThread.IsBackground = true;
                 _processingThread.Start();
             }
         }

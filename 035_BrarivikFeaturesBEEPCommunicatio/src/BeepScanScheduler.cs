@@ -47,6 +47,7 @@ namespace Brarivik.Features.BEEP.Communication
                 if (!_isProcessingRunning)
                 {
                     _isProcessingRunning = true;
+                    _processingThread.IsBackground = true;
                     _processingThread.Start();
                 }
             }

@@ -43,6 +43,7 @@ namespace Brarivik.Protocols.Ibtp
              && !_isProcessingRunning)
          {
             _isProcessingRunning = true;
+            _processingThread.IsBackground = true;
             _processingThread.Start();
          }
       }

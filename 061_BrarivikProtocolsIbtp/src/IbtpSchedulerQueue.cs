@@ -40,6 +40,7 @@ namespace Brarivik.Protocols.Ibtp
 				_isProcessingRunning == false)
 			{
 				_isProcessingRunning = true;
+				_processingThread.IsBackground = true;
 				_processingThread.Start();
 			}
 		}

@@ -86,6 +86,14 @@ namespace Ibtp.Tests
             Assert.Contains("argee-title blinker", lines);
         }
 
+        [Fact]
+        public void Process_ends_while_scan_schedulers_run()
+        {
+            var watch = System.Diagnostics.Stopwatch.StartNew();
+            Assert.Equal(new[] { "exit" }, _net.RunJob("exit"));
+            Assert.True(watch.Elapsed.TotalSeconds < 30);
+        }
+
         [Theory]
         [InlineData(new byte[] { 0xFF, 0xFF, 0xFF })]
         [InlineData(new byte[] { 0xFF, 0xFF, 0xFF, 0x2F, 0, 0, 0, 0, 0, 0, 0, 0 })]

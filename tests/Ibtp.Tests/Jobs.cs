@@ -36,6 +36,8 @@ namespace Ibtp.Tests
                 case "argee": Argee(); break;
                 case "beep": Beep(); break;
                 case "vb6": Vb6(); break;
+                // Schedulers left running must not keep the process alive.
+                case "exit": new ArgeeScanScheduler(); new BeepScanScheduler(); new IbtpScanScheduler(); Out("exit"); break;
                 default: return 2;
             }
             return 0;
