@@ -87,6 +87,13 @@ namespace Ibtp.Tests
         }
 
         [Fact]
+        public void Argee_order_number_text_keeps_its_order()
+        {
+            Assert.True(ArgeeV3Parser.TryParse(ArgeeFile((0x00420018, new byte[] { 0x36, 0x38, 0x31, 0x34, 0, 0 })).ToList(), out var program));
+            Assert.Equal("6814", program.OrderNumberString);
+        }
+
+        [Fact]
         public void Process_ends_while_scan_schedulers_run()
         {
             var watch = System.Diagnostics.Stopwatch.StartNew();

@@ -143,7 +143,7 @@ namespace Brarivik.Argee.Parser
             {
                 // Trailing NUL padding is removed; the text is decoded with the machine's default
                 // code page.
-                orderNumber = Encoding.Default.GetString(gomObject.Data).TrimEnd('\0');
+                orderNumber = Encoding.Default.GetString(gomObject.Data.Reverse().ToArray()).TrimEnd('\0');
                 return true;
             }
             
