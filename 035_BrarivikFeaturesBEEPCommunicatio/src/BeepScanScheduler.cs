@@ -18,10 +18,10 @@ namespace Brarivik.Features.BEEP.Communication
         private static readonly ILog log = LogManager.GetLogger(typeof(BeepScanScheduler));
 
         /// <summary>
-        /// Queue is not synchronized; AddJob enqueues from the caller's thread while ProcessJobs
+        /// Queue is synchronized; AddJob enqueues from the caller's thread while ProcessJobs
         /// dequeues on the worker.
         /// </summary>
-        private Queue _jobQueue = new Queue();
+        private Queue _jobQueue = Queue.Synchronized(new Queue());
         private Thread _processingThread;
         private bool _isProcessingRunning;
 
