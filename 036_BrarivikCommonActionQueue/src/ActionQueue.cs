@@ -11,6 +11,8 @@ namespace Brarivik.Common.ActionQueue
  {
   System.Timers.Timer timer;
   System.Collections.Generic.Queue<Job<T>> queue;
+  readonly object sync = new object();
+  readonly object runLock = new object();
 
   /// <summary>
   /// Repeat time in miliSeconds. Default is 100ms
@@ -27,14 +29,24 @@ namespace Brarivik.Common.ActionQueue
 
   private void Timer_Elapsed(object sender, ElapsedEventArgs args)
   {
+   if (!System.Threading.Monitor.TryEnter(runLock))
+   {
+    return;
+   }
+   try
+   {
    try
    {
     // Stopping when the queue empties keeps the timer from ticking on nothing; a later Enqueue
     // restarts it.
-    Job<T> job = queue.Dequeue();
-    if (queue.Count == 0)
+    Job<T> job;
+    lock (sync)
     {
-     timer.Stop();
+     job = queue.Dequeue();
+     if (queue.Count == 0)
+     {
+      timer.Stop();
+     }
     }
     job.Action.Invoke(job.Argument);
    }
@@ -42,21 +54,32 @@ namespace Brarivik.Common.ActionQueue
    {
    }
 
-   if (queue.Count > 0)
+   lock (sync)
    {
-    StartTimer();
+    if (queue.Count > 0)
+    {
+     StartTimer();
+    }
+   }
+   }
+   finally
+   {
+    System.Threading.Monitor.Exit(runLock);
    }
   }
 
   public void Enqueue(Action<T> job, T argument, int? interval = null)
   {
    // A given interval replaces Interval for every later job, not just this one.
+   lock (sync)
+   {
    Interval = interval ?? Interval;
    queue.Enqueue(new Job<T> { Action = job, Argument = argument });
    // Only the first job starts the timer; later ones wait for Elapsed to chain.
    if (queue.Count <= 1)
    {
     StartTimer();
+   }
    }
   }
 
@@ -68,8 +91,11 @@ namespace Brarivik.Common.ActionQueue
 
   public void CancelEnqueuedActions()
   {
-   timer.Stop();
-   queue.Clear();
+   lock (sync)
+   {
+    timer.Stop();
+    queue.Clear();
+   }
   }
 
   public void Dispose()

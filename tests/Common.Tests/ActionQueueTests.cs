@@ -24,6 +24,20 @@ namespace Common.Tests
         }
 
         [Fact]
+        public void RunsOneJobAtATime_WhenAJobOutlastsTheInterval()
+        {
+            int running = 0, overlaps = 0;
+            var allDone = new CountdownEvent(3);
+            using (var queue = new ActionQueue<int>(10))
+            {
+                for (var i = 0; i < 3; i++)
+                    queue.Enqueue(_ => { if (Interlocked.Increment(ref running) > 1) Interlocked.Increment(ref overlaps); Thread.Sleep(100); Interlocked.Decrement(ref running); allDone.Signal(); }, i);
+                Assert.True(allDone.Wait(5000));
+            }
+            Assert.Equal(0, overlaps);
+        }
+
+        [Fact]
         public void CancelDropsJobsStillQueued()
         {
             var ran = 0;
