@@ -19,6 +19,7 @@ namespace Brarivik.Common.FirmwareDownload.Services
 
         private FileInfo _datFile;
         private FileInfo _excomHexFile;
+        private readonly string _extractionFolderName = Guid.NewGuid().ToString("N");
 
         private readonly IntelHexDownloadService _hexService;
         private readonly DatDownloadService _datService;
@@ -163,11 +164,11 @@ namespace Brarivik.Common.FirmwareDownload.Services
                 _datService.SwitchToBootloader = SwitchToBootloader;
                 var datResponse = await _datService.DownloadAsync(_datFile.FullName, reportStatus, reportProgress, validateFile: validateFile);
 
-                // The returned response keeps the hex status; the dat outcome appears only as an
-                // added message.
+                // The dat outcome is added as a message; a failed dat part is returned as the
+                // response.
                 hexResponse.AddMessage(datResponse.Message);
 
-                return hexResponse;
+                return datResponse.Status != Status.Success ? datResponse : hexResponse;
             }
             catch (ArgumentException e)
             {
@@ -273,10 +274,10 @@ namespace Brarivik.Common.FirmwareDownload.Services
                 return new ExecutionResponse(Status.Failure, "dat2-firmware file does not exists!");
             }
 
-            var targetDirectory = new DirectoryInfo(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), nameof(Dat2DownloadService)));
+            var targetDirectory = new DirectoryInfo(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), nameof(Dat2DownloadService), _extractionFolderName));
 
             // The folder is wiped on every call so that parts from an earlier archive cannot be
-            // picked up; every instance shares this same folder.
+            // picked up; every instance has its own folder.
             if (targetDirectory.Exists)
             {
                 targetDirectory.Delete(true);
@@ -319,6 +320,7 @@ namespace Brarivik.Common.FirmwareDownload.Services
 
             _hexService?.Dispose();
             _datService?.Dispose();
+            try { Directory.Delete(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), nameof(Dat2DownloadService), _extractionFolderName), true); } catch (Exception) { }
         }
 
         #endregion

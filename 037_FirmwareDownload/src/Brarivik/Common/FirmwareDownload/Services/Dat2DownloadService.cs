@@ -19,6 +19,7 @@ namespace Brarivik.Common.FirmwareDownload.Services
     {
         private FileInfo _datFile;
         private FileInfo _excomHexFile;
+        private readonly string _extractionFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Dat2DownloadService", Guid.NewGuid().ToString("N"));
         private IntelHexDownloadService _hexService;
 
         private DatDownloadService _datService;
@@ -206,9 +207,8 @@ namespace Brarivik.Common.FirmwareDownload.Services
                 return new ExecutionResponse(Status.Failure, "dat2-firmware file does not exists!");
             }
 
-            DirectoryInfo dir =
-                new DirectoryInfo(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Dat2DownloadService"));
-            // Every instance shares this one folder. It is deleted first because
+            DirectoryInfo dir = new DirectoryInfo(_extractionFolder);
+            // Every instance has its own folder. It is deleted first because
             // ExtractToDirectory throws when a target file already exists.
             if (dir.Exists) dir.Delete(true);
             try
@@ -245,6 +245,7 @@ namespace Brarivik.Common.FirmwareDownload.Services
             base.Dispose();
             _hexService?.Dispose();
             _datService?.Dispose();
+            try { Directory.Delete(_extractionFolder, true); } catch (Exception) { }
         }
     }
 }

@@ -117,13 +117,13 @@ namespace Brarivik.Common.FirmwareDownload.Services
                 return new ExecutionResponse(Status.Failure, "dat3-firmware file does not exists!");
             }
 
-            var extractPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), nameof(Dat3DownloadService));
+            var extractPath = _extractionFolder;
             var directory = new DirectoryInfo(extractPath);
             if (directory.Exists)
             {
                 // Clears parts left from an earlier archive, so the searches below see only this
-                // archive's files and extraction does not run into existing names. The folder is
-                // fixed per user, so two instances extracting at once share it.
+                // archive's files and extraction does not run into existing names. Every instance
+                // has its own folder.
                 directory.Delete(true);
             }
 
@@ -158,10 +158,12 @@ namespace Brarivik.Common.FirmwareDownload.Services
             base.Dispose();
             _blService?.Dispose();
             _binService?.Dispose();
+            try { Directory.Delete(_extractionFolder, true); } catch (Exception) { }
         }
 
         private FileInfo _binFile;
         private FileInfo _blFile;
+        private readonly string _extractionFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), nameof(Dat3DownloadService), Guid.NewGuid().ToString("N"));
 
         private BlDownloadService _blService;
         private BinDownloadService _binService;
