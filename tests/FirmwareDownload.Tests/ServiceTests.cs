@@ -67,6 +67,7 @@ namespace FirmwareDownload.Tests
         /// <summary>The name rules of .dat and .bin files; ids match without their 4th and 6th hex digit.</summary>
         [Theory]
         [InlineData("dat", "BL20_E_GW_EN_0105851F_V3.2.dat", ValidationStatus.Valid, Messages.None)]
+        [InlineData("dat", "BL20_E_GW_EN_0100801F_V1211_b31.dat", ValidationStatus.Valid, Messages.None)]
         [InlineData("dat", "BL20_E_GW_EN_0100801F_V3.2_x1.dat", ValidationStatus.Invalid, Messages.UnsupportedVersionMessage)]
         [InlineData("dat", "BL20_E_GW_EN_0100801F_3.2.dat", ValidationStatus.Invalid, Messages.UnsupportedVersionMessage)]
         [InlineData("dat", "XMI_0100801F_V3.2.dat", ValidationStatus.Invalid, Messages.UnsupportedFilenameMessage)]

@@ -248,9 +248,10 @@ namespace Brarivik.Common.FirmwareDownload.Services
             fileName = fileName.Replace(gatewayIdInFilename, string.Empty).Trim(new char[] { '_' });
             var versionPart = fileName.Split('_')[0];
             // The version part must start with 'V' and the remainder must parse as a
-            // System.Version.
+            // System.Version or as a plain number.
+            var versionText = versionPart.TrimStart(new char[] { 'V' }).Replace(fi.Extension, string.Empty);
             if (!versionPart.StartsWith("V") ||
-                !Version.TryParse(versionPart.TrimStart(new char[] { 'V' }).Replace(fi.Extension, string.Empty), out _))
+                !(Version.TryParse(versionText, out _) || int.TryParse(versionText, out _)))
             {
                 return new InvalidFirmwareValidationResult(Messages.UnsupportedVersionMessage);
             }
