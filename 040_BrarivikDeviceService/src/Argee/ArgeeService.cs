@@ -654,14 +654,22 @@ namespace Brarivik.DeviceService.Argee
                 // reset.
                 var sd = GetScannedDeviceNoException(IPAddress.Parse(ip));
 
-                if (sd == null || sd?.Mac == null)
-                    using (var mtxp = MtxpConnector.OpenConnector($"type:ETHERNET;address:{ip};port:58554"))
-                    {
-                        await mtxp.ExecHardwareResetAsync();
-                    }
-                else
-                    GetConnection(IPAddress.Parse(sd.AdapterIp))
-                        .PowerReset(PhysicalAddress.Parse(sd.Mac), IPAddress.Parse(ip));
+                try
+                {
+                    if (sd == null || sd?.Mac == null)
+                        using (var mtxp = MtxpConnector.OpenConnector($"type:ETHERNET;address:{ip};port:58554"))
+                        {
+                            await mtxp.ExecHardwareResetAsync();
+                        }
+                    else
+                        GetConnection(IPAddress.Parse(sd.AdapterIp))
+                            .PowerReset(PhysicalAddress.Parse(sd.Mac), IPAddress.Parse(ip));
+                }
+                catch (Exception exception)
+                {
+                    LogString($"Error while resetting device on ip {ip}", LogLevel.Info);
+                    LogException(exception);
+                }
             }
 
             return results;
