@@ -144,6 +144,7 @@ namespace DeviceService.Tests
             Assert.Contains("codesys scan 0", lines);
             Assert.Contains("firmware checkname True False", lines);
             Assert.Contains("firmware True True False  False", lines);
+            Assert.Contains("firmware failed session ended True", lines);
             Assert.Contains("beepbackup 8 135 BgU=", lines);
             Assert.Contains("beeprestore BgU=", lines);
         }

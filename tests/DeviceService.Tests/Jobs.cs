@@ -354,6 +354,10 @@ namespace DeviceService.Tests
                 Thread.Sleep(100);
             }
             Out($"firmware {last?.IsDone} {last?.IsSuccess} {last?.IsError} {last?.Message} {image.Exists}");
+            var failed = firmware.Download(new List<string> { "no-ip" }, image, Brarivik.Common.FirmwareDownload.Model.DownloadMode.AUTO);
+            for (var i = 0; i < 50 && firmware.SessionProgress(failed.ToString()) != null; i++)
+                Thread.Sleep(100);
+            Out("firmware failed session ended " + (failed != Guid.Empty && firmware.SessionProgress(failed.ToString()) == null));
 
             var backup = new Brarivik.DeviceService.Beep.BeepBackupService();
             var counts = new Dictionary<uint, ushort> { [0x5A0002] = 1, [0x5A0003] = 1, [0x5A0006] = 32, [0x5A0009] = 4, [0x5A000A] = 32, [0x5A000B] = 32, [0x5A000C] = 32, [0x5A000D] = 1 };

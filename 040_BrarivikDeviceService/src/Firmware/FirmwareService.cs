@@ -30,21 +30,24 @@ public class FirmwareService : BaseService
     DownloadMode mode)
   {
     // Only one session at a time: while any session is listed, Guid.Empty is returned.
-    if (FirmwareService.Progress.Any<KeyValuePair<Guid, ProgressInfo>>())
-      return Guid.Empty;
-    Guid g = Guid.NewGuid();
-    try
+    lock (FirmwareService.Progress)
     {
-      // Not awaited, so the id returns while devices are still being processed. Progress.Add runs
-      // before the first await, so the entry already exists on return. With an empty ipStrings
-      // list it has already been removed again.
-      this.StartDownload(ipStrings, g, file, mode).ConfigureAwait(false);
-      return g;
-    }
-    catch (Exception ex)
-    {
-      FirmwareService.Progress.Remove(g);
-      return Guid.Empty;
+      if (FirmwareService.Progress.Any<KeyValuePair<Guid, ProgressInfo>>())
+        return Guid.Empty;
+      Guid g = Guid.NewGuid();
+      try
+      {
+        // Not awaited, so the id returns while devices are still being processed. Progress.Add runs
+        // before the first await, so the entry already exists on return. With an empty ipStrings
+        // list it has already been removed again.
+        this.StartDownload(ipStrings, g, file, mode).ConfigureAwait(false);
+        return g;
+      }
+      catch (Exception ex)
+      {
+        FirmwareService.Progress.Remove(g);
+        return Guid.Empty;
+      }
     }
   }
 
@@ -55,18 +58,31 @@ public class FirmwareService : BaseService
     DownloadMode mode)
   {
     bool allSuccess = true;
-    FirmwareService.Progress.Add(downloadId, new ProgressInfo(downloadId, ipStrings));
+    lock (FirmwareService.Progress)
+      FirmwareService.Progress.Add(downloadId, new ProgressInfo(downloadId, ipStrings));
     foreach (string ip in ipStrings)
     {
       // A stop takes effect only between devices. A stopped session returns before the firmware
       // file is deleted.
-      if (FirmwareService.StopRequested.Any<Guid>((Func<Guid, bool>) (x => x == downloadId)))
+      lock (FirmwareService.Progress)
       {
-        FirmwareService.StopRequested.Remove(downloadId);
-        FirmwareService.Progress.Remove(downloadId);
-        return;
+        if (FirmwareService.StopRequested.Any<Guid>((Func<Guid, bool>) (x => x == downloadId)))
+        {
+          FirmwareService.StopRequested.Remove(downloadId);
+          FirmwareService.Progress.Remove(downloadId);
+          return;
+        }
       }
-      bool success = await this.Download(downloadId, fwFile, ip, mode);
+      bool success = false;
+      try
+      {
+        success = await this.Download(downloadId, fwFile, ip, mode);
+      }
+      catch (Exception)
+      {
+        FirmwareService.Progress[downloadId][ip].IsError = true;
+        FirmwareService.Progress[downloadId][ip].Message = this.LocalizeMessage("msgFirmwareErrorDuringDownload");
+      }
       if (success)
       {
         FirmwareService.Progress[downloadId][ip].IsActive = false;
@@ -78,7 +94,8 @@ public class FirmwareService : BaseService
     // After any failure the session stays listed for 1 s more so pollers can read the error state.
     if (!allSuccess)
       await Task.Delay(1000);
-    FirmwareService.Progress.Remove(downloadId);
+    lock (FirmwareService.Progress)
+      FirmwareService.Progress.Remove(downloadId);
   }
 
   private async Task<bool> Download(
@@ -141,7 +158,8 @@ public class FirmwareService : BaseService
     ProgressInfo info;
     // A malformed id parses to Guid.Empty and is not found, so the result is null.
     Guid.TryParse(downloadId, out result);
-    FirmwareService.Progress.TryGetValue(result, out info);
+    lock (FirmwareService.Progress)
+      FirmwareService.Progress.TryGetValue(result, out info);
     return info?[ip];
   }
 
@@ -150,22 +168,27 @@ public class FirmwareService : BaseService
     Guid result;
     ProgressInfo info;
     Guid.TryParse(downloadId, out result);
-    FirmwareService.Progress.TryGetValue(result, out info);
+    lock (FirmwareService.Progress)
+      FirmwareService.Progress.TryGetValue(result, out info);
     return info;
   }
 
   public List<ProgressInfo> OverallProgress()
   {
-    return FirmwareService.Progress.Values.ToList<ProgressInfo>();
+    lock (FirmwareService.Progress)
+      return FirmwareService.Progress.Values.ToList<ProgressInfo>();
   }
 
   public void Stop(string downloadId)
   {
     Guid result;
     // Unknown or malformed ids are ignored.
-    if (!Guid.TryParse(downloadId, out result) || !FirmwareService.Progress.ContainsKey(result))
-      return;
-    FirmwareService.StopRequested.Add(result);
+    lock (FirmwareService.Progress)
+    {
+      if (!Guid.TryParse(downloadId, out result) || !FirmwareService.Progress.ContainsKey(result))
+        return;
+      FirmwareService.StopRequested.Add(result);
+    }
   }
 
   public bool CheckFileName(IPAddress ip, string moduleType, uint gatewayId, string fileName)
