@@ -668,9 +668,10 @@ namespace Brarivik.EthernetIpTool.EipPropertyGrid
                 SetDefaultValueOfCustomProperty(currentParameterValues.ParameterId, currentParameterValues.Value);
             }
 
-            // The page is rebuilt from the updated lists, so _displayedClass is expected to name a
-            // class in the container.
-            BuildClassSection( _displayedClass );
+            // A shown class page is rebuilt from the updated lists, and _displayedClass then names
+            // a class in the container.
+            if (_displayedClass > 0)
+                BuildClassSection( _displayedClass );
         }
 
         private void SetDefaultValueOfCustomProperty( string parameterId, string parameterValue )
@@ -680,7 +681,7 @@ namespace Brarivik.EthernetIpTool.EipPropertyGrid
                 var currentEipAttributeItem = (EipAttributeItem)currentCustomProperty.Tag;
 
                 // Rows match on Id only, so every instance row with this Id gets the new default.
-                if (currentEipAttributeItem.Id == parameterId)
+                if (currentEipAttributeItem != null && currentEipAttributeItem.Id == parameterId)
                 {
                     var parameterValueAsText = currentEipAttributeItem.Type == TypeEnum.Enum
                                                    ? GetDisplayedParameterValue( currentEipAttributeItem, parameterValue )
@@ -761,6 +762,8 @@ namespace Brarivik.EthernetIpTool.EipPropertyGrid
         {
             // The list passed to SetIpAddresses is cleared and refilled in place, so the caller's
             // list follows the edits.
+            if (_ipAddresses == null)
+                _ipAddresses = new List<IPAddress>();
             _ipAddresses.Clear( );
             foreach (CustomProperty customProperty in propertyGridEx.Item)
             {
