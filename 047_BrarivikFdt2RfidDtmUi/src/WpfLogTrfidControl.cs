@@ -365,9 +365,9 @@ namespace Brarivik.Fdt2.RfidDtm.Ui
                         // Any UI language other than German falls back to English.
                         _dataModel.SetLanguage(shortLanguage == "de" ? (byte)ELanguageCode.LNG_GERMAN : (byte)ELanguageCode.LNG_ENGLISH);
 
-                        // UI setup runs inside the asynchronous thread-pool operation, after the
-                        // data model has loaded, because the ident area reads _dataModel.Gui.
-                        InitializeUi();
+                        // UI setup is passed to the UI thread after the data model has loaded,
+                        // because the ident area reads _dataModel.Gui.
+                        Dispatcher.Invoke(new Action(InitializeUi));
                     }
                     else
                     {
