@@ -327,7 +327,7 @@ namespace Brarivik.Fdt2.Ui.ConfigContainer
 				try
 				{
 					GuiComponent.DtmOperation.Start("BrarivikOperation " + key,
-						dtmOperation, DtmOperationExecutionType.Synchronous, DtmOperationThreadType.UI);
+						dtmOperation, DtmOperationExecutionType.Asynchronous, DtmOperationThreadType.SeparatedThread);
 				}
 				catch (Exception exc)
 				{

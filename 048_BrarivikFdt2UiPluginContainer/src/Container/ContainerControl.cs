@@ -309,7 +309,7 @@ namespace Brarivik.Fdt2.Ui.PluginContainer.Container
 
                 // run the whole stuff in an operation, so that if no answer is sent by the ui
                 // a global timeout will be reached anyway.
-                // This also serializes all following processing in the gui container
+                // The checker runs in the background, so the caller is not held up while it waits
                 var checker = new DtmOperation("BrarivikOperation.Close " + invokeId, delegate(DtmOperationContext content,
                     DtmOperationCancellationToken cancelToken)
                 {
@@ -330,10 +330,10 @@ namespace Brarivik.Fdt2.Ui.PluginContainer.Container
                 
                 try
                 {
-                    // The operation is started synchronously on a separate thread, so the
-                    // checker's wait serializes later processing in the container.
+                    // The operation is started asynchronously on a separate thread, so the
+                    // checker waits without blocking the caller until the response cancels it.
                     GuiComponent.DtmOperation.Start("BrarivikOperation " + invokeId, checker,
-                        DtmOperationExecutionType.Synchronous, DtmOperationThreadType.SeparatedThread);
+                        DtmOperationExecutionType.Asynchronous, DtmOperationThreadType.SeparatedThread);
                 }
                 catch (Exception ex)
                 {
@@ -707,9 +707,8 @@ namespace Brarivik.Fdt2.Ui.PluginContainer.Container
 
                 _writeInvokeIDs.Remove(response.InvokeId);
                 CloseAllowed(response.InvokeId, true);
-                // Unlike the read path, the deferred close may run here before the write callback
+                // As in the read path, the deferred close runs only after the write callback
                 // is invoked.
-                DoCloseIfNecessary();
 
                 if (response.Status == "SUCCESS")
                 {
