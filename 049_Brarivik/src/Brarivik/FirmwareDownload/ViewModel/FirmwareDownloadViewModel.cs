@@ -113,7 +113,7 @@ namespace Brarivik.FirmwareDownload.ViewModel
         {
             var dialog = new OpenFileDialog
             {
-                Filter = "Firmware Files|*." + _fileExtension,
+                Filter = "Firmware Files|*." + (_fileExtension ?? "*"),
                 Multiselect = false
             };
             var result = dialog.ShowDialog();
