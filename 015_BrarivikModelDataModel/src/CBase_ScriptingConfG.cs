@@ -92,10 +92,10 @@ namespace Brarivik.Model.DataModel
                 int i;
                 for (i = Information.LBound(arg, 1); i <= Information.UBound(arg, 1); i += 2)
                 {
-                    // AndObject evaluates both operands. The i < UBound term stops a match on the
-                    // last element from reading arg[i + 1] past the end. The comparison follows VB
-                    // rules with binary text compare.
-                    if (Conversions.ToBoolean(Operators.AndObject(Operators.CompareObjectEqual(arg[i], dOut, false), i < Information.UBound(arg, 1))))
+                    // The i < UBound term stops a match on the last element from reading arg[i + 1]
+                    // past the end, and the trailing default is never compared. The comparison
+                    // follows VB rules with binary text compare.
+                    if (i < Information.UBound(arg, 1) && Conversions.ToBoolean(Operators.CompareObjectEqual(arg[i], dOut, false)))
                     {
                         dOut = arg[i + 1];
                         break;

@@ -144,9 +144,9 @@ namespace Brarivik.Model.DataModel
                 for (i = arg.GetLowerBound(0); i <= arg.GetUpperBound(0); i += 2)
                 {
                     // SEL compares with VB object equality while IsIn compares text, so the two
-                    // can disagree for mixed types. AndObject evaluates both sides. A match counts
-                    // only when a result follows it.
-                    if (Conversions.ToBoolean(Operators.AndObject(Operators.CompareObjectEqual(arg[i], iValue, false), i < arg.GetUpperBound(0))))
+                    // can disagree for mixed types. The trailing default is never compared. A match
+                    // counts only when a result follows it.
+                    if (i < arg.GetUpperBound(0) && Conversions.ToBoolean(Operators.CompareObjectEqual(arg[i], iValue, false)))
                     {
                         iValue = arg[i + 1];
                         break;

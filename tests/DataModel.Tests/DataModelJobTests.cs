@@ -187,6 +187,12 @@ namespace DataModel.Tests
         }
 
         [Fact]
+        public void ScriptSel_WithNoMatchGivesTheDefault()
+        {
+            Assert.Equal("0", System.Convert.ToString(Settings(_db.LoadModule()).EvaluateScript("CONFG.SEL(\"GroupId\", \"Info\", 1, 0)")));
+        }
+
+        [Fact]
         public void Clone_CopiesValuesAndCompareSeesADifference()
         {
             CBase_Module module = _db.LoadModule();
