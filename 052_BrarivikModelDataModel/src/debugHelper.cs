@@ -244,7 +244,7 @@ namespace Brarivik.Model.DataModel
 
             try
             {
-                if (Conversions.ToBoolean(Operators.NotObject(NewLateBinding.LateGet(RuntimeHelpers.GetObjectValue(ar), null, "IsArray", new object[] { }, null, null, null))))
+                if (!Information.IsArray(ar))
                 {
                     ByteArrayLenRet = 0;
                 }
