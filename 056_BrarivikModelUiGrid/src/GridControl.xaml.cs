@@ -292,7 +292,7 @@ namespace Brarivik.Model.Ui.Grid
         private void SetupUiLayout()
         {
             //don't move this, or ui will not work
-            if (_isInitialized == false)
+            if (_isInitialized)
             {
                 TreeControl.Columns[IDX_COLUMN_NAME].MinWidth = 100;
                 TreeControl.Columns[IDX_COLUMN_VALUE].MinWidth = 80;
@@ -590,10 +590,10 @@ namespace Brarivik.Model.Ui.Grid
 
             if (e.Key == Key.Space)
             {
-                // FocusedNode is used without a null check, so Space needs a focused row.
-                if (TreeViewGrid.FocusedNode.IsExpanded == false)
+                // Expanding or collapsing happens only when a row is focused.
+                if (TreeViewGrid.FocusedNode != null && TreeViewGrid.FocusedNode.IsExpanded == false)
                     TreeViewGrid.FocusedNode.ExpandAll();
-                else
+                else if (TreeViewGrid.FocusedNode != null)
                     TreeViewGrid.FocusedNode.CollapseAll();
 
                 // Space over the value column also opens a popup editor if one is active, and is
@@ -617,9 +617,9 @@ namespace Brarivik.Model.Ui.Grid
             if (e.LeftButton != MouseButtonState.Pressed) return;
 
             var grid = e.OriginalSource as DependencyObject;
-            // GetParent can return null for some sources, and the next line calls GetValue on the
-            // result without checking.
+            // GetParent can return null for some sources; such moves are ignored.
             var parent = LayoutHelper.GetParent(grid, false);
+            if (parent == null) return;
             
             var name = parent.GetValue(NameProperty) as string;
             if (name != "LayoutGroups") return;
