@@ -134,11 +134,12 @@ namespace Brarivik.Model.Ui.Grid.Helpers
             // The anchor is stored even when no document is set yet, so a later Document change
             // can use it.
             Anchor = e.NewValue as string;
-            if (!string.IsNullOrEmpty(Document) && !string.IsNullOrEmpty(Anchor))
+            var document = GetDocument(webBrowser);
+            if (!string.IsNullOrEmpty(document) && File.Exists(document) && !string.IsNullOrEmpty(Anchor))
             {
                 // Example: Document "C:\help\dev.htm" and Anchor "gain" navigate to the file URI
                 // with fragment "#gain".
-                webBrowser.Navigate(new Uri(Document + "#" + Anchor));
+                webBrowser.Navigate(new Uri(document + "#" + Anchor));
             }
         }
 
