@@ -400,7 +400,7 @@ namespace Brarivik.Protocols.DeBus
             }
 
             _deBusCrc.Add(_command);
-            if (_rawDataMode == RawDataMode.Response)
+            if (_rawDataMode == RawDataMode.Response || (_command == 0x34 && _timestampCommand != 0x34))
             {
                 _deBusCrc.Add(_error);
             }
