@@ -76,8 +76,7 @@ namespace Brarivik.Protocols.DeBus
         private readonly ComPort _comPort;
 
         /// <summary>
-        /// Shared by every call to the timed Find, so two threads waiting at once restart each
-        /// other's clock.
+        /// Not used by the timed Find, which keeps its own clock per call.
         /// </summary>
         private readonly Stopwatch _stopWatch;
 
@@ -114,7 +113,14 @@ namespace Brarivik.Protocols.DeBus
                     // Count is checked before TryDequeue so an empty queue is skipped cheaply.
                     // TryDequeue can still lose a race and return false.
                     if (receivedMessages.Count == 0 || !receivedMessages.TryDequeue(out DeBusMessage debusMessage)) continue;
-                    OnDeBusMessageReceived?.Invoke(this, new ReceiveDeBusMessageEventArgs(debusMessage));
+                    try
+                    {
+                        OnDeBusMessageReceived?.Invoke(this, new ReceiveDeBusMessageEventArgs(debusMessage));
+                    }
+                    catch (Exception ex)
+                    {
+                        log.Error("DeBus message handler threw an exception", ex);
+                    }
                     // Warns once the backlog reaches 100, meaning handlers are slower than
                     // arrivals.
                     if (receivedMessages.Count >= 100)
@@ -294,16 +300,16 @@ namespace Brarivik.Protocols.DeBus
         public DeBusMessage Find(byte searchedCommandNumber, int waitTime)
         {
             DeBusMessage result = null;
-            _stopWatch.Restart();
+            var stopWatch = Stopwatch.StartNew();
             // The lock is taken per attempt inside Find, not across the wait. The 10 ms sleep
             // between tries lets the receive callback add responses. A waitTime of 0 or less
             // returns null without trying.
-            while ((result == null) && (_stopWatch.ElapsedMilliseconds < waitTime))
+            while ((result == null) && (stopWatch.ElapsedMilliseconds < waitTime))
             {
                 result = Find(searchedCommandNumber);
                 Thread.Sleep(10);
             }
-            _stopWatch.Stop();
+            stopWatch.Stop();
             return result;
         }
 

@@ -50,6 +50,45 @@ namespace MtxpServices.Tests
             }
         }
 
+        [Fact]
+        public void Handling_KeepsDeliveringAfterAHandlerThrows()
+        {
+            var dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "debus-" + Guid.NewGuid().ToString("N"))).FullName;
+            var socat = Process.Start(new ProcessStartInfo("socat", $"pty,raw,echo=0,link={dir}/client pty,raw,echo=0,link={dir}/reader") { UseShellExecute = false });
+            var reader = new DeBusReader.Reader { Address = 0x21 };
+            try
+            {
+                var end = DateTime.Now.AddSeconds(5);
+                while (!(File.Exists($"{dir}/client") && File.Exists($"{dir}/reader")) && DateTime.Now < end)
+                    Thread.Sleep(20);
+                reader.ServeSerial($"{dir}/reader");
+                using (var handling = new DeBusMessageHandling())
+                {
+                    var delivered = 0;
+                    handling.OnDeBusMessageReceived += (s, e) => { Interlocked.Increment(ref delivered); throw new InvalidOperationException("handler fault"); };
+                    Assert.True(handling.SetComPortName($"{dir}/client"));
+                    Assert.True(handling.SetBaudRate(115200));
+                    Assert.True(handling.Open());
+                    for (var i = 0; i < 2; i++)
+                    {
+                        Assert.True(handling.Write(new DeBusMessage { Destination = 0x21, Source = 7, Command = 2 }));
+                        Assert.NotNull(handling.Find(7, 3000));
+                    }
+                    end = DateTime.Now.AddSeconds(3);
+                    while (Volatile.Read(ref delivered) < 2 && DateTime.Now < end)
+                        Thread.Sleep(20);
+                    Assert.Equal(2, delivered);
+                    handling.Close();
+                }
+            }
+            finally
+            {
+                socat.Kill();
+                socat.WaitForExit(5000);
+                Directory.Delete(dir, true);
+            }
+        }
+
         [Theory]
         [InlineData(new byte[0])]
         [InlineData(new byte[] { 0xF8, 0xFB, 0xFD, 0xFE, 0x00, 0x41 })]
