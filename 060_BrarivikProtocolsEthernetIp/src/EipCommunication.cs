@@ -169,7 +169,7 @@ namespace Brarivik.Protocols.EthernetIp
 
             // A first byte of 0x05 is treated as no usable data, and the method then returns false
             // with default settings.
-            if ((interfaceControlSettingsData.Length >= 1) && (interfaceControlSettingsData[0] != 0x05))
+            if ((interfaceControlSettingsData.Length >= 4) && (interfaceControlSettingsData[0] != 0x05))
             {
                 // Bytes 2 and 3 are joined in host byte order, the reverse of
                 // SetInterfaceControlSettings.
