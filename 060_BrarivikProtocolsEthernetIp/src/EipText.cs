@@ -5,10 +5,13 @@ namespace Brarivik.Protocols.EthernetIp
     [DataContract]
     public class EipText
     {
+        [DataMember]
         public string TextId { get; set; }
 
+        [DataMember]
         public string Language { get; set; }
 
+        [DataMember]
         public string Text { get; set; }
 
         public EipText()
