@@ -201,7 +201,11 @@ namespace Brarivik.Protocols.Ibtp
             var dateTimeBeforeRead = DateTime.Now;
             GomObjectAccess(GomObjectAccessType.Read, macAddress, deviceIpAddress, gomUid, size: 2, instance: 0, data: new byte[0]);
             var ibtpResponse = SearchIbtpFrameWithGomUid(macAddress, gomUid, dateTimeBeforeRead);
-            if (ibtpResponse != null)
+            if (ibtpResponse != null && (ibtpResponse.Opcode == (byte)IbtpOpcodes.Error || ibtpResponse.GomData.Length < 2))
+            {
+                result = GetActiveProtocolsResultEnum.Failure;
+            }
+            else if (ibtpResponse != null)
             {
                 // BitArray numbers bits from the least significant bit of the first byte, so bit
                 // 15 is the top bit of the second byte.
@@ -534,10 +538,10 @@ namespace Brarivik.Protocols.Ibtp
                     // Keys come from a running counter, so each stored frame gets a new slot and
                     // the update factory only matters if a counter value repeats.
                     _foundIbtpFramesWithGomUid.AddOrUpdate(_foundIbtpFramesCounter, ibtpFrame, UpdateFoundIbtpFramesFactory);
+                    // The counter is raised inside the lock while the searcher reads it as its loop
+                    // bound, so a search may see a frame one pass late.
+                    _foundIbtpFramesCounter++;
                 }
-                // The counter is raised outside the lock while the searcher reads it as its loop
-                // bound, so a search may see a frame one pass late.
-                _foundIbtpFramesCounter++;
             }
 
             FoundNewIbtpFrameEventHandler?.Invoke(this, new IbtpFrameEventArgs(ibtpFrame));
@@ -622,7 +626,7 @@ namespace Brarivik.Protocols.Ibtp
                                 currentFrameSearched = null;
                             }
 
-                            if (physicalAddressInIbtpFrame.Equals(macAddress) && currentFrameSearched != null && currentFrameSearched.GomUid.SequenceEqual(gomUid))
+                            if (physicalAddressInIbtpFrame.Equals(macAddress) && currentFrameSearched != null && currentFrameSearched.GomUid.SequenceEqual(gomUid) && currentFrameSearched.ReceivedDateTime >= minReceiveDateOfIbtpFrame)
                             {
                                 _foundIbtpFramesWithGomUid.TryRemove(indexOfIbtpFrameInDictionary, out foundIbtpFrame);
                                 if (foundIbtpFrame != null)

@@ -202,7 +202,9 @@ namespace Brarivik.Protocols.Ibtp
             GomObjectAccess(GomObjectAccessType.Read, macAddress, deviceIpAddress, gomUidProtocolInfo, 0x0002, 0x0000, new byte[0]);
 
             var ibtpFrame = SearchIbtpFrameWithGomUid(macAddress, gomUidProtocolInfo, currentTime);
-            if (ibtpFrame != null)
+            if (ibtpFrame != null && ibtpFrame.GomData.Length < 2)
+                resultEnum = GetActiveProtocolsResultEnum.Failure;
+            else if (ibtpFrame != null)
             {
                 // BitArray numbers bits from the least significant bit of the first byte, so bit
                 // 15 is the top bit of the second byte. Example: data 0x03 0x80 gives
@@ -243,7 +245,7 @@ namespace Brarivik.Protocols.Ibtp
             GomObjectAccess(GomObjectAccessType.Read, mac, ip, gomUidProtocolInfo, 0x0002, 0x0000, new byte[0]);
 
             var ibtpFrame = await SearchIbtpFrameWithGomUidAsync(mac, gomUidProtocolInfo);
-            if (ibtpFrame != null)
+            if (ibtpFrame != null && ibtpFrame.GomData.Length >= 2)
             {
                 var protocolBitArray = new BitArray(ibtpFrame.GomData.Take(2).ToArray());
 
