@@ -247,6 +247,7 @@ namespace Brarivik.Features.BEEP.Communication
         {
             bool result = false;
             Byte[] gomData = new Byte[1];
+            DateTime startTime = DateTime.Now;
             if (mode == MasterMode.Enable)
             {
                 gomData[0] = 1;
@@ -254,7 +255,7 @@ namespace Brarivik.Features.BEEP.Communication
 
             _ibtpCommunication.GomObjectAccess(IbtpCommunication.GomObjectAccessType.Write, macAddress, deviceIpAddress, _uid_BEEP_COMMON_MASTER_ENABLED_OBJ, 0x4, 0, gomData);
 
-            var searchFrame = _ibtpCommunication.SearchIbtpFrameWithGomUid(macAddress, _uid_BEEP_COMMON_MASTER_ENABLED_OBJ, DateTime.Now);
+            var searchFrame = _ibtpCommunication.SearchIbtpFrameWithGomUid(macAddress, _uid_BEEP_COMMON_MASTER_ENABLED_OBJ, startTime);
             if (searchFrame != null && searchFrame.GomData.Length >= 4)
             {
                 try
@@ -272,8 +273,9 @@ namespace Brarivik.Features.BEEP.Communication
         public Boolean TryDiscoverSlaves(PhysicalAddress macAddress, IPAddress deviceIpAddress)
         {
             Boolean result = false;
+            DateTime startTime = DateTime.Now;
             _ibtpCommunication.GomObjectAccess(IbtpCommunication.GomObjectAccessType.Write, macAddress, deviceIpAddress, _uid_BEEP_MST_TRIGGER_DISCOVERY, 0x4, 0, new Byte[1]);
-            var searchFrame = _ibtpCommunication.SearchIbtpFrameWithGomUid(macAddress, _uid_BEEP_MST_TRIGGER_DISCOVERY, DateTime.Now);
+            var searchFrame = _ibtpCommunication.SearchIbtpFrameWithGomUid(macAddress, _uid_BEEP_MST_TRIGGER_DISCOVERY, startTime);
             if (searchFrame != null && searchFrame.GomData.Length >= 4)
             {
                 result = (searchFrame.GomData[0] == 1) ? true : false;

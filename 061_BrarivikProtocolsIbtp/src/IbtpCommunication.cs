@@ -648,9 +648,8 @@ namespace Brarivik.Protocols.Ibtp
                     // Keys come from an ever-increasing counter, so each stored frame normally
                     // gets its own slot.
                     _foundIbtpFramesWithGomUid.AddOrUpdate(_foundIbtpFramesCounter, foundIbtpFrame, UpdateFoundIbtpFramesFactory);
+                    _foundIbtpFramesCounter++;
                 }
-
-                _foundIbtpFramesCounter++;
             }
             return foundIbtpFrame;
         }
@@ -677,9 +676,8 @@ namespace Brarivik.Protocols.Ibtp
                 lock (_lockObjectForFoundIbtpFramesWithGomUid)
                 {
                     _foundIbtpFramesWithGomUid.AddOrUpdate(_foundIbtpFramesCounter, foundIbtpFrame, UpdateFoundIbtpFramesFactory);
+                    _foundIbtpFramesCounter++;
                 }
-
-                _foundIbtpFramesCounter++;
             }
 
             FoundNewIbtpFrameEventHandler?.Invoke(this, new IbtpFrameEventArgs(foundIbtpFrame));
@@ -765,6 +763,12 @@ namespace Brarivik.Protocols.Ibtp
             while ((foundArgeeIbtpFrame == null) && (sw.ElapsedMilliseconds < _maxTimeToSearchForArgeeIbtpFrames))
             {
                 foundArgeeIbtpFrame = GetIbtpFrame(macAddress, gomUid, foundArgeeIbtpFrame);
+
+                if (foundArgeeIbtpFrame != null && foundArgeeIbtpFrame.ReceivedDateTime < minReceiveDateOfIbtpFrame)
+                {
+                    foundArgeeIbtpFrame = null;
+                    continue;
+                }
 
                 if (foundArgeeIbtpFrame == null)
                     System.Threading.Thread.Sleep(100);
