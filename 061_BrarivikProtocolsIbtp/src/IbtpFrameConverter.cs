@@ -335,6 +335,14 @@ namespace Brarivik.Protocols.Ibtp
             byte prot)
         {
             IbtpFrame retval = new IbtpFrame { Cmd = cmd, Ver = prot, Mac = macAddress.GetAddressBytes() };
+            retval.IpAddress = ipAddress;
+            retval.SubNetMask = subNetMask;
+            if (gateway != null)
+            {
+                byte[] gatewayBytes = gateway.GetAddressBytes();
+                retval.GatewayAddress = ((uint)gatewayBytes[0] << 24) | ((uint)gatewayBytes[1] << 16)
+                                        | ((uint)gatewayBytes[2] << 8) | gatewayBytes[3];
+            }
 
             return retval;
         }
