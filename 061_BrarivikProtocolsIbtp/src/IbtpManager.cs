@@ -56,19 +56,29 @@ namespace Brarivik.Protocols.Ibtp
                 if (result.Buffer == null) continue;
                 var receivedFrame = FrameConverter.ConvertByteArrayToIbtpFrame(result.Buffer);
                 var receivedFrameId = receivedFrame.GetFrameId();
-                if (_frameReceiver.ContainsKey(receivedFrameId))
+                Action<IbtpFrame> receiver = null;
+                lock (_frameReceiver)
                 {
-                    var receiver = _frameReceiver[receivedFrameId];
-                    // The receiver is removed before it is invoked, so a duplicate reply falls
-                    // into the late-reply branch instead of completing the request twice.
-                    StoppReceiveFrame(receivedFrameId);
+                    if (_frameReceiver.ContainsKey(receivedFrameId))
+                    {
+                        receiver = _frameReceiver[receivedFrameId];
+                        // The receiver is removed before it is invoked, so a duplicate reply falls
+                        // into the late-reply branch instead of completing the request twice.
+                        StoppReceiveFrame(receivedFrameId);
+                    }
+                }
+                if (receiver != null)
+                {
                     receiver.Invoke(receivedFrame);
                     continue;
                 }
 
-                if (_frameSentTime.ContainsKey(receivedFrameId))
+                DateTime sentTime;
+                bool wasSent;
+                lock (_frameSentTime) wasSent = _frameSentTime.TryGetValue(receivedFrameId, out sentTime);
+                if (wasSent)
                 {
-                    var diff = DateTime.Now - _frameSentTime[receivedFrameId];
+                    var diff = DateTime.Now - sentTime;
                     log.Warn($"Receiver already timed out - {receivedFrameId} ({(int)diff.TotalMilliseconds})");
                     continue;
                 }
