@@ -17,9 +17,9 @@ namespace Brarivik.Protocols.Ibtp
       private static readonly ILog log = LogManager.GetLogger(typeof(IbtpScanScheduler));
 
       /// <summary>
-      /// The non-generic Queue is not synchronized, yet AddJob and the worker thread both use it.
+      /// A synchronized wrapper around the non-generic Queue, since AddJob and the worker thread both use it.
       /// </summary>
-      private readonly Queue _jobQueue = new Queue();
+      private readonly Queue _jobQueue = Queue.Synchronized(new Queue());
       private bool _isProcessingRunning;
 
       private readonly Thread _processingThread;
