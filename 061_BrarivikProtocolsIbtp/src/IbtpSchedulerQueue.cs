@@ -13,7 +13,7 @@ namespace Brarivik.Protocols.Ibtp
 	/// </summary>
 	public class IbtpScanScheduler
 	{
-		private Queue _jobQueue = new Queue();
+		private Queue _jobQueue = Queue.Synchronized(new Queue());
 		private Thread _processingThread;
 		private bool _isProcessingRunning;
 
