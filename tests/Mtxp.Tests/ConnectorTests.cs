@@ -85,6 +85,32 @@ namespace Mtxp.Tests
         }
 
         [Fact]
+        public void Ethernet_ReadsAReplyThatArrivesInTwoParts()
+        {
+            var listener = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            Task.Run(() =>
+            {
+                using (var client = listener.AcceptTcpClient())
+                {
+                    var stream = client.GetStream();
+                    var request = new byte[256];
+                    var reply = _device.Process(request.Take(stream.Read(request, 0, request.Length)).ToArray());
+                    // The header and three data bytes come first, the rest 100 ms later.
+                    stream.Write(reply, 0, 8);
+                    System.Threading.Thread.Sleep(100);
+                    stream.Write(reply, 8, reply.Length - 8);
+                }
+            });
+            using (var mtxp = MtxpConnector.OpenConnector($"type:ETHERNET;address:127.0.0.1;port:{((IPEndPoint)listener.LocalEndpoint).Port}"))
+            {
+                mtxp.Connect();
+                Assert.Equal("BL20-E-GW-EN", mtxp.GetGatewayIdString());
+            }
+            listener.Stop();
+        }
+
+        [Fact]
         public void PrivilegedMode_NamesTheClient()
         {
             _mtxp.Connect();

@@ -121,9 +121,9 @@ namespace Brarivik.Protocols.Mtxp.Connector.Adapter
             {
                 _tcpClient.Close();
                 _tcpClient = null;
-                // The broken flag is reset only when a live connection was closed here.
-                _tcpBroken = false;
             }
+            // The broken flag is reset on every call, so the next use tries to connect again.
+            _tcpBroken = false;
         }
 
         public override void SendBytes(byte[] aBuffer)
@@ -167,7 +167,14 @@ namespace Brarivik.Protocols.Mtxp.Connector.Adapter
             {
                 byte[] aResult = null;
                 // Returns null if the read has not finished within ReceiveTimeout ms.
-                Task.Run(async () => aResult = await ReceiveBytesAsync(count)).Wait(ReceiveTimeout);
+                if (!Task.Run(async () => aResult = await ReceiveBytesAsync(count)).Wait(ReceiveTimeout))
+                {
+                    // Drop the socket so the pending read cannot consume a later reply; it is
+                    // reopened on next use.
+                    _tcpClient?.Close();
+                    _tcpClient = null;
+                    _inWrite = false;
+                }
                 return aResult;
             }
             catch (AggregateException ae)
@@ -206,9 +213,16 @@ namespace Brarivik.Protocols.Mtxp.Connector.Adapter
 
             var aSocketStream = TcpClient.GetStream();
             var aReceiveBuffer = new byte[count];
-            // A single ReadAsync may return fewer bytes than asked for; that case is turned into
-            // an exception rather than read again.
-            var aReceived = await aSocketStream.ReadAsync(aReceiveBuffer, 0, aReceiveBuffer.Length);
+            // A single ReadAsync may return fewer bytes than asked for; reading repeats until
+            // count bytes have arrived or the stream ends.
+            var aReceived = 0;
+            while (aReceived < count)
+            {
+                var aRead = await aSocketStream.ReadAsync(aReceiveBuffer, aReceived, count - aReceived);
+                if (aRead == 0)
+                    break;
+                aReceived += aRead;
+            }
             if (aReceived != count)
             {
                 throw new Exception($"Error while reading data - expected {count} but got {aReceived}");
