@@ -39,8 +39,11 @@ namespace Brarivik.Protocols.Mtxp.Connector.Adapter
             try
             {
                 // Waits at most ConnectionTimeout ms; if the connect task is still running, this
-                // returns without an error and the task keeps running.
-                ConnectAsync().Wait(ConnectionTimeout);
+                // throws a timeout error.
+                if (!ConnectAsync().Wait(ConnectionTimeout))
+                {
+                    throw new BrarivikProtocolException("Timeout while connecting");
+                }
             }
             catch (AggregateException ae)
             {
