@@ -184,7 +184,7 @@ namespace Brarivik.Protocols.Mtxp.Connector.Adapter
 
         private X509Certificate SelectClientCertificate(object sender, string targetHost, X509CertificateCollection localCertificates, X509Certificate remoteCertificate, string[] acceptableIssuers)
         {
-            return remoteCertificate;
+            return (localCertificates != null && localCertificates.Count > 0) ? localCertificates[0] : null;
         }
 
         private void MqttConnectionClosed(object sender, EventArgs e)
