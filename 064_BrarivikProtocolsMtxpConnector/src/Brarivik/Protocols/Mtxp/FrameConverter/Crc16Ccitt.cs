@@ -32,7 +32,7 @@ namespace Brarivik.Protocols.Mtxp.FrameConverter
         {
             // Starts from 0xFFFF with no final XOR, so an empty array returns 0xFFFF.
             ushort checksum = 0xFFFF;
-            for (ushort j = 0; j < bytes.Length; j++)
+            for (int j = 0; j < bytes.Length; j++)
             {
                 for (ushort i = 8; i > 0; i--)
                 {
@@ -59,7 +59,7 @@ namespace Brarivik.Protocols.Mtxp.FrameConverter
         {
             // Same steps as CalculateChecksum, and it also zeroes the input bytes.
             ushort checksum = 0xFFFF;
-            for (ushort j = 0; j < bytes.Length; j++)
+            for (int j = 0; j < bytes.Length; j++)
             {
                 for (ushort i = 8; i > 0; i--)
                 {
