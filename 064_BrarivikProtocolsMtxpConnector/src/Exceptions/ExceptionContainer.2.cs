@@ -44,7 +44,7 @@ namespace Brarivik.Protocols.Mtxp.Connector.Exceptions
                 // The type is resolved only if its name is resolvable by Type.GetType from this
                 // assembly context. Otherwise the result falls back to a plain Exception.
                 var lExType = Type.GetType(TypeClass);
-                if (lExType == null)
+                if (lExType == null || !typeof(Exception).IsAssignableFrom(lExType))
                 {
                     lExType = typeof(Exception);
                 }
