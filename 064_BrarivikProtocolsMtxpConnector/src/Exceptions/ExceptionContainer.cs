@@ -61,6 +61,8 @@ namespace Brarivik.Protocols.Mtxp.Connector.Exceptions
             try
             {
                 var lType = Type.GetType(this.TypeClass) ?? typeof(Exception);
+                if (!typeof(Exception).IsAssignableFrom(lType))
+                    lType = typeof(Exception);
                 // The type needs a public constructor taking one string. If there is none, Invoke
                 // on null throws and the catch returns a plain Exception.
                 var lationConstructorInfo = lType
