@@ -21,7 +21,9 @@ namespace Brarivik.Protocols.Mtxp.Connector.Extensions
         {
             try
             {
-                var lTimeoutTime = DateTime.Now.AddMilliseconds(aPort.ReadTimeout);
+                var lTimeoutTime = aPort.ReadTimeout == SerialPort.InfiniteTimeout
+                    ? DateTime.MaxValue
+                    : DateTime.Now.AddMilliseconds(aPort.ReadTimeout);
                 var lReadData = new byte[aCount];
                 var readCount = 0;
                 while (readCount < aCount && DateTime.Now < lTimeoutTime)
