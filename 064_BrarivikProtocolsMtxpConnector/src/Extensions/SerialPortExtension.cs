@@ -18,9 +18,11 @@ namespace Brarivik.Protocols.Mtxp.Connector.Extensions
         {
             try
             {
-                // ReadTimeout is the deadline for the whole message. At InfiniteTimeout (-1) the
-                // deadline is already past, so any non-zero count fails.
-                DateTime lEndTime = DateTime.Now.AddMilliseconds(aPort.ReadTimeout);
+                // ReadTimeout is the deadline for the whole message. At InfiniteTimeout (-1) there
+                // is no deadline.
+                DateTime lEndTime = aPort.ReadTimeout == SerialPort.InfiniteTimeout
+                    ? DateTime.MaxValue
+                    : DateTime.Now.AddMilliseconds(aPort.ReadTimeout);
 
                 var lBuffer = new byte[aCount];
                 var lTotalRead = 0;
