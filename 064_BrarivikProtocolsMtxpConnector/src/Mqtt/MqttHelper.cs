@@ -185,17 +185,19 @@ namespace Brarivik.Protocols.Mtxp.Connector.Mqtt
 
             byte[] mReceivedResult = null;
             string mReceivedTopic = "";
+            int mTaken = 0;
 
             MqttClient.MqttMsgPublishEventHandler mHandler = (sender, args) =>
             {
 				// The handler sees every publish on the client, so only this command's response
 				// topic and the shared error topic for the same client and service are taken.
-				if (args.Topic == MqttHelper.GetResponseCommandTopic(MtxpProxyCommandTypes.error, aGroupId, aGroupSecret, aServiceId, aClientId) || args.Topic == mResponseTopic)
+				if ((args.Topic == MqttHelper.GetResponseCommandTopic(MtxpProxyCommandTypes.error, aGroupId, aGroupSecret, aServiceId, aClientId) || args.Topic == mResponseTopic)
+				    && Interlocked.CompareExchange(ref mTaken, 1, 0) == 0)
                 {
                     mReceivedResult = args.Message;
                     mReceivedTopic = args.Topic;
-                    // A second matching message before the wait ends would exceed the maximum
-                    // count of one and throw SemaphoreFullException inside the event.
+                    // Only the first matching message is taken, so the count never exceeds its
+                    // maximum of one.
                     mSemaphore.Release();
                 }
             };
