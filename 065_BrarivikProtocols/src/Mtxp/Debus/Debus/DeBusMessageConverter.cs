@@ -319,7 +319,8 @@ namespace Brarivik.Protocols.Mtxp.Debus.Debus {
 			_deBusCrc.Reset();
 
 			// The CRC is rebuilt in frame order: start byte, destination, source, optional
-			// timestamp block, command, error (responses only), data. It has to match the sender's
+			// timestamp block, command, error (responses, or a command that is only a timestamp
+			// block), data. It has to match the sender's
 			// order to compare equal.
 			if( _rawDataMode == RawDataMode.Command )
 				_deBusCrc.Add(0xFD);
@@ -336,7 +337,7 @@ namespace Brarivik.Protocols.Mtxp.Debus.Debus {
 			}
 			_deBusCrc.Add(_command);
 
-			if( _rawDataMode == RawDataMode.Response )
+			if( (_rawDataMode == RawDataMode.Response) || ((_command == 0x34) && (_timestampCommand != 0x34)) )
 				_deBusCrc.Add(_error);
 
 			_deBusCrc.Add(_data);
