@@ -39,6 +39,7 @@ namespace Brarivik.Protocols.Mtxp.Download
             int index2 = 0;
             foreach (var packet in groups)
             {
+                aCancellationToken?.ThrowIfCancellationRequested();
                 await this.MtxpConnector.DownloadImageBlockAsync(packet.ToArray());
 
                 index2++;

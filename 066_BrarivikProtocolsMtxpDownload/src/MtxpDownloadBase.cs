@@ -30,6 +30,7 @@ namespace Brarivik.Protocols.Mtxp.Download
 
             foreach (var blockChar in mGroupedBytes)
             {
+                aCancellationToken?.ThrowIfCancellationRequested();
                 await MtxpConnector.DownloadImageBlockAsync(blockChar.ToArray());
                 mIndex++;
                 progress?.Report((mIndex * 100) / mPacketCount);
