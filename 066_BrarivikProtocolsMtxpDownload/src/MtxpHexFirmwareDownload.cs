@@ -60,33 +60,35 @@ namespace Brarivik.Protocols.Mtxp.Download
 
         public async Task DownloadFirmwareAsync(string aFilename, IProgress<int> progress = null, CancellationToken? aCancellationToken = null, bool aCheckfileNameFlag = true)
         {
-            var mStream = new FileStream(aFilename, FileMode.Open, FileAccess.Read);
-            // The line count is the number of ':' characters in the file.
-            var mLineCount = CountLines(mStream);
-
-            // Runs before the loader start service, so a rejected file never triggers it.
-            if (aCheckfileNameFlag)
-                CheckFilename(aFilename);
-
-            // Makes up to five start attempts, one second apart.
-            await RetryNTimes(5, 1000, async () => await MtxpConnector.DoServiceAsync(MtxpServiceId.HEX_LOADER_START_FW_DOWNLOAD, new byte[0]));
-            var mStatus = await ReadHexLoaderStatus(MtxpConnector);
-            if (mStatus >= HexLoaderStatus.HEX_LOADER_ERROR_CRC)
-                throw new BrarivikProtocolException("Unexpected Status " + mStatus.ToString() + " after starting new firmware download");
-            // Rewinds so reading begins at the first ':'.
-            mStream.Seek(0, SeekOrigin.Begin);
-
-            var mCurrentLine = 0;
-            while (mCurrentLine < mLineCount)
+            using (var mStream = new FileStream(aFilename, FileMode.Open, FileAccess.Read))
             {
-                aCancellationToken?.ThrowIfCancellationRequested();
+                // The line count is the number of ':' characters in the file.
+                var mLineCount = CountLines(mStream);
 
-                await DownloadNextLineAsync(mStream, mCurrentLine, MtxpConnector);
+                // Runs before the loader start service, so a rejected file never triggers it.
+                if (aCheckfileNameFlag)
+                    CheckFilename(aFilename);
 
-                // Reported before the increment, so the last value stays below 100. For example, 4
-                // lines give 0, 25, 50 and 75.
-                progress?.Report((mCurrentLine * 100) / mLineCount);
-                mCurrentLine++;
+                // Makes up to five start attempts, one second apart.
+                await RetryNTimes(5, 1000, async () => await MtxpConnector.DoServiceAsync(MtxpServiceId.HEX_LOADER_START_FW_DOWNLOAD, new byte[0]));
+                var mStatus = await ReadHexLoaderStatus(MtxpConnector);
+                if (mStatus >= HexLoaderStatus.HEX_LOADER_ERROR_CRC)
+                    throw new BrarivikProtocolException("Unexpected Status " + mStatus.ToString() + " after starting new firmware download");
+                // Rewinds so reading begins at the first ':'.
+                mStream.Seek(0, SeekOrigin.Begin);
+
+                var mCurrentLine = 0;
+                while (mCurrentLine < mLineCount)
+                {
+                    aCancellationToken?.ThrowIfCancellationRequested();
+
+                    await DownloadNextLineAsync(mStream, mCurrentLine, MtxpConnector);
+
+                    // Reported before the increment, so the last value stays below 100. For example, 4
+                    // lines give 0, 25, 50 and 75.
+                    progress?.Report((mCurrentLine * 100) / mLineCount);
+                    mCurrentLine++;
+                }
             }
         }
 
