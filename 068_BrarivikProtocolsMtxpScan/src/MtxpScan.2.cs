@@ -102,6 +102,7 @@ namespace Brarivik.Protocols.Mtxp.Scan
         {
             // Every failure, including a TCP timeout or a short frame, is logged and swallowed, so
             // the scheduler thread keeps running. In that case no event is raised.
+            bool connected = false;
             try
             {
                 // If the connection is failed return
@@ -111,6 +112,8 @@ namespace Brarivik.Protocols.Mtxp.Scan
                     _log.Error("Because TCP connect failed");
                     return;
                 }
+
+                connected = true;
 
                 MtxpDevice mtxpDevice = new MtxpDevice
                 {
@@ -190,13 +193,13 @@ namespace Brarivik.Protocols.Mtxp.Scan
                         _log.Debug("Multiple devices with the same OnlineID");
 
                         //modulelist
-                        onlineIdMtxpFrame = _mtxpCommunication.Send(BitConverter.ToUInt16(new byte[] { 0x01, 0x00 }, 0), new byte[] { }, 100);
+                        var moduleListMtxpFrame = _mtxpCommunication.Send(BitConverter.ToUInt16(new byte[] { 0x01, 0x00 }, 0), new byte[] { }, 100);
 
-                        if (onlineIdMtxpFrame != null && onlineIdMtxpFrame.Data.Length >= 4)
+                        if (moduleListMtxpFrame != null && moduleListMtxpFrame.Data.Length >= 4)
                         {
                             // Data[0] is skipped. Bytes 1 to 3 form the value low byte first, so
                             // bytes 50 47 80 give 0x00804750.
-                            long moduleList = onlineIdMtxpFrame.Data[1] + onlineIdMtxpFrame.Data[2] * 256 + onlineIdMtxpFrame.Data[3] * 65536L;
+                            long moduleList = moduleListMtxpFrame.Data[1] + moduleListMtxpFrame.Data[2] * 256 + moduleListMtxpFrame.Data[3] * 65536L;
 
                             // If the module list frame is missing or too short, results keeps its
                             // earlier count, which is above one, so no name is chosen.
@@ -218,8 +221,8 @@ namespace Brarivik.Protocols.Mtxp.Scan
                         _log.Debug("Could not find OnlineId for IP = " + deviceIpAddress);
                     }
 
-                    // When a module list request was sent, onlineIdMtxpFrame now holds that reply,
-                    // so the device byte below is read from the module list frame.
+                    // onlineIdMtxpFrame still holds the identifier reply, so the device byte below
+                    // is read from the identifier frame.
                     mtxpDevice.OnlineIdString = onlineIdString;
 
                     //DB
@@ -273,14 +276,26 @@ namespace Brarivik.Protocols.Mtxp.Scan
                 //all successfull
                 FoundNewMtxpDeviceEventHandler?.Invoke(this, new MtxpDeviceEventArgs(mtxpDevice));
 
-                // This is skipped when an exception is thrown, so the connection stays open after
-                // a failed read.
+                // When an exception is thrown, the connection is closed in the catch block instead.
+                connected = false;
                 _mtxpCommunication.TcpCommunication.Disconnect();
             }
             catch (Exception e)
             {
                 _log.Error("Failed to read OnlineId, DeviceByte and Version from IP = " + deviceIpAddress + " via MTXP");
                 _log.Error(e.ToString());
+
+                if (connected)
+                {
+                    try
+                    {
+                        _mtxpCommunication.TcpCommunication.Disconnect();
+                    }
+                    catch (Exception ex)
+                    {
+                        _log.Error(ex.ToString());
+                    }
+                }
             }
         }
 

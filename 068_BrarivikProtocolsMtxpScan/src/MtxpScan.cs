@@ -275,6 +275,7 @@ namespace Brarivik.Protocols.Mtxp.Scan
                 // for this device.
                 _log.Error("Failed to read OnlineId, DeviceByte and Version from IP = " + deviceIpAddress + " via MTXP");
                 _log.Error(ex.ToString());
+                _mtxpCommunication.TcpCommunication.Disconnect();
             }
         }
 
