@@ -218,10 +218,10 @@ namespace Brarivik.Protocols.Mtxp.Scan
                         mtxpDevice.OnlineIdString = onlineId;
 
                         // Get ManufacturerByte = DeviceByte
-                        if (mtxpResponse != null && mtxpResponse.Data.Length >= 9)
+                        if (onlineIdByteArray.Length >= 9)
                         {
-                            device = mtxpResponse.Data[8];
-                            _log.Debug("Manufacturer byte = " + mtxpResponse.Data[8] + " IP = " + deviceIpAddress);
+                            device = onlineIdByteArray[8];
+                            _log.Debug("Manufacturer byte = " + onlineIdByteArray[8] + " IP = " + deviceIpAddress);
                         }
                         else
                         {
