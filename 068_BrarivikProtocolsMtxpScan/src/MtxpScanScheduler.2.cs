@@ -14,7 +14,7 @@ namespace Brarivik.Protocols.Mtxp.Scan
     {
         private Thread _processingThread;
         private bool _isProcessingRunning = false;
-        private Queue _jobQueue = new Queue();
+        private Queue _jobQueue = Queue.Synchronized(new Queue());
         private static ILog log = LogManager.GetLogger(typeof(MtxpScanScheduler));
 
         /// <summary>
@@ -42,8 +42,8 @@ namespace Brarivik.Protocols.Mtxp.Scan
         /// <param name="ipAddress">The IP address which should we scanned.</param>
         public void AddJob(MtxpScan mtxpScan, PhysicalAddress macAddress, IPAddress ipAddress)
         {
-            // The non-generic Queue is not synchronized. It is filled here by the caller's thread
-            // and emptied by the processing thread without a lock.
+            // The queue is a synchronized wrapper. It is filled here by the caller's thread
+            // and emptied by the single processing thread, each operation under the wrapper's lock.
             _jobQueue.Enqueue(new MtxpScanSchedulerJob(ipAddress, macAddress, mtxpScan));
         }
 
