@@ -23,7 +23,8 @@ namespace Brarivik.Protocols.Mtxp.Scan
     {
         private static ILog log = LogManager.GetLogger(typeof(MtxpScanScheduler));
 
-        private readonly System.Collections.Queue _jobQueue = new System.Collections.Queue();
+        private readonly System.Collections.Queue _jobQueue =
+            System.Collections.Queue.Synchronized(new System.Collections.Queue());
         private bool _isProcessingRunning;
         private Thread _processingThread;
 
