@@ -72,7 +72,7 @@ namespace Brarivik.Protocols.Tcp
                 }
 
                 // Set the remote device endpoint
-                IPEndPoint ipRemoteEndPoint = new IPEndPoint(deviceIpAddress, _port);
+                IPEndPoint ipRemoteEndPoint = new IPEndPoint(deviceIpAddress, port);
 
                 _tcpClient.LingerState = new LingerOption(false, 0);//这一部分的option可以做到快速释放端口
                 // Lets the local address be bound again while the previous socket is still
