@@ -18,6 +18,7 @@ namespace Brarivik.Tas.Dcp.Restservice
         /// </summary>
         protected static List<ScannedDcpDevice> _lastScan;
         protected static ScanProgress _lastScanProgress;
+        private static Exception _lastScanError;
 
         static DcpController()
         {
@@ -34,6 +35,11 @@ namespace Brarivik.Tas.Dcp.Restservice
         {
             CheckAccess(json);
 
+            // A new scan starts from an empty, not completed state.
+            _lastScan = null;
+            _lastScanError = null;
+            _lastScanProgress = new ScanProgress{ Completed = false, Progress = 0, Info = ""};
+
             // StartNew with an async lambda yields a Task<Task> that is never awaited, so the scan
             // outlives the request and "running" is returned at once. Nothing here stops a second
             // call from starting a parallel scan.
@@ -49,7 +55,11 @@ namespace Brarivik.Tas.Dcp.Restservice
                 // Assigned only after the whole scan finishes. With overlapping scans, the last to
                 // finish wins.
                 _lastScan = await GetService<DcpService>(CurrentLanguage).Scan(updateProgress);
-            });
+            }).Unwrap().ContinueWith(t =>
+            {
+                _lastScanError = t.Exception.GetBaseException();
+                _lastScanProgress = new ScanProgress{ Completed = true, Progress = _lastScanProgress.Progress, Info = _lastScanError.Message };
+            }, TaskContinuationOptions.OnlyOnFaulted);
 
             return "running";
         }
@@ -72,8 +82,11 @@ namespace Brarivik.Tas.Dcp.Restservice
 
             return DoInAction<List<ScannedDcpDevice>>( () => 
             {
-                // Completion comes only from the progress reports.
-                if (_lastScanProgress.Completed == false)
+                if (_lastScanError != null)
+                    throw _lastScanError;
+
+                // Completion comes from the progress reports and the assigned result.
+                if (_lastScanProgress.Completed == false || _lastScan == null)
                     throw new Multilanguage.MultilanguageException(CurrentLanguage, "msgNetworkScanNotCompleted");
 
                 return _lastScan;
