@@ -25,13 +25,13 @@ namespace Brarivik.Tas.Dhcp.Restservice
         public bool StartServer([FromBody] SessionIdIpLeaseJson json)
         {
             CheckAccess(json);
-            Task.Factory.StartNew(async () =>
+
+            return DoInAction(() =>
             {
-                CheckAccess(json);
                 var dhcpService = GetService<DhcpService>(this.CurrentLanguage, "");
-                await dhcpService.StartServer(this.CurrentLanguage, IPAddress.Parse(json.Ip), json.LeaseTime);
+                dhcpService.StartServer(this.CurrentLanguage, IPAddress.Parse(json.Ip), json.LeaseTime).GetAwaiter().GetResult();
+                return true;
             });
-            return true;
         }
 
         [HttpPost]

@@ -66,6 +66,8 @@ namespace DcpDhcp.Tests
             Assert.Equal((200, false), Bool(await _run.Post("dhcp/IsAnotherDhcpServerPresent", adapter)));
 
             Assert.Equal(401, (await _run.Post("dhcp/StartServer", new { Ip = TrayServerRun.AdapterIp, LeaseTime = 600 }, Guid.NewGuid().ToString())).Status);
+            // An address of no adapter: the start fails, and the answer says so.
+            Assert.Equal(500, (await _run.Post("dhcp/StartServer", new { Ip = "198.18.94.1", LeaseTime = 600 })).Status);
             Assert.Equal((200, true), Bool(await _run.Post("dhcp/StartServer", new { Ip = TrayServerRun.AdapterIp, LeaseTime = 600 })));
             await Task.Delay(500);
             string lease = Lease();
