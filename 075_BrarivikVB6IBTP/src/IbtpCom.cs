@@ -36,6 +36,7 @@ namespace Brarivik.VB6.IBTP
     {
         private UdpClient _udpClient;
         private Dictionary<string, byte[]> _resultCache;
+        private readonly object _cacheLock = new object();
         private Thread _receivingThread;
         private bool _receiving = false;
         
@@ -87,7 +88,8 @@ namespace Brarivik.VB6.IBTP
 
                 // Clearing the cache before each send lets an identical answer to a new request be
                 // reported again.
-                _resultCache.Clear();
+                lock (_cacheLock)
+                    _resultCache.Clear();
                 // The same frame goes out by multicast and by broadcast on port 58553, so a device
                 // may answer twice; the cache drops the second copy.
                 _udpClient.Send(aBuffer, aBuffer.Length, new IPEndPoint(IPAddress.Parse("224.0.5.128"), 58553));
@@ -155,6 +157,10 @@ namespace Brarivik.VB6.IBTP
                 catch (SocketException)
                 {
                 }
+                catch (ObjectDisposedException)
+                {
+                    break;
+                }
             }
         }
         
@@ -168,12 +174,19 @@ namespace Brarivik.VB6.IBTP
                 // arrays compare by reference.
                 string base64 = GetBase64FromByteArray(aByteArray);
 
-                if (!_resultCache.ContainsKey(base64))
+                bool lIsNew = false;
+                lock (_cacheLock)
                 {
-                    _resultCache[base64] = aByteArray;
-                    
-                    IbtRawMessage?.Invoke(ref aByteArray);
+                    Dictionary<string, byte[]> lCache = _resultCache;
+                    if (lCache != null && !lCache.ContainsKey(base64))
+                    {
+                        lCache[base64] = aByteArray;
+                        lIsNew = true;
+                    }
                 }
+
+                if (lIsNew)
+                    IbtRawMessage?.Invoke(ref aByteArray);
             }
         }
 
