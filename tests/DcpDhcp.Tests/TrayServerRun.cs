@@ -25,7 +25,7 @@ namespace DcpDhcp.Tests
 
         public const string AdapterIp = "198.18.93.1";
         private static readonly string TrayServerExe = Path.GetFullPath(Path.Combine(Netns.Dir,
-            "../../../../../033_TrayServer/bin", Path.GetFileName(Path.GetDirectoryName(Netns.Dir)), "net48/TrayServer.exe"));
+            "../../../../../TrayServer/bin", Path.GetFileName(Path.GetDirectoryName(Netns.Dir)), "net48/TrayServer.exe"));
 
         private readonly string _serverNs, _httpLink;
         private readonly string _dir = Path.Combine(Path.GetTempPath(), "tastest" + Guid.NewGuid().ToString("N"));

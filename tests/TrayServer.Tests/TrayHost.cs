@@ -27,10 +27,10 @@ namespace TrayServer.Tests
         private static readonly Random Displays = new Random(Guid.NewGuid().GetHashCode());
 
         public static readonly string Exe = Environment.GetEnvironmentVariable("TAS_EXE") ?? Path.GetFullPath(Path.Combine(
-            AppDomain.CurrentDomain.BaseDirectory, "../../../../../033_TrayServer/bin",
+            AppDomain.CurrentDomain.BaseDirectory, "../../../../../TrayServer/bin",
             Path.GetFileName(Path.GetDirectoryName(AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/'))), "net48/TrayServer.exe"));
 
-        public static readonly string RepoWeb = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../../033_TrayServer/web"));
+        public static readonly string RepoWeb = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../../TrayServer/web"));
 
         private readonly Process _process;
         public string Dir { get; } = Path.Combine(Path.GetTempPath(), "traytest" + Guid.NewGuid().ToString("N"));
