@@ -178,69 +178,69 @@ namespace QPlus
                 // method.
                 _xdoc.Load(_langFileName);
 
-                XmlNode value = _xdoc.SelectSingleNode("lanStrings/lang");
-                _stringPass = value.Attributes["Pass"].Value.ToString();
-                _stringStage = value.Attributes["Stage"].Value.ToString();
-                _stringSystem = value.Attributes["System"].Value.ToString();
-                _stringWaterAnalysis = value.Attributes["WaterAnalysis"].Value.ToString();
-                _stringWithinVessels = value.Attributes["WithinVessels"].Value.ToString();
-                _stringSolubility = value.Attributes["Solubility"].Value.ToString();
-                _stringWarnings = value.Attributes["Warnings"].Value.ToString();
-                _stringBlendedFlow = value.Attributes["BlendedFlow"].Value.ToString();
-                _stringSplitPermeateAnalysis = value.Attributes["SplitPermeateAnalysis"].Value.ToString();
-                _stringFeedEnd = value.Attributes["FeedEnd"].Value.ToString();
-                _stringTailEnd = value.Attributes["TailEnd"].Value.ToString();
-                _stringFeedEndProductFlow = value.Attributes["FeedEndProductFlow"].Value.ToString();
-                _stringByPassEndProductFlow = value.Attributes["ByPassEndProductFlow"].Value.ToString();
-                _stringProductFlow = value.Attributes["ProductFlow"].Value.ToString();
-                _stringBrineRecirculation = value.Attributes["BrineRecirculation"].Value.ToString();
-                _stringPermeateRecirculation = value.Attributes["PermeateRecirculation"].Value.ToString();
-                _lastMessage = value.Attributes["Message"].Value.ToString();
+                XmlNode langNode = _xdoc.SelectSingleNode("lanStrings/lang");
+                _stringPass = langNode.Attributes["Pass"].Value.ToString();
+                _stringStage = langNode.Attributes["Stage"].Value.ToString();
+                _stringSystem = langNode.Attributes["System"].Value.ToString();
+                _stringWaterAnalysis = langNode.Attributes["WaterAnalysis"].Value.ToString();
+                _stringWithinVessels = langNode.Attributes["WithinVessels"].Value.ToString();
+                _stringSolubility = langNode.Attributes["Solubility"].Value.ToString();
+                _stringWarnings = langNode.Attributes["Warnings"].Value.ToString();
+                _stringBlendedFlow = langNode.Attributes["BlendedFlow"].Value.ToString();
+                _stringSplitPermeateAnalysis = langNode.Attributes["SplitPermeateAnalysis"].Value.ToString();
+                _stringFeedEnd = langNode.Attributes["FeedEnd"].Value.ToString();
+                _stringTailEnd = langNode.Attributes["TailEnd"].Value.ToString();
+                _stringFeedEndProductFlow = langNode.Attributes["FeedEndProductFlow"].Value.ToString();
+                _stringByPassEndProductFlow = langNode.Attributes["ByPassEndProductFlow"].Value.ToString();
+                _stringProductFlow = langNode.Attributes["ProductFlow"].Value.ToString();
+                _stringBrineRecirculation = langNode.Attributes["BrineRecirculation"].Value.ToString();
+                _stringPermeateRecirculation = langNode.Attributes["PermeateRecirculation"].Value.ToString();
+                _lastMessage = langNode.Attributes["Message"].Value.ToString();
 
                 // The array was created with exactly 11 slots, matching Message_line01 to
                 // Message_line11. Adding a line means growing the array and adding its read here.
-                _lastMessages[0] = value.Attributes["Message_line01"].Value.ToString();
-                _lastMessages[1] = value.Attributes["Message_line02"].Value.ToString();
-                _lastMessages[2] = value.Attributes["Message_line03"].Value.ToString();
-                _lastMessages[3] = value.Attributes["Message_line04"].Value.ToString();
-                _lastMessages[4] = value.Attributes["Message_line05"].Value.ToString();
-                _lastMessages[5] = value.Attributes["Message_line06"].Value.ToString();
-                _lastMessages[6] = value.Attributes["Message_line07"].Value.ToString();
-                _lastMessages[7] = value.Attributes["Message_line08"].Value.ToString();
-                _lastMessages[8] = value.Attributes["Message_line09"].Value.ToString();
-                _lastMessages[9] = value.Attributes["Message_line10"].Value.ToString();
-                _lastMessages[10] = value.Attributes["Message_line11"].Value.ToString();
+                _lastMessages[0] = langNode.Attributes["Message_line01"].Value.ToString();
+                _lastMessages[1] = langNode.Attributes["Message_line02"].Value.ToString();
+                _lastMessages[2] = langNode.Attributes["Message_line03"].Value.ToString();
+                _lastMessages[3] = langNode.Attributes["Message_line04"].Value.ToString();
+                _lastMessages[4] = langNode.Attributes["Message_line05"].Value.ToString();
+                _lastMessages[5] = langNode.Attributes["Message_line06"].Value.ToString();
+                _lastMessages[6] = langNode.Attributes["Message_line07"].Value.ToString();
+                _lastMessages[7] = langNode.Attributes["Message_line08"].Value.ToString();
+                _lastMessages[8] = langNode.Attributes["Message_line09"].Value.ToString();
+                _lastMessages[9] = langNode.Attributes["Message_line10"].Value.ToString();
+                _lastMessages[10] = langNode.Attributes["Message_line11"].Value.ToString();
 
                 // These five default to empty strings, not English text, so they stay blank when
                 // the language file is absent.
-                _stringRawWaterBlending01 = value.Attributes["RawWaterBlending01"].Value.ToString();
-                _stringRawWaterBlending02 = value.Attributes["RawWaterBlending02"].Value.ToString();
-                _stringRawWaterBlending03 = value.Attributes["RawWaterBlending03"].Value.ToString();
-                _stringRawWaterBlending04 = value.Attributes["RawWaterBlending04"].Value.ToString();
-                _stringRawWaterBlending05 = value.Attributes["RawWaterBlending05"].Value.ToString();
+                _stringRawWaterBlending01 = langNode.Attributes["RawWaterBlending01"].Value.ToString();
+                _stringRawWaterBlending02 = langNode.Attributes["RawWaterBlending02"].Value.ToString();
+                _stringRawWaterBlending03 = langNode.Attributes["RawWaterBlending03"].Value.ToString();
+                _stringRawWaterBlending04 = langNode.Attributes["RawWaterBlending04"].Value.ToString();
+                _stringRawWaterBlending05 = langNode.Attributes["RawWaterBlending05"].Value.ToString();
 
 
                 // These are the captions drawn into the flow diagram image, loaded from the same
                 // node as the section labels.
-                _strFDRawFeed = value.Attributes["FDRawFeed"].Value.ToString();
-                _strFD1PROFeed = value.Attributes["FD1PROFeed"].Value.ToString();
-                _strFD1PBrine = value.Attributes["FD1PBrine"].Value.ToString();
-                _strFD1PProduct = value.Attributes["FD1PProduct"].Value.ToString();
-                _strFD1PFEProduct = value.Attributes["FD1PFEProduct"].Value.ToString();
-                _strFD1PTEProduct = value.Attributes["FD1PTEProduct"].Value.ToString();
-                _strFD2PROFeed = value.Attributes["FD2PROFeed"].Value.ToString();
-                _strFD2PBrine = value.Attributes["FD2PBrine"].Value.ToString();
-                _strFD2PProduct = value.Attributes["FD2PProduct"].Value.ToString();
-                _strFDBlendedProduct = value.Attributes["FDBlendedProduct"].Value.ToString();
-                _strFD1PBrineRecirc = value.Attributes["FD1PBrineRecirc"].Value.ToString();
-                _strFD2PBrineRecirc = value.Attributes["FD2PBrineRecirc"].Value.ToString();
-                _strFD1PProductRecirc = value.Attributes["FD1PProductRecirc"].Value.ToString();
-                _strFD2PProductRecirc = value.Attributes["FD2PProductRecirc"].Value.ToString();
+                _strFDRawFeed = langNode.Attributes["FDRawFeed"].Value.ToString();
+                _strFD1PROFeed = langNode.Attributes["FD1PROFeed"].Value.ToString();
+                _strFD1PBrine = langNode.Attributes["FD1PBrine"].Value.ToString();
+                _strFD1PProduct = langNode.Attributes["FD1PProduct"].Value.ToString();
+                _strFD1PFEProduct = langNode.Attributes["FD1PFEProduct"].Value.ToString();
+                _strFD1PTEProduct = langNode.Attributes["FD1PTEProduct"].Value.ToString();
+                _strFD2PROFeed = langNode.Attributes["FD2PROFeed"].Value.ToString();
+                _strFD2PBrine = langNode.Attributes["FD2PBrine"].Value.ToString();
+                _strFD2PProduct = langNode.Attributes["FD2PProduct"].Value.ToString();
+                _strFDBlendedProduct = langNode.Attributes["FDBlendedProduct"].Value.ToString();
+                _strFD1PBrineRecirc = langNode.Attributes["FD1PBrineRecirc"].Value.ToString();
+                _strFD2PBrineRecirc = langNode.Attributes["FD2PBrineRecirc"].Value.ToString();
+                _strFD1PProductRecirc = langNode.Attributes["FD1PProductRecirc"].Value.ToString();
+                _strFD2PProductRecirc = langNode.Attributes["FD2PProductRecirc"].Value.ToString();
 
-                _strFDFeedByPass = value.Attributes["FDFeedByPass"].Value.ToString();
-                _strFD1PProductByPass = value.Attributes["FD1PProductByPass"].Value.ToString();
+                _strFDFeedByPass = langNode.Attributes["FDFeedByPass"].Value.ToString();
+                _strFD1PProductByPass = langNode.Attributes["FD1PProductByPass"].Value.ToString();
 
-                _strFD1PProductSplit = value.Attributes["FD1PProductSplit"].Value.ToString();
+                _strFD1PProductSplit = langNode.Attributes["FD1PProductSplit"].Value.ToString();
 
             }
         }
@@ -282,14 +282,14 @@ namespace QPlus
             {
                 _warXdoc.Load(_warning_langFileName);
 
-                XmlNode value = _warXdoc.SelectSingleNode("lanStrings/lang");
-                _warning_fluxOver = value.Attributes["FluxOver"].Value.ToString();
-                _warning_recoveryOver = value.Attributes["RecoveryOver"].Value.ToString();
-                _warning_concOver = value.Attributes["ConcentrationPolarizationOver"].Value.ToString();
-                _warning_ElementDeltaP = value.Attributes["ElementDeltaP"].Value.ToString();
-                _Warning_PressureDeltaP = value.Attributes["PressureDeltaP"].Value.ToString();
-                _warning_concMin = value.Attributes["ConcentrateMinimum"].Value.ToString();
-                _warning_FeedOver = value.Attributes["FeedOver"].Value.ToString();
+                XmlNode langNode = _warXdoc.SelectSingleNode("lanStrings/lang");
+                _warning_fluxOver = langNode.Attributes["FluxOver"].Value.ToString();
+                _warning_recoveryOver = langNode.Attributes["RecoveryOver"].Value.ToString();
+                _warning_concOver = langNode.Attributes["ConcentrationPolarizationOver"].Value.ToString();
+                _warning_ElementDeltaP = langNode.Attributes["ElementDeltaP"].Value.ToString();
+                _Warning_PressureDeltaP = langNode.Attributes["PressureDeltaP"].Value.ToString();
+                _warning_concMin = langNode.Attributes["ConcentrateMinimum"].Value.ToString();
+                _warning_FeedOver = langNode.Attributes["FeedOver"].Value.ToString();
             }
             else
             {

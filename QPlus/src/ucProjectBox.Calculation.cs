@@ -399,14 +399,14 @@ namespace QPlus
             _warning_langFileName = Application.StartupPath + "\\lang\\default\\WarningMessage.xml";
             if (!File.Exists(_warning_langFileName)) return;
             _warXdoc.Load(_warning_langFileName);
-            XmlNode value = _warXdoc.SelectSingleNode("lanStrings/lang");
-            _warning_fluxOver = value.Attributes["FluxOver"].Value;
-            _warning_recoveryOver = value.Attributes["RecoveryOver"].Value;
-            _warning_concOver = value.Attributes["ConcentrationPolarizationOver"].Value;
-            _warning_ElementDeltaP = value.Attributes["ElementDeltaP"].Value;
-            _Warning_PressureDeltaP = value.Attributes["PressureDeltaP"].Value;
-            _warning_concMin = value.Attributes["ConcentrateMinimum"].Value;
-            _warning_FeedOver = value.Attributes["FeedOver"].Value;
+            XmlNode langNode = _warXdoc.SelectSingleNode("lanStrings/lang");
+            _warning_fluxOver = langNode.Attributes["FluxOver"].Value;
+            _warning_recoveryOver = langNode.Attributes["RecoveryOver"].Value;
+            _warning_concOver = langNode.Attributes["ConcentrationPolarizationOver"].Value;
+            _warning_ElementDeltaP = langNode.Attributes["ElementDeltaP"].Value;
+            _Warning_PressureDeltaP = langNode.Attributes["PressureDeltaP"].Value;
+            _warning_concMin = langNode.Attributes["ConcentrateMinimum"].Value;
+            _warning_FeedOver = langNode.Attributes["FeedOver"].Value;
         }
 
         /// <summary>Per pass: flows, pressure, permeate TDS, flux; then the stages' warnings.</summary>
