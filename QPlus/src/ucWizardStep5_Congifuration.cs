@@ -779,24 +779,24 @@ namespace QPlus
             prod = Q_Conversion.flowChangeForSave(Q_Math.doubleParse(txt_Permeate_1.Text), _refProject.nowUnit.Flow);
             rec = Q_Math.doubleParse(txt_Rec_1.Text);
             conc = Q_Conversion.flowChangeForSave(Q_Math.doubleParse(txt_Conc_1.Text), _refProject.nowUnit.Flow);
-            int num = 0;
+            int givenCount = 0;
             if (feed > 0.0)
             {
-                num++;
+                givenCount++;
             }
             if (prod > 0.0)
             {
-                num++;
+                givenCount++;
             }
             if (rec > 0.0)
             {
-                num++;
+                givenCount++;
             }
             if (conc > 0.0)
             {
-                num++;
+                givenCount++;
             }
-            if (num < 2)
+            if (givenCount < 2)
             {
                 _refProject.passList[1].FeedFlow = 0.0;
                 return;
@@ -888,25 +888,25 @@ namespace QPlus
             feed = _refProject.passList[0].PermeateFlow - _split_gpd_pass1;
             prod = Q_Conversion.flowChangeForSave(Q_Math.doubleParse(txt_Permeate_2.Text), _refProject.nowUnit.Flow);
             rec = Q_Math.doubleParse(txt_Rec_2.Text);
-            int num = 0;
+            int givenCount = 0;
             if (feed > 0.0)
             {
-                num++;
+                givenCount++;
             }
             if (prod > 0.0)
             {
-                num++;
+                givenCount++;
             }
             if (rec > 0.0)
             {
-                num++;
+                givenCount++;
             }
             // conc is always zero at this point, so this check never adds to the count.
             if (conc > 0.0)
             {
-                num++;
+                givenCount++;
             }
-            if (num < 1)
+            if (givenCount < 1)
             {
                 _refProject.passList[2].FeedFlow = 0.0;
                 return;
