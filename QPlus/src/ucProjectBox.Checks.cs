@@ -422,8 +422,8 @@ namespace QPlus
                     // every offending element yields the same text. This check keeps one copy, and
                     // warnSum counts distinct messages. For example, three elements over the feed
                     // limit add one message and warnSum 1.
-                    int a = warningList.Where(x => x == warningmsg).Count();
-                    if (!(a > 0))
+                    int sameCount = warningList.Where(x => x == warningmsg).Count();
+                    if (!(sameCount > 0))
                     {
                         warningList.Add(warningmsg);
                         warnSum += 1;
@@ -443,8 +443,8 @@ namespace QPlus
                         Math.Round(Q_Conversion.fluxChangeForPrint(inner_warning.MaximumElementFlux, p.nowUnit.Flux, false), 1),
                         p.nowUnit.Flux,
                         currentStreamName);
-                    int a = warningList.Where(x => x == warningmsg).Count();
-                    if (!(a > 0))
+                    int sameCount = warningList.Where(x => x == warningmsg).Count();
+                    if (!(sameCount > 0))
                     {
                         warningList.Add(warningmsg);
                         warnSum += 1;
@@ -467,8 +467,8 @@ namespace QPlus
                         string warningmsg = string.Format(_warning_recoveryOver,
                             Math.Round((double)inner_warning.MaximumElementRecovery, 1),
                             currentStreamName);
-                        int a = warningList.Where(x => x == warningmsg).Count();
-                        if (!(a > 0))
+                        int sameCount = warningList.Where(x => x == warningmsg).Count();
+                        if (!(sameCount > 0))
                         {
                             warningList.Add(warningmsg);
                             warnSum += 1;
@@ -501,8 +501,8 @@ namespace QPlus
                         Math.Round(Q_Conversion.flowChangeForPrint(inner_warning.MinimumElementConcentrageFlow, p.nowUnit.Flow, false), 1),
                         Q_Conversion.flowConvert(p.nowUnit.Flow),
                         currentStreamName);
-                    int a = warningList.Where(x => x == warningmsg).Count();
-                    if (!(a > 0))
+                    int sameCount = warningList.Where(x => x == warningmsg).Count();
+                    if (!(sameCount > 0))
                     {
                         warningList.Add(warningmsg);
                         warnSum += 1;
@@ -521,8 +521,8 @@ namespace QPlus
                         string warningmsg = string.Format(_warning_concOver,
                         Math.Round((double)inner_warning.MaxPolarizationIndex, 1),
                         currentStreamName);
-                        int a = warningList.Where(x => x == warningmsg).Count();
-                        if (!(a > 0))
+                        int sameCount = warningList.Where(x => x == warningmsg).Count();
+                        if (!(sameCount > 0))
                         {
                             warningList.Add(warningmsg);
                             warnSum += 1;
@@ -546,8 +546,8 @@ namespace QPlus
                     string warningmsg = string.Format(_warning_ElementDeltaP,
                         Math.Round(Q_Conversion.pressureChangeForPrint(inner_warning.Maximum_P_erElement, p.nowUnit.Pressure, false), 1),
                         p.nowUnit.Pressure);
-                    int a = warningList.Where(x => x == warningmsg).Count();
-                    if (!(a > 0))
+                    int sameCount = warningList.Where(x => x == warningmsg).Count();
+                    if (!(sameCount > 0))
                     {
                         warningList.Add(warningmsg);
                         warnSum += 1;
@@ -568,8 +568,8 @@ namespace QPlus
                 string warningmsg = string.Format(_Warning_PressureDeltaP,
                              Math.Round(Q_Conversion.pressureChangeForPrint(warning.Maximum_P_perVessel, p.nowUnit.Pressure, false), 1),
                              p.nowUnit.Pressure);
-                int a = warningList.Where(x => x == warningmsg).Count();
-                if (!(a > 0))
+                int sameCount = warningList.Where(x => x == warningmsg).Count();
+                if (!(sameCount > 0))
                 {
                     warningList.Add(warningmsg);
                     warnSum += 1;
@@ -581,8 +581,8 @@ namespace QPlus
             {
                 //음수 플럭스 옵션을 사용하였습니다. 결과 검토 요망
                 string warningmsg = "Permeate flow is low in tail element(s).";
-                int a = warningList.Where(x => x == warningmsg).Count();
-                if (!(a > 0))
+                int sameCount = warningList.Where(x => x == warningmsg).Count();
+                if (!(sameCount > 0))
                 {
                     warningList.Add(warningmsg);
                     warnSum += 1;
@@ -624,8 +624,8 @@ namespace QPlus
                 {
                     string findMsg = item;
 
-                    int a = m.Where(x => x == findMsg).Count();
-                    if (!(a > 0))
+                    int sameCount = m.Where(x => x == findMsg).Count();
+                    if (!(sameCount > 0))
                     {
                         m.Add(item);
 
