@@ -113,7 +113,7 @@ namespace QPlus
 
 
             _Project.FeedWaterSource.TotalDissolvedSolid = 9;
-            _Project.FeedWaterSource.TotalOsmoticPressure = (float)9.8f;
+            _Project.FeedWaterSource.TotalOsmoticPressure = 9.8f;
             _Project.FeedWaterSource.ChargeBalance = ChargeBalanceType.Anion;
 
             _Project.FeedWaterSource.SpecifiedIons_Calcium = true;

@@ -21,43 +21,43 @@ namespace QPlus
             _project = project;
 
             // 2패스, 3패스 멤브레인 에이지는 해당 패스 사용시에만 입력 가능
-            ((DevExpress.XtraEditors.TextEdit)this.txt_membraneAge1_2pass).Enabled = false;
-            ((DevExpress.XtraEditors.TextEdit)this.txt_membraneAge2_2pass).Enabled = false;
-            ((DevExpress.XtraEditors.TextEdit)this.txt_membraneAge3_2pass).Enabled = false;
-            ((DevExpress.XtraEditors.TextEdit)this.txt_membraneAge4_2pass).Enabled = false;
-            ((DevExpress.XtraEditors.TextEdit)this.txt_membraneAge5_2pass).Enabled = false;
-            ((DevExpress.XtraEditors.TextEdit)this.txt_membraneAge6_2pass).Enabled = false;
-            ((DevExpress.XtraEditors.TextEdit)this.txt_membraneAge7_2pass).Enabled = false;
-            ((DevExpress.XtraEditors.TextEdit)this.txt_membraneAge1_3pass).Enabled = false;
-            ((DevExpress.XtraEditors.TextEdit)this.txt_membraneAge2_3pass).Enabled = false;
-            ((DevExpress.XtraEditors.TextEdit)this.txt_membraneAge3_3pass).Enabled = false;
-            ((DevExpress.XtraEditors.TextEdit)this.txt_membraneAge4_3pass).Enabled = false;
-            ((DevExpress.XtraEditors.TextEdit)this.txt_membraneAge5_3pass).Enabled = false;
-            ((DevExpress.XtraEditors.TextEdit)this.txt_membraneAge6_3pass).Enabled = false;
-            ((DevExpress.XtraEditors.TextEdit)this.txt_membraneAge7_3pass).Enabled = false;
+            this.txt_membraneAge1_2pass.Enabled = false;
+            this.txt_membraneAge2_2pass.Enabled = false;
+            this.txt_membraneAge3_2pass.Enabled = false;
+            this.txt_membraneAge4_2pass.Enabled = false;
+            this.txt_membraneAge5_2pass.Enabled = false;
+            this.txt_membraneAge6_2pass.Enabled = false;
+            this.txt_membraneAge7_2pass.Enabled = false;
+            this.txt_membraneAge1_3pass.Enabled = false;
+            this.txt_membraneAge2_3pass.Enabled = false;
+            this.txt_membraneAge3_3pass.Enabled = false;
+            this.txt_membraneAge4_3pass.Enabled = false;
+            this.txt_membraneAge5_3pass.Enabled = false;
+            this.txt_membraneAge6_3pass.Enabled = false;
+            this.txt_membraneAge7_3pass.Enabled = false;
             // Second-pass age fields are all disabled above and re-enabled only here, so a project
             // without a second pass leaves them read-only. The disable step must come first, or
             // fields enabled by an earlier project would stay enabled.
             if (_project.passList[1].usePass)
             {
-                ((DevExpress.XtraEditors.TextEdit)this.txt_membraneAge1_2pass).Enabled = true;
-                ((DevExpress.XtraEditors.TextEdit)this.txt_membraneAge2_2pass).Enabled = true;
-                ((DevExpress.XtraEditors.TextEdit)this.txt_membraneAge3_2pass).Enabled = true;
-                ((DevExpress.XtraEditors.TextEdit)this.txt_membraneAge4_2pass).Enabled = true;
-                ((DevExpress.XtraEditors.TextEdit)this.txt_membraneAge5_2pass).Enabled = true;
-                ((DevExpress.XtraEditors.TextEdit)this.txt_membraneAge6_2pass).Enabled = true;
-                ((DevExpress.XtraEditors.TextEdit)this.txt_membraneAge7_2pass).Enabled = true;
+                this.txt_membraneAge1_2pass.Enabled = true;
+                this.txt_membraneAge2_2pass.Enabled = true;
+                this.txt_membraneAge3_2pass.Enabled = true;
+                this.txt_membraneAge4_2pass.Enabled = true;
+                this.txt_membraneAge5_2pass.Enabled = true;
+                this.txt_membraneAge6_2pass.Enabled = true;
+                this.txt_membraneAge7_2pass.Enabled = true;
             }
             // Third-pass age fields follow the same rule, using passList[2].
             if (_project.passList[2].usePass)
             {
-                ((DevExpress.XtraEditors.TextEdit)this.txt_membraneAge1_3pass).Enabled = true;
-                ((DevExpress.XtraEditors.TextEdit)this.txt_membraneAge2_3pass).Enabled = true;
-                ((DevExpress.XtraEditors.TextEdit)this.txt_membraneAge3_3pass).Enabled = true;
-                ((DevExpress.XtraEditors.TextEdit)this.txt_membraneAge4_3pass).Enabled = true;
-                ((DevExpress.XtraEditors.TextEdit)this.txt_membraneAge5_3pass).Enabled = true;
-                ((DevExpress.XtraEditors.TextEdit)this.txt_membraneAge6_3pass).Enabled = true;
-                ((DevExpress.XtraEditors.TextEdit)this.txt_membraneAge7_3pass).Enabled = true;
+                this.txt_membraneAge1_3pass.Enabled = true;
+                this.txt_membraneAge2_3pass.Enabled = true;
+                this.txt_membraneAge3_3pass.Enabled = true;
+                this.txt_membraneAge4_3pass.Enabled = true;
+                this.txt_membraneAge5_3pass.Enabled = true;
+                this.txt_membraneAge6_3pass.Enabled = true;
+                this.txt_membraneAge7_3pass.Enabled = true;
             }
 
             // The stored temperature is in Celsius and is converted only for display when the
@@ -319,7 +319,7 @@ namespace QPlus
                 // selected in turn, so with duplicate names the last match wins.
                 foreach (waterType WW in this._project.editWaterTypeList)
                 {
-                    comboName.Properties.Items.Add(new ListItem((string)WW.Name, WW.No.ToString()));
+                    comboName.Properties.Items.Add(new ListItem(WW.Name, WW.No.ToString()));
                     if ((this._project.FeedWaterSource.WaterType.Name) == (WW.Name))
                     {
                         // Count - 1 is the item that was just added.

@@ -465,7 +465,7 @@ namespace QPlus
                     if (st.FluxErrList.Where(x => x == true).Count() > 0)
                     {
                         string warningmsg = string.Format(_warning_recoveryOver,
-                            Math.Round((double)inner_warning.MaximumElementRecovery, 1),
+                            Math.Round(inner_warning.MaximumElementRecovery, 1),
                             currentStreamName);
                         int sameCount = warningList.Where(x => x == warningmsg).Count();
                         if (!(sameCount > 0))
@@ -519,7 +519,7 @@ namespace QPlus
                     if (watertype.ToLower() == "seawaterwell" || watertype.ToLower() == "seawatersurface")
                     {
                         string warningmsg = string.Format(_warning_concOver,
-                        Math.Round((double)inner_warning.MaxPolarizationIndex, 1),
+                        Math.Round(inner_warning.MaxPolarizationIndex, 1),
                         currentStreamName);
                         int sameCount = warningList.Where(x => x == warningmsg).Count();
                         if (!(sameCount > 0))
