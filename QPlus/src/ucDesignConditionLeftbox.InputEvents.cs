@@ -562,8 +562,7 @@ namespace QPlus
             {
                 // Fixed permeate is allowed only when every split and recirculation in use is
                 // given in percent. The check shows its own message box on failure.
-                bool booleanValue = checkRecircSplitUnit();
-                if(booleanValue)
+                if(checkRecircSplitUnit())
                 {
                     _project.SystemVariables.SysPermeateFlow = QPlusLib.Q_Conversion.flowChangeForSave(double.Parse(txt_Sys_Permeate_1.EditValue.ToString()), _project.nowUnit.Flow);
                     _project.DesignCondition.useFixedSystemCalculations = true;

@@ -37,8 +37,7 @@ namespace QPlus
             {
                 // If checkRecircSplitUnit fails, recovery is not fixed. Every fixed-system mode is
                 // cleared, including permeate, and the pass feed inputs are unlocked.
-                bool flag = checkRecircSplitUnit();
-                if (flag)
+                if (checkRecircSplitUnit())
                 {
                     // double.Parse uses the current culture and throws if the edit value is empty
                     // or not numeric.

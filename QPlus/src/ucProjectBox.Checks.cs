@@ -622,9 +622,7 @@ namespace QPlus
                 List<string> m = new List<string>();
                 foreach (var item in warningList)
                 {
-                    string findMsg = item;
-
-                    int sameCount = m.Where(x => x == findMsg).Count();
+                    int sameCount = m.Where(x => x == item).Count();
                     if (!(sameCount > 0))
                     {
                         m.Add(item);
