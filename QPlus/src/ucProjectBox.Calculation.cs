@@ -101,7 +101,7 @@ namespace QPlus
                 string error = calculatePass(p, pi);
                 if (error != null) return error;
             }
-            return CheckProjectResultIonCheck20201227(p) ? null : "The calculation gave negative results; please check the design.";
+            return CheckProjectResultIons(p) ? null : "The calculation gave negative results; please check the design.";
         }
 
         /// <summary>One stage run's raw results.</summary>

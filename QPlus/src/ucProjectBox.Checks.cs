@@ -19,7 +19,7 @@ namespace QPlus
         /// Returns false on the first negative ion value or stage result, or when a pass has no
         /// QFlowDataList. An empty passExportList returns true.
         /// </summary>
-        private bool CheckProjectResultIonCheck20201227(Project project)
+        private bool CheckProjectResultIons(Project project)
         {
             foreach(var item in project.passExportList)
             {
