@@ -210,11 +210,11 @@ namespace QPlus
             // Labels come from the I02 and Global nodes of the parent's language document. A
             // missing attribute throws and is shown in a message box. Labels set before the
             // failure keep their new text.
-            System.Xml.XmlNodeList node1 = _languageParent.xdoc.SelectNodes("lanStrings/I02");
-            System.Xml.XmlNodeList node2 = _languageParent.xdoc.SelectNodes("lanStrings/Global");
+            System.Xml.XmlNodeList i02Nodes = _languageParent.xdoc.SelectNodes("lanStrings/I02");
+            System.Xml.XmlNodeList globalNodes = _languageParent.xdoc.SelectNodes("lanStrings/Global");
             try
             {
-                foreach (System.Xml.XmlElement node in node1)
+                foreach (System.Xml.XmlElement node in i02Nodes)
                 {
                     lblDesignCondition.Text     = node.Attributes["lblDesignCondition"].Value.ToString();
                     cbWaterTypeList.Text        = node.Attributes["lblFeedWaterType"].Value.ToString();
@@ -234,7 +234,7 @@ namespace QPlus
                     btnWaterSource.Text         = string.Empty;
                     btnWaterType.Text           = string.Empty;
                 }
-                foreach (System.Xml.XmlElement node in node2)
+                foreach (System.Xml.XmlElement node in globalNodes)
                 {
                     // The unit button takes its text from the btn_cancel attribute.
                     this.btnUpdate.Text     = node.Attributes["btn_save"].Value.ToString();
