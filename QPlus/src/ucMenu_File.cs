@@ -364,7 +364,7 @@ namespace QPlus
             //water type
             //contains
 
-            XmlNodeList fd1 = xdoc.GetElementsByTagName("contains");
+            XmlNodeList containsNodes = xdoc.GetElementsByTagName("contains");
 
 
             waterType wt = new waterType();
@@ -375,24 +375,24 @@ namespace QPlus
             wt.No = getNewNo(wt.Name) ;
 
 
-            for (int i = 0; i < fd1.Count; i++)
+            for (int i = 0; i < containsNodes.Count; i++)
             {
                 CFeedWaterIon feedWaterIon = new CFeedWaterIon();
                 // Each contains node is read by position: child 0 carries the ion symbol in its
                 // first attribute and child 1 holds the ppm text. Reordering these children in the
                 // file would swap symbol and value.
-                string ionName = fd1[i].ChildNodes.Item(0).Attributes[0].InnerText;
+                string ionName = containsNodes[i].ChildNodes.Item(0).Attributes[0].InnerText;
                 feedWaterIon.ionType = getIonType(ionName);
                 feedWaterIon.Name = getIonFullName(ionName);
-                feedWaterIon.ppm = Q_Conversion.doubleParse(fd1[i].ChildNodes.Item(1).InnerText);
+                feedWaterIon.ppm = Q_Conversion.doubleParse(containsNodes[i].ChildNodes.Item(1).InnerText);
                 feedWaterIon.ppmAsCACo3 = 0;
                 feedWaterIon.BalancedPPM = 0;
                 wt.IonList.Add(feedWaterIon);
 
-                string msg = string.Format("{0}:{1}", fd1[i].ChildNodes.Item(0).Attributes[0].InnerText,  fd1[i].ChildNodes.Item(1).InnerText);
+                string msg = string.Format("{0}:{1}", containsNodes[i].ChildNodes.Item(0).Attributes[0].InnerText,  containsNodes[i].ChildNodes.Item(1).InnerText);
 
                 FormulaWeights funs = Q_Functions.Molecular_weight();
-                double d = 0;
+                double ppmAsCaCO3 = 0;
 
                 // Symbols outside this switch still go into IonList with ppmAsCACo3 left at 0.
                 switch (ionName)
@@ -401,27 +401,27 @@ namespace QPlus
                         _parent._Project.FeedWaterSource.WaterType.NH4.ppm = feedWaterIon.ppm;
                         // Monovalent ions convert to ppm as CaCO3 with ppm × 100 / (2 × funs
                         // value); if funs.Na were 23, then 46 ppm gives 46 × 100 / 46 = 100.
-                        d = feedWaterIon.ppm * 100 / (funs.NH4 * 2);
-                        _parent._Project.FeedWaterSource.WaterType.NH4.ppmAsCACo3 = d;
-                        feedWaterIon.ppmAsCACo3 = d;
+                        ppmAsCaCO3 = feedWaterIon.ppm * 100 / (funs.NH4 * 2);
+                        _parent._Project.FeedWaterSource.WaterType.NH4.ppmAsCACo3 = ppmAsCaCO3;
+                        feedWaterIon.ppmAsCACo3 = ppmAsCaCO3;
                         wt.NH4 = feedWaterIon;
 
                         break;
 
                     case "Na":
                         _parent._Project.FeedWaterSource.WaterType.Na.ppm = feedWaterIon.ppm;
-                        d = feedWaterIon.ppm * 100 / (funs.Na * 2);
-                        _parent._Project.FeedWaterSource.WaterType.Na.ppmAsCACo3 = d;
-                        feedWaterIon.ppmAsCACo3 = d;
+                        ppmAsCaCO3 = feedWaterIon.ppm * 100 / (funs.Na * 2);
+                        _parent._Project.FeedWaterSource.WaterType.Na.ppmAsCACo3 = ppmAsCaCO3;
+                        feedWaterIon.ppmAsCACo3 = ppmAsCaCO3;
                         wt.Na = feedWaterIon;
 
                         break;
 
                     case "K":
                         _parent._Project.FeedWaterSource.WaterType.K.ppm = feedWaterIon.ppm;
-                        d = feedWaterIon.ppm * 100 / (funs.K * 2);
-                        _parent._Project.FeedWaterSource.WaterType.K.ppmAsCACo3 = d;
-                        feedWaterIon.ppmAsCACo3 = d;
+                        ppmAsCaCO3 = feedWaterIon.ppm * 100 / (funs.K * 2);
+                        _parent._Project.FeedWaterSource.WaterType.K.ppmAsCACo3 = ppmAsCaCO3;
+                        feedWaterIon.ppmAsCACo3 = ppmAsCaCO3;
                         wt.K= feedWaterIon;
 
                         break;
@@ -430,42 +430,42 @@ namespace QPlus
                         _parent._Project.FeedWaterSource.WaterType.Mg.ppm = feedWaterIon.ppm;
                         // Divalent ions (Mg, Ca, Sr, Ba, SO4, CO3) divide by the funs value alone;
                         // if funs.Mg were 24, then 24 ppm gives 100.
-                        d = feedWaterIon.ppm *100/ funs.Mg;
-                        _parent._Project.FeedWaterSource.WaterType.Mg.ppmAsCACo3 = d;
-                        feedWaterIon.ppmAsCACo3 = d;
+                        ppmAsCaCO3 = feedWaterIon.ppm *100/ funs.Mg;
+                        _parent._Project.FeedWaterSource.WaterType.Mg.ppmAsCACo3 = ppmAsCaCO3;
+                        feedWaterIon.ppmAsCACo3 = ppmAsCaCO3;
                         wt.Mg = feedWaterIon;
 
                         break;
 
                     case "Ca":
                         _parent._Project.FeedWaterSource.WaterType.Ca.ppm = feedWaterIon.ppm;
-                        d = feedWaterIon.ppm * 100 / funs.Ca;
-                        _parent._Project.FeedWaterSource.WaterType.Ca.ppmAsCACo3 = d;
-                        feedWaterIon.ppmAsCACo3 = d;
+                        ppmAsCaCO3 = feedWaterIon.ppm * 100 / funs.Ca;
+                        _parent._Project.FeedWaterSource.WaterType.Ca.ppmAsCACo3 = ppmAsCaCO3;
+                        feedWaterIon.ppmAsCACo3 = ppmAsCaCO3;
                         wt.Ca = feedWaterIon;
                         break;
 
                     case "Sr":
                         _parent._Project.FeedWaterSource.WaterType.Sr.ppm = feedWaterIon.ppm;
-                        d = feedWaterIon.ppm * 100 / funs.Sr;
-                        _parent._Project.FeedWaterSource.WaterType.Sr.ppmAsCACo3 = d;
-                        feedWaterIon.ppmAsCACo3 = d;
+                        ppmAsCaCO3 = feedWaterIon.ppm * 100 / funs.Sr;
+                        _parent._Project.FeedWaterSource.WaterType.Sr.ppmAsCACo3 = ppmAsCaCO3;
+                        feedWaterIon.ppmAsCACo3 = ppmAsCaCO3;
                         wt.Sr = feedWaterIon;
                         break;
 
                     case "Ba":
                         _parent._Project.FeedWaterSource.WaterType.Ba.ppm = feedWaterIon.ppm;
-                        d = feedWaterIon.ppm * 100 / funs.Ba;
-                        _parent._Project.FeedWaterSource.WaterType.Ba.ppmAsCACo3 = d;
-                        feedWaterIon.ppmAsCACo3 = d;
+                        ppmAsCaCO3 = feedWaterIon.ppm * 100 / funs.Ba;
+                        _parent._Project.FeedWaterSource.WaterType.Ba.ppmAsCACo3 = ppmAsCaCO3;
+                        feedWaterIon.ppmAsCACo3 = ppmAsCaCO3;
                         wt.Ba = feedWaterIon;
                         break;
 
                     case "F":
                         _parent._Project.FeedWaterSource.WaterType.F.ppm = feedWaterIon.ppm;
-                        d = feedWaterIon.ppm * 100 / (funs.F * 2);
-                        _parent._Project.FeedWaterSource.WaterType.F.ppmAsCACo3 = d;
-                        feedWaterIon.ppmAsCACo3 = d;
+                        ppmAsCaCO3 = feedWaterIon.ppm * 100 / (funs.F * 2);
+                        _parent._Project.FeedWaterSource.WaterType.F.ppmAsCACo3 = ppmAsCaCO3;
+                        feedWaterIon.ppmAsCACo3 = ppmAsCaCO3;
                         wt.F= feedWaterIon;
                         break;
 
@@ -473,41 +473,41 @@ namespace QPlus
 
                     case "Cl":
                         _parent._Project.FeedWaterSource.WaterType.Cl.ppm = feedWaterIon.ppm;
-                        d = feedWaterIon.ppm * 100 / (funs.Cl * 2);
-                        _parent._Project.FeedWaterSource.WaterType.Cl.ppmAsCACo3 = d;
-                        feedWaterIon.ppmAsCACo3 = d;
+                        ppmAsCaCO3 = feedWaterIon.ppm * 100 / (funs.Cl * 2);
+                        _parent._Project.FeedWaterSource.WaterType.Cl.ppmAsCACo3 = ppmAsCaCO3;
+                        feedWaterIon.ppmAsCACo3 = ppmAsCaCO3;
                         wt.Cl = feedWaterIon;
                         break;
 
                     case "SO4":
                         _parent._Project.FeedWaterSource.WaterType.SO4.ppm = feedWaterIon.ppm;
-                        d = feedWaterIon.ppm * 100 /(funs.SO4);
-                        _parent._Project.FeedWaterSource.WaterType.SO4.ppmAsCACo3 = d;
-                        feedWaterIon.ppmAsCACo3 = d;
+                        ppmAsCaCO3 = feedWaterIon.ppm * 100 /(funs.SO4);
+                        _parent._Project.FeedWaterSource.WaterType.SO4.ppmAsCACo3 = ppmAsCaCO3;
+                        feedWaterIon.ppmAsCACo3 = ppmAsCaCO3;
                         wt.SO4 = feedWaterIon;
                         break;
 
                     case "NO3":
                         _parent._Project.FeedWaterSource.WaterType.NO3.ppm = feedWaterIon.ppm;
-                         d = feedWaterIon.ppm * 100 / (funs.NO3 * 2);
-                        _parent._Project.FeedWaterSource.WaterType.NO3.ppmAsCACo3 = d;
-                        feedWaterIon.ppmAsCACo3 = d;
+                         ppmAsCaCO3 = feedWaterIon.ppm * 100 / (funs.NO3 * 2);
+                        _parent._Project.FeedWaterSource.WaterType.NO3.ppmAsCACo3 = ppmAsCaCO3;
+                        feedWaterIon.ppmAsCACo3 = ppmAsCaCO3;
                         wt.NO3 = feedWaterIon;
                         break;
 
                     case "CO3":
                         _parent._Project.FeedWaterSource.WaterType.CO3.ppm = feedWaterIon.ppm;
-                        d = feedWaterIon.ppm * 100 /(funs.CO3);
-                        _parent._Project.FeedWaterSource.WaterType.CO3.ppmAsCACo3 = d;
-                        feedWaterIon.ppmAsCACo3 = d;
+                        ppmAsCaCO3 = feedWaterIon.ppm * 100 /(funs.CO3);
+                        _parent._Project.FeedWaterSource.WaterType.CO3.ppmAsCACo3 = ppmAsCaCO3;
+                        feedWaterIon.ppmAsCACo3 = ppmAsCaCO3;
                         wt.CO3 = feedWaterIon;
                         break;
 
                     case "HCO3":
                         _parent._Project.FeedWaterSource.WaterType.HCO3.ppm = feedWaterIon.ppm;
-                         d = feedWaterIon.ppm * 100 / (funs.HCO3 * 2);
-                        _parent._Project.FeedWaterSource.WaterType.HCO3.ppmAsCACo3 = d;
-                        feedWaterIon.ppmAsCACo3 = d;
+                         ppmAsCaCO3 = feedWaterIon.ppm * 100 / (funs.HCO3 * 2);
+                        _parent._Project.FeedWaterSource.WaterType.HCO3.ppmAsCACo3 = ppmAsCaCO3;
+                        feedWaterIon.ppmAsCACo3 = ppmAsCaCO3;
                         wt.HCO3 = feedWaterIon;
                         break;
 
@@ -515,27 +515,27 @@ namespace QPlus
 
                     case "B":
                         _parent._Project.FeedWaterSource.WaterType.B.ppm = feedWaterIon.ppm;
-                         d = feedWaterIon.ppm * 100 / (funs.B * 2);
-                        _parent._Project.FeedWaterSource.WaterType.B.ppmAsCACo3 = d;
-                        feedWaterIon.ppmAsCACo3 = d;
+                         ppmAsCaCO3 = feedWaterIon.ppm * 100 / (funs.B * 2);
+                        _parent._Project.FeedWaterSource.WaterType.B.ppmAsCACo3 = ppmAsCaCO3;
+                        feedWaterIon.ppmAsCACo3 = ppmAsCaCO3;
                         wt.B = feedWaterIon;
                         break;
 
                     case "Br":
                         _parent._Project.FeedWaterSource.WaterType.Br.ppm = feedWaterIon.ppm;
 
-                        d = feedWaterIon.ppm * 100 / (funs.Br * 2);
-                        _parent._Project.FeedWaterSource.WaterType.Br.ppmAsCACo3 = d;
-                        feedWaterIon.ppmAsCACo3 = d;
+                        ppmAsCaCO3 = feedWaterIon.ppm * 100 / (funs.Br * 2);
+                        _parent._Project.FeedWaterSource.WaterType.Br.ppmAsCACo3 = ppmAsCaCO3;
+                        feedWaterIon.ppmAsCACo3 = ppmAsCaCO3;
                         wt.Br = feedWaterIon;
                         break;
 
                     case "SiO2":
                         _parent._Project.FeedWaterSource.WaterType.SiO2.ppm = feedWaterIon.ppm;
 
-                        d = feedWaterIon.ppm * 100 / (funs.SiO2 * 2);
-                        _parent._Project.FeedWaterSource.WaterType.SiO2.ppmAsCACo3 = d;
-                        feedWaterIon.ppmAsCACo3 = d;
+                        ppmAsCaCO3 = feedWaterIon.ppm * 100 / (funs.SiO2 * 2);
+                        _parent._Project.FeedWaterSource.WaterType.SiO2.ppmAsCACo3 = ppmAsCaCO3;
+                        feedWaterIon.ppmAsCACo3 = ppmAsCaCO3;
                         wt.SiO2 = feedWaterIon;
                         break;
 
@@ -970,9 +970,9 @@ namespace QPlus
                     int noV = int.Parse(stage.Attributes["no-of-vessles"].InnerText );
                     st.NumberOfVessels= noV;
                     
-                    XmlNodeList st1 = stage.SelectNodes("internal-stage");
+                    XmlNodeList internalStages = stage.SelectNodes("internal-stage");
                     
-                    foreach (XmlNode internalNode in st1)
+                    foreach (XmlNode internalNode in internalStages)
                     {
                             
                         XmlNode elm=internalNode.SelectSingleNode("element");
