@@ -76,13 +76,13 @@ namespace QPlus
             // current item, placeholder included. The match is on the item's Text, the water type
             // name, not on its No value, so FeedTDS is compared as a name. If nothing matches, the
             // selection made by setFeedTDScombobox stays.
-            int tempCount1 = -1;
+            int tdsIndex1 = -1;
             foreach (ListItem iitem in this.cb_TDS1.Properties.Items)
             {
-                tempCount1++;
+                tdsIndex1++;
                 if (iitem.Text == _project.batchCalculation.SpecificCase[0].FeedTDS)
                 {
-                    this.cb_TDS1.SelectedIndex = tempCount1;
+                    this.cb_TDS1.SelectedIndex = tdsIndex1;
                     break;
                 }
             }
@@ -107,13 +107,13 @@ namespace QPlus
                 this.txt_temp2.EditValue = Q_Conversion.CtoF(_project.batchCalculation.SpecificCase[1].FeedTemperature);
             }
             this.txt_pH2.EditValue = _project.batchCalculation.SpecificCase[1].FeedpH;
-            int tempCount2 = -1;
+            int tdsIndex2 = -1;
             foreach (ListItem iitem in this.cb_TDS2.Properties.Items)
             {
-                tempCount2++;
+                tdsIndex2++;
                 if (iitem.Text == _project.batchCalculation.SpecificCase[1].FeedTDS)
                 {
-                    this.cb_TDS2.SelectedIndex = tempCount2;
+                    this.cb_TDS2.SelectedIndex = tdsIndex2;
                     break;
                 }
             }
@@ -136,13 +136,13 @@ namespace QPlus
                 this.txt_temp3.EditValue = Q_Conversion.CtoF(_project.batchCalculation.SpecificCase[2].FeedTemperature);
             }
             this.txt_pH3.EditValue = _project.batchCalculation.SpecificCase[2].FeedpH;
-            int tempCount3 = -1;
+            int tdsIndex3 = -1;
             foreach (ListItem iitem in this.cb_TDS3.Properties.Items)
             {
-                tempCount3++;
+                tdsIndex3++;
                 if (iitem.Text == _project.batchCalculation.SpecificCase[2].FeedTDS)
                 {
-                    this.cb_TDS3.SelectedIndex = tempCount3;
+                    this.cb_TDS3.SelectedIndex = tdsIndex3;
                     break;
                 }
             }
@@ -165,13 +165,13 @@ namespace QPlus
                 this.txt_temp4.EditValue = Q_Conversion.CtoF(_project.batchCalculation.SpecificCase[3].FeedTemperature);
             }
             this.txt_pH4.EditValue = _project.batchCalculation.SpecificCase[3].FeedpH;
-            int tempCount4 = -1;
+            int tdsIndex4 = -1;
             foreach (ListItem iitem in this.cb_TDS4.Properties.Items)
             {
-                tempCount4++;
+                tdsIndex4++;
                 if (iitem.Text == _project.batchCalculation.SpecificCase[3].FeedTDS)
                 {
-                    this.cb_TDS4.SelectedIndex = tempCount4;
+                    this.cb_TDS4.SelectedIndex = tdsIndex4;
                     break;
                 }
             }
@@ -195,13 +195,13 @@ namespace QPlus
                 this.txt_temp5.EditValue = Q_Conversion.CtoF(_project.batchCalculation.SpecificCase[4].FeedTemperature);
             }
             this.txt_pH5.EditValue = _project.batchCalculation.SpecificCase[4].FeedpH;
-            int tempCount5 = -1;
+            int tdsIndex5 = -1;
             foreach (ListItem iitem in this.cb_TDS5.Properties.Items)
             {
-                tempCount5++;
+                tdsIndex5++;
                 if (iitem.Text == _project.batchCalculation.SpecificCase[4].FeedTDS)
                 {
-                    this.cb_TDS5.SelectedIndex = tempCount5;
+                    this.cb_TDS5.SelectedIndex = tdsIndex5;
                     break;
                 }
             }
@@ -225,13 +225,13 @@ namespace QPlus
                 this.txt_temp6.EditValue = Q_Conversion.CtoF(_project.batchCalculation.SpecificCase[5].FeedTemperature);
             }
             this.txt_pH6.EditValue = _project.batchCalculation.SpecificCase[5].FeedpH.ToString();
-            int tempCount6 = -1;
+            int tdsIndex6 = -1;
             foreach (ListItem iitem in this.cb_TDS6.Properties.Items)
             {
-                tempCount6++;
+                tdsIndex6++;
                 if (iitem.Text == _project.batchCalculation.SpecificCase[5].FeedTDS)
                 {
-                    this.cb_TDS6.SelectedIndex = tempCount6;
+                    this.cb_TDS6.SelectedIndex = tdsIndex6;
                     break;
                 }
             }
@@ -255,13 +255,13 @@ namespace QPlus
                 this.txt_temp7.EditValue = Q_Conversion.CtoF(_project.batchCalculation.SpecificCase[6].FeedTemperature);
             }
             this.txt_pH7.EditValue = _project.batchCalculation.SpecificCase[6].FeedpH.ToString();
-            int tempCount7 = -1;
+            int tdsIndex7 = -1;
             foreach (ListItem iitem in this.cb_TDS7.Properties.Items)
             {
-                tempCount7++;
+                tdsIndex7++;
                 if (iitem.Text == _project.batchCalculation.SpecificCase[6].FeedTDS)
                 {
-                    this.cb_TDS7.SelectedIndex = tempCount7;
+                    this.cb_TDS7.SelectedIndex = tdsIndex7;
                     break;
                 }
             }
