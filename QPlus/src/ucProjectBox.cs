@@ -158,9 +158,9 @@ namespace QPlus
                 wType.Name = waterSourceName;
                 // The new number is one more than the highest existing No. For example, numbers 3
                 // and 7 give 8, and gaps are never filled. An empty reloaded list gives 1.
-                int temp = _Project.editWaterTypeList.Any() ? _Project.editWaterTypeList.Max(x => x.No) : 0;
-                temp++;
-                wType.No = temp;
+                int newNo = _Project.editWaterTypeList.Any() ? _Project.editWaterTypeList.Max(x => x.No) : 0;
+                newNo++;
+                wType.No = newNo;
                 _Project.editWaterTypeList.Add(wType);
                 savewaterTypeDataToBinary(_Project.editWaterTypeList);
             }
