@@ -619,23 +619,23 @@ namespace QPlus
 
             if (warnSum > 0)
             {
-                List<string> m = new List<string>();
+                List<string> distinctMessages = new List<string>();
                 foreach (var item in warningList)
                 {
-                    int sameCount = m.Where(x => x == item).Count();
+                    int sameCount = distinctMessages.Where(x => x == item).Count();
                     if (!(sameCount > 0))
                     {
-                        m.Add(item);
+                        distinctMessages.Add(item);
 
                     }
                 }
 
                 st.isWarning = true;
-                // The stage table gets warningList itself while the project stage gets the copy m.
+                // The stage table gets warningList itself while the project stage gets the copy distinctMessages.
                 // Both hold the same distinct messages but are separate list instances.
                 st.warningMsgs = warningList;
                 p.passList[_pindex].StageList[_sindex].isWarning = true;
-                p.passList[_pindex].StageList[_sindex].warningMsgs = m;
+                p.passList[_pindex].StageList[_sindex].warningMsgs = distinctMessages;
             }
         }
         #endregion
