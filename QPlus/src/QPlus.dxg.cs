@@ -645,10 +645,10 @@ namespace QPlus
         public void ReadFileFromXml(string path)
         {
             string originalString = File.ReadAllText(path);
-            string aa = CAES.decryptFromBase64ToString(originalString);
+            string projectXml = CAES.decryptFromBase64ToString(originalString);
 
-            XMLSerializerControl u = new XMLSerializerControl();
-            _Project = u.DeSerializeObjectFromString<Project>(aa);
+            XMLSerializerControl serializer = new XMLSerializerControl();
+            _Project = serializer.DeSerializeObjectFromString<Project>(projectXml);
         }
 
         private void panel_submenuBox_Paint(object sender, PaintEventArgs e)
@@ -788,11 +788,11 @@ namespace QPlus
             _ucWPFCanvas.updateMe(ref _Project);
             _ucWPFCanvas.SetPanelWidthHeight(panelForWPF.Width, panelForWPF.Height);
 
-            Thread fff = new Thread(new ThreadStart(showloading));
-            fff.Start();
+            Thread loadingThread = new Thread(new ThreadStart(showloading));
+            loadingThread.Start();
 
-            Thread ggg = new Thread(START_CALCULATION);
-            ggg.Start(string.Empty);
+            Thread calculationThread = new Thread(START_CALCULATION);
+            calculationThread.Start(string.Empty);
         }
     }
 }
