@@ -781,16 +781,16 @@ namespace QPlus
             Recovery = Q_Math.doubleParse(txt_Rec_1.Text);
             Concentrate = Q_Conversion.flowChangeForSave(Q_Math.doubleParse(txt_Conc_1.Text), _project.nowUnit.Flow);
 
-            int ii = 0;
-            if (Feed > 0) ii++;
-            if (Permeate > 0) ii++;
-            if (Recovery > 0) ii++;
-            if (Concentrate > 0) ii++;
+            int givenCount = 0;
+            if (Feed > 0) givenCount++;
+            if (Permeate > 0) givenCount++;
+            if (Recovery > 0) givenCount++;
+            if (Concentrate > 0) givenCount++;
 
             // Flowrate is only called when at least two of the four inputs are positive. With
             // fewer, the other values cannot follow, so the boxes are left as typed. A zero or
             // unparsable box counts as not given.
-            if (ii < 2) return;
+            if (givenCount < 2) return;
 
             Q_Functions.Flowrate(ref Permeate, ref Recovery, ref Feed, ref Concentrate);
 
@@ -850,13 +850,13 @@ namespace QPlus
             Recovery = Q_Math.doubleParse(txt_Rec_2.Text);
             Concentrate = Q_Conversion.flowChangeForSave(Q_Math.doubleParse(txt_Conc_2.Text), _project.nowUnit.Flow);
 
-            int ii = 0;
-            if (Feed > 0) ii++;
-            if (Permeate > 0) ii++;
-            if (Recovery > 0) ii++;
-            if (Concentrate > 0) ii++;
+            int givenCount = 0;
+            if (Feed > 0) givenCount++;
+            if (Permeate > 0) givenCount++;
+            if (Recovery > 0) givenCount++;
+            if (Concentrate > 0) givenCount++;
 
-            if (ii < 2) return;
+            if (givenCount < 2) return;
 
             Q_Functions.Flowrate(ref Permeate, ref Recovery, ref Feed, ref Concentrate);
 
@@ -899,13 +899,13 @@ namespace QPlus
             Recovery = Q_Math.doubleParse(txt_Rec_3.Text);
             Concentrate = Q_Conversion.flowChangeForSave(Q_Math.doubleParse(txt_Conc_3.Text), _project.nowUnit.Flow);
 
-            int ii = 0;
-            if (Feed > 0) ii++;
-            if (Permeate > 0) ii++;
-            if (Recovery > 0) ii++;
-            if (Concentrate > 0) ii++;
+            int givenCount = 0;
+            if (Feed > 0) givenCount++;
+            if (Permeate > 0) givenCount++;
+            if (Recovery > 0) givenCount++;
+            if (Concentrate > 0) givenCount++;
 
-            if (ii < 2) return;
+            if (givenCount < 2) return;
 
             Q_Functions.Flowrate(ref Permeate, ref Recovery, ref Feed, ref Concentrate);
 
