@@ -312,7 +312,7 @@ namespace QPlus
         {
             comboName.Properties.Items.Clear();
             comboName.Properties.Items.Add(new ListItem("< Select >", string.Empty));
-            Boolean bb = false;
+            Boolean matched = false;
             try
             {
                 // Every listed water type whose name equals the feed water source's name becomes
@@ -324,12 +324,12 @@ namespace QPlus
                     {
                         // Count - 1 is the item that was just added.
                         comboName.SelectedIndex = comboName.Properties.Items.Count - 1;
-                        bb = true;
+                        matched = true;
                     }
                 }
                 // Falls back to the placeholder when no water type matches, including when
                 // editWaterTypeList is empty.
-                if (bb == false)
+                if (matched == false)
                 {
                     comboName.SelectedIndex = 0;
                 }
