@@ -290,8 +290,8 @@ namespace QPlus
         /// </summary>
         private void defaultSetup()
         {
-            // ss only records the step reached; it is not read anywhere in this method.
-            string ss = "";
+            // stepReached only records the step reached; it is not read anywhere in this method.
+            string stepReached = "";
             this.loadEditDatasFromFile();
 
             
@@ -604,7 +604,7 @@ namespace QPlus
                 };
                 this._Project.FeedWaterSource.WaterType.IonList.Add(cFeedWaterIon18);
 
-                ss = "5";
+                stepReached = "5";
                 // Pass 1 gets three stages, each with one vessel and one empty product slot;
                 // ProductName is empty until the user picks an element.
                 for (int i = 0; i <= 2; i++)
@@ -621,7 +621,7 @@ namespace QPlus
                     Pass1.StageList.Add(stage);
                 }
 
-                ss = "6";
+                stepReached = "6";
                 // Passes 2 and 3 get a single stage with two and three vessels, each again with
                 // one empty product slot.
                 for (int i = 0; i < 1; i++)
@@ -635,7 +635,7 @@ namespace QPlus
                     Pass2.StageList.Add(stage);
                 }
 
-                ss = "7";
+                stepReached = "7";
                 for (int i = 0; i < 1; i++)
                 {
                     QPlusLib.CStage stage = new QPlusLib.CStage() { NumberOfVessels = 3 };
@@ -647,7 +647,7 @@ namespace QPlus
                     Pass3.StageList.Add(stage);
                 }
 
-                ss = "8";
+                stepReached = "8";
                 this._Project.plantCapacity.FinalProductFlowRate = 0;
                 this._Project.plantCapacity.OverallSystemRecovery = 0;
                 // Pump efficiency is set as a percentage, 80.0, as is turbo efficiency, 71.0,
@@ -663,7 +663,7 @@ namespace QPlus
                 // 14.7 is the exhaust pressure in the project's default PSI unit.
                 this._Project.ERD.turboCharger_ExhaustPressure = 14.7;
                 this._Project.ERD.turboCharger_TurboEfficiency = 71.0;
-                ss = "9";
+                stepReached = "9";
                 this._Project.scalilngControl.DesignSystemInformation.FeedFlow = 0.0;
                 this._Project.scalilngControl.DesignSystemInformation.Recovery = 0.0;
                 this._Project.scalilngControl.DesignSystemInformation.ConcentrateFlow = 0.0;
@@ -675,7 +675,7 @@ namespace QPlus
                 this._Project.scalilngControl.soft_CaLeakage_ppm = 0.0;
                 this._Project.scalilngControl.soft_MgLeakage_ppm = 0.0;
                 this._Project.scalilngControl.de_OutletCO2_mgl = 0.0;
-                ss = "10";
+                stepReached = "10";
 
 
             }
