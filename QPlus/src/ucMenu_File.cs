@@ -325,7 +325,7 @@ namespace QPlus
             xdoc.XmlResolver = null;
             xdoc.Load(fd.FileName);
             List<string> items = new List<string>();
-            var ss = xdoc.SelectNodes("velnorel-project/water-feed");
+            var waterFeedNodes = xdoc.SelectNodes("velnorel-project/water-feed");
             var wt1 = xdoc.SelectNodes("velnorel-project/water-feed/water-profile");
 
 
@@ -352,7 +352,7 @@ namespace QPlus
                 // This runs once per water-feed node but always reads the first temperature and pH
                 // tags in the whole document. With no water-feed node the design condition keeps
                 // its defaults.
-                foreach (XmlElement item in ss)
+                foreach (XmlElement item in waterFeedNodes)
                 {
                     _parent._Project.DesignCondition.temperature = Q_Math.doubleParse(xdoc.GetElementsByTagName("temperature")[0].InnerText);
                     _parent._Project.DesignCondition.ph = Q_Math.doubleParse(xdoc.GetElementsByTagName("pH")[0].InnerText);
