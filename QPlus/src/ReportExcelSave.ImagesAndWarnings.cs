@@ -408,8 +408,8 @@ namespace QPlus
 
             foreach (var warnings in msgs)
             {
-                bool isWarningMsgCount = (warningsMessages.LongCount(x => x == warnings) > 0);
-                if (isWarningMsgCount == false)
+                bool alreadyListed = (warningsMessages.LongCount(x => x == warnings) > 0);
+                if (alreadyListed == false)
                     warningsMessages.Add(warnings);
             }
             
