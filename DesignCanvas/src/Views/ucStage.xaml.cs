@@ -228,17 +228,17 @@ namespace DesignCanvas.Views
             if (elementName != string.Empty)
             {
                 isbefore = true;
-                ComboBoxItem cbBoxItem0 = new ComboBoxItem();
-                cbBoxItem0.Content = "Seawater RO Elements";
-                cbBoxItem0.Content = _seawaterTitle;
-                cbBoxItem0.FontWeight = FontWeights.Bold;
-                cbBoxItem0.FontSize = 12;
-                cbBoxItem0.IsEnabled = false;
-                cbElement.Items.Add(cbBoxItem0);
+                ComboBoxItem seawaterHeader = new ComboBoxItem();
+                seawaterHeader.Content = "Seawater RO Elements";
+                seawaterHeader.Content = _seawaterTitle;
+                seawaterHeader.FontWeight = FontWeights.Bold;
+                seawaterHeader.FontSize = 12;
+                seawaterHeader.IsEnabled = false;
+                cbElement.Items.Add(seawaterHeader);
                 // Products are grouped by water type and ordered by No. A name found in more than
                 // one group ends with the last match selected.
-                var q0 = from x in _Project.editProductList where x.waterType == WaterType.SEA_WATER orderby x.No select x;
-                foreach (var product in q0)
+                var seawaterProducts = from x in _Project.editProductList where x.waterType == WaterType.SEA_WATER orderby x.No select x;
+                foreach (var product in seawaterProducts)
                 {
                     cbElement.Items.Add(product.productsName);
                     if (product.productsName == elementName)
@@ -247,15 +247,15 @@ namespace DesignCanvas.Views
                     }
 
                 }
-                ComboBoxItem cbBoxItem1 = new ComboBoxItem();
-                cbBoxItem1.Content = "Brackish RO Elements";
-                cbBoxItem1.Content = _brackishTitle;
-                cbBoxItem1.FontWeight = FontWeights.Bold;
-                cbBoxItem1.FontSize = 12;
-                cbBoxItem1.IsEnabled = false;
-                cbElement.Items.Add(cbBoxItem1);
-                var q1 = from x in _Project.editProductList where x.waterType == WaterType.BRACKISH orderby x.No select x;
-                foreach (var product in q1)
+                ComboBoxItem brackishHeader = new ComboBoxItem();
+                brackishHeader.Content = "Brackish RO Elements";
+                brackishHeader.Content = _brackishTitle;
+                brackishHeader.FontWeight = FontWeights.Bold;
+                brackishHeader.FontSize = 12;
+                brackishHeader.IsEnabled = false;
+                cbElement.Items.Add(brackishHeader);
+                var brackishProducts = from x in _Project.editProductList where x.waterType == WaterType.BRACKISH orderby x.No select x;
+                foreach (var product in brackishProducts)
                 {
                     cbElement.Items.Add(product.productsName);
                     if (product.productsName == elementName)
@@ -264,14 +264,14 @@ namespace DesignCanvas.Views
                     }
 
                 }
-                ComboBoxItem cbBoxItem2 = new ComboBoxItem();
-                cbBoxItem2.Content = _nfTitle;
-                cbBoxItem2.FontWeight = FontWeights.Bold;
-                cbBoxItem2.FontSize = 12;
-                cbBoxItem2.IsEnabled = false;
-                cbElement.Items.Add(cbBoxItem2);
-                var q2 = from x in _Project.editProductList where x.waterType == WaterType.NF orderby x.No select x;
-                foreach (var product in q2)
+                ComboBoxItem nfHeader = new ComboBoxItem();
+                nfHeader.Content = _nfTitle;
+                nfHeader.FontWeight = FontWeights.Bold;
+                nfHeader.FontSize = 12;
+                nfHeader.IsEnabled = false;
+                cbElement.Items.Add(nfHeader);
+                var nfProducts = from x in _Project.editProductList where x.waterType == WaterType.NF orderby x.No select x;
+                foreach (var product in nfProducts)
                 {
                     cbElement.Items.Add(product.productsName);
                     if (product.productsName == elementName)
@@ -280,14 +280,14 @@ namespace DesignCanvas.Views
                     }
 
                 }
-                ComboBoxItem cbBoxItem3 = new ComboBoxItem();
-                cbBoxItem3.Content = _uhproTitle;
-                cbBoxItem3.FontWeight = FontWeights.Bold;
-                cbBoxItem3.FontSize = 12;
-                cbBoxItem3.IsEnabled = false;
-                cbElement.Items.Add(cbBoxItem3);
-                var q3 = from x in _Project.editProductList where x.waterType == WaterType.UHPRO orderby x.No select x;
-                foreach (var product in q3)
+                ComboBoxItem uhproHeader = new ComboBoxItem();
+                uhproHeader.Content = _uhproTitle;
+                uhproHeader.FontWeight = FontWeights.Bold;
+                uhproHeader.FontSize = 12;
+                uhproHeader.IsEnabled = false;
+                cbElement.Items.Add(uhproHeader);
+                var uhproProducts = from x in _Project.editProductList where x.waterType == WaterType.UHPRO orderby x.No select x;
+                foreach (var product in uhproProducts)
                 {
                     cbElement.Items.Add(product.productsName);
                     if (product.productsName == elementName)
@@ -297,13 +297,13 @@ namespace DesignCanvas.Views
 
                 }
 
-                ComboBoxItem cbBoxItem4 = new ComboBoxItem();
-                cbBoxItem4.Content = "Add New Element..";
-                cbBoxItem4.Content = _addNewtitle;
-                cbBoxItem4.FontWeight = FontWeights.Bold;
-                cbBoxItem4.FontSize = 12;
-                cbBoxItem4.MouseDown += BtnAddNewElement_MouseDown;
-                cbElement.Items.Add(cbBoxItem4);                
+                ComboBoxItem addNewItem = new ComboBoxItem();
+                addNewItem.Content = "Add New Element..";
+                addNewItem.Content = _addNewtitle;
+                addNewItem.FontWeight = FontWeights.Bold;
+                addNewItem.FontSize = 12;
+                addNewItem.MouseDown += BtnAddNewElement_MouseDown;
+                cbElement.Items.Add(addNewItem);                
                 cbElement.SelectionChanged += Cb_SelectionChanged;
 
                 
@@ -509,15 +509,15 @@ namespace DesignCanvas.Views
             ucBackPressure.setProject(ref _Project);
             
             //cb init
-            ComboBoxItem cbBoxItem0 = new ComboBoxItem();
-            cbBoxItem0.Content = "Seawater RO Elements";
-            cbBoxItem0.Content = _seawaterTitle;
-            cbBoxItem0.FontWeight = FontWeights.Bold;            
-            cbBoxItem0.FontSize = 12;
-            cbBoxItem0.IsEnabled = false;
-            cbElement_1.Items.Add(cbBoxItem0);
-            var q0 = from x in _Project.editProductList where x.waterType == WaterType.SEA_WATER orderby x.No select x;
-            foreach (var product in q0)
+            ComboBoxItem seawaterHeader = new ComboBoxItem();
+            seawaterHeader.Content = "Seawater RO Elements";
+            seawaterHeader.Content = _seawaterTitle;
+            seawaterHeader.FontWeight = FontWeights.Bold;            
+            seawaterHeader.FontSize = 12;
+            seawaterHeader.IsEnabled = false;
+            cbElement_1.Items.Add(seawaterHeader);
+            var seawaterProducts = from x in _Project.editProductList where x.waterType == WaterType.SEA_WATER orderby x.No select x;
+            foreach (var product in seawaterProducts)
             {
                 cbElement_1.Items.Add(product.productsName);
                 if (product.productsName == _Project.passList[passIndex].StageList[stageIndex].ElementList[0].ProductName)
@@ -526,15 +526,15 @@ namespace DesignCanvas.Views
                 }
 
             }
-            ComboBoxItem cbBoxItem1 = new ComboBoxItem();
-            cbBoxItem1.Content = "Brackish RO Elements";
-            cbBoxItem1.Content = _brackishTitle;
-            cbBoxItem1.FontWeight = FontWeights.Bold;
-            cbBoxItem1.FontSize = 12;
-            cbBoxItem1.IsEnabled = false;
-            cbElement_1.Items.Add(cbBoxItem1);
-            var q1 = from x in _Project.editProductList where x.waterType == WaterType.BRACKISH orderby x.No select x;
-            foreach (var product in q1)
+            ComboBoxItem brackishHeader = new ComboBoxItem();
+            brackishHeader.Content = "Brackish RO Elements";
+            brackishHeader.Content = _brackishTitle;
+            brackishHeader.FontWeight = FontWeights.Bold;
+            brackishHeader.FontSize = 12;
+            brackishHeader.IsEnabled = false;
+            cbElement_1.Items.Add(brackishHeader);
+            var brackishProducts = from x in _Project.editProductList where x.waterType == WaterType.BRACKISH orderby x.No select x;
+            foreach (var product in brackishProducts)
             {
                 cbElement_1.Items.Add(product.productsName);
                 if (product.productsName == _Project.passList[passIndex].StageList[stageIndex].ElementList[0].ProductName)
@@ -543,15 +543,15 @@ namespace DesignCanvas.Views
                 }
 
             }
-            ComboBoxItem cbBoxItem2 = new ComboBoxItem();
-            cbBoxItem2.Content = "NF Elements";
-            cbBoxItem2.Content = _nfTitle;
-            cbBoxItem2.FontWeight = FontWeights.Bold;
-            cbBoxItem2.FontSize = 12;
-            cbBoxItem2.IsEnabled = false;
-            cbElement_1.Items.Add(cbBoxItem2);
-            var q2 = from x in _Project.editProductList where x.waterType == WaterType.NF orderby x.No select x;
-            foreach (var product in q2)
+            ComboBoxItem nfHeader = new ComboBoxItem();
+            nfHeader.Content = "NF Elements";
+            nfHeader.Content = _nfTitle;
+            nfHeader.FontWeight = FontWeights.Bold;
+            nfHeader.FontSize = 12;
+            nfHeader.IsEnabled = false;
+            cbElement_1.Items.Add(nfHeader);
+            var nfProducts = from x in _Project.editProductList where x.waterType == WaterType.NF orderby x.No select x;
+            foreach (var product in nfProducts)
             {
                 cbElement_1.Items.Add(product.productsName);
                 if (product.productsName == _Project.passList[passIndex].StageList[stageIndex].ElementList[0].ProductName)
@@ -560,14 +560,14 @@ namespace DesignCanvas.Views
                 }
 
             }
-            ComboBoxItem cbBoxItem3 = new ComboBoxItem();
-            cbBoxItem3.Content = _uhproTitle;
-            cbBoxItem3.FontWeight = FontWeights.Bold;
-            cbBoxItem3.FontSize = 12;
-            cbBoxItem3.IsEnabled = false;
-            cbElement_1.Items.Add(cbBoxItem3);
-            var q3 = from x in _Project.editProductList  where x.waterType == WaterType.UHPRO orderby x.No select x;
-            foreach (var product in q3)
+            ComboBoxItem uhproHeader = new ComboBoxItem();
+            uhproHeader.Content = _uhproTitle;
+            uhproHeader.FontWeight = FontWeights.Bold;
+            uhproHeader.FontSize = 12;
+            uhproHeader.IsEnabled = false;
+            cbElement_1.Items.Add(uhproHeader);
+            var uhproProducts = from x in _Project.editProductList  where x.waterType == WaterType.UHPRO orderby x.No select x;
+            foreach (var product in uhproProducts)
             {
                 cbElement_1.Items.Add(product.productsName);
                 if (product.productsName == _Project.passList[passIndex].StageList[stageIndex].ElementList[0].ProductName)
@@ -577,13 +577,13 @@ namespace DesignCanvas.Views
 
             }
 
-            ComboBoxItem cbBoxItem4 = new ComboBoxItem();
-            cbBoxItem4.Content = "Add New Element..";
-            cbBoxItem4.Content = _addNewtitle;
-            cbBoxItem4.FontWeight = FontWeights.Bold;
-            cbBoxItem4.FontSize = 12;
-            cbBoxItem4.MouseDown += BtnAddNewElement_MouseDown;
-            cbElement_1.Items.Add(cbBoxItem4);
+            ComboBoxItem addNewItem = new ComboBoxItem();
+            addNewItem.Content = "Add New Element..";
+            addNewItem.Content = _addNewtitle;
+            addNewItem.FontWeight = FontWeights.Bold;
+            addNewItem.FontSize = 12;
+            addNewItem.MouseDown += BtnAddNewElement_MouseDown;
+            cbElement_1.Items.Add(addNewItem);
 
             // The list is rebuilt with row 1 first. Each addElement call then appends in order, so
             // list position always equals element index.
@@ -768,65 +768,65 @@ namespace DesignCanvas.Views
             // Items are built only once per combo; a filled combo is left alone.
             if (itemCount == 0)
             {
-                ComboBoxItem cbBoxItem0 = new ComboBoxItem();
-                cbBoxItem0.Content = "seawater RO Elements";
-                cbBoxItem0.Content = _seawaterTitle;
-                cbBoxItem0.FontWeight = FontWeights.Bold;
-                cbBoxItem0.FontSize = 12;
-                cbBoxItem0.IsEnabled = false;
-                combo.Items.Add(cbBoxItem0);
-                var q0 = from x in _Project.editProductList where x.waterType == WaterType.SEA_WATER orderby x.No select x;
-                foreach (var product in q0)
+                ComboBoxItem seawaterHeader = new ComboBoxItem();
+                seawaterHeader.Content = "seawater RO Elements";
+                seawaterHeader.Content = _seawaterTitle;
+                seawaterHeader.FontWeight = FontWeights.Bold;
+                seawaterHeader.FontSize = 12;
+                seawaterHeader.IsEnabled = false;
+                combo.Items.Add(seawaterHeader);
+                var seawaterProducts = from x in _Project.editProductList where x.waterType == WaterType.SEA_WATER orderby x.No select x;
+                foreach (var product in seawaterProducts)
                 {
                     combo.Items.Add(product.productsName);
                 }
 
-                ComboBoxItem cbBoxItem1 = new ComboBoxItem();
-                cbBoxItem1.Content = "brackish RO Elements";
-                cbBoxItem1.Content = _brackishTitle;
-                cbBoxItem1.FontWeight = FontWeights.Bold;
-                cbBoxItem1.FontSize = 12;
-                cbBoxItem1.IsEnabled = false;
-                combo.Items.Add(cbBoxItem1);
-                var q1 = from x in _Project.editProductList where x.waterType == WaterType.BRACKISH orderby x.No select x;
-                foreach (var product in q1)
+                ComboBoxItem brackishHeader = new ComboBoxItem();
+                brackishHeader.Content = "brackish RO Elements";
+                brackishHeader.Content = _brackishTitle;
+                brackishHeader.FontWeight = FontWeights.Bold;
+                brackishHeader.FontSize = 12;
+                brackishHeader.IsEnabled = false;
+                combo.Items.Add(brackishHeader);
+                var brackishProducts = from x in _Project.editProductList where x.waterType == WaterType.BRACKISH orderby x.No select x;
+                foreach (var product in brackishProducts)
                 {
                     combo.Items.Add(product.productsName);
                 }
-                ComboBoxItem cbBoxItem2 = new ComboBoxItem();
-                cbBoxItem2.Content = "NF Elements";
-                cbBoxItem2.Content = _nfTitle;
-                cbBoxItem2.FontWeight = FontWeights.Bold;
-                cbBoxItem2.FontSize = 12;
-                cbBoxItem2.IsEnabled = false;
-                combo.Items.Add(cbBoxItem2);
-                var q2 = from x in _Project.editProductList where x.waterType == WaterType.NF orderby x.No select x;
-                foreach (var product in q2)
+                ComboBoxItem nfHeader = new ComboBoxItem();
+                nfHeader.Content = "NF Elements";
+                nfHeader.Content = _nfTitle;
+                nfHeader.FontWeight = FontWeights.Bold;
+                nfHeader.FontSize = 12;
+                nfHeader.IsEnabled = false;
+                combo.Items.Add(nfHeader);
+                var nfProducts = from x in _Project.editProductList where x.waterType == WaterType.NF orderby x.No select x;
+                foreach (var product in nfProducts)
                 {
                     combo.Items.Add(product.productsName);
                 }
-                ComboBoxItem cbBoxItem3 = new ComboBoxItem();
-                cbBoxItem3.Content = _uhproTitle;
-                cbBoxItem3.FontWeight = FontWeights.Bold;
-                cbBoxItem3.FontSize = 12;
-                cbBoxItem3.IsEnabled = false;
-                combo.Items.Add(cbBoxItem3);
+                ComboBoxItem uhproHeader = new ComboBoxItem();
+                uhproHeader.Content = _uhproTitle;
+                uhproHeader.FontWeight = FontWeights.Bold;
+                uhproHeader.FontSize = 12;
+                uhproHeader.IsEnabled = false;
+                combo.Items.Add(uhproHeader);
 
-                var q3 = from x in _Project.editProductList where x.waterType == WaterType.UHPRO orderby x.No select x;
-                foreach (var product in q3)
+                var uhproProducts = from x in _Project.editProductList where x.waterType == WaterType.UHPRO orderby x.No select x;
+                foreach (var product in uhproProducts)
                 {
                     combo.Items.Add(product.productsName);
                 }
 
 
 
-                ComboBoxItem cbBoxItem4 = new ComboBoxItem();
-                cbBoxItem4.Content = "Add New Element..";
-                cbBoxItem4.Content = _addNewtitle;
-                cbBoxItem4.FontWeight = FontWeights.Bold;
-                cbBoxItem4.FontSize = 12;
-                cbBoxItem4.MouseDown += BtnAddNewElement_MouseDown;
-                combo.Items.Add(cbBoxItem4);
+                ComboBoxItem addNewItem = new ComboBoxItem();
+                addNewItem.Content = "Add New Element..";
+                addNewItem.Content = _addNewtitle;
+                addNewItem.FontWeight = FontWeights.Bold;
+                addNewItem.FontSize = 12;
+                addNewItem.MouseDown += BtnAddNewElement_MouseDown;
+                combo.Items.Add(addNewItem);
             }
         }
 
