@@ -52,17 +52,17 @@ namespace DesignCanvas.Views
 
             // The design temperature is held in °C and converted only for display when °F is
             // chosen.
-            double temp1 = 0;
+            double temperature = 0;
             if (_project.nowUnit.temperature == TempType.C)
-                temp1 = Math.Round(_project.DesignCondition.temperature, 2);
+                temperature = Math.Round(_project.DesignCondition.temperature, 2);
             else
-                temp1 = Math.Round(Q_Conversion.CtoF(_project.DesignCondition.temperature), 2);
+                temperature = Math.Round(Q_Conversion.CtoF(_project.DesignCondition.temperature), 2);
 
-            string temp2 = String.Empty;
+            string temperatureUnit = String.Empty;
             if (_project.nowUnit.temperature == TempType.C)
-                temp2 = "°C";
+                temperatureUnit = "°C";
             else
-                temp2 = "°F";
+                temperatureUnit = "°F";
 
             double tds = SumTDS(_project.FeedWaterSource.WaterType);
 
@@ -74,7 +74,7 @@ namespace DesignCanvas.Views
 
             // Salt content is the sum of these sixteen balanced ions. Fe, PO4 and CO2 are not part
             // of it.
-            double i = feedwaterProject.BalancedPPM.NH4 + 
+            double saltContent = feedwaterProject.BalancedPPM.NH4 + 
                 feedwaterProject.BalancedPPM.Na + 
                 feedwaterProject.BalancedPPM.K + 
                 feedwaterProject.BalancedPPM.Mg + 
@@ -91,28 +91,28 @@ namespace DesignCanvas.Views
                 feedwaterProject.BalancedPPM.Br + 
                 feedwaterProject.BalancedPPM.SiO2;
 
-            List<string> l = new List<string>();
-            l.Add("NH4:" + feedwaterProject.BalancedPPM.NH4);
-            l.Add("Na:" + feedwaterProject.BalancedPPM.Na);
-            l.Add("K:" + feedwaterProject.BalancedPPM.K);
-            l.Add("Mg:" + feedwaterProject.BalancedPPM.Mg);
-            l.Add("Ca:" + feedwaterProject.BalancedPPM.Ca);
-            l.Add("Sr:" + feedwaterProject.BalancedPPM.Sr);
-            l.Add("Ba:" + feedwaterProject.BalancedPPM.Ba);
-            l.Add("F:" + feedwaterProject.BalancedPPM.F);
-            l.Add("Cl:" + feedwaterProject.BalancedPPM.Cl);
-            l.Add("SO4:" + feedwaterProject.BalancedPPM.SO4);
-            l.Add("NO3:" + feedwaterProject.BalancedPPM.NO3);
-            l.Add("CO3:" + feedwaterProject.BalancedPPM.CO3);
-            l.Add("HCO3:" + feedwaterProject.BalancedPPM.HCO3);
-            l.Add("B:" + feedwaterProject.BalancedPPM.B);
-            l.Add("Br:" + feedwaterProject.BalancedPPM.Br);
-            l.Add("SiO2:" + feedwaterProject.BalancedPPM.SiO2);
+            List<string> balancedIonLines = new List<string>();
+            balancedIonLines.Add("NH4:" + feedwaterProject.BalancedPPM.NH4);
+            balancedIonLines.Add("Na:" + feedwaterProject.BalancedPPM.Na);
+            balancedIonLines.Add("K:" + feedwaterProject.BalancedPPM.K);
+            balancedIonLines.Add("Mg:" + feedwaterProject.BalancedPPM.Mg);
+            balancedIonLines.Add("Ca:" + feedwaterProject.BalancedPPM.Ca);
+            balancedIonLines.Add("Sr:" + feedwaterProject.BalancedPPM.Sr);
+            balancedIonLines.Add("Ba:" + feedwaterProject.BalancedPPM.Ba);
+            balancedIonLines.Add("F:" + feedwaterProject.BalancedPPM.F);
+            balancedIonLines.Add("Cl:" + feedwaterProject.BalancedPPM.Cl);
+            balancedIonLines.Add("SO4:" + feedwaterProject.BalancedPPM.SO4);
+            balancedIonLines.Add("NO3:" + feedwaterProject.BalancedPPM.NO3);
+            balancedIonLines.Add("CO3:" + feedwaterProject.BalancedPPM.CO3);
+            balancedIonLines.Add("HCO3:" + feedwaterProject.BalancedPPM.HCO3);
+            balancedIonLines.Add("B:" + feedwaterProject.BalancedPPM.B);
+            balancedIonLines.Add("Br:" + feedwaterProject.BalancedPPM.Br);
+            balancedIonLines.Add("SiO2:" + feedwaterProject.BalancedPPM.SiO2);
             
             // The title is argument 5 but prints first. "0.##" drops trailing zeros: 500 prints as
             // "500", 1234.5678 as "1234.57".
             label1.Content = string.Format("{5}: {0} {1}, pH {2}, {3} {4}",
-               (i).ToString("0.##"), "mg/L", _project.DesignCondition.ph.ToString(), temp1.ToString(), temp2, _feedWaterString);
+               (saltContent).ToString("0.##"), "mg/L", _project.DesignCondition.ph.ToString(), temperature.ToString(), temperatureUnit, _feedWaterString);
         }
         /// <summary>
         /// JSON round trip. Only members Newtonsoft serializes are copied; anything it skips comes
