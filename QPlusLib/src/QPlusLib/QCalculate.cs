@@ -933,7 +933,7 @@ namespace QPlusLib {
             FormulaWeights FW = Q_Functions.Molecular_weight();    //분자량 클래스 객체(이온별)
             int ions = 2;
 
-            string step2 = "1";
+            string errorStep = "1";
             try {
                 //industry Feed Water (Na+ and Cl-)
                 if (ions == 0) {
@@ -980,58 +980,58 @@ namespace QPlusLib {
                     Feed.TDS = 0;
                     Feed.NH4 = 0;
                     Feed.NH4 = project.FeedWaterSource.WaterType.NH4.ppm;
-                    step2 = "1";
+                    errorStep = "1";
                     Feed.Na = 621;
                     Feed.Na = project.FeedWaterSource.WaterType.Na.ppm;
-                    step2 = "2";
+                    errorStep = "2";
                     Feed.K = 9;
                     Feed.K = project.FeedWaterSource.WaterType.K.ppm;
-                    step2 = "3";
+                    errorStep = "3";
                     Feed.Mg = 104;
                     Feed.Mg = project.FeedWaterSource.WaterType.Mg.ppm;
-                    step2 = "4";
+                    errorStep = "4";
                     Feed.Ca = 422;
                     Feed.Ca = project.FeedWaterSource.WaterType.Ca.ppm;
-                    step2 = "5";
+                    errorStep = "5";
                     Feed.Sr = 0;
                     Feed.Sr = project.FeedWaterSource.WaterType.Sr.ppm;
-                    step2 = "6";
+                    errorStep = "6";
                     Feed.Ba = 0;
                     Feed.Ba = project.FeedWaterSource.WaterType.Ba.ppm;
-                    step2 = "7";
+                    errorStep = "7";
                     Feed.Fe = 0;
                     Feed.Fe = project.FeedWaterSource.WaterType.Fe.ppm;
-                    step2 = "8";
+                    errorStep = "8";
                     Feed.F = 0;
                     Feed.F = project.FeedWaterSource.WaterType.F.ppm;
-                    step2 = "9";
+                    errorStep = "9";
                     Feed.Cl = 856;
                     Feed.Cl = project.FeedWaterSource.WaterType.Cl.ppm;
-                    step2 = "10";
+                    errorStep = "10";
                     Feed.SO4 = 800;
                     Feed.SO4 = project.FeedWaterSource.WaterType.SO4.ppm;
-                    step2 = "11";
+                    errorStep = "11";
                     Feed.NO3 = 0;
                     Feed.NO3 = project.FeedWaterSource.WaterType.NO3.ppm;
-                    step2 = "12";
+                    errorStep = "12";
                     Feed.Br = 0;
                     Feed.Br = project.FeedWaterSource.WaterType.Br.ppm;
-                    step2 = "13";
+                    errorStep = "13";
                     Feed.CO3 = 0;
                     Feed.CO3 = project.FeedWaterSource.WaterType.CO3.ppm;
-                    step2 = "14";
+                    errorStep = "14";
                     Feed.HCO3 = 0;
                     Feed.HCO3 = project.FeedWaterSource.WaterType.HCO3.ppm;
-                    step2 = "15";
+                    errorStep = "15";
                     Feed.B = 3;
                     Feed.B = project.FeedWaterSource.WaterType.B.ppm;
-                    step2 = "16";
+                    errorStep = "16";
                     Feed.PO4 = 0;
                     Feed.PO4 = project.FeedWaterSource.WaterType.PO4.ppm;
-                    step2 = "17";
+                    errorStep = "17";
                     Feed.SiO2 = 0;
                     Feed.SiO2 = project.FeedWaterSource.WaterType.SiO2.ppm;
-                    step2 = "18";
+                    errorStep = "18";
 
                     CaCO3.NH4 = Feed.NH4 * 100 / (FW.NH4 * 2);
                     project.FeedWaterSource.WaterType.NH4.ppmAsCACo3 = CaCO3.NH4;
@@ -1071,7 +1071,7 @@ namespace QPlusLib {
                     project.FeedWaterSource.WaterType.SiO2.ppmAsCACo3 = CaCO3.SiO2;
                 }
             } catch (Exception e) {
-                MessageBox.Show("feed ion set:" + e.Message + "/errstep:" + step2);
+                MessageBox.Show("feed ion set:" + e.Message + "/errstep:" + errorStep);
             }
             ChargeFactors Charge = Q_Functions.Charge();
             _Ioncomposition Applied = new _Ioncomposition();

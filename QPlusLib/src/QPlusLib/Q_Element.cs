@@ -436,8 +436,8 @@ namespace QPlusLib
                     // follows the current culture.
                     if (_gasket == "XX")
                     {
-                        var num = double.Parse(gasket);
-                        TCF1.CoefficientA = Exp(num * (1 / 298.15 - 1 / (T + 273.15)));
+                        var waterPermeabilityE = double.Parse(gasket);
+                        TCF1.CoefficientA = Exp(waterPermeabilityE * (1 / 298.15 - 1 / (T + 273.15)));
                         TCF1.CoefficientB = Exp(5030 * (1 / 298.15 - 1 / (T + 273.15)));
                     }
                     else

@@ -826,9 +826,9 @@ namespace QPlusLib
             xc2.PO4 = pHppm2.PO4 + xc.PO4;
             // These are the corrected cation and anion sums. They use the same ion lists as the
             // pools above, with CO3 and HCO3 added to the anions.
-            double num = xc2.NH4 + xc2.Na + xc2.K + xc2.Mg + xc2.Ca + xc2.Sr + xc2.Ba + xc2.Fe;
-            double num2 = xc2.F + xc2.Cl + xc2.SO4 + xc2.NO3 + xc2.Br + xc2.CO3 + xc2.HCO3 + xc2.B + xc2.PO4;
-            double num3 = num + num2;
+            double correctedCationSum = xc2.NH4 + xc2.Na + xc2.K + xc2.Mg + xc2.Ca + xc2.Sr + xc2.Ba + xc2.Fe;
+            double correctedAnionSum = xc2.F + xc2.Cl + xc2.SO4 + xc2.NO3 + xc2.Br + xc2.CO3 + xc2.HCO3 + xc2.B + xc2.PO4;
+            double correctedIonSum = correctedCationSum + correctedAnionSum;
             // Each ion's balanced charge value is converted back to concentration by dividing by
             // its charge and multiplying by its FW factor. For example, 2 / 2 * 20 gives 10. A
             // zero charge in C yields Infinity or NaN for that ion.
