@@ -1647,8 +1647,7 @@ namespace QPlusLib {
                 // 1 reference. Example: a reference of 100 with drops summing to 45 gives 45.
                 jw_S += (qf.FluxProfile[qf.FluxProfile.GetLength(0) - 1, 0] - qf.FluxProfile[qf.FluxProfile.GetLength(0) - 1, qf.Membrane.M]) * qf.Membrane.H;
             }
-            double TRej = jw_S / jwt * 100;
-            return TRej;
+            return jw_S / jwt * 100;
         }
     }//public class QCalculate
 }

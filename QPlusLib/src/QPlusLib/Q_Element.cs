@@ -45,8 +45,7 @@ namespace QPlusLib
                     _productListBin = Application.StartupPath + @"\product - Chinese.bin";
                 }
 
-                var _ProductList = JsonConvert.DeserializeObject<List<products>>(File.ReadAllText(_productListBin));
-                return _ProductList;
+                return JsonConvert.DeserializeObject<List<products>>(File.ReadAllText(_productListBin));
             }
             catch
             {

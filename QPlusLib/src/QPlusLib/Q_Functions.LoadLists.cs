@@ -27,8 +27,7 @@ namespace QPlusLib
             // from a file with no products.
             try
             {
-                var productArray = JsonConvert.DeserializeObject<List<products>>(System.IO.File.ReadAllText(sel_source));
-                return productArray;
+                return JsonConvert.DeserializeObject<List<products>>(System.IO.File.ReadAllText(sel_source));
             }
             catch
             {
@@ -46,8 +45,7 @@ namespace QPlusLib
 
             try
             {
-                var conditionArray = JsonConvert.DeserializeObject<List<editCondition>>(System.IO.File.ReadAllText(sel_source));
-                return conditionArray;
+                return JsonConvert.DeserializeObject<List<editCondition>>(System.IO.File.ReadAllText(sel_source));
             }
             catch
             {

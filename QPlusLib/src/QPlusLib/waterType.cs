@@ -54,9 +54,7 @@ namespace QPlusLib
         /// </summary>
         public int updateToList()
         {
-            int err = 0;
-
-            return err;
+            return 0;
         }
         /// <summary>
         /// Replaces every entry of the given type, and shows a message box for each replacement.
