@@ -147,10 +147,8 @@ namespace DesignCanvas.Views
             Console.WriteLine("HCO3:" + CB2.HCO3.ppm);
             Console.WriteLine("B:" + CB2.B.ppm);
             Console.WriteLine("SiO2:" + CB2.SiO2.ppm);
-            double TDS = CB2.NH4.ppm + CB2.Na.ppm + CB2.K.ppm + CB2.Mg.ppm + CB2.Ca.ppm + CB2.Sr.ppm + CB2.Ba.ppm + CB2.F.ppm + CB2.Cl.ppm + CB2.SO4.ppm +
+            return CB2.NH4.ppm + CB2.Na.ppm + CB2.K.ppm + CB2.Mg.ppm + CB2.Ca.ppm + CB2.Sr.ppm + CB2.Ba.ppm + CB2.F.ppm + CB2.Cl.ppm + CB2.SO4.ppm +
                         CB2.NO3.ppm + CB2.Br.ppm + CB2.CO3.ppm + CB2.HCO3.ppm + CB2.B.ppm + CB2.SiO2.ppm;
-
-            return TDS;
         }
 
         internal void setCanvas(ucWPFCanvas cv)
