@@ -96,19 +96,19 @@ namespace QPlusLib
                 System.Runtime.Serialization.Formatters.Binary.BinaryFormatter formatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
 
                 mode = "2";
-                Project temp = (Project)formatter.Deserialize(reader);
+                Project binaryProject = (Project)formatter.Deserialize(reader);
 
-                temp.editWaterTypeList = watertypelist;
+                binaryProject.editWaterTypeList = watertypelist;
 
                 mode = "3";
 
-                temp.fileName = path;
+                binaryProject.fileName = path;
 
                 mode = "4";
 
                 reader.Close();
                 reader = null;
-                return temp;
+                return binaryProject;
             }
             catch (Exception)
             {
@@ -126,39 +126,39 @@ namespace QPlusLib
                     }
                     checkPoint = "1.1";
                     reader = null;
-                    Project temp2 = JsonConvert.DeserializeObject<Project>(File.ReadAllText(path));
+                    Project jsonProject = JsonConvert.DeserializeObject<Project>(File.ReadAllText(path));
 
 
-                    for (int i = 0; i < temp2.editProductList.Count; i++)
+                    for (int i = 0; i < jsonProject.editProductList.Count; i++)
                     {
-                        temp2.editProductList[i].productsName = temp2.editProductList[i].productsName.Replace("SELSALIO ", "");
+                        jsonProject.editProductList[i].productsName = jsonProject.editProductList[i].productsName.Replace("SELSALIO ", "");
                     }
 
-                    for (int i = 0; i < temp2.passList.Count; i++)
+                    for (int i = 0; i < jsonProject.passList.Count; i++)
                     {
-                        for (int j = 0; j < temp2.passList[i].StageList.Count;j++)
+                        for (int j = 0; j < jsonProject.passList[i].StageList.Count;j++)
                         {
-                            for (int k = 0; k < temp2.passList[i].StageList[j].ElementList.Count; k++)
+                            for (int k = 0; k < jsonProject.passList[i].StageList[j].ElementList.Count; k++)
                             {
-                                temp2.passList[i].StageList[j].ElementList[k].ProductName = temp2.passList[i].StageList[j].ElementList[k].ProductName.Replace("SELSALIO ", "");
+                                jsonProject.passList[i].StageList[j].ElementList[k].ProductName = jsonProject.passList[i].StageList[j].ElementList[k].ProductName.Replace("SELSALIO ", "");
                             }
                         }
                     }
 
 
 
-                    temp2.energyEfficiency.TotalEnergy_kwh = 0;
+                    jsonProject.energyEfficiency.TotalEnergy_kwh = 0;
 
-                    if (temp2.ERD.type == ERDType.None)
+                    if (jsonProject.ERD.type == ERDType.None)
                     {
-                        temp2.ERD.isobaric_HPDifferential = 13;
-                        temp2.ERD.isobaric_VolumetricMixing = 6;
-                        temp2.ERD.isobaric_Leakage = 1;
-                        temp2.ERD.turboCharger_ExhaustPressure = 14.7;
-                        temp2.ERD.turboCharger_TurboEfficiency =71 ;
+                        jsonProject.ERD.isobaric_HPDifferential = 13;
+                        jsonProject.ERD.isobaric_VolumetricMixing = 6;
+                        jsonProject.ERD.isobaric_Leakage = 1;
+                        jsonProject.ERD.turboCharger_ExhaustPressure = 14.7;
+                        jsonProject.ERD.turboCharger_TurboEfficiency =71 ;
                     }
 
-                    Product중에변경되어야할제품정보가있으면변경처리(ref temp2);// Product중에변경되어야할제품정보가있으면변경처리
+                    Product중에변경되어야할제품정보가있으면변경처리(ref jsonProject);// Product중에변경되어야할제품정보가있으면변경처리
 
                     checkPoint = "1.2";
 
@@ -168,7 +168,7 @@ namespace QPlusLib
                         try
                         {
                             mode = "3";
-                            foreach (CStage stage in temp2.passList[index_pass].StageList)
+                            foreach (CStage stage in jsonProject.passList[index_pass].StageList)
                             {
                                 mode = "4";
                                 foreach (CProduct product in stage.ElementList)
@@ -183,7 +183,7 @@ namespace QPlusLib
                                             mode = "6";
                                             pnameList.Add(product.ProductName);
 
-                                            string cstring =  temp2.editProductList.Where(x=>x.productsName == product.ProductName).First().testConditionString;
+                                            string cstring =  jsonProject.editProductList.Where(x=>x.productsName == product.ProductName).First().testConditionString;
 
                                             if (conditionnameList.Where(x => x == cstring).Count() <= 0)
                                             {
@@ -200,7 +200,7 @@ namespace QPlusLib
                             
                         }
                     }
-                    temp2.editWaterTypeList = watertypelist;
+                    jsonProject.editWaterTypeList = watertypelist;
                     mode = "8";
                     string path_product = Application.StartupPath + "\\product.bin";
                     string activelng = File.ReadAllText(Application.StartupPath + "\\lang\\default\\default.txt");
@@ -228,7 +228,7 @@ namespace QPlusLib
                         if (aftereditProductList.Where(x => (x.productsName == pname)).Count() <= 0)
                         {
                             Console.WriteLine("pname(1):" + pname);
-                            aftereditProductList.Add(temp2.editProductList.Where(x => (x.productsName == pname)).First());
+                            aftereditProductList.Add(jsonProject.editProductList.Where(x => (x.productsName == pname)).First());
                             Console.WriteLine("pname(2):" + pname);
                         }
                     }
@@ -237,7 +237,7 @@ namespace QPlusLib
                     {
                         if (aftereditConditionList.Where(x => (x.Name == conditionname)).Count() <= 0)
                         {
-                            aftereditConditionList.Add(temp2.editConditionList.Where(x => (x.Name == conditionname)).First());
+                            aftereditConditionList.Add(jsonProject.editConditionList.Where(x => (x.Name == conditionname)).First());
                         }
                     }
 
@@ -354,7 +354,7 @@ namespace QPlusLib
 
 
                     List<string> productlist = new List<string>();
-                    foreach (CStage stage in temp2.passList[0].StageList)
+                    foreach (CStage stage in jsonProject.passList[0].StageList)
                     {
                         foreach (CProduct element in stage.ElementList)
                         {
@@ -362,11 +362,11 @@ namespace QPlusLib
                         }
                     }
 
-                    temp2.fileName = path;
+                    jsonProject.fileName = path;
 
 
 
-                    return temp2;
+                    return jsonProject;
                 }
                 catch (Exception ex)
                 {

@@ -47,31 +47,31 @@ namespace QPlusLib
         {
             // Unknown text falls back to GallonsPerDay. Matching is exact and case-sensitive, and
             // "m³" uses the superscript character.
-            ValueType temp = ValueType.GallonsPerDay;
+            ValueType valueType = ValueType.GallonsPerDay;
             switch (text)
             {
                 case "gpd":
-                    temp = ValueType.GallonsPerDay;
+                    valueType = ValueType.GallonsPerDay;
                     break;
                 case "gpm":
-                    temp = ValueType.GallonsPerMinute;
+                    valueType = ValueType.GallonsPerMinute;
                     break;
                 case "m³/d":
-                    temp = ValueType.m3PerDay;
+                    valueType = ValueType.m3PerDay;
                     break;
                 case "m³/h":
-                    temp = ValueType.m3PerHour;
+                    valueType = ValueType.m3PerHour;
                     break;
                 case "mld":
-                    temp = ValueType.MegalitresPerDay;
+                    valueType = ValueType.MegalitresPerDay;
                     break;
                 case "%":
-                    temp = ValueType.percent;
+                    valueType = ValueType.percent;
                     break;
                 default:
                     break;
             }
-            return temp;
+            return valueType;
         }
 
         public static double doubleParse(string s)
@@ -101,14 +101,14 @@ namespace QPlusLib
         {
             // Stored flux is in gfd. Display converts to the chosen unit, and an unlisted FluxType
             // yields 0.
-            double temp = 0;
+            double converted = 0;
             switch (fluxType)
             {
                 case FluxType.GallonsPerSquareFootDay:
-                    temp = value;
+                    converted = value;
                     break;
                 case FluxType.LitersPerSquareMeterHour:
-                    temp = gfd2lmh(value);
+                    converted = gfd2lmh(value);
                     break;
                 default:
                     break;
@@ -117,9 +117,9 @@ namespace QPlusLib
             // Rounds to 2 decimals only on request. Callers that recompute from the result should
             // pass false to keep full precision.
             if (useDecimalPointLength)
-                return Math.Round(temp, 2);
+                return Math.Round(converted, 2);
             else
-                return temp;
+                return converted;
         }
 
 
@@ -131,19 +131,19 @@ namespace QPlusLib
         /// </summary>
         public static double fluxChangeForSave(double value, FluxType fluxType)
         {
-            double temp = 0;
+            double converted = 0;
             switch (fluxType)
             {
                 case FluxType.GallonsPerSquareFootDay:
-                    temp = value;
+                    converted = value;
                     break;
                 case FluxType.LitersPerSquareMeterHour:
-                    temp = lmh2gfd(value);
+                    converted = lmh2gfd(value);
                     break;
                 default:
                     break;
             }
-            return temp;
+            return converted;
         }
 
 
@@ -156,17 +156,17 @@ namespace QPlusLib
         public static double pressureChangeForPrint(double value, PressureType pressureType, bool useDecimalPointLength = false)
         {
             // Stored pressure is in psi. An unlisted PressureType yields 0.
-            double temp = 0;
+            double converted = 0;
             switch (pressureType)
             {
                 case PressureType.Psi:
-                    temp = value;
+                    converted = value;
                     break;
                 case PressureType.bar:
-                    temp = psi2Bar(value);
+                    converted = psi2Bar(value);
                     break;
                 case PressureType.MPa:
-                    temp = psi2MPa(value);
+                    converted = psi2MPa(value);
                     break;
                 default:
                     break;
@@ -174,9 +174,9 @@ namespace QPlusLib
 
 
             if (useDecimalPointLength)
-                return Math.Round(temp, 2);
+                return Math.Round(converted, 2);
             else
-                return temp;
+                return converted;
         }
 
 
@@ -187,22 +187,22 @@ namespace QPlusLib
         /// </summary>
         public static double pressureChangeForSave(double value, PressureType pressureType)
         {
-            double temp = 0;
+            double converted = 0;
             switch (pressureType)
             {
                 case PressureType.Psi:
-                    temp = value;
+                    converted = value;
                     break;
                 case PressureType.bar:
-                    temp = bar2Psi(value);
+                    converted = bar2Psi(value);
                     break;
                 case PressureType.MPa:
-                    temp = MPa2Psi(value);
+                    converted = MPa2Psi(value);
                     break;
                 default:
                     break;
             }
-            return temp;
+            return converted;
         }
 
 
@@ -218,32 +218,32 @@ namespace QPlusLib
         {
             // Stored flow is in gpd. For example, 1440 gpd prints as 1 gpm, and 264.172 gpd prints
             // as 1 m³/d.
-            double temp = 0;
+            double converted = 0;
             switch (flowType)
             {
                 case FlowType.GallonsPerDay:
-                    temp = value;
+                    converted = value;
                     break;
                 case FlowType.GallonsPerMinute:
-                    temp = GPD2GPM(value);
+                    converted = GPD2GPM(value);
                     break;
                 case FlowType.m3PerDay:
-                    temp = GPD2M3d(value);
+                    converted = GPD2M3d(value);
                     break;
                 case FlowType.m3PerHour:
-                    temp = GPD2M3h(value);
+                    converted = GPD2M3h(value);
                     break;
                 case FlowType.MegalitresPerDay:
-                    temp = GPD2Mld(value);
+                    converted = GPD2Mld(value);
                     break;
 
                 default:
                     break;
             }
             if (useDecimalPointLength)
-                return Math.Round(temp, 2);
+                return Math.Round(converted, 2);
             else
-                return temp;
+                return converted;
         }
 
 
@@ -252,28 +252,28 @@ namespace QPlusLib
         {
             // Converts displayed flow back to gpd. An unlisted FlowType yields 0 rather than
             // passing the value through.
-            double temp = 0;
+            double converted = 0;
             switch (flowType)
             {
                 case FlowType.GallonsPerDay:
-                    temp = value;
+                    converted = value;
                     break;
                 case FlowType.GallonsPerMinute:
-                    temp = GPM2GPD(value);
+                    converted = GPM2GPD(value);
                     break;
                 case FlowType.m3PerDay:
-                    temp = M3d2GPD(value);
+                    converted = M3d2GPD(value);
                     break;
                 case FlowType.m3PerHour:
-                    temp = M3h2GPD(value);
+                    converted = M3h2GPD(value);
                     break;
                 case FlowType.MegalitresPerDay:
-                    temp = Mld2GPD(value);
+                    converted = Mld2GPD(value);
                     break;
                 default:
                     break;
             }
-            return temp;
+            return converted;
         }
 
 

@@ -15,22 +15,22 @@ namespace QPlusLib
         {
             // A single scalar shared by every call, so after the loops it holds only what the last
             // call wrote.
-            double data8 = 0;
+            double elementNoReturn = 0;
             Area = Q_Math.newDouble(noofiterations, No_M);
             // These arrays only receive the other per-slot outputs of Q_Element.Element and are
             // dropped on return; only Area, A and ElementNO reach the caller.
-            double[,] data = Q_Math.newDouble(noofiterations, No_M);
-            double[,] dataY = Q_Math.newDouble(noofiterations, No_M);
-            double[,] data2 = Q_Math.newDouble(noofiterations, No_M);
-            double[,] element = Q_Math.newDouble(noofiterations, No_M);
-            double[,] data3 = Q_Math.newDouble(noofiterations, No_M);
-            double[,] data4 = Q_Math.newDouble(noofiterations, No_M);
-            double[,] data5 = Q_Math.newDouble(noofiterations, No_M);
-            double[,] data6 = Q_Math.newDouble(noofiterations, No_M);
-            double[,] data7 = Q_Math.newDouble(noofiterations, No_M);
-            double[,] data9 = Q_Math.newDouble(noofiterations, No_M);
-            double[,] data10 = Q_Math.newDouble(noofiterations, No_M);
-            double[,] data11 = Q_Math.newDouble(noofiterations, No_M);
+            double[,] spacer = Q_Math.newDouble(noofiterations, No_M);
+            double[,] leafLength = Q_Math.newDouble(noofiterations, No_M);
+            double[,] leafCount = Q_Math.newDouble(noofiterations, No_M);
+            double[,] hydraulicDiameter = Q_Math.newDouble(noofiterations, No_M);
+            double[,] saltPermeability = Q_Math.newDouble(noofiterations, No_M);
+            double[,] boricAcidPermeability = Q_Math.newDouble(noofiterations, No_M);
+            double[,] pressureDropFactor = Q_Math.newDouble(noofiterations, No_M);
+            double[,] pressureDropPower = Q_Math.newDouble(noofiterations, No_M);
+            double[,] sc = Q_Math.newDouble(noofiterations, No_M);
+            double[,] ironPermeability = Q_Math.newDouble(noofiterations, No_M);
+            double[,] phosphatePermeability = Q_Math.newDouble(noofiterations, No_M);
+            double[,] silicaPermeability = Q_Math.newDouble(noofiterations, No_M);
             Q_Element q_Element = new Q_Element();
 
             // Every iteration row gets the same element types, so rows differ only in where
@@ -48,19 +48,19 @@ namespace QPlusLib
                         // ElementNO[i, j] is passed by value, so Element cannot change the stored
                         // element type. All other slot arguments are by ref, so the results land
                         // straight in the [i, j] cells.
-                        q_Element.Element(ref Area[i, j], ref data[i, j], ref dataY[i, j], ref data2[i, j],
-                            ref element[i, j], ref A[i, j], ref data3[i, j], ref data4[i, j], ref data5[i, j],
-                            ref data6[i, j], ref data7[i, j], ref data9[i, j], ref data10[i, j],
-                            ref data11[i, j], ref data8, T, FF, PF, ElementNO[i, j]);
+                        q_Element.Element(ref Area[i, j], ref spacer[i, j], ref leafLength[i, j], ref leafCount[i, j],
+                            ref hydraulicDiameter[i, j], ref A[i, j], ref saltPermeability[i, j], ref boricAcidPermeability[i, j], ref pressureDropFactor[i, j],
+                            ref pressureDropPower[i, j], ref sc[i, j], ref ironPermeability[i, j], ref phosphatePermeability[i, j],
+                            ref silicaPermeability[i, j], ref elementNoReturn, T, FF, PF, ElementNO[i, j]);
                     }
                     else if (No_M == 2)
                     {
                         ElementNO[i, 0] = elementNumber[0];
                         ElementNO[i, 1] = elementNumber[1];
-                        q_Element.Element(ref Area[i, j], ref data[i, j], ref dataY[i, j], ref data2[i, j],
-                            ref element[i, j], ref A[i, j], ref data3[i, j], ref data4[i, j], ref data5[i, j],
-                            ref data6[i, j], ref data7[i, j], ref data9[i, j], ref data10[i, j],
-                            ref data11[i, j], ref data8, T, FF, PF, ElementNO[i, j]);
+                        q_Element.Element(ref Area[i, j], ref spacer[i, j], ref leafLength[i, j], ref leafCount[i, j],
+                            ref hydraulicDiameter[i, j], ref A[i, j], ref saltPermeability[i, j], ref boricAcidPermeability[i, j], ref pressureDropFactor[i, j],
+                            ref pressureDropPower[i, j], ref sc[i, j], ref ironPermeability[i, j], ref phosphatePermeability[i, j],
+                            ref silicaPermeability[i, j], ref elementNoReturn, T, FF, PF, ElementNO[i, j]);
 
                     }
                     else if (No_M == 3)
@@ -68,10 +68,10 @@ namespace QPlusLib
                         ElementNO[i, 0] = elementNumber[0];
                         ElementNO[i, 1] = elementNumber[1];
                         ElementNO[i, 2] = elementNumber[2];
-                        q_Element.Element(ref Area[i, j], ref data[i, j], ref dataY[i, j], ref data2[i, j],
-                            ref element[i, j], ref A[i, j], ref data3[i, j], ref data4[i, j], ref data5[i, j],
-                            ref data6[i, j], ref data7[i, j], ref data9[i, j], ref data10[i, j],
-                            ref data11[i, j], ref data8, T, FF, PF, ElementNO[i, j]);
+                        q_Element.Element(ref Area[i, j], ref spacer[i, j], ref leafLength[i, j], ref leafCount[i, j],
+                            ref hydraulicDiameter[i, j], ref A[i, j], ref saltPermeability[i, j], ref boricAcidPermeability[i, j], ref pressureDropFactor[i, j],
+                            ref pressureDropPower[i, j], ref sc[i, j], ref ironPermeability[i, j], ref phosphatePermeability[i, j],
+                            ref silicaPermeability[i, j], ref elementNoReturn, T, FF, PF, ElementNO[i, j]);
 
                     }
                     else if (No_M == 4)
@@ -80,10 +80,10 @@ namespace QPlusLib
                         ElementNO[i, 1] = elementNumber[1];
                         ElementNO[i, 2] = elementNumber[2];
                         ElementNO[i, 3] = elementNumber[3];
-                        q_Element.Element(ref Area[i, j], ref data[i, j], ref dataY[i, j], ref data2[i, j],
-                            ref element[i, j], ref A[i, j], ref data3[i, j], ref data4[i, j], ref data5[i, j],
-                            ref data6[i, j], ref data7[i, j], ref data9[i, j], ref data10[i, j],
-                            ref data11[i, j], ref data8, T, FF, PF, ElementNO[i, j]);
+                        q_Element.Element(ref Area[i, j], ref spacer[i, j], ref leafLength[i, j], ref leafCount[i, j],
+                            ref hydraulicDiameter[i, j], ref A[i, j], ref saltPermeability[i, j], ref boricAcidPermeability[i, j], ref pressureDropFactor[i, j],
+                            ref pressureDropPower[i, j], ref sc[i, j], ref ironPermeability[i, j], ref phosphatePermeability[i, j],
+                            ref silicaPermeability[i, j], ref elementNoReturn, T, FF, PF, ElementNO[i, j]);
 
                     }
                     else if (No_M == 5)
@@ -93,10 +93,10 @@ namespace QPlusLib
                         ElementNO[i, 2] = elementNumber[2];
                         ElementNO[i, 3] = elementNumber[3];
                         ElementNO[i, 4] = elementNumber[4];
-                        q_Element.Element(ref Area[i, j], ref data[i, j], ref dataY[i, j], ref data2[i, j],
-                            ref element[i, j], ref A[i, j], ref data3[i, j], ref data4[i, j], ref data5[i, j],
-                            ref data6[i, j], ref data7[i, j], ref data9[i, j], ref data10[i, j],
-                            ref data11[i, j], ref data8, T, FF, PF, ElementNO[i, j]);
+                        q_Element.Element(ref Area[i, j], ref spacer[i, j], ref leafLength[i, j], ref leafCount[i, j],
+                            ref hydraulicDiameter[i, j], ref A[i, j], ref saltPermeability[i, j], ref boricAcidPermeability[i, j], ref pressureDropFactor[i, j],
+                            ref pressureDropPower[i, j], ref sc[i, j], ref ironPermeability[i, j], ref phosphatePermeability[i, j],
+                            ref silicaPermeability[i, j], ref elementNoReturn, T, FF, PF, ElementNO[i, j]);
 
                     }
                     else if (No_M == 6)
@@ -107,10 +107,10 @@ namespace QPlusLib
                         ElementNO[i, 3] = elementNumber[3];
                         ElementNO[i, 4] = elementNumber[4];
                         ElementNO[i, 5] = elementNumber[5];
-                        q_Element.Element(ref Area[i, j], ref data[i, j], ref dataY[i, j], ref data2[i, j],
-                            ref element[i, j], ref A[i, j], ref data3[i, j], ref data4[i, j], ref data5[i, j],
-                            ref data6[i, j], ref data7[i, j], ref data9[i, j], ref data10[i, j],
-                            ref data11[i, j], ref data8, T, FF, PF, ElementNO[i, j]);
+                        q_Element.Element(ref Area[i, j], ref spacer[i, j], ref leafLength[i, j], ref leafCount[i, j],
+                            ref hydraulicDiameter[i, j], ref A[i, j], ref saltPermeability[i, j], ref boricAcidPermeability[i, j], ref pressureDropFactor[i, j],
+                            ref pressureDropPower[i, j], ref sc[i, j], ref ironPermeability[i, j], ref phosphatePermeability[i, j],
+                            ref silicaPermeability[i, j], ref elementNoReturn, T, FF, PF, ElementNO[i, j]);
 
                     }
                     else if (No_M == 7)
@@ -122,10 +122,10 @@ namespace QPlusLib
                         ElementNO[i, 4] = elementNumber[4];
                         ElementNO[i, 5] = elementNumber[5];
                         ElementNO[i, 6] = elementNumber[6];
-                        q_Element.Element(ref Area[i, j], ref data[i, j], ref dataY[i, j], ref data2[i, j],
-                            ref element[i, j], ref A[i, j], ref data3[i, j], ref data4[i, j], ref data5[i, j],
-                            ref data6[i, j], ref data7[i, j], ref data9[i, j], ref data10[i, j],
-                            ref data11[i, j], ref data8, T, FF, PF, ElementNO[i, j]);
+                        q_Element.Element(ref Area[i, j], ref spacer[i, j], ref leafLength[i, j], ref leafCount[i, j],
+                            ref hydraulicDiameter[i, j], ref A[i, j], ref saltPermeability[i, j], ref boricAcidPermeability[i, j], ref pressureDropFactor[i, j],
+                            ref pressureDropPower[i, j], ref sc[i, j], ref ironPermeability[i, j], ref phosphatePermeability[i, j],
+                            ref silicaPermeability[i, j], ref elementNoReturn, T, FF, PF, ElementNO[i, j]);
 
                     }
                     else if (No_M == 8)
@@ -138,10 +138,10 @@ namespace QPlusLib
                         ElementNO[i, 5] = elementNumber[5];
                         ElementNO[i, 6] = elementNumber[6];
                         ElementNO[i, 7] = elementNumber[7];
-                        q_Element.Element(ref Area[i, j], ref data[i, j], ref dataY[i, j], ref data2[i, j],
-                            ref element[i, j], ref A[i, j], ref data3[i, j], ref data4[i, j], ref data5[i, j],
-                            ref data6[i, j], ref data7[i, j], ref data9[i, j], ref data10[i, j],
-                            ref data11[i, j], ref data8, T, FF, PF, ElementNO[i, j]);
+                        q_Element.Element(ref Area[i, j], ref spacer[i, j], ref leafLength[i, j], ref leafCount[i, j],
+                            ref hydraulicDiameter[i, j], ref A[i, j], ref saltPermeability[i, j], ref boricAcidPermeability[i, j], ref pressureDropFactor[i, j],
+                            ref pressureDropPower[i, j], ref sc[i, j], ref ironPermeability[i, j], ref phosphatePermeability[i, j],
+                            ref silicaPermeability[i, j], ref elementNoReturn, T, FF, PF, ElementNO[i, j]);
 
                     }
 
