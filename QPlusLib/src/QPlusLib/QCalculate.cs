@@ -128,18 +128,18 @@ namespace QPlusLib {
             double T = project.DesignCondition.temperature;
             double flow_decline = project.passList[passIndex].FlowLossPerYear;
             double Passage_increase = project.passList[passIndex].SaltPassageIncreasePerYear;
-            double Y = project.passList[passIndex].MembraneAge;
+            double membraneAge = project.passList[passIndex].MembraneAge;
 
             double FF = project.passList[passIndex].SafetyFactor;
             double back_Pressure = project.passList[passIndex].StageList[0].backPressurePSI;
             // FF_Original compounds the yearly flux loss over the membrane age. Example: a 7
             // percent loss over 3 years gives 0.93^3, about 0.804.
-            double FF_Original = Q_Math.MathPow((1 - flow_decline / 100), Y);
+            double FF_Original = Q_Math.MathPow((1 - flow_decline / 100), membraneAge);
             // PF compounds the yearly salt passage increase over the age and then scales it by the
             // safety factor. Example: 7 percent over 3 years with a factor of 1.4 gives 1.07^3 *
             // 1.4, about 1.715.
-            double PF = Q_Math.MathPow((1 + Passage_increase / 100), Y) * FF;
-            Console.WriteLine(string.Format("Flux_decline:{0}/Pass_increase:{1}/Y:{2}/SF:{3}", flow_decline, Passage_increase, Y, FF));
+            double PF = Q_Math.MathPow((1 + Passage_increase / 100), membraneAge) * FF;
+            Console.WriteLine(string.Format("Flux_decline:{0}/Pass_increase:{1}/Y:{2}/SF:{3}", flow_decline, Passage_increase, membraneAge, FF));
             Console.WriteLine("FF:{0}/PF:{1}", FF_Original.ToString(), PF.ToString());
             // Flow.F is the feed per vessel in stage 1. This throws if Flow is null or the first
             // stage has no vessels, and it runs outside the try, so such a failure is not caught
@@ -194,26 +194,26 @@ namespace QPlusLib {
                 for (int loop1 = 0; loop1 < project.passList[passIndex].StageList.Count; loop1++) {
                     // The arrays are sized by iteration count times element count.
                     // Element_selection fills Flux, and row 0 of Flux is read below.
-                    double[,] E_Number1 = new double[project.DesignCondition.noOfKIterations, qfCA[loop1].ElementCount];
-                    double[,] E_Number2 = new double[project.DesignCondition.noOfKIterations, qfCA[loop1].ElementCount];
+                    double[,] elementNo = new double[project.DesignCondition.noOfKIterations, qfCA[loop1].ElementCount];
+                    double[,] waterPermeability = new double[project.DesignCondition.noOfKIterations, qfCA[loop1].ElementCount];
 
-                    Q_Functions.Element_selection(ref qfCA[loop1].Flux, ref E_Number1, ref E_Number2, T, FF_Original, PF, qfCA[loop1].Membrane.M, qfCA[loop1].element_No.ToArray(), project.DesignCondition.noOfKIterations);
-                    qfCA[loop1].ElementNO = E_Number1;
-                    double[] abc = new double[qfCA[loop1].ElementCount];
+                    Q_Functions.Element_selection(ref qfCA[loop1].Flux, ref elementNo, ref waterPermeability, T, FF_Original, PF, qfCA[loop1].Membrane.M, qfCA[loop1].element_No.ToArray(), project.DesignCondition.noOfKIterations);
+                    qfCA[loop1].ElementNO = elementNo;
+                    double[] area = new double[qfCA[loop1].ElementCount];
                     // area is a running sum of the flux along the elements in one vessel. Example:
                     // fluxes of 3, 2 and 1 give 3, 5, 6. The last entry, multiplied by the vessel
                     // count, is added to sum_area.
                     for (int k = 0; k < qfCA[loop1].ElementCount; k++) {
                         if (k == 0) {
-                            abc[0] = qfCA[loop1].Flux[0, 0];
+                            area[0] = qfCA[loop1].Flux[0, 0];
                         } else {
-                            abc[k] = abc[(k - 1)] + qfCA[loop1].Flux[0, k];
+                            area[k] = area[(k - 1)] + qfCA[loop1].Flux[0, k];
                         }
-                        strList.Add(string.Format("area({0}):{1}", k.ToString(), abc[k].ToString()));
+                        strList.Add(string.Format("area({0}):{1}", k.ToString(), area[k].ToString()));
                     }
                     // With ElementCount equal to 0, the index is -1 and the exception is caught
                     // below. AverageFlux is then left unchanged.
-                    sum_area += abc[qfCA[loop1].ElementCount - 1] * qfCA[loop1].Membrane.H;
+                    sum_area += area[qfCA[loop1].ElementCount - 1] * qfCA[loop1].Membrane.H;
                 }
                 // Average flux is total permeate divided by the summed area. A sum_area of zero
                 // gives Infinity or NaN, not an exception.
@@ -348,14 +348,14 @@ namespace QPlusLib {
             }
             double flow_decline = project.passList[passIndex].FlowLossPerYear;
             double Passage_increase = project.passList[passIndex].SaltPassageIncreasePerYear;
-            double Y = project.passList[passIndex].MembraneAge;
+            double membraneAge = project.passList[passIndex].MembraneAge;
 
             double FF = project.passList[passIndex].SafetyFactor;
             double back_Pressure = project.passList[passIndex].StageList[0].backPressurePSI;
-            double FF_Original = Q_Math.MathPow((1 - flow_decline / 100), Y);
-            double PF = Q_Math.MathPow((1 + Passage_increase / 100), Y) * FF;
+            double FF_Original = Q_Math.MathPow((1 - flow_decline / 100), membraneAge);
+            double PF = Q_Math.MathPow((1 + Passage_increase / 100), membraneAge) * FF;
             Console.WriteLine("pH:" + pH.ToString());
-            Console.WriteLine(string.Format("Flux_decline:{0}/Pass_increase:{1}/Y:{2}/SF:{3}", flow_decline, Passage_increase, Y, FF));
+            Console.WriteLine(string.Format("Flux_decline:{0}/Pass_increase:{1}/Y:{2}/SF:{3}", flow_decline, Passage_increase, membraneAge, FF));
             Console.WriteLine("FF:{0}/PF:{1}", FF_Original.ToString(), PF.ToString());
             Flow.F = Total_F / qfCA[0].Membrane.H;
             Console.WriteLine("Flow.F:" + Flow.F);
@@ -657,18 +657,18 @@ namespace QPlusLib {
             double ph_Target = 0;
             ph_Target = project.passList[passIndex].Chemical.TargetpH;
             System.Console.WriteLine("ph_Target:" + ph_Target);
-            var my_chem = 1;
+            var chemicalCode = 1;
             // An unknown chemical falls to the default label and is treated as HCl (code 1).
             switch (project.passList[passIndex].Chemical.Chemical) {
                 default:
                 case ChemicalType.HCl:
-                    my_chem = 1;
+                    chemicalCode = 1;
                     break;
                 case ChemicalType.H2SO4:
-                    my_chem = 2;
+                    chemicalCode = 2;
                     break;
                 case ChemicalType.NaOH:
-                    my_chem = 3;
+                    chemicalCode = 3;
                     break;
             }
 
@@ -684,14 +684,14 @@ namespace QPlusLib {
             // A target pH of zero or below skips dosing altogether. AdjFeed_balance and T_adjfeed
             // then stay at their balanced values.
             if (ph_Target > 0) {
-                System.Console.WriteLine(string.Format("Chemical Type:{0}", my_chem));
+                System.Console.WriteLine(string.Format("Chemical Type:{0}", chemicalCode));
                 output_Cart = 100;
 
                 // Chemical_Dose returns dose amounts in the ref arguments and updates pH, which
                 // the re-balance below then uses.
-                Q_Functions.Chemical_Dose(ref HCl, ref H2SO4, ref NaOH, ref CO2_KH, ref Cart_fail, ref CO2_temp, ref pH, ph_Target, MF, pHppm2_Applied, Charge, M, T_feed, T_Fedd_cost, my_chem, output_Cart, FW, Uncharged, AdjFeed_balance);
+                Q_Functions.Chemical_Dose(ref HCl, ref H2SO4, ref NaOH, ref CO2_KH, ref Cart_fail, ref CO2_temp, ref pH, ph_Target, MF, pHppm2_Applied, Charge, M, T_feed, T_Fedd_cost, chemicalCode, output_Cart, FW, Uncharged, AdjFeed_balance);
 
-                if (my_chem == 3) {
+                if (chemicalCode == 3) {
                     // Doses are added to the matching ions. Only the acid branches move CO2_KH
                     // from CO3 to HCO3. The NaOH branch leaves CO3 as it was.
                     AdjFeed_balance.Na = AdjFeed_balance.Na + NaOH;
@@ -699,7 +699,7 @@ namespace QPlusLib {
                     AdjFeed_balance.Cl = AdjFeed_balance.Cl + HCl;
                     AdjFeed_balance.HCO3 = AdjFeed_balance.HCO3 + CO2_KH;
                     AdjFeed_balance.CO3 = AdjFeed_balance.CO3;
-                } else if (my_chem == 2) {
+                } else if (chemicalCode == 2) {
                     AdjFeed_balance.Na = AdjFeed_balance.Na + NaOH;
                     AdjFeed_balance.SO4 = AdjFeed_balance.SO4 + H2SO4;
                     AdjFeed_balance.Cl = AdjFeed_balance.Cl + HCl;
@@ -741,12 +741,12 @@ namespace QPlusLib {
                     if (passIndex == 0) {
                         // The integer argument differs by branch. Seeded pass 1 passes balanceBM,
                         // while the other branches pass the chemical code.
-                        Q_Functions.Ion_Balance4(ref AdjFeed_balance, ref T_adjfeed, ref Uncharged, ref CO2, pHppm2_Applied, T_pHppm2, my_chem, FW, Charge, Applied, T_Carb, MF);
+                        Q_Functions.Ion_Balance4(ref AdjFeed_balance, ref T_adjfeed, ref Uncharged, ref CO2, pHppm2_Applied, T_pHppm2, chemicalCode, FW, Charge, Applied, T_Carb, MF);
                         project.passList[passIndex].CO2_AdjFeed = CO2;
                     } else {
                         // Later passes collect the uncharged species in a local object, so the
                         // Uncharged field keeps the values from this pass's first balance.
-                        Q_Functions.Ion_Balance4(ref AdjFeed_balance, ref T_adjfeed, ref Uncharged_balanced, ref CO2, pHppm2_Applied, T_pHppm2, my_chem, FW, Charge, Applied, T_Carb, MF);
+                        Q_Functions.Ion_Balance4(ref AdjFeed_balance, ref T_adjfeed, ref Uncharged_balanced, ref CO2, pHppm2_Applied, T_pHppm2, chemicalCode, FW, Charge, Applied, T_Carb, MF);
                         project.passList[passIndex].CO2_AdjFeed = CO2;
                     }
                 } else {
@@ -754,7 +754,7 @@ namespace QPlusLib {
                         Q_Functions.Ion_Balance4(ref AdjFeed_balance, ref T_adjfeed, ref Uncharged, ref CO2, pHppm2_Applied, T_pHppm2, balanceBM, FW, Charge, Applied, old_CarbTot_appl_ppm, MF);
                         project.passList[passIndex].CO2_AdjFeed = CO2;
                     } else {
-                        Q_Functions.Ion_Balance4(ref AdjFeed_balance, ref T_adjfeed, ref Uncharged_balanced, ref CO2, pHppm2_Applied, T_pHppm2, my_chem, FW, Charge, Applied, old_CarbTot_appl_ppm, MF);
+                        Q_Functions.Ion_Balance4(ref AdjFeed_balance, ref T_adjfeed, ref Uncharged_balanced, ref CO2, pHppm2_Applied, T_pHppm2, chemicalCode, FW, Charge, Applied, old_CarbTot_appl_ppm, MF);
                         project.passList[passIndex].CO2_AdjFeed = CO2;
                     }
                 }
@@ -794,11 +794,11 @@ namespace QPlusLib {
                 double sum_area = 0;
 
                 for (int loop1 = 0; loop1 < project.passList[passIndex].StageList.Count; loop1++) {
-                    double[,] E_Number1 = new double[project.DesignCondition.noOfKIterations, qfCA[loop1].ElementCount];
-                    double[,] E_Number2 = new double[project.DesignCondition.noOfKIterations, qfCA[loop1].ElementCount];
+                    double[,] elementNo = new double[project.DesignCondition.noOfKIterations, qfCA[loop1].ElementCount];
+                    double[,] waterPermeability = new double[project.DesignCondition.noOfKIterations, qfCA[loop1].ElementCount];
 
-                    Q_Functions.Element_selection(ref qfCA[loop1].Flux, ref E_Number1, ref E_Number2, T, FF_Original, PF, qfCA[loop1].Membrane.M, qfCA[loop1].element_No.ToArray(), project.DesignCondition.noOfKIterations);
-                    qfCA[loop1].ElementNO = E_Number1;
+                    Q_Functions.Element_selection(ref qfCA[loop1].Flux, ref elementNo, ref waterPermeability, T, FF_Original, PF, qfCA[loop1].Membrane.M, qfCA[loop1].element_No.ToArray(), project.DesignCondition.noOfKIterations);
+                    qfCA[loop1].ElementNO = elementNo;
                     double[] area = new double[qfCA[loop1].ElementCount];
                     for (int k = 0; k < qfCA[loop1].ElementCount; k++) {
                         if (k == 0) {
@@ -874,21 +874,21 @@ namespace QPlusLib {
             flow_decline = project.passList[0].FlowLossPerYear;
             double Passage_increase = 7;
             Passage_increase = project.passList[0].SaltPassageIncreasePerYear;
-            double Y = 3;
-            Y = project.passList[0].MembraneAge;
+            double membraneAge = 3;
+            membraneAge = project.passList[0].MembraneAge;
 
             double FF = 1.4;
             FF = project.passList[0].SafetyFactor;
             double back_Pressure = 29.01;
             back_Pressure = project.passList[0].StageList[0].backPressurePSI;
-            double FF_Original = Q_Math.MathPow((1 - flow_decline / 100), Y);
+            double FF_Original = Q_Math.MathPow((1 - flow_decline / 100), membraneAge);
             project.passList[0].FoulingFactor = FF_Original;
             project.passList[0].FF_Original = FF_Original;
             // Before use, the aged flux factor is remapped by a quadratic. Example: an input of
             // 0.804 gives about -0.187 + 1.047 - 0.013, which is about 0.847.
             FF_Original = -0.2898 * Math.Pow(FF_Original, 2) + 1.3026 * FF_Original - 0.0128;
             project.passList[0].FoulingFactor = FF_Original;
-            double PF = Q_Math.MathPow((1 + Passage_increase / 100), Y) * FF;
+            double PF = Q_Math.MathPow((1 + Passage_increase / 100), membraneAge) * FF;
             project.passList[0].PassageFactor = PF;
 
             No.H = 12;
@@ -1154,17 +1154,17 @@ namespace QPlusLib {
             ph_Target = 9;
             ph_Target = project.passList[0].Chemical.TargetpH;
 
-            var my_chem = 1;
+            var chemicalCode = 1;
             switch (project.passList[0].Chemical.Chemical) {
                 default:
                 case ChemicalType.HCl:
-                    my_chem = 1;
+                    chemicalCode = 1;
                     break;
                 case ChemicalType.H2SO4:
-                    my_chem = 2;
+                    chemicalCode = 2;
                     break;
                 case ChemicalType.NaOH:
-                    my_chem = 3;
+                    chemicalCode = 3;
                     break;
 
             }
@@ -1179,18 +1179,18 @@ namespace QPlusLib {
             double CO2_KH = 0;
             if (ph_Target > 0) {
                 // The chemical code is forced to 2 here, whatever was selected above.
-                my_chem = 2;
+                chemicalCode = 2;
                 output_Cart = 100;
-                Q_Functions.Chemical_Dose(ref HCl, ref H2SO4, ref NaOH, ref CO2_KH, ref Cart_fail, ref CO2_temp, ref pH, ph_Target, MF, pHppm2_Applied, Charge, M, feed_applied_T_feed, T_Fedd_cost, my_chem, output_Cart, FW, Uncharged, AdjFeed_balance);
+                Q_Functions.Chemical_Dose(ref HCl, ref H2SO4, ref NaOH, ref CO2_KH, ref Cart_fail, ref CO2_temp, ref pH, ph_Target, MF, pHppm2_Applied, Charge, M, feed_applied_T_feed, T_Fedd_cost, chemicalCode, output_Cart, FW, Uncharged, AdjFeed_balance);
 
 
-                if (my_chem == 3) {
+                if (chemicalCode == 3) {
                     AdjFeed_balance.Na = AdjFeed_balance.Na + NaOH;
                     AdjFeed_balance.SO4 = AdjFeed_balance.SO4 + H2SO4;
                     AdjFeed_balance.Cl = AdjFeed_balance.Cl + HCl;
                     AdjFeed_balance.HCO3 = AdjFeed_balance.HCO3 + CO2_KH;
                     AdjFeed_balance.CO3 = AdjFeed_balance.CO3;
-                } else if (my_chem == 2) {
+                } else if (chemicalCode == 2) {
                     AdjFeed_balance.Na = AdjFeed_balance.Na + NaOH;
                     AdjFeed_balance.SO4 = AdjFeed_balance.SO4 + H2SO4;
                     AdjFeed_balance.Cl = AdjFeed_balance.Cl + HCl;
@@ -1205,7 +1205,7 @@ namespace QPlusLib {
                 }
 
                 Q_Functions.Ion_Balance1(ref Applied, ref TDS, ref pHppm, ref pHppm2_Applied, ref pHppm2_applied_T_pHppm2, ref Carb_applied_T_Carb, ref MF, ref M, ref feed_applied_T_feed, ref T_Fedd_cost, Feed, mF, FW, Charge, T, pH, 0, 0, 0, 0, 0, 0);
-                Q_Functions.Ion_Balance4(ref AdjFeed_balance, ref AdjFeed_applied_T_adjfeed, ref Uncharged, ref CO2, pHppm2_Applied, pHppm2_applied_T_pHppm2, my_chem, FW, Charge, Applied, Carb_applied_T_Carb, MF);
+                Q_Functions.Ion_Balance4(ref AdjFeed_balance, ref AdjFeed_applied_T_adjfeed, ref Uncharged, ref CO2, pHppm2_Applied, pHppm2_applied_T_pHppm2, chemicalCode, FW, Charge, Applied, Carb_applied_T_Carb, MF);
             }
 
             try {
