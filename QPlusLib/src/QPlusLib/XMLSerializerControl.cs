@@ -96,9 +96,7 @@ namespace QPlusLib
 
                 using (StringReader read = new StringReader(xmlString))
                 {
-                    Type outType = typeof(T);
-
-                    XmlSerializer serializer = new XmlSerializer(outType);
+                    XmlSerializer serializer = new XmlSerializer(typeof(T));
                     using (XmlReader reader = new XmlTextReader(read) { XmlResolver = null })
                     {
                         objectOut = (T)serializer.Deserialize(reader);
@@ -126,13 +124,9 @@ namespace QPlusLib
             try
             {
                 XmlDocument xmlDocument = new XmlDocument();
-                string xmlString = str;
-
-                using (StringReader read = new StringReader(xmlString))
+                using (StringReader read = new StringReader(str))
                 {
-                    Type outType = typeof(T);
-
-                    XmlSerializer serializer = new XmlSerializer(outType);
+                    XmlSerializer serializer = new XmlSerializer(typeof(T));
                     using (XmlReader reader = new XmlTextReader(read) { XmlResolver = null })
                     {
                         objectOut = (T)serializer.Deserialize(reader);
