@@ -119,8 +119,7 @@ namespace QPlusLib
         {
             // The code must be a key of nameDB, because an unknown code gives null and ToString
             // throws. For example, "Cl" gives "Chloride(Cl)".
-            string name = String.Format("{0}({1})", nameDB[code].ToString(), code);
-            return name;
+            return String.Format("{0}({1})", nameDB[code].ToString(), code);
         }
 
         //Ion Code(DB) to Concentration Value (mg/L)
@@ -128,8 +127,7 @@ namespace QPlusLib
         {
             // The code must map to an Ion. An unknown code or Add1 to Add3 gives null here, and
             // the cast or the read throws.
-            double value = ((Ion)(valueDB[code] == null ? null : GetType().GetField(code).GetValue(this))).RawWater;
-            return value;
+            return ((Ion)(valueDB[code] == null ? null : GetType().GetField(code).GetValue(this))).RawWater;
         }
     }
 

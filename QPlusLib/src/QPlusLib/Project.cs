@@ -552,8 +552,7 @@ namespace QPlusLib
             {
                  string jsonStr = JsonConvert.SerializeObject(other);
 
-                T newObject = JsonConvert.DeserializeObject<T>(jsonStr);
-                return newObject;
+                return JsonConvert.DeserializeObject<T>(jsonStr);
             }
         }
 

@@ -83,8 +83,6 @@ namespace QPlusLib
         ///' * 압밀보정 수식
         public static double CompactionCalculator(double temp, bool isCompCorrection, double maxTemp, double feedPressure, int noOfElements, double NDPFeed, double NDPTail, double DP, double permBackPressure, bool isUHPElement = false, bool isTwoStage = false, double noOfElementsSt2 = 0, double NDP2Feed = 0, double NDP2Tail = 0, double DiffPressureSt2 = 0)
         {
-            double rdata = 0;
-
             double systemCompaction_C0 = -0.0962146334644597;
             double systemCompaction_C1 = 0.00101222305243536;
             double systemCompaction_C2 = 0.0550614271839978;
@@ -250,11 +248,7 @@ namespace QPlusLib
             }
 
 
-            double rslt = minPressure;
-            rdata = rslt;
-
-
-            return rdata;
+            return minPressure;
         }
 
 
