@@ -142,10 +142,10 @@ namespace DesignCanvas
             this._parent = p;
             // The parent name carries the indices: "pass1_stage2" becomes "1_2", giving pass 1,
             // stage 2. Any other shape makes int.Parse throw.
-            string tempName = p.Name.Replace("pass", "").Replace("stage", "");
-            string[] temp = tempName.Split('_');
-            _passIndex = int.Parse(temp[0]);
-            _stageIndex = int.Parse(temp[1]);
+            string indexText = p.Name.Replace("pass", "").Replace("stage", "");
+            string[] indexParts = indexText.Split('_');
+            _passIndex = int.Parse(indexParts[0]);
+            _stageIndex = int.Parse(indexParts[1]);
         }
     }
 }

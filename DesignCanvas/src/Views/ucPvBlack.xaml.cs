@@ -109,11 +109,11 @@ namespace DesignCanvas.Views
 
             // Expects a Name like "pass1_stage2", which leaves "1_2" and gives pass index 1 and
             // stage index 2. Any other shape throws.
-            string _element = p.Name.Replace("pass", "").Replace("stage", "");
-            string[] _index = _element.Split('_');
+            string indexText = p.Name.Replace("pass", "").Replace("stage", "");
+            string[] indexParts = indexText.Split('_');
 
-            _passIndex = int.Parse(_index[0]);
-            _stageIndex = int.Parse(_index[1]);
+            _passIndex = int.Parse(indexParts[0]);
+            _stageIndex = int.Parse(indexParts[1]);
         }
 
         private void txt_psi_PreviewLostKeyboardFocus(object sender, System.Windows.Input.KeyboardFocusChangedEventArgs e)
