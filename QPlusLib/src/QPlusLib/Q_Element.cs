@@ -382,16 +382,16 @@ namespace QPlusLib
             // E used for salt passage.
             if (product.waterType == WaterType.SeaWater)
             {
-                var range1 = product.productsName.Split(Convert.ToChar(" "));
+                var nameTokens = product.productsName.Split(Convert.ToChar(" "));
                 string gasket = string.Empty;
 
                 // Names of up to 3 tokens use the third token. Shorter names fall back to
                 // 3070/5030.
-                if (range1.Length <= 3)
+                if (nameTokens.Length <= 3)
                 {
-                    if (range1.Length == 3)
+                    if (nameTokens.Length == 3)
                     {
-                        gasket = range1[2].ToUpper();
+                        gasket = nameTokens[2].ToUpper();
 
                         switch (gasket)
                         {
@@ -428,12 +428,12 @@ namespace QPlusLib
                 }
                 else
                 {
-                    gasket = range1[3].ToUpper();
-                    string _gasket = range1[2].ToUpper();
+                    gasket = nameTokens[3].ToUpper();
+                    string family = nameTokens[2].ToUpper();
                     // When the third token is "XX", the fourth token is parsed as the E for water
                     // permeability. A non-numeric token makes double.Parse throw, and parsing
                     // follows the current culture.
-                    if (_gasket == "XX")
+                    if (family == "XX")
                     {
                         var waterPermeabilityE = double.Parse(gasket);
                         TCF1.CoefficientA = Exp(waterPermeabilityE * (1 / 298.15 - 1 / (T + 273.15)));
@@ -441,25 +441,25 @@ namespace QPlusLib
                     }
                     else
                     {
-                        if (_gasket == "ES")
+                        if (family == "ES")
                         {
                             TCF1.CoefficientA = Exp(3070 * (1 / 298.15 - 1 / (T + 273.15)));
                             TCF1.CoefficientB = Exp(6000 * (1 / 298.15 - 1 / (T + 273.15)));
                             WriteLine("[ES2]:" + product.productsName);
                         }
-                        else if (_gasket == "GR")
+                        else if (family == "GR")
                         {
                             TCF1.CoefficientA = Exp(3070 * (1 / 298.15 - 1 / (T + 273.15)));
                             TCF1.CoefficientB = Exp(6200 * (1 / 298.15 - 1 / (T + 273.15)));
                             WriteLine("[ES2]:" + product.productsName);
                         }
-                        else if (_gasket == "SR")
+                        else if (family == "SR")
                         {
                             TCF1.CoefficientA = Exp(3070 * (1 / 298.15 - 1 / (T + 273.15)));
                             TCF1.CoefficientB = Exp(6200 * (1 / 298.15 - 1 / (T + 273.15)));
                             WriteLine("[ES2]:" + product.productsName);
                         }
-                        else if (_gasket == "R")
+                        else if (family == "R")
                         {
                             TCF1.CoefficientA = Exp(3070 * (1 / 298.15 - 1 / (T + 273.15)));
                             TCF1.CoefficientB = Exp(6600 * (1 / 298.15 - 1 / (T + 273.15)));
@@ -489,34 +489,34 @@ namespace QPlusLib
                 // Brackish and NF products use the same name normalization as above, so the token
                 // tests below see the substituted name.
                 WriteLine("@@TCF INFO: ELSE(" + product.productsName + ")");
-                var range2 = product.productsName.Split(Convert.ToChar(" "));
-                if (range2.Length == 2 && product.productsName.Contains("NF"))
+                var nameTokens = product.productsName.Split(Convert.ToChar(" "));
+                if (nameTokens.Length == 2 && product.productsName.Contains("NF"))
                 {
-                    range2 = "BW 400 UES".Split(Convert.ToChar(" "));
+                    nameTokens = "BW 400 UES".Split(Convert.ToChar(" "));
                 }
                 else if (product.productsName.Contains("NF"))
                 {
-                    range2 = "BW 400 UES".Split(Convert.ToChar(" "));
+                    nameTokens = "BW 400 UES".Split(Convert.ToChar(" "));
                 }
-                else if (range2.Length == 2 && product.productsName.Contains("MOST"))
+                else if (nameTokens.Length == 2 && product.productsName.Contains("MOST"))
                 {
-                    range2 = "BW 400 UES".Split(Convert.ToChar(" "));
+                    nameTokens = "BW 400 UES".Split(Convert.ToChar(" "));
                 }
                 else if (product.productsName.Contains("MOST"))
                 {
-                    range2 = "BW 400 UES".Split(Convert.ToChar(" "));
+                    nameTokens = "BW 400 UES".Split(Convert.ToChar(" "));
                 }
-                else if (range2.Length == 2 && product.productsName.Contains("MaxRO"))
+                else if (nameTokens.Length == 2 && product.productsName.Contains("MaxRO"))
                 {
-                    range2 = "BW 400 R G2".Split(Convert.ToChar(" "));
+                    nameTokens = "BW 400 R G2".Split(Convert.ToChar(" "));
                 }
                 else if (product.productsName.Contains("MaxRO"))
                 {
-                    range2 = "BW 400 R G2".Split(Convert.ToChar(" "));
+                    nameTokens = "BW 400 R G2".Split(Convert.ToChar(" "));
                 }
                 else if (product.productsName.Contains("UHP RO"))
                 {
-                    range2 = "BW 400 R G2".Split(Convert.ToChar(" "));
+                    nameTokens = "BW 400 R G2".Split(Convert.ToChar(" "));
                 }
 
                 var gasket = string.Empty;
@@ -525,17 +525,17 @@ namespace QPlusLib
                 // here. gasket then stays empty and only the two-token checks below apply.
                 try
                 {
-                    gasket = range2[2].ToUpper();
+                    gasket = nameTokens[2].ToUpper();
                 }
                 catch { }
 
-                if (range2.Length <= 3)
+                if (nameTokens.Length <= 3)
                 {
                     if (string.IsNullOrEmpty(gasket))
                     {
-                        if (range2.Length == 2)
+                        if (nameTokens.Length == 2)
                         {
-                            gasket = range2[1].ToUpper();
+                            gasket = nameTokens[1].ToUpper();
                             if (gasket == "MOST")
                             {
                                 Pre_factor_psid = 0.0050154739;
@@ -546,7 +546,7 @@ namespace QPlusLib
                                 Pre_factor_psid = 0.0104416468;
                                 Power_factor_psid = 1.4884754528;
                             }
-                            else if ((gasket == "R") && (range2[0].ToUpper() == "MAXRO"))
+                            else if ((gasket == "R") && (nameTokens[0].ToUpper() == "MAXRO"))
                             {
                                 Pre_factor_psid = 0.0039341279;
                                 Power_factor_psid = 1.5943929309;
@@ -618,14 +618,14 @@ namespace QPlusLib
                 }
                 else
                 {
-                    var part1 = range2[2].ToUpper();
-                    var part2 = range2[3].ToUpper();
+                    var family = nameTokens[2].ToUpper();
+                    var variant = nameTokens[3].ToUpper();
                     // Four or more tokens are read as family (third token) and variant (fourth
                     // token). Unlisted combinations get 3400/4300.
-                    switch (part1)
+                    switch (family)
                     {
                         case "R":
-                            switch (part2)
+                            switch (variant)
                             {
                                 case "DURA":
                                     TCF1.CoefficientA = Exp(3400 * (1 / 298.15 - 1 / (T + 273.15)));
@@ -680,7 +680,7 @@ namespace QPlusLib
                             }
                             break;
                         case "ES":
-                            switch (part2)
+                            switch (variant)
                             {
                                 case "L":
                                     TCF1.CoefficientA = Exp(3400 * (1 / 298.15 - 1 / (T + 273.15)));
@@ -693,7 +693,7 @@ namespace QPlusLib
                             }
                             break;
                         case "AFR":
-                            switch (part2)
+                            switch (variant)
                             {
                                 case "G2":
                                     TCF1.CoefficientA = Exp(3400 * (1 / 298.15 - 1 / (T + 273.15)));
@@ -832,30 +832,30 @@ namespace QPlusLib
             if (product.waterType == WaterType.BrackishWater)
             {
                 WriteLine("@@TCF INFO: ELSE(" + product.productsName + ")");
-                var range3 = product.productsName.Split(Convert.ToChar(" "));
-                if (range3.Length == 2 && product.productsName.Contains("NF"))
+                var nameTokens = product.productsName.Split(Convert.ToChar(" "));
+                if (nameTokens.Length == 2 && product.productsName.Contains("NF"))
                 {
-                    range3 = "BW 400 UES".Split(Convert.ToChar(" "));
+                    nameTokens = "BW 400 UES".Split(Convert.ToChar(" "));
                 }
                 else if (product.productsName.Contains("NF"))
                 {
-                    range3 = "BW 400 UES".Split(Convert.ToChar(" "));
+                    nameTokens = "BW 400 UES".Split(Convert.ToChar(" "));
                 }
-                else if (range3.Length == 2 && product.productsName.Contains("MOST"))
+                else if (nameTokens.Length == 2 && product.productsName.Contains("MOST"))
                 {
-                    range3 = "BW 400 R G2".Split(Convert.ToChar(" "));
+                    nameTokens = "BW 400 R G2".Split(Convert.ToChar(" "));
                 }
                 else if (product.productsName.Contains("MOST"))
                 {
-                    range3 = "BW 400 R G2".Split(Convert.ToChar(" "));
+                    nameTokens = "BW 400 R G2".Split(Convert.ToChar(" "));
                 }
-                else if (range3.Length == 2 && product.productsName.Contains("MaxRO"))
+                else if (nameTokens.Length == 2 && product.productsName.Contains("MaxRO"))
                 {
-                    range3 = "BW 400 R G2".Split(Convert.ToChar(" "));
+                    nameTokens = "BW 400 R G2".Split(Convert.ToChar(" "));
                 }
                 else if (product.productsName.Contains("MaxRO"))
                 {
-                    range3 = "BW 400 R G2".Split(Convert.ToChar(" "));
+                    nameTokens = "BW 400 R G2".Split(Convert.ToChar(" "));
                 }
                 else if (product.productsName.Contains("UHP RO"))
                 {
@@ -865,11 +865,11 @@ namespace QPlusLib
                 var gasket = string.Empty;
                 try
                 {
-                    gasket = range3[2].ToUpper();
+                    gasket = nameTokens[2].ToUpper();
                 }
                 catch { }
 
-                if (range3.Length <= 3)
+                if (nameTokens.Length <= 3)
                 {
                     switch (gasket)
                     {
@@ -883,12 +883,12 @@ namespace QPlusLib
                 }
                 else
                 {
-                    var part1 = range3[2].ToUpper();
-                    var part2 = range3[3].ToUpper();
-                    switch (part1)
+                    var family = nameTokens[2].ToUpper();
+                    var variant = nameTokens[3].ToUpper();
+                    switch (family)
                     {
                         case "R":
-                            switch (part2)
+                            switch (variant)
                             {
                                 case "DURA":
                                     Perm.ppm = (1 - Rej.feed / 100d) * Area1;
@@ -911,7 +911,7 @@ namespace QPlusLib
                             }
                             break;
                         case "ES":
-                            switch (part2)
+                            switch (variant)
                             {
                                 case "L":
                                     Perm.ppm = (1 - Rej.feed / 100d) * Area1;
@@ -922,7 +922,7 @@ namespace QPlusLib
                             }
                             break;
                         case "AFR":
-                            switch (part2)
+                            switch (variant)
                             {
                                 case "G2":
                                     Perm.ppm = (1 - Rej.feed / 100d) * Area1;
@@ -944,30 +944,30 @@ namespace QPlusLib
             {
                 WriteLine("@@TCF INFO: ELSE(" + product.productsName + ")");
 
-                var range4 = product.productsName.Split(Convert.ToChar(" "));
-                if (range4.Length == 2 && product.productsName.Contains("NF"))
+                var nameTokens = product.productsName.Split(Convert.ToChar(" "));
+                if (nameTokens.Length == 2 && product.productsName.Contains("NF"))
                 {
-                    range4 = "BW 400 UES".Split(Convert.ToChar(" "));
+                    nameTokens = "BW 400 UES".Split(Convert.ToChar(" "));
                 }
                 else if (product.productsName.Contains("NF"))
                 {
-                    range4 = "BW 400 UES".Split(Convert.ToChar(" "));
+                    nameTokens = "BW 400 UES".Split(Convert.ToChar(" "));
                 }
-                else if (range4.Length == 2 && product.productsName.Contains("MOST"))
+                else if (nameTokens.Length == 2 && product.productsName.Contains("MOST"))
                 {
-                    range4 = "BW 400 UES".Split(Convert.ToChar(" "));
+                    nameTokens = "BW 400 UES".Split(Convert.ToChar(" "));
                 }
                 else if (product.productsName.Contains("MOST"))
                 {
-                    range4 = "BW 400 UES".Split(Convert.ToChar(" "));
+                    nameTokens = "BW 400 UES".Split(Convert.ToChar(" "));
                 }
-                else if (range4.Length == 2 && product.productsName.Contains("MaxRO"))
+                else if (nameTokens.Length == 2 && product.productsName.Contains("MaxRO"))
                 {
-                    range4 = "BW 400 R G2".Split(Convert.ToChar(" "));
+                    nameTokens = "BW 400 R G2".Split(Convert.ToChar(" "));
                 }
                 else if (product.productsName.Contains("MaxRO"))
                 {
-                    range4 = "BW 400 R G2".Split(Convert.ToChar(" "));
+                    nameTokens = "BW 400 R G2".Split(Convert.ToChar(" "));
                 }
                 else if (product.productsName.Contains("UHP RO"))
                 {
@@ -977,10 +977,10 @@ namespace QPlusLib
                 var gasket = string.Empty;
                 try
                 {
-                    gasket = range4[2].ToUpper();
+                    gasket = nameTokens[2].ToUpper();
                 }
                 catch { }
-                if (range4.Length <= 3)
+                if (nameTokens.Length <= 3)
                 {
                     switch (gasket)
                     {
@@ -1006,12 +1006,12 @@ namespace QPlusLib
                 }
                 else
                 {
-                    var part1 = range4[2].ToUpper();
-                    var part2 = range4[3].ToUpper();
-                    switch (part1)
+                    var family = nameTokens[2].ToUpper();
+                    var variant = nameTokens[3].ToUpper();
+                    switch (family)
                     {
                         case "R":
-                            switch (part2)
+                            switch (variant)
                             {
                                 case "DURA":
                                     Perm.ppm = (1 - Rej.feed / 100d) * Area1;
@@ -1030,7 +1030,7 @@ namespace QPlusLib
                             }
                             break;
                         case "ES":
-                            switch (part2)
+                            switch (variant)
                             {
                                 case "L":
                                     Perm.ppm = (1 - Rej.feed / 100d) * Area1;
@@ -1041,7 +1041,7 @@ namespace QPlusLib
                             }
                             break;
                         case "AFR":
-                            switch (part2)
+                            switch (variant)
                             {
                                 case "G2":
                                     Perm.ppm = (1 - Rej.feed / 100d) * Area1;
