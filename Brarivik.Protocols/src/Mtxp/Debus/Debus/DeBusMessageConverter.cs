@@ -323,10 +323,10 @@ namespace Brarivik.Protocols.Mtxp.Debus.Debus {
 			// block), data. It has to match the sender's
 			// order to compare equal.
 			if( _rawDataMode == RawDataMode.Command )
-				_deBusCrc.Add(0xFD);
+				_deBusCrc.Add(SOC);
 
 			if( _rawDataMode == RawDataMode.Response )
-				_deBusCrc.Add(0xFB);
+				_deBusCrc.Add(SOM);
 
 			_deBusCrc.Add(_destination);
 			_deBusCrc.Add(_source);
