@@ -50,10 +50,10 @@ namespace Brarivik.Protocols.Mtxp.FrameConverter
                 }
 
                 mtxpFrame.Data = byteArray.Skip(5).Take((int)mtxpFrame.DataLength).ToArray();
-                mtxpFrame.Crc = BitConverter.ToUInt16(byteArray, (int)(5 + mtxpFrame.DataLength));
+                mtxpFrame.Crc = BitConverter.ToUInt16(byteArray, 5 + mtxpFrame.DataLength);
 
                 Crc16Ccitt crc = new Crc16Ccitt();
-                if (crc.CalculateChecksum(byteArray.Take((int)(5 + mtxpFrame.DataLength)).ToArray()) == mtxpFrame.Crc)
+                if (crc.CalculateChecksum(byteArray.Take(5 + mtxpFrame.DataLength).ToArray()) == mtxpFrame.Crc)
                     mtxpFrame.CrcValid = true;
             }
            
@@ -76,7 +76,7 @@ namespace Brarivik.Protocols.Mtxp.FrameConverter
             Crc16Ccitt crc = new Crc16Ccitt();
          
             // The CRC covers the header and payload and is appended straight after the payload.
-            BitConverter.GetBytes(crc.CalculateChecksum(byteArray.Take((int)(5 + mtxpFrame.DataLength)).ToArray())).CopyTo(byteArray, (int)(5 + mtxpFrame.DataLength));
+            BitConverter.GetBytes(crc.CalculateChecksum(byteArray.Take(5 + mtxpFrame.DataLength).ToArray())).CopyTo(byteArray, 5 + mtxpFrame.DataLength);
 
             return byteArray;
         }
