@@ -369,7 +369,7 @@ namespace Brarivik.Protocols.Mtxp.Excom
             // The checksum is the XOR of every byte before it, from the delimiter through the
             // data. With empty data, the frame is 9 bytes long and the checksum sits at index 8.
             for (int i = 0; i < data.Length + 8; ++i)
-                tmp = (byte)(tmp ^ (byte)bytes[i]);
+                tmp = (byte)(tmp ^ bytes[i]);
             bytes[data.Length+ 8] = tmp;
             return bytes;
         }
