@@ -365,12 +365,12 @@ namespace Brarivik.Protocols.Mtxp.Excom
             bytes[7] = (byte)data.Length;
             for (int i = 0; i < data.Length; ++i)
                 bytes[8 + i] = data[i];
-            byte tmp = 0;
+            byte checksum = 0;
             // The checksum is the XOR of every byte before it, from the delimiter through the
             // data. With empty data, the frame is 9 bytes long and the checksum sits at index 8.
             for (int i = 0; i < data.Length + 8; ++i)
-                tmp = (byte)(tmp ^ bytes[i]);
-            bytes[data.Length+ 8] = tmp;
+                checksum = (byte)(checksum ^ bytes[i]);
+            bytes[data.Length+ 8] = checksum;
             return bytes;
         }
     }
