@@ -16,8 +16,8 @@ namespace Brarivik.Protocols.Mtxp.Download
 
         public static bool FilenameIsSupported(string aFileName)
         {
-            var t = new FileInfo(aFileName);
-            return new List<string>{".dat", ".bin"}.Contains(t.Extension);
+            var fileInfo = new FileInfo(aFileName);
+            return new List<string>{".dat", ".bin"}.Contains(fileInfo.Extension);
         }
 
         /// <summary>

@@ -43,8 +43,8 @@ namespace Brarivik.Protocols.Mtxp.Download
         /// </summary>
         public static bool FilenameIsSupported(string aFileName)
         {
-            var t = new FileInfo(aFileName);
-            return new List<string>{".fw", ".bfw"}.Contains(t.Extension);
+            var fileInfo = new FileInfo(aFileName);
+            return new List<string>{".fw", ".bfw"}.Contains(fileInfo.Extension);
         }
         public void DownloadFirmware(string aFilename, IProgress<int> progress = null, CancellationToken? aCancellationToken = null, bool aCheckfileNameFlag = true)
         {
