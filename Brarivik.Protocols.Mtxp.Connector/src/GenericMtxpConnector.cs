@@ -297,8 +297,7 @@ namespace Brarivik.Protocols.Mtxp.Connector
         public override string GetProfinetName()
         {
             var retVal = GetObj(0x2D0001, 0, 1);
-            var name = Encoding.ASCII.GetString(retVal);
-            return name;
+            return Encoding.ASCII.GetString(retVal);
         }
 
         public override void SetProfinetName(string aProfinetName)

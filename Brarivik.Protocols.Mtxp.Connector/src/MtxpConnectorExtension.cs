@@ -17,8 +17,7 @@ namespace Brarivik.Protocols.Mtxp.Connector
         {
             try
             {
-                var result = await mtxpTask();
-                return result;
+                return await mtxpTask();
             }
             catch (Exception e)
             {

@@ -234,7 +234,7 @@ namespace Brarivik.Protocols.Mtxp.Connector.Adapter
         private bool SendControlToken(string aToken)
         {
             var mRequestData = Encoding.ASCII.GetBytes(aToken);
-            var mResult = MqttHelper.RequestAndResponse(MqttClientConnection, _groupId, _groupSecret, _serverId, _clientId, MtxpProxyCommandTypes.control, mRequestData, ReceiveTimeout);
+            MqttHelper.RequestAndResponse(MqttClientConnection, _groupId, _groupSecret, _serverId, _clientId, MtxpProxyCommandTypes.control, mRequestData, ReceiveTimeout);
             // Always true; failures surface only as exceptions from RequestAndResponse.
             return true;
         }
@@ -242,7 +242,7 @@ namespace Brarivik.Protocols.Mtxp.Connector.Adapter
         public override void SendBytes(byte[] aBuffer)
         {
             // Uses the default 500 ms timeout, not ReceiveTimeout.
-            var mResult = MqttHelper.RequestAndResponse(MqttClientConnection, _groupId, _groupSecret, _serverId, _clientId, MtxpProxyCommandTypes.rawwrite, aBuffer);
+            MqttHelper.RequestAndResponse(MqttClientConnection, _groupId, _groupSecret, _serverId, _clientId, MtxpProxyCommandTypes.rawwrite, aBuffer);
         }
 
         public override async Task SendBytesAsync(byte[] aBuffer)
@@ -255,16 +255,14 @@ namespace Brarivik.Protocols.Mtxp.Connector.Adapter
             // The requested byte count travels as its decimal text, e.g. 16 becomes "16".
             var mRequestData = Encoding.ASCII.GetBytes(String.Format("{0}", count));
             // Returns whatever the proxy sent; its length is not checked against count.
-            var mResult = MqttHelper.RequestAndResponse(MqttClientConnection, _groupId, _groupSecret, _serverId, _clientId, MtxpProxyCommandTypes.rawread, mRequestData);
-            return mResult;
+            return MqttHelper.RequestAndResponse(MqttClientConnection, _groupId, _groupSecret, _serverId, _clientId, MtxpProxyCommandTypes.rawread, mRequestData);
         }
 
 
         public override async Task<byte[]> ReceiveBytesAsync(int count)
         {
             var mRequestData = Encoding.ASCII.GetBytes(String.Format("{0}", count));
-            var mResult = await MqttHelper.RequestAndResponseAsync(MqttClientConnection, _groupId, _groupSecret, _serverId, _clientId, MtxpProxyCommandTypes.rawread, mRequestData);
-            return mResult;
+            return await MqttHelper.RequestAndResponseAsync(MqttClientConnection, _groupId, _groupSecret, _serverId, _clientId, MtxpProxyCommandTypes.rawread, mRequestData);
         }
 
 
