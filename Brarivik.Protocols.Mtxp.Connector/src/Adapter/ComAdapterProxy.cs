@@ -270,9 +270,9 @@ namespace Brarivik.Protocols.Mtxp.Connector.Adapter
         {
             try
             {
-                var tmpData = SendAndReceiveMtxpFrameAsync(aFrame, aCheckFlag);
-                tmpData.Wait();
-                return tmpData.Result;
+                var frameTask = SendAndReceiveMtxpFrameAsync(aFrame, aCheckFlag);
+                frameTask.Wait();
+                return frameTask.Result;
             }
             catch (AggregateException ae)
             {
