@@ -12,8 +12,7 @@ namespace Brarivik.Protocols.Mtxp.Debus.Model
             // Error, and Status stays null.
             if (bits < 0x20)
             {
-                var errInfo = new ErrorInfo { ErrorCode = Error.NoError, Status = Status.FromByte(bits) };
-                return errInfo;
+                return new ErrorInfo { ErrorCode = Error.NoError, Status = Status.FromByte(bits) };
             }
 
             return new ErrorInfo { ErrorCode = (Error)bits };
