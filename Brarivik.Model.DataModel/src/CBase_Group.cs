@@ -783,8 +783,7 @@ namespace Brarivik.Model.DataModel
             get
             {
                 CheckDataModelDisposed();
-                IBase_SpecChannel ret = mChannel;
-                return ret;
+                return mChannel;
             }
         }
 

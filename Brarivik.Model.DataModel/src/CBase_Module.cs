@@ -670,8 +670,7 @@ namespace Brarivik.Model.DataModel
         {
             get
             {
-                CBase_Station getStation = mStation;
-                return getStation;
+                return mStation;
             }
             set
             {
@@ -681,14 +680,12 @@ namespace Brarivik.Model.DataModel
 
         internal Connection database()
         {
-            Connection getDB = mDB;
-            return getDB;
+            return mDB;
         }
 
         internal int idx()
         {
-            int returnIdx = mTypeIdx;
-            return returnIdx;
+            return mTypeIdx;
         }
 
         /// <summary>
@@ -717,8 +714,7 @@ namespace Brarivik.Model.DataModel
         {
             get
             {
-                bool getScriptAccess = mScriptAccess;
-                return getScriptAccess;
+                return mScriptAccess;
             }
             set
             {

@@ -335,8 +335,7 @@ namespace Brarivik.Model.DataModel
             get
             {
                 CheckDataModelDisposed();
-                bool envelopeReturn = mUnknown;
-                return envelopeReturn;
+                return mUnknown;
             }
         }
 
@@ -554,8 +553,7 @@ namespace Brarivik.Model.DataModel
             get
             {
                 CheckDataModelDisposed();
-                int envelopeReturn = this.mDBIndex;
-                return envelopeReturn;
+                return this.mDBIndex;
             }
         }
 
@@ -568,8 +566,7 @@ namespace Brarivik.Model.DataModel
             get
             {
                 CheckDataModelDisposed();
-                string envelopeReturn = m_Id;
-                return envelopeReturn;
+                return m_Id;
             }
         }
 
@@ -578,8 +575,7 @@ namespace Brarivik.Model.DataModel
             get
             {
                 CheckDataModelDisposed();
-                eParameterConfigState envelopeReturn = this.mConfigState;
-                return envelopeReturn;
+                return this.mConfigState;
             }
             set
             {
@@ -610,8 +606,7 @@ namespace Brarivik.Model.DataModel
             get
             {
                 CheckDataModelDisposed();
-                bool envelopeReturn = mScriptAccess;
-                return envelopeReturn;
+                return mScriptAccess;
             }
             set
             {
@@ -695,8 +690,7 @@ namespace Brarivik.Model.DataModel
             get
             {
                 CheckDataModelDisposed();
-                IBase_SpecGroup envelopeReturn = mGroup;
-                return envelopeReturn;
+                return mGroup;
             }
         }
 
@@ -705,8 +699,7 @@ namespace Brarivik.Model.DataModel
             get
             {
                 CheckDataModelDisposed();
-                IBase_GuiParameter envelopeReturn = this;
-                return envelopeReturn;
+                return this;
             }
         }
 
@@ -1058,8 +1051,7 @@ namespace Brarivik.Model.DataModel
         {
             get
             {
-                eParameterValueExt envelopeReturn = mValueExt;
-                return envelopeReturn;
+                return mValueExt;
             }
             set
             {

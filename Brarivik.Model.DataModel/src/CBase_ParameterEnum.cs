@@ -151,8 +151,7 @@ namespace Brarivik.Model.DataModel
             get
             {
                 CheckDataModelDisposed();
-                eParameterConfigState result = mConfigState;
-                return result;
+                return mConfigState;
             }
         }
 
@@ -203,8 +202,7 @@ namespace Brarivik.Model.DataModel
                 CheckDataModelDisposed();
                 // Locking always makes this false. Otherwise the description's editable field
                 // decides.
-                bool result = Conversions.ToBoolean(Operators.AndObject(mDescCollection["editable"], !mLocked));
-                return result;
+                return Conversions.ToBoolean(Operators.AndObject(mDescCollection["editable"], !mLocked));
             }
         }
 
@@ -238,8 +236,7 @@ namespace Brarivik.Model.DataModel
             get
             {
                 CheckDataModelDisposed();
-                eEditType result = (eEditType)Conversions.ToInteger(Interaction.IIf(mSpecialFormat == eSpecialFormat.eSpecialFormatIcon, eEditType.Icon, eEditType.enumeration));
-                return result;
+                return (eEditType)Conversions.ToInteger(Interaction.IIf(mSpecialFormat == eSpecialFormat.eSpecialFormatIcon, eEditType.Icon, eEditType.enumeration));
             }
         }
 
@@ -252,8 +249,7 @@ namespace Brarivik.Model.DataModel
             {
                 CheckDataModelDisposed();
                 CheckLanguage();
-                IndexedDictionary<string> result = mCollStrings;
-                return result;
+                return mCollStrings;
             }
         }
 
@@ -265,8 +261,7 @@ namespace Brarivik.Model.DataModel
             get
             {
                 CheckDataModelDisposed();
-                string result = Conversions.ToString((int)mValueExt);
-                return result;
+                return Conversions.ToString((int)mValueExt);
             }
         }
 
@@ -388,8 +383,7 @@ namespace Brarivik.Model.DataModel
             get
             {
                 CheckDataModelDisposed();
-                object result = mMaxValue;
-                return result;
+                return mMaxValue;
             }
         }
 
@@ -398,8 +392,7 @@ namespace Brarivik.Model.DataModel
             get
             {
                 CheckDataModelDisposed();
-                object result = this.mMinValue;
-                return result;
+                return this.mMinValue;
             }
         }
 
@@ -410,8 +403,7 @@ namespace Brarivik.Model.DataModel
                 CheckDataModelDisposed();
                 // Counts as modified if either the number or the ext code differs from the
                 // baseline.
-                bool result = mValue != mOldValue | mValueExt != this.mOldValueExt;
-                return result;
+                return mValue != mOldValue | mValueExt != this.mOldValueExt;
             }
         }
 
@@ -443,8 +435,7 @@ namespace Brarivik.Model.DataModel
             get
             {
                 CheckDataModelDisposed();
-                bool result = this.mUnknown;
-                return result;
+                return this.mUnknown;
             }
         }
 
@@ -487,8 +478,7 @@ namespace Brarivik.Model.DataModel
             get
             {
                 CheckDataModelDisposed();
-                IBase_SpecParameter result = this;
-                return result;
+                return this;
             }
         }
 
@@ -497,8 +487,7 @@ namespace Brarivik.Model.DataModel
             get
             {
                 CheckDataModelDisposed();
-                bool result = Conversions.ToBoolean(ModelHelper.TolerateNull(mDescCollection["trendvariable"], false));
-                return result;
+                return Conversions.ToBoolean(ModelHelper.TolerateNull(mDescCollection["trendvariable"], false));
             }
         }
 
@@ -742,8 +731,7 @@ namespace Brarivik.Model.DataModel
             get
             {
                 CheckDataModelDisposed();
-                int result = mDBIndex;
-                return result;
+                return mDBIndex;
             }
         }
 
@@ -752,8 +740,7 @@ namespace Brarivik.Model.DataModel
             get
             {
                 CheckDataModelDisposed();
-                string result = m_Id;
-                return result;
+                return m_Id;
             }
         }
 
@@ -765,8 +752,7 @@ namespace Brarivik.Model.DataModel
             get
             {
                 CheckDataModelDisposed();
-                eParameterConfigState result = mConfigState;
-                return result;
+                return mConfigState;
             }
             set
             {
@@ -793,8 +779,7 @@ namespace Brarivik.Model.DataModel
             get
             {
                 CheckDataModelDisposed();
-                CBase_ParamDependency result = this.mDepend;
-                return result;
+                return this.mDepend;
             }
         }
 
@@ -803,8 +788,7 @@ namespace Brarivik.Model.DataModel
             get
             {
                 CheckDataModelDisposed();
-                bool result = this.mScriptAccess;
-                return result;
+                return this.mScriptAccess;
             }
             set
             {
@@ -834,8 +818,7 @@ namespace Brarivik.Model.DataModel
         public IBase_SpecParameter Clone()
         {
             CheckDataModelDisposed();
-            IBase_SpecParameter result = null;
-            return result;
+            return null;
         }
 
         /// <summary>
@@ -845,8 +828,7 @@ namespace Brarivik.Model.DataModel
         public bool Compare(IBase_SpecParameter @ref)
         {
             CheckDataModelDisposed();
-            bool result = Conversions.ToBoolean(Operators.AndObject(Operators.CompareObjectEqual(this.mValue, @ref.value, false), (int)this.mValueExt == Conversions.ToInteger(Strings.Left(@ref.Gui.errorStr, 1))));
-            return result;
+            return Conversions.ToBoolean(Operators.AndObject(Operators.CompareObjectEqual(this.mValue, @ref.value, false), (int)this.mValueExt == Conversions.ToInteger(Strings.Left(@ref.Gui.errorStr, 1))));
         }
 
         /// <summary>
@@ -897,8 +879,7 @@ namespace Brarivik.Model.DataModel
             get
             {
                 CheckDataModelDisposed();
-                IBase_SpecGroup result = this.mGroup;
-                return result;
+                return this.mGroup;
             }
         }
 
@@ -907,8 +888,7 @@ namespace Brarivik.Model.DataModel
             get
             {
                 CheckDataModelDisposed();
-                IBase_GuiParameter result = this;
-                return result;
+                return this;
             }
         }
 
@@ -1087,8 +1067,7 @@ namespace Brarivik.Model.DataModel
             get
             {
                 CheckDataModelDisposed();
-                bool result = this.mScriptAccess;
-                return result;
+                return this.mScriptAccess;
             }
         }
 
@@ -1097,8 +1076,7 @@ namespace Brarivik.Model.DataModel
             get
             {
                 CheckDataModelDisposed();
-                object result = this.mTag;
-                return result;
+                return this.mTag;
             }
             set
             {
@@ -1125,8 +1103,7 @@ namespace Brarivik.Model.DataModel
             get
             {
                 CheckDataModelDisposed();
-                object result = this.mValue;
-                return result;
+                return this.mValue;
             }
             set
             {
@@ -1303,8 +1280,7 @@ namespace Brarivik.Model.DataModel
         {
             get
             {
-                eParameterValueExt result = this.mValueExt;
-                return result;
+                return this.mValueExt;
             }
             set
             {

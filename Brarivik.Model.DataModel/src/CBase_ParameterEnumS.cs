@@ -149,8 +149,7 @@ namespace Brarivik.Model.DataModel
             get
             {
                 CheckDataModelDisposed();
-                eParameterConfigState configState = mConfigState;
-                return configState;
+                return mConfigState;
             }
         }
 
@@ -228,8 +227,7 @@ namespace Brarivik.Model.DataModel
                 CheckDataModelDisposed();
                 // Icon is returned only for the icon special format; every other value is shown as
                 // an enumeration.
-                eEditType eeditType = (eEditType) Conversions.ToInteger(Interaction.IIf(mSpecialFormat == eSpecialFormat.eSpecialFormatIcon, eEditType.Icon, eEditType.enumeration));
-                return eeditType;
+                return (eEditType) Conversions.ToInteger(Interaction.IIf(mSpecialFormat == eSpecialFormat.eSpecialFormatIcon, eEditType.Icon, eEditType.enumeration));
             }
         }
 
@@ -241,8 +239,7 @@ namespace Brarivik.Model.DataModel
                 CheckLanguage();
                 // This returns the live collection, so a caller that changes it changes this
                 // parameter's choices.
-                IndexedDictionary<string> indexedDictionary = mCollStrings;
-                return indexedDictionary;
+                return mCollStrings;
             }
         }
 
@@ -316,8 +313,7 @@ namespace Brarivik.Model.DataModel
             get
             {
                 CheckDataModelDisposed();
-                string id = m_Id;
-                return id;
+                return m_Id;
             }
         }
 
@@ -415,8 +411,7 @@ namespace Brarivik.Model.DataModel
             get
             {
                 CheckDataModelDisposed();
-                bool unknown = mUnknown;
-                return unknown;
+                return mUnknown;
             }
         }
 
@@ -492,8 +487,7 @@ namespace Brarivik.Model.DataModel
                     mGroup.ClearScriptVariable(ref mUnitScript, ref scriptText);
                 }
 
-                string unitValue = mUnitValue;
-                return unitValue;
+                return mUnitValue;
             }
 
         }
@@ -502,8 +496,7 @@ namespace Brarivik.Model.DataModel
         {
             CheckDataModelDisposed();
             // This parameter type never asks for reconfiguration.
-            object flag = false;
-            return flag;
+            return false;
         }
 
         public int DBindex
@@ -511,8 +504,7 @@ namespace Brarivik.Model.DataModel
             get
             {
                 CheckDataModelDisposed();
-                int dBIndex = mDBIndex;
-                return dBIndex;
+                return mDBIndex;
             }
         }
 
@@ -522,8 +514,7 @@ namespace Brarivik.Model.DataModel
             get
             {
                 CheckDataModelDisposed();
-                string id = m_Id;
-                return id;
+                return m_Id;
             }
 
         }
@@ -533,8 +524,7 @@ namespace Brarivik.Model.DataModel
             get
             {
                 CheckDataModelDisposed();
-                eParameterConfigState configState = mConfigState;
-                return configState;
+                return mConfigState;
             }
 
             set
@@ -559,8 +549,7 @@ namespace Brarivik.Model.DataModel
             get
             {
                 CheckDataModelDisposed();
-                CBase_ParamDependency cbaseParamDependency = mDepend;
-                return cbaseParamDependency;
+                return mDepend;
             }
         }
 
@@ -569,8 +558,7 @@ namespace Brarivik.Model.DataModel
             get
             {
                 CheckDataModelDisposed();
-                bool scriptAccess = mScriptAccess;
-                return scriptAccess;
+                return mScriptAccess;
             }
 
             set
@@ -608,8 +596,7 @@ namespace Brarivik.Model.DataModel
             CheckDataModelDisposed();
             // Two parameters are equal when their values match and their extended-state codes
             // match, using the first character of the other's errorStr.
-            bool flag = Conversions.ToBoolean(Operators.AndObject(RuntimeHelpers.GetObjectValue(Operators.CompareObjectEqual(mValue, @ref.value, false)), (int) mValueExt == Conversions.ToInteger(Strings.Left(@ref.Gui.errorStr, 1))));
-            return flag;
+            return Conversions.ToBoolean(Operators.AndObject(RuntimeHelpers.GetObjectValue(Operators.CompareObjectEqual(mValue, @ref.value, false)), (int) mValueExt == Conversions.ToInteger(Strings.Left(@ref.Gui.errorStr, 1))));
         }
 
         public object desc(string fieldname, bool AsScript = false)
@@ -650,8 +637,7 @@ namespace Brarivik.Model.DataModel
             get
             {
                 CheckDataModelDisposed();
-                eParameterDirection eparameterDirection = (eParameterDirection) Conversions.ToInteger(RuntimeHelpers.GetObjectValue(ModelHelper.TolerateNull(RuntimeHelpers.GetObjectValue(mDescCollection["direction"]), eParameterDirection.eParameterDirectionReadWrite)));
-                return eparameterDirection;
+                return (eParameterDirection) Conversions.ToInteger(RuntimeHelpers.GetObjectValue(ModelHelper.TolerateNull(RuntimeHelpers.GetObjectValue(mDescCollection["direction"]), eParameterDirection.eParameterDirectionReadWrite)));
             }
 
         }
@@ -661,8 +647,7 @@ namespace Brarivik.Model.DataModel
             get
             {
                 CheckDataModelDisposed();
-                IBase_SpecGroup specGroup = mGroup;
-                return specGroup;
+                return mGroup;
             }
         }
 
@@ -671,8 +656,7 @@ namespace Brarivik.Model.DataModel
             get
             {
                 CheckDataModelDisposed();
-                IBase_GuiParameter gui = this;
-                return gui;
+                return this;
             }
         }
 
@@ -682,8 +666,7 @@ namespace Brarivik.Model.DataModel
             get
             {
                 CheckDataModelDisposed();
-                string id = m_Id;
-                return id;
+                return m_Id;
             }
 
         }
@@ -693,8 +676,7 @@ namespace Brarivik.Model.DataModel
             get
             {
                 CheckDataModelDisposed();
-                eParameterKind kind = mKind;
-                return kind;
+                return mKind;
             }
         }
 
@@ -703,8 +685,7 @@ namespace Brarivik.Model.DataModel
             get
             {
                 CheckDataModelDisposed();
-                object mValue = this.mValue;
-                return mValue;
+                return this.mValue;
             }
 
             set
@@ -753,8 +734,7 @@ namespace Brarivik.Model.DataModel
                 CheckDataModelDisposed();
                 // The invariant culture keeps stored text independent of the machine's regional
                 // settings.
-                string result = Convert.ToString(RuntimeHelpers.GetObjectValue(realvalue), CultureInfo.InvariantCulture);
-                return result;
+                return Convert.ToString(RuntimeHelpers.GetObjectValue(realvalue), CultureInfo.InvariantCulture);
             }
 
             set
@@ -828,8 +808,7 @@ namespace Brarivik.Model.DataModel
             get
             {
                 CheckDataModelDisposed();
-                bool scriptAccess = mScriptAccess;
-                return scriptAccess;
+                return mScriptAccess;
             }
         }
 
@@ -853,8 +832,7 @@ namespace Brarivik.Model.DataModel
             get
             {
                 CheckDataModelDisposed();
-                bool valid = mConfigState == eParameterConfigState.eParameterValid;
-                return valid;
+                return mConfigState == eParameterConfigState.eParameterValid;
             }
         }
 
@@ -863,8 +841,7 @@ namespace Brarivik.Model.DataModel
             get
             {
                 CheckDataModelDisposed();
-                object mValue = this.mValue;
-                return mValue;
+                return this.mValue;
             }
             set
             {
@@ -926,8 +903,7 @@ namespace Brarivik.Model.DataModel
         {
             get
             {
-                eParameterValueExt mValueExt = this.mValueExt;
-                return mValueExt;
+                return this.mValueExt;
             }
             set
             {

@@ -1187,8 +1187,7 @@ namespace Brarivik.Model.DataModel
         {
             get
             {
-                eParameterValueExt valueExt = this.mValueExt;
-                return valueExt;
+                return this.mValueExt;
             }
             set
             {

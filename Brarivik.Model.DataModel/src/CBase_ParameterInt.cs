@@ -935,8 +935,7 @@ namespace Brarivik.Model.DataModel
 				this.CheckDataModelDisposed();
 				// Invariant culture always writes "." as the decimal separator, whatever the
 				// user's locale.
-				string result = Convert.ToString(RuntimeHelpers.GetObjectValue(this.realvalue), CultureInfo.InvariantCulture);
-				return result;
+				return Convert.ToString(RuntimeHelpers.GetObjectValue(this.realvalue), CultureInfo.InvariantCulture);
 			}
 			set
 			{

@@ -273,8 +273,7 @@ namespace Brarivik.Model.DataModel
             {
                 CheckDataModelDisposed();
                 // A locked parameter is never editable, whatever the description says.
-                bool ret = Conversions.ToBoolean(mDescCollection["editable"]) & !mLocked;
-                return ret;
+                return Conversions.ToBoolean(mDescCollection["editable"]) & !mLocked;
             }
         }
 
@@ -305,8 +304,7 @@ namespace Brarivik.Model.DataModel
             {
                 CheckDataModelDisposed();
                 // Icon format takes precedence over multiline.
-                eEditType ret = (eEditType)Conversions.ToInteger(Interaction.IIf(mSpecialFormat == eSpecialFormat.eSpecialFormatIcon, eEditType.Icon, Interaction.IIf(mMultiline, eEditType.MultiLine, eEditType.standard)));
-                return ret;
+                return (eEditType)Conversions.ToInteger(Interaction.IIf(mSpecialFormat == eSpecialFormat.eSpecialFormatIcon, eEditType.Icon, Interaction.IIf(mMultiline, eEditType.MultiLine, eEditType.standard)));
             }
         }
 
@@ -315,8 +313,7 @@ namespace Brarivik.Model.DataModel
             get
             {
                 CheckDataModelDisposed();
-                IndexedDictionary<string> ret = null;
-                return ret;
+                return null;
             }
         }
 
@@ -327,8 +324,7 @@ namespace Brarivik.Model.DataModel
                 CheckDataModelDisposed();
                 // errorStr is ValueExt as a decimal string. Compare reads only its first
                 // character.
-                string ret = Conversions.ToString((int)mValueExt);
-                return ret;
+                return Conversions.ToString((int)mValueExt);
             }
         }
 
@@ -546,8 +542,7 @@ namespace Brarivik.Model.DataModel
             get
             {
                 CheckDataModelDisposed();
-                bool ret = Conversions.ToBoolean(ModelHelper.TolerateNull(mDescCollection["trendvariable"], false));
-                return ret;
+                return Conversions.ToBoolean(ModelHelper.TolerateNull(mDescCollection["trendvariable"], false));
             }
         }
 
@@ -747,8 +742,7 @@ namespace Brarivik.Model.DataModel
             get
             {
                 CheckDataModelDisposed();
-                eParameterConfigState ret = mConfigState;
-                return ret;
+                return mConfigState;
             }
             set
             {
@@ -774,8 +768,7 @@ namespace Brarivik.Model.DataModel
             get
             {
                 CheckDataModelDisposed();
-                int ret = mDBIndex;
-                return ret;
+                return mDBIndex;
             }
         }
 
@@ -784,8 +777,7 @@ namespace Brarivik.Model.DataModel
             get
             {
                 CheckDataModelDisposed();
-                string ret = m_Id;
-                return ret;
+                return m_Id;
             }
         }
 
@@ -794,8 +786,7 @@ namespace Brarivik.Model.DataModel
             get
             {
                 CheckDataModelDisposed();
-                CBase_ParamDependency ret = mDepend;
-                return ret;
+                return mDepend;
             }
         }
 
@@ -804,8 +795,7 @@ namespace Brarivik.Model.DataModel
             get
             {
                 CheckDataModelDisposed();
-                bool ret = mScriptAccess;
-                return ret;
+                return mScriptAccess;
             }
             set
             {
@@ -829,8 +819,7 @@ namespace Brarivik.Model.DataModel
         public IBase_SpecParameter Clone()
         {
             CheckDataModelDisposed();
-            IBase_SpecParameter ret = null;
-            return ret;
+            return null;
         }
 
         public bool Compare(IBase_SpecParameter @ref)
@@ -838,8 +827,7 @@ namespace Brarivik.Model.DataModel
             CheckDataModelDisposed();
             // Equal when the values match and this ValueExt equals the leading digit of the other
             // parameter's errorStr.
-            bool ret = Conversions.ToBoolean(Operators.AndObject(Operators.CompareObjectEqual(mValue, @ref.value, false), (int)mValueExt == Conversions.ToInteger(Strings.Left(@ref.Gui.errorStr, 1))));
-            return ret;
+            return Conversions.ToBoolean(Operators.AndObject(Operators.CompareObjectEqual(mValue, @ref.value, false), (int)mValueExt == Conversions.ToInteger(Strings.Left(@ref.Gui.errorStr, 1))));
         }
 
         public object desc(string fieldname, bool AsScript = false)
@@ -884,8 +872,7 @@ namespace Brarivik.Model.DataModel
             get
             {
                 CheckDataModelDisposed();
-                IBase_SpecGroup ret = mGroup;
-                return ret;
+                return mGroup;
             }
         }
 
@@ -903,8 +890,7 @@ namespace Brarivik.Model.DataModel
             get
             {
                 CheckDataModelDisposed();
-                string ret = m_Id;
-                return ret;
+                return m_Id;
             }
         }
 
@@ -913,8 +899,7 @@ namespace Brarivik.Model.DataModel
             get
             {
                 CheckDataModelDisposed();
-                eParameterKind ret = mKind;
-                return ret;
+                return mKind;
             }
         }
 
@@ -923,8 +908,7 @@ namespace Brarivik.Model.DataModel
             get
             {
                 CheckDataModelDisposed();
-                object ret = mValue;
-                return ret;
+                return mValue;
             }
             set
             {
@@ -953,8 +937,7 @@ namespace Brarivik.Model.DataModel
             get
             {
                 CheckDataModelDisposed();
-                string ret = realvalue.ToString();
-                return ret;
+                return realvalue.ToString();
             }
             set
             {
@@ -1033,8 +1016,7 @@ namespace Brarivik.Model.DataModel
             get
             {
                 CheckDataModelDisposed();
-                bool ret = mScriptAccess;
-                return ret;
+                return mScriptAccess;
             }
         }
 
@@ -1043,8 +1025,7 @@ namespace Brarivik.Model.DataModel
             get
             {
                 CheckDataModelDisposed();
-                object ret = mTag;
-                return ret;
+                return mTag;
             }
             set
             {
@@ -1058,8 +1039,7 @@ namespace Brarivik.Model.DataModel
             get
             {
                 CheckDataModelDisposed();
-                bool ret = mConfigState == eParameterConfigState.eParameterValid;
-                return ret;
+                return mConfigState == eParameterConfigState.eParameterValid;
             }
         }
 
@@ -1068,8 +1048,7 @@ namespace Brarivik.Model.DataModel
             get
             {
                 CheckDataModelDisposed();
-                object ret = mValue;
-                return ret;
+                return mValue;
             }
             set
             {
@@ -1389,8 +1368,7 @@ namespace Brarivik.Model.DataModel
         private object FormatGui2Mac(object str)
         {
             // Every colon is removed. For example, "01:02:03" becomes "010203".
-            object ret = Strings.Replace(Conversions.ToString(str), ":", "", 1, -1, CompareMethod.Binary);
-            return ret;
+            return Strings.Replace(Conversions.ToString(str), ":", "", 1, -1, CompareMethod.Binary);
         }
 
         public event IBase_GuiParameter.OnParameterConfigStateChangedEventHandler OnParameterConfigStateChanged;
