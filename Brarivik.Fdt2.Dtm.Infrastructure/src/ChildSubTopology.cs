@@ -243,8 +243,7 @@ namespace Brarivik.Fdt2.Dtm.Infrastructure
                     }
                     // The optional callback runs outside the lock, so it cannot block other
                     // topology calls. A null callback accepts every child that passes the limits.
-                    var result = ValidateAddChild == null || ValidateAddChild(dtmSystemTag, typeInfo);
-                    return result;
+                    return ValidateAddChild == null || ValidateAddChild(dtmSystemTag, typeInfo);
                 },
                 callback, asyncState);
             _dtmComponent.DtmOperation.Start(dtmOperation, DtmOperationExecutionType.External);

@@ -827,16 +827,13 @@ namespace Brarivik.Fdt2.Dtm.Infrastructure
         public DtmResponseMessage ProcessGenericRequestMessage(GenericRequestMessage message) {
             if( message.Context == "UserLevel" && message.Aktion == "Set") {
                 int.TryParse(message.Value, out _userLevel);
-                GenericResponseMessage UiMessage = new GenericResponseMessage(message.Context, message.Aktion, message.Value);
-                return UiMessage;
+                return new GenericResponseMessage(message.Context, message.Aktion, message.Value);
             }
             if ( message.Context == "UserLevel" && message.Aktion == "Get") {
-                GenericResponseMessage UiMessage = new GenericResponseMessage(message.Context, message.Aktion, _userLevel.ToString());
-                return UiMessage;
+                return new GenericResponseMessage(message.Context, message.Aktion, _userLevel.ToString());
             }
             else {
-                GenericResponseMessage UiMessage = new GenericResponseMessage("", "", "");
-                return UiMessage;
+                return new GenericResponseMessage("", "", "");
             }
         }
 
@@ -1013,8 +1010,7 @@ namespace Brarivik.Fdt2.Dtm.Infrastructure
                 ConnectRequest = connectRequest,
                 TransactionRequest = transactionRequest
             };
-            var responseMessage = SendDtmMessage(PrimaryParentId, requestMessage);
-            return responseMessage;
+            return SendDtmMessage(PrimaryParentId, requestMessage);
         }
 
         /// <summary>
