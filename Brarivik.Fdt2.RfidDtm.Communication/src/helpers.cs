@@ -26,16 +26,14 @@ namespace Brarivik.Fdt2.RfidDtm.Communication
         {
             // Integer division by 16 gives the upper four bits, e.g. 171 gives 10; Convert.ToByte
             // throws OverflowException for results outside 0..255.
-            byte f = Convert.ToByte(b / 16);
-            return f;
+            return Convert.ToByte(b / 16);
         }
 
         public static byte LowerNibble(int b)
         {
             // Remainder after removing whole sixteens gives the lower four bits, e.g. 171 gives
             // 11; a negative input yields a negative remainder, which Convert.ToByte rejects.
-            byte f = Convert.ToByte(b - b / 16 * 16);
-            return f;
+            return Convert.ToByte(b - b / 16 * 16);
         }
 
         public static string Hex2(int i)
@@ -74,20 +72,17 @@ namespace Brarivik.Fdt2.RfidDtm.Communication
 
         public static bool IsNull(object v)
         {
-            bool b = v == null;
-            return b;
+            return v == null;
         }
 
         public static string ObjPtr(Brarivik.Model.DataModel.IBase_SpecParameter p)
         {
-            string b = p.group.channel.id + "|" + p.group.id + "|" + p.id;
-            return b;
+            return p.group.channel.id + "|" + p.group.id + "|" + p.id;
         }
 
         public static string GT(string ResText)
         {
-            string b = ResText;
-            return b;
+            return ResText;
         }
 
         public static string firstitem(string s, string sep)
