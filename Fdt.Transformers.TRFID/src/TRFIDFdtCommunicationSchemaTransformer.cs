@@ -613,8 +613,7 @@ namespace Fdt.Transformers.TRFID
 
             // If status.DeviceStatus holds more than 255, the cast keeps only the low 8 bits in
             // the default unchecked context. For example, a deviceStatus of 300 becomes 44.
-            var TRFIDTransactionResponse = new TRFIDTransactionResponse(communicationReference, commandNumber, burstFrame, status, (byte)status.DeviceStatus, numberOfMessages, commandStatus) { CommunicationData = communicationData };
-            return TRFIDTransactionResponse;
+            return new TRFIDTransactionResponse(communicationReference, commandNumber, burstFrame, status, (byte)status.DeviceStatus, numberOfMessages, commandStatus) { CommunicationData = communicationData };
         }
 
         public override string CreateTransactionResponseXml(TransactionResponse response)
