@@ -765,8 +765,6 @@ public partial class CBase_Channel : IBase_SpecChannel, IBase_GuiChannel, IBase_
 	{
 		CheckDataModelDisposed();
 
-		IndexedDictionary<string> result;
-
 		var data = new IndexedDictionary<string>();
 
 		if (this.LoadGroups() == true)
@@ -782,9 +780,7 @@ public partial class CBase_Channel : IBase_SpecChannel, IBase_GuiChannel, IBase_
 				}
 			}
 		}
-		result = data;
-
-		return result;
+		return data;
 	}
 
 	#endregion

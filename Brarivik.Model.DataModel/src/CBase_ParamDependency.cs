@@ -53,10 +53,7 @@ namespace Brarivik.Model.DataModel
             get
             {
                 bool rmvOnDep = _items[_currentIndex].Remove;
-                string rmvStringOnDep;
-                rmvStringOnDep = Convert.ToString(rmvOnDep);
-
-                return rmvStringOnDep;
+                return Convert.ToString(rmvOnDep);
             }
         }
 

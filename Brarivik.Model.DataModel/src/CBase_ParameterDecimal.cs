@@ -386,7 +386,6 @@ namespace Brarivik.Model.DataModel
                 CheckDataModelDisposed();
                 // The language is checked before the unit is returned.
                 CheckLanguage();
-                string returnValue;
                 // A pending unit script is evaluated on the first read after it is set. Later
                 // reads return the stored unit until a new script is set.
                 if ((Operators.CompareString(this.mUnitScript, "", false) != 0))
@@ -399,8 +398,7 @@ namespace Brarivik.Model.DataModel
                     string emptyValue = "";
                     this.mGroup.ClearScriptVariable(ref this.mUnitScript, ref emptyValue);
                 }
-                returnValue = this.mUnitValue;
-                return returnValue;
+                return this.mUnitValue;
             }
         }
 
@@ -941,7 +939,6 @@ namespace Brarivik.Model.DataModel
 
         private string FormatUnixTime2Gui(object seconds)
         {
-            string returnValue;
             object dt;
             // Seconds are added to midnight of 1970-01-01 with no time-zone conversion. For
             // example, 86400 gives "1970-01-02 00:00:00".
@@ -949,13 +946,11 @@ namespace Brarivik.Model.DataModel
             long secs;
             secs = Conversions.ToLong(seconds);
             dt = Strings.Format(DateAndTime.DateAdd("S", secs, dt), "yyyy-MM-dd HH:mm:ss");
-            returnValue = Conversions.ToString(dt);
-            return returnValue;
+            return Conversions.ToString(dt);
         }
 
         private object FormatGui2UnixTime(object str)
         {
-            object returnValue;
             long secs;
             // Text that is not a date gives 0. Otherwise the result is whole seconds since
             // midnight of 1970-01-01, so "1970-01-02" gives 86400.
@@ -971,34 +966,29 @@ namespace Brarivik.Model.DataModel
             {
                 secs = 0;
             }
-            returnValue = secs;
-            return returnValue;
+            return secs;
         }
 
         private string FormatSeconds2Gui(object seconds)
         {
-            string returnValue;
             object dateBackupVal;
             // Whole hours come from seconds / 3600 and may exceed 24. The fraction of a day is
             // formatted as a time, and Mid(...,3) drops its hour digits. For example, 90061 gives
             // "25" plus ":01:01", which is "25:01:01".
             dateBackupVal = Operators.DivideObject(seconds, 86400);
             dateBackupVal = Operators.SubtractObject(dateBackupVal, Conversion.Int(dateBackupVal));
-            returnValue = (Conversions.ToString(Conversion.Int(Operators.DivideObject(seconds, 3600))) + Strings.Mid(DateTime.FromOADate(Conversions.ToDouble(dateBackupVal)).ToString("hh:mm:ss"), 3));
-            return returnValue;
+            return (Conversions.ToString(Conversion.Int(Operators.DivideObject(seconds, 3600))) + Strings.Mid(DateTime.FromOADate(Conversions.ToDouble(dateBackupVal)).ToString("hh:mm:ss"), 3));
         }
 
         private string FormatMinutes2Gui(object seconds)
         {
-            string returnValue;
             object dateBackupVal;
 
             // The input is also seconds, and the result drops the seconds part. For example, 3720
             // gives "1" plus ":02", which is "1:02".
             dateBackupVal = Operators.DivideObject(seconds, 86400);
             dateBackupVal = Operators.SubtractObject(dateBackupVal, Conversion.Int(dateBackupVal));
-            returnValue = (Conversions.ToString(Conversion.Int(Operators.DivideObject(seconds, 3600))) + Strings.Mid(DateTime.FromOADate(Conversions.ToDouble(dateBackupVal)).ToString("hh:mm"), 3));
-            return returnValue;
+            return (Conversions.ToString(Conversion.Int(Operators.DivideObject(seconds, 3600))) + Strings.Mid(DateTime.FromOADate(Conversions.ToDouble(dateBackupVal)).ToString("hh:mm"), 3));
         }
 
         #endregion

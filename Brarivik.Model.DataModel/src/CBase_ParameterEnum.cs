@@ -501,7 +501,6 @@ namespace Brarivik.Model.DataModel
             {
                 CheckDataModelDisposed();
                 CheckLanguage();
-                string result;
                 if (Operators.CompareString(mUnitScript, "", false) != 0)
                 {
                     mUnitValue = mUnitScript;
@@ -519,8 +518,7 @@ namespace Brarivik.Model.DataModel
                         withBlock1.ClearScriptVariable(ref _Text1, ref varText);
                     }
                 }
-                result = mUnitValue;
-                return result;
+                return mUnitValue;
             }
         }
 
@@ -1294,7 +1292,6 @@ namespace Brarivik.Model.DataModel
         /// </summary>
         private string ResolveGettextInDisplayFormat(string sDisplayFormat)
         {
-            string result;
             int pos;
             pos = Strings.InStr(1, sDisplayFormat, "gettext(", CompareMethod.Text);
             while (pos > 0)
@@ -1308,8 +1305,7 @@ namespace Brarivik.Model.DataModel
                 pos = Strings.InStr(1, sDisplayFormat, "gettext(", CompareMethod.Text);
             }
 
-            result = sDisplayFormat;
-            return result;
+            return sDisplayFormat;
         }
         /// <summary>
         /// Fills the reserved-value text from its first %1 placeholder. Text without a recognised

@@ -919,7 +919,6 @@ namespace Brarivik.Model.DataModel
 
         private string ResolveGettextInDisplayFormat(string sDisplayFormat)
         {
-            string result;
             // Each "gettext(<id>)" is replaced by the module's translation of <id>, matched
             // without regard to case. The search restarts from the beginning after every
             // replacement, so the loop ends once no token remains.
@@ -936,8 +935,7 @@ namespace Brarivik.Model.DataModel
                 checked { sDisplayFormat = Strings.Left(sDisplayFormat, iIndex - 9) + sText + Strings.Mid(sDisplayFormat, Strings.InStr(iIndex, sDisplayFormat, ")", CompareMethod.Binary) + 1); }
             }
 
-            result = sDisplayFormat;
-            return result;
+            return sDisplayFormat;
         }
 
         private string BuildReservedValueText(string myval)

@@ -80,7 +80,6 @@ namespace Brarivik.Model.DataModel
 		{
 			get
 			{
-				eParameterAuthentification result;
 				this.CheckDataModelDisposed();
 				// A required authentication level is dropped to none when the module's GUI has
 				// authentication switched off.
@@ -89,9 +88,7 @@ namespace Brarivik.Model.DataModel
 				{
 					authlevel = eParameterAuthentification.eParameterAuthNone;
 				}
-				result = authlevel;
-
-				return result;
+				return authlevel;
 			}
 		}
 
@@ -99,19 +96,14 @@ namespace Brarivik.Model.DataModel
 		{
 			get
 			{
-				eParameterConfigState result;
 				this.CheckDataModelDisposed();
-				eParameterConfigState config = this.mConfigState;
-				result = config;
-
-				return result;
+				return this.mConfigState;
 			}
 		}
 
 
 		public string get_description()
 		{
-			string result;
 			this.CheckDataModelDisposed();
 			string text = "";
 			bool hasModul = this.mGroup != null && this.mGroup.channel != null && this.mGroup.channel.modul != null;
@@ -119,9 +111,7 @@ namespace Brarivik.Model.DataModel
 			{
 				text = this.mGroup.channel.modul.GetTranslatedText(Conversions.ToInteger(ModelHelper.TolerateNull(RuntimeHelpers.GetObjectValue(this.mDescCollection["description"]), 0)));
 			}
-			result = text;
-
-			return result;
+			return text;
 		}
 
 		/// <summary>
@@ -156,18 +146,13 @@ namespace Brarivik.Model.DataModel
 		{
 			get
 			{
-				bool result;
 				this.CheckDataModelDisposed();
-				bool value = Conversions.ToBoolean(this.mDescCollection["editable"]) & !this.mLocked;
-				result = value;
-
-				return result;
+				return Conversions.ToBoolean(this.mDescCollection["editable"]) & !this.mLocked;
 			}
 		}
 
 		public string EditPlugin([Optional, DefaultParameterValue("")] ref string args)
 		{
-			string result;
 			this.CheckDataModelDisposed();
 			string plugin = Conversions.ToString(ModelHelper.TolerateNull(this.mDescCollection["EditPlugin"], ""));
 			args = Conversions.ToString(ModelHelper.TolerateNull(this.mDescCollection["editPluginArguments"], ""));
@@ -191,21 +176,15 @@ namespace Brarivik.Model.DataModel
 					}
 				}
 			}
-			result = plugin;
-
-			return result;
+			return plugin;
 		}
 
 		public eEditType editType
 		{
 			get
 			{
-				eEditType result;
 				this.CheckDataModelDisposed();
-				eEditType output = eEditType.standard;
-				result = output;
-
-				return result;
+				return eEditType.standard;
 			}
 		}
 
@@ -213,12 +192,8 @@ namespace Brarivik.Model.DataModel
 		{
 			get
 			{
-				IndexedDictionary<string> result;
 				this.CheckDataModelDisposed();
-				IndexedDictionary<string> output = null;
-				result = output;
-
-				return result;
+				return null;
 			}
 		}
 
@@ -226,12 +201,8 @@ namespace Brarivik.Model.DataModel
 		{
 			get
 			{
-				string result;
 				this.CheckDataModelDisposed();
-				string str = Conversions.ToString(mValueExt);
-				result = str;
-
-				return result;
+				return Conversions.ToString(mValueExt);
 			}
 		}
 
@@ -276,7 +247,6 @@ namespace Brarivik.Model.DataModel
 		{
 			get
 			{
-				string result;
 				this.CheckDataModelDisposed();
 				string text = "";
 				bool hasModul = this.mGroup != null && this.mGroup.channel != null && this.mGroup.channel.modul != null;
@@ -284,9 +254,7 @@ namespace Brarivik.Model.DataModel
 				{
 					text = this.mGroup.channel.modul.GetTranslatedFile(Conversions.ToInteger(ModelHelper.TolerateNull(RuntimeHelpers.GetObjectValue(this.mDescCollection["html"]), 0)));
 				}
-				result = text;
-
-				return result;
+				return text;
 			}
 		}
 
@@ -343,11 +311,8 @@ namespace Brarivik.Model.DataModel
 		{
 			get
 			{
-				object result;
 				this.CheckDataModelDisposed();
-				result = this.mMaxValue;
-
-				return result;
+				return this.mMaxValue;
 			}
 		}
 
@@ -355,11 +320,8 @@ namespace Brarivik.Model.DataModel
 		{
 			get
 			{
-				object result;
 				this.CheckDataModelDisposed();
-				result = this.mMinValue;
-
-				return result;
+				return this.mMinValue;
 			}
 		}
 
@@ -367,12 +329,8 @@ namespace Brarivik.Model.DataModel
 		{
 			get
 			{
-				bool result;
 				this.CheckDataModelDisposed();
-				bool isModified = this.mValue != this.mOldValue || this.mValueExt != this.mOldValueExt;
-				result = isModified;
-
-				return result;
+				return this.mValue != this.mOldValue || this.mValueExt != this.mOldValueExt;
 			}
 		}
 
@@ -380,11 +338,8 @@ namespace Brarivik.Model.DataModel
 		{
 			get
 			{
-				bool result;
 				this.CheckDataModelDisposed();
-				result = this.mValueModifiedGui;
-
-				return result;
+				return this.mValueModifiedGui;
 			}
 		}
 
@@ -392,7 +347,6 @@ namespace Brarivik.Model.DataModel
 		{
 			get
 			{
-				string result;
 				this.CheckDataModelDisposed();
 				string text = "";
 				bool hasModul = this.mGroup != null && this.mGroup.channel != null && this.mGroup.channel.modul != null;
@@ -400,9 +354,7 @@ namespace Brarivik.Model.DataModel
 				{
 					text = this.mGroup.channel.modul.GetTranslatedText(Conversions.ToInteger(ModelHelper.TolerateNull(RuntimeHelpers.GetObjectValue(this.mDescCollection["name"]), 0)));
 				}
-				result = text;
-
-				return result;
+				return text;
 			}
 		}
 
@@ -410,12 +362,8 @@ namespace Brarivik.Model.DataModel
 		{
 			get
 			{
-				bool result;
 				this.CheckDataModelDisposed();
-				bool isUnknown = this.mUnknown;
-				result = isUnknown;
-
-				return result;
+				return this.mUnknown;
 			}
 		}
 
@@ -461,12 +409,8 @@ namespace Brarivik.Model.DataModel
 		{
 			get
 			{
-				IBase_SpecParameter result;
 				this.CheckDataModelDisposed();
-				IBase_SpecParameter spec = this;
-				result = spec;
-
-				return result;
+				return this;
 			}
 		}
 
@@ -474,12 +418,8 @@ namespace Brarivik.Model.DataModel
 		{
 			get
 			{
-				bool result;
 				this.CheckDataModelDisposed();
-				bool isTrend = Conversions.ToBoolean(ModelHelper.TolerateNull(this.mDescCollection["trendvariable"], false));
-				result = isTrend;
-
-				return result;
+				return Conversions.ToBoolean(ModelHelper.TolerateNull(this.mDescCollection["trendvariable"], false));
 			}
 		}
 
@@ -509,7 +449,6 @@ namespace Brarivik.Model.DataModel
 
 		public bool CheckConsistency()
 		{
-			bool result;
 			this.CheckDataModelDisposed();
 			bool valid = true;
 			this.mError = "";
@@ -636,9 +575,7 @@ namespace Brarivik.Model.DataModel
 					this.mGroup.CallbackParameter_OnParameterStateChanged(this);
 				}
 			}
-			result = valid;
-
-			return result;
+			return valid;
 		}
 
 		/// <summary>

@@ -552,7 +552,6 @@ namespace Brarivik.Model.DataModel
             {
                 CheckDataModelDisposed();
                 CheckLanguage();
-                string ret;
                 // The unit script is evaluated by the group and then cleared with an empty
                 // replacement. Once mUnitScript is empty, reads return the cached mUnitValue.
                 if (Operators.CompareString(mUnitScript, "", false) != 0)
@@ -567,8 +566,7 @@ namespace Brarivik.Model.DataModel
                     string clearedScript = "";
                     mGroup.ClearScriptVariable(ref mUnitScript, ref clearedScript);
                 }
-                ret = mUnitValue;
-                return ret;
+                return mUnitValue;
             }
         }
 
@@ -1058,7 +1056,6 @@ namespace Brarivik.Model.DataModel
 
         private string ExImportPackedAscii(string sInput)
         {
-            string ret;
             string sOutput = "";
 
             int iLen = Strings.Len(sInput);
@@ -1104,8 +1101,7 @@ namespace Brarivik.Model.DataModel
             // mismatch in the round-trip check.
             sOutput = Strings.Left(sOutput, iLen);
 
-            ret = sOutput;
-            return ret;
+            return sOutput;
         }
 
         private void SetMyValueToDefault()
@@ -1234,7 +1230,6 @@ namespace Brarivik.Model.DataModel
             // - don't allow dns-style names
             // - accept old alias style names
 
-            bool ret;
             bool dnsCheckOkay = true;
             bool OldStyle = false;
             // An empty name fails all later checks.
@@ -1361,8 +1356,7 @@ namespace Brarivik.Model.DataModel
                 }
             }
 
-            ret = OldStyle;
-            return ret;
+            return OldStyle;
         }
 
         private object FormatGui2Mac(object str)

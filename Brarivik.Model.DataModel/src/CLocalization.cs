@@ -37,14 +37,12 @@ namespace Brarivik.Model.DataModel
         /// </summary>
         private string GetThousandGroupDigit()
         {
-            string retVal;
             string thousandTest = Strings.Mid(Strings.FormatNumber(1000, 0, Constants.vbUseDefault, Constants.vbUseDefault, Constants.vbTrue), 2, 1);
             if (Operators.CompareString(thousandTest, "0", false) == 0)
             {
                 thousandTest = string.Empty;
             }
-            retVal = thousandTest;
-            return retVal;
+            return thousandTest;
         }
 
         /// <summary>

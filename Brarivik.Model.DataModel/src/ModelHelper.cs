@@ -405,7 +405,6 @@ namespace Brarivik.Model.DataModel
         /// </summary>
         public static string ErrText(int e, string errTxt = "")
         {
-            string result;
             int i = 1;
             string etxt;
             switch (e)
@@ -431,9 +430,7 @@ namespace Brarivik.Model.DataModel
                     break;
             }
 
-            result = etxt;
-
-            return result;
+            return etxt;
         }
     }
 }
