@@ -158,10 +158,10 @@ namespace Brarivik.Model.DataModel
             get
             {
                 CheckDataModelDisposed();
-                string str = "";
+                string descriptionText = "";
                 if (mGroup != null && mGroup.channel != null && mGroup.channel.modul != null)
-                    str = mGroup.channel.modul.GetTranslatedText(Conversions.ToInteger(RuntimeHelpers.GetObjectValue(ModelHelper.TolerateNull(RuntimeHelpers.GetObjectValue(mDescCollection["description"]), 0))));
-                return str;
+                    descriptionText = mGroup.channel.modul.GetTranslatedText(Conversions.ToInteger(RuntimeHelpers.GetObjectValue(ModelHelper.TolerateNull(RuntimeHelpers.GetObjectValue(mDescCollection["description"]), 0))));
+                return descriptionText;
             }
         }
 
@@ -301,10 +301,10 @@ namespace Brarivik.Model.DataModel
             get
             {
                 CheckDataModelDisposed();
-                string str = "";
+                string htmlFile = "";
                 if (mGroup != null && mGroup.channel != null && mGroup.channel.modul != null)
-                    str = mGroup.channel.modul.GetTranslatedFile(Conversions.ToInteger(RuntimeHelpers.GetObjectValue(ModelHelper.TolerateNull(RuntimeHelpers.GetObjectValue(mDescCollection["html"]), 0))));
-                return str;
+                    htmlFile = mGroup.channel.modul.GetTranslatedFile(Conversions.ToInteger(RuntimeHelpers.GetObjectValue(ModelHelper.TolerateNull(RuntimeHelpers.GetObjectValue(mDescCollection["html"]), 0))));
+                return htmlFile;
             }
         }
 
@@ -393,16 +393,16 @@ namespace Brarivik.Model.DataModel
             get
             {
                 CheckDataModelDisposed();
-                string str = "";
+                string nameText = "";
                 if (mGroup != null && mGroup.channel != null)
                 {
                     if (mGroup.channel.modul != null)
                     {
-                        str = mGroup.channel.modul.GetTranslatedText(Conversions.ToInteger(RuntimeHelpers.GetObjectValue(ModelHelper.TolerateNull(RuntimeHelpers.GetObjectValue(mDescCollection["name"]), 0))));
+                        nameText = mGroup.channel.modul.GetTranslatedText(Conversions.ToInteger(RuntimeHelpers.GetObjectValue(ModelHelper.TolerateNull(RuntimeHelpers.GetObjectValue(mDescCollection["name"]), 0))));
                     }
                 }
 
-                return str;
+                return nameText;
             }
         }
 

@@ -130,26 +130,26 @@ namespace Brarivik.Model.DataModel
             get
             {
                 CheckDataModelDisposed();
-                string text;
+                string descriptionText;
                 if (mGroup == null)
                 {
-                    text = string.Empty;
+                    descriptionText = string.Empty;
                 }
                 else if (mGroup.channel == null)
                 {
-                    text = string.Empty;
+                    descriptionText = string.Empty;
                 }
                 else if (mGroup.channel.modul == null)
                 {
-                    text = string.Empty;
+                    descriptionText = string.Empty;
                 }
                 else
                 {
                     // An empty string comes back while the group chain is incomplete. A null
-                    // description id is looked up as text index 0.
-                    text = mGroup.channel.modul.GetTranslatedText(Conversions.ToInteger(ModelHelper.TolerateNull(RuntimeHelpers.GetObjectValue(mDescCollection["description"]), 0)));
+                    // description id is looked up as descriptionText index 0.
+                    descriptionText = mGroup.channel.modul.GetTranslatedText(Conversions.ToInteger(ModelHelper.TolerateNull(RuntimeHelpers.GetObjectValue(mDescCollection["description"]), 0)));
                 }
-                return text;
+                return descriptionText;
             }
         }
 
@@ -252,24 +252,24 @@ namespace Brarivik.Model.DataModel
         public string EditPlugin([Optional][DefaultParameterValue("")] ref string args)
         {
             CheckDataModelDisposed();
-            string text = Conversions.ToString(ModelHelper.TolerateNull(RuntimeHelpers.GetObjectValue(mDescCollection["EditPlugin"]), ""));
+            string plugin = Conversions.ToString(ModelHelper.TolerateNull(RuntimeHelpers.GetObjectValue(mDescCollection["EditPlugin"]), ""));
             args = Conversions.ToString(ModelHelper.TolerateNull(RuntimeHelpers.GetObjectValue(mDescCollection["editPluginArguments"]), ""));
             // The group, channel and module are dereferenced here without a null check, so they
             // must be set. From model version index 1 on, a leading "#:" or "!:" is stripped from
             // args, so "#:abc" becomes "abc".
             if (mGroup.channel.modul.GetModelVersionIndex() > 0)
             {
-                string text2 = Strings.Left(args, 2);
-                if (Operators.CompareString(text2, "#:", false) == 0)
+                string prefix = Strings.Left(args, 2);
+                if (Operators.CompareString(prefix, "#:", false) == 0)
                 {
                     args = Strings.Mid(args, 3);
                 }
-                else if (Operators.CompareString(text2, "!:", false) == 0)
+                else if (Operators.CompareString(prefix, "!:", false) == 0)
                 {
                     args = Strings.Mid(args, 3);
                 }
             }
-            return text;
+            return plugin;
         }
 
         public eEditType editType
@@ -456,24 +456,24 @@ namespace Brarivik.Model.DataModel
             get
             {
                 CheckDataModelDisposed();
-                string text;
+                string nameText;
                 if (mGroup == null)
                 {
-                    text = string.Empty;
+                    nameText = string.Empty;
                 }
                 else if (mGroup.channel == null)
                 {
-                    text = string.Empty;
+                    nameText = string.Empty;
                 }
                 else if (mGroup.channel.modul == null)
                 {
-                    text = string.Empty;
+                    nameText = string.Empty;
                 }
                 else
                 {
-                    text = mGroup.channel.modul.GetTranslatedText(Conversions.ToInteger(ModelHelper.TolerateNull(RuntimeHelpers.GetObjectValue(mDescCollection["name"]), 0)));
+                    nameText = mGroup.channel.modul.GetTranslatedText(Conversions.ToInteger(ModelHelper.TolerateNull(RuntimeHelpers.GetObjectValue(mDescCollection["name"]), 0)));
                 }
-                return text;
+                return nameText;
             }
         }
 
@@ -1143,21 +1143,21 @@ namespace Brarivik.Model.DataModel
         /// </summary>
         private void SetMyValueToDefault()
         {
-            object obj;
+            object defaultValue;
             string fieldName = "DefaultValue";
             object paramId = this.m_Id;
             object objectValue = RuntimeHelpers.GetObjectValue(this.mGroup.GetParameterDescAsScript(ref fieldName, ref this.mDescCollection, ref paramId));
             this.m_Id = Conversions.ToString(paramId);
-            obj = RuntimeHelpers.GetObjectValue(objectValue);
+            defaultValue = RuntimeHelpers.GetObjectValue(objectValue);
             try
             {
                 // A null default keeps the current mValueExt and takes GetValidDouble as the
                 // number.
-                if (Information.IsDBNull(RuntimeHelpers.GetObjectValue(obj)))
+                if (Information.IsDBNull(RuntimeHelpers.GetObjectValue(defaultValue)))
                 {
                     this.mValue = this.GetValidDouble();
                 }
-                else if (Operators.CompareString(obj.ToString(), "QNAN", false) == 0)
+                else if (Operators.CompareString(defaultValue.ToString(), "QNAN", false) == 0)
                 {
                     this.mValueExt = eParameterValueExt.eParamValueExtNaN;
                     this.mValue = this.GetValidDouble();
@@ -1165,7 +1165,7 @@ namespace Brarivik.Model.DataModel
                 else
                 {
                     this.mValueExt = eParameterValueExt.eParamValueExtNormalValue;
-                    this.mValue = Conversions.ToDouble(obj);
+                    this.mValue = Conversions.ToDouble(defaultValue);
                 }
             }
             catch (Exception ex)
@@ -1173,7 +1173,7 @@ namespace Brarivik.Model.DataModel
                 // A malformed default is logged, and GetValidDouble is used with mValueExt
                 // unchanged.
                 ProjectData.SetProjectError(ex);
-                log.Error(Conversions.ToString(Operators.ConcatenateObject(Operators.ConcatenateObject("(ParamId " + this.m_Id + ") DefaultValue (", obj), ") has wrong format!")), ex);
+                log.Error(Conversions.ToString(Operators.ConcatenateObject(Operators.ConcatenateObject("(ParamId " + this.m_Id + ") DefaultValue (", defaultValue), ") has wrong format!")), ex);
                 this.mValue = this.GetValidDouble();
                 ProjectData.ClearProjectError();
             }

@@ -105,13 +105,13 @@ namespace Brarivik.Model.DataModel
 		public string get_description()
 		{
 			this.CheckDataModelDisposed();
-			string text = "";
+			string descriptionText = "";
 			bool hasModul = this.mGroup != null && this.mGroup.channel != null && this.mGroup.channel.modul != null;
 			if (hasModul)
 			{
-				text = this.mGroup.channel.modul.GetTranslatedText(Conversions.ToInteger(ModelHelper.TolerateNull(RuntimeHelpers.GetObjectValue(this.mDescCollection["description"]), 0)));
+				descriptionText = this.mGroup.channel.modul.GetTranslatedText(Conversions.ToInteger(ModelHelper.TolerateNull(RuntimeHelpers.GetObjectValue(this.mDescCollection["description"]), 0)));
 			}
-			return text;
+			return descriptionText;
 		}
 
 		/// <summary>
@@ -248,13 +248,13 @@ namespace Brarivik.Model.DataModel
 			get
 			{
 				this.CheckDataModelDisposed();
-				string text = "";
+				string htmlFile = "";
 				bool hasModul = this.mGroup != null && this.mGroup.channel != null && this.mGroup.channel.modul != null;
 				if (hasModul)
 				{
-					text = this.mGroup.channel.modul.GetTranslatedFile(Conversions.ToInteger(ModelHelper.TolerateNull(RuntimeHelpers.GetObjectValue(this.mDescCollection["html"]), 0)));
+					htmlFile = this.mGroup.channel.modul.GetTranslatedFile(Conversions.ToInteger(ModelHelper.TolerateNull(RuntimeHelpers.GetObjectValue(this.mDescCollection["html"]), 0)));
 				}
-				return text;
+				return htmlFile;
 			}
 		}
 
@@ -348,13 +348,13 @@ namespace Brarivik.Model.DataModel
 			get
 			{
 				this.CheckDataModelDisposed();
-				string text = "";
+				string nameText = "";
 				bool hasModul = this.mGroup != null && this.mGroup.channel != null && this.mGroup.channel.modul != null;
 				if (hasModul)
 				{
-					text = this.mGroup.channel.modul.GetTranslatedText(Conversions.ToInteger(ModelHelper.TolerateNull(RuntimeHelpers.GetObjectValue(this.mDescCollection["name"]), 0)));
+					nameText = this.mGroup.channel.modul.GetTranslatedText(Conversions.ToInteger(ModelHelper.TolerateNull(RuntimeHelpers.GetObjectValue(this.mDescCollection["name"]), 0)));
 				}
-				return text;
+				return nameText;
 			}
 		}
 
