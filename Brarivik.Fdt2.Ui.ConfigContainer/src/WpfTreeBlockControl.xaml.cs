@@ -309,13 +309,13 @@ namespace Brarivik.Fdt2.Ui.ConfigContainer
 				DtmOperation dtmOperation = new DtmOperation("BrarivikOperation.Close"+key,
 					delegate(DtmOperationContext content, DtmOperationCancellationToken cancelToken)
 					{
-						int num = 0;
-						while (!cancelToken.IsCancellationRequested && NumRequestedClosings < 5 && num < MAX_TIME_OUT)
+						int waitSteps = 0;
+						while (!cancelToken.IsCancellationRequested && NumRequestedClosings < 5 && waitSteps < MAX_TIME_OUT)
 						{
 							Thread.Sleep(10);
-							num++;
+							waitSteps++;
 						}
-						if (num >= MAX_TIME_OUT)
+						if (waitSteps >= MAX_TIME_OUT)
 						{
 							log.Warn("Timeout in Operation for closing control");
 						}
