@@ -505,17 +505,17 @@ namespace Brarivik.Model.DataModel
                 {
                     mUnitValue = mUnitScript;
                     {
-                        var withBlock = mGroup;
-                        ref string _tempText = ref mUnitValue;
-                        object _Text = this.m_Id;
-                        withBlock.GetStringValueFromScript(ref _tempText, ref _Text);
-                        this.m_Id = Conversions.ToString(_Text);
+                        var paramGroup = mGroup;
+                        ref string unitValue = ref mUnitValue;
+                        object paramId = this.m_Id;
+                        paramGroup.GetStringValueFromScript(ref unitValue, ref paramId);
+                        this.m_Id = Conversions.ToString(paramId);
                     }
                     {
-                        var withBlock1 = mGroup;
-                        ref string _Text1 = ref mUnitScript;
-                        string varText = "";
-                        withBlock1.ClearScriptVariable(ref _Text1, ref varText);
+                        var paramGroup = mGroup;
+                        ref string unitScript = ref mUnitScript;
+                        string emptyValue = "";
+                        paramGroup.ClearScriptVariable(ref unitScript, ref emptyValue);
                     }
                 }
                 return mUnitValue;
@@ -840,10 +840,10 @@ namespace Brarivik.Model.DataModel
             if (AsScript)
             {
                 {
-                    var withBlock = mGroup;
-                    object _Text = m_Id;
-                    result = withBlock.GetParameterDescAsScript(ref fieldname, ref mDescCollection, ref _Text, 0);
-                    m_Id = Conversions.ToString(_Text);
+                    var paramGroup = mGroup;
+                    object paramId = m_Id;
+                    result = paramGroup.GetParameterDescAsScript(ref fieldname, ref mDescCollection, ref paramId, 0);
+                    m_Id = Conversions.ToString(paramId);
                 }
             }
             else

@@ -62,10 +62,10 @@ namespace Brarivik.Model.DataModel
         {
             try
             {
-                dynamic v1 = this.mGroup.desc[fieldname];
+                dynamic fieldValue = this.mGroup.desc[fieldname];
                 foreach (var item in arg)
                 {
-                    if (v1.ToString() == item.ToString())
+                    if (fieldValue.ToString() == item.ToString())
                     {
                         return true;
                     }

@@ -49,10 +49,10 @@ namespace Brarivik.Model.DataModel
         {
             try
             {
-                dynamic v1 = this.mModule.desc[fieldname];
+                dynamic fieldValue = this.mModule.desc[fieldname];
                 foreach (var item in arg)
                 {
-                    if (v1.ToString() == item.ToString())
+                    if (fieldValue.ToString() == item.ToString())
                     {
                         return true;
                     }

@@ -66,10 +66,10 @@ namespace Brarivik.Model.DataModel
         {
             try
             {
-                dynamic v1 = this.mChannel.desc[fieldname];
+                dynamic fieldValue = this.mChannel.desc[fieldname];
                 foreach (var item in arg)
                 {
-                    if (v1.ToString() == item.ToString())
+                    if (fieldValue.ToString() == item.ToString())
                     {
                         return true;
                     }

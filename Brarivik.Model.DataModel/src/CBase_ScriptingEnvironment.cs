@@ -34,14 +34,14 @@ namespace Brarivik.Model.DataModel
             {
                 if (this.mEnvironment != null)
                 {
-                    string v1 = this.mEnvironment[key].ToString();
-                    if (v1 == "Empty")
+                    string entryText = this.mEnvironment[key].ToString();
+                    if (entryText == "Empty")
                     {
                         return string.Empty;
                     }
                     else
                     {
-                        return v1;
+                        return entryText;
                     }
                 }
                 else
@@ -65,14 +65,14 @@ namespace Brarivik.Model.DataModel
                     {
                         return false;
                     }
-                    string v1 = this.mEnvironment[key].ToString();
-                    if (v1 == string.Empty | v1.ToLower() == "empty")
+                    string entryText = this.mEnvironment[key].ToString();
+                    if (entryText == string.Empty | entryText.ToLower() == "empty")
                     {
                         return false;
                     }
-                    if (!int.TryParse(v1, out int iOut))
+                    if (!int.TryParse(entryText, out int iOut))
                     {
-                        return Convert.ToBoolean(v1);
+                        return Convert.ToBoolean(entryText);
                     }
                     else
                     {
@@ -97,8 +97,8 @@ namespace Brarivik.Model.DataModel
         {
             if (this.mEnvironment != null)
             {
-                var v1 = Conversions.ToString(this.mEnvironment[key]);
-                int.TryParse(v1, out int i);
+                var entryText = Conversions.ToString(this.mEnvironment[key]);
+                int.TryParse(entryText, out int i);
                 return i;
             }
             else
@@ -149,10 +149,10 @@ namespace Brarivik.Model.DataModel
         {
             try
             {
-                dynamic v1 = this.mEnvironment[key];
+                dynamic entryValue = this.mEnvironment[key];
                 foreach (var item in arg)
                 {
-                    if (v1.ToString() == item.ToString())
+                    if (entryValue.ToString() == item.ToString())
                     {
                         return true;
                     }
@@ -180,19 +180,19 @@ namespace Brarivik.Model.DataModel
             if (Strings.Len(sIP) >= 7)
             {
                 int i;
-                string[] v1 = Strings.Split(sIP, ".");
+                string[] octets = Strings.Split(sIP, ".");
                 // UBound 3 means exactly four parts.
-                if (Information.UBound(v1, 1) == 3)
+                if (Information.UBound(octets, 1) == 3)
                 {
                     v1Out = true;
                     for (i = 0; i <= 3; i++)
                     {
-                        if (!Versioned.IsNumeric(v1[i]))
+                        if (!Versioned.IsNumeric(octets[i]))
                         {
                             v1Out = false;
                             break;
                         }
-                        int j = Conversions.ToInteger(v1[i]);
+                        int j = Conversions.ToInteger(octets[i]);
                         if (j < 0 | j > 255)
                         {
                             v1Out = false;
