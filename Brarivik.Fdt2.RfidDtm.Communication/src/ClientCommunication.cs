@@ -92,8 +92,8 @@ namespace Brarivik.Fdt2.RfidDtm.Communication
                     jobArgs.dataModel.Spec.UpdateDependencies();
 
                     // clear modified and unknown
-                    jobArgs.dataModel.Gui.ClearModified((eParameterKind)0xffff);
-                    jobArgs.dataModel.Gui.ClearUnknown((eParameterKind)0xffff);
+                    jobArgs.dataModel.Gui.ClearModified(eParameterKind.eParamKindAllKinds);
+                    jobArgs.dataModel.Gui.ClearUnknown(eParameterKind.eParamKindAllKinds);
 
                     {
                         var withBlock = jobArgs;
