@@ -48,7 +48,7 @@ namespace Brarivik.Fdt2.Ui.ConfigContainer
 		private const int MAX_TIME_OUT = 1000;
 
 		// Device info kind, not available as enum member in FDT 2.0 version
-		private const eParameterKind DeviceInfoKind = (eParameterKind)1024;
+		private const eParameterKind DeviceInfoKind = eParameterKind.eParamKindDeviceIdent;
 
 		#region Fields
 
