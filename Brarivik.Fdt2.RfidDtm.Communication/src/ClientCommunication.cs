@@ -224,7 +224,7 @@ namespace Brarivik.Fdt2.RfidDtm.Communication
             if ((m_curJob != null))
             {
                 m_curJob.errorDesc = errorDesc;
-                string strReadWrite = (string)m_curJob.readwrite;
+                string strReadWrite = m_curJob.readwrite;
                 switch (strReadWrite ?? "")
                 {
                     case "R":
@@ -313,7 +313,7 @@ namespace Brarivik.Fdt2.RfidDtm.Communication
                             m_curJob.progress.Invoke(Convert.ToInt32((m_transIndex / (double)m_curJob.CommTransactions.Count) * 100), false);
                         }
 
-                        m_curTransaction = (TransAction)m_curJob.CommTransactions[m_transIndex - 1];
+                        m_curTransaction = m_curJob.CommTransactions[m_transIndex - 1];
                         objMessageQueue.Enqueue(CallCommand, m_curTransaction);
                     }
                     else
@@ -429,7 +429,7 @@ namespace Brarivik.Fdt2.RfidDtm.Communication
             try
             {
                 var request = new TRFIDTransactionRequest(Conversions.ToByte(NewLateBinding.LateGet(vArguments, null, "command", new object[] { }, null, null, null)));
-                request.CommunicationData = (byte[])helpers.Str2Array(Conversions.ToString(NewLateBinding.LateGet(vArguments, null, "WriteBuffer", new object[] { }, null, null, null)));
+                request.CommunicationData = helpers.Str2Array(Conversions.ToString(NewLateBinding.LateGet(vArguments, null, "WriteBuffer", new object[] { }, null, null, null)));
 
                 TRFIDTransactionResponse response = TRFIDServer(request);
 
@@ -456,7 +456,7 @@ namespace Brarivik.Fdt2.RfidDtm.Communication
                 {
                     Information.Err().Clear();
                     IBase_SpecParameter mpara;
-                    var myTransaction = (TransAction)m_curJob.CommTransactions[0];
+                    var myTransaction = m_curJob.CommTransactions[0];
                     if ((myTransaction.Parameter.direction == eParameterDirection.eParameterDirectionRead | myTransaction.Parameter.direction == eParameterDirection.eParameterDirectionReadWrite) & Operators.CompareString(myTransaction.WriteBuffer, "", false) != 0)
                     {
                         if (Information.Err().Number != 0)
@@ -550,7 +550,7 @@ namespace Brarivik.Fdt2.RfidDtm.Communication
                 }
                 else
                 {
-                    transaction = (TransAction)job.CommTransactions[0];
+                    transaction = job.CommTransactions[0];
                 }
 
                 if (transaction.Parameter.direction == eParameterDirection.eParameterDirectionWrite | transaction.Parameter.direction == eParameterDirection.eParameterDirectionReadWrite)
@@ -676,7 +676,7 @@ namespace Brarivik.Fdt2.RfidDtm.Communication
                     string[] strArr = Strings.Split(Conversions.ToString(obj), ";");
 
                     IndexedDictionary<string> guiData = (IndexedDictionary<string>)job.GUIobj;
-                    IBase_SpecParameter mpara = (IBase_SpecParameter)m_curJob.dataModel.Spec.channels[strArr[0]].groups[strArr[1]].parameters[strArr[2]];
+                    IBase_SpecParameter mpara = m_curJob.dataModel.Spec.channels[strArr[0]].groups[strArr[1]].parameters[strArr[2]];
 
                     if (Operators.CompareString(m_curJob.readwrite, "W", false) == 0)
                     {
