@@ -185,7 +185,7 @@ namespace Brarivik.Model.DataModel.DaoWrapper
             if (columnNo < 0) return default(object);
             if (columnNo >= _fields.Count) return default(object);
             var temp = _fields.Values.ToList();
-            return temp[(int)columnNo];
+            return temp[columnNo];
         }
 
         #endregion
