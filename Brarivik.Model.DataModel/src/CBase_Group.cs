@@ -648,7 +648,7 @@ namespace Brarivik.Model.DataModel
             {
                 foreach (IBase_GuiParameter param in mSpecParameters)
                 {
-                    if ((((IBase_GuiParameter)param).Spec.kind & kind) > 0)
+                    if ((param.Spec.kind & kind) > 0)
                     {
                         param.LockDataset();
                     }
@@ -749,7 +749,7 @@ namespace Brarivik.Model.DataModel
             {
                 foreach (IBase_GuiParameter param in mSpecParameters)
                 {
-                    if ((((IBase_GuiParameter)param).Spec.kind & kind) > 0)
+                    if ((param.Spec.kind & kind) > 0)
                     {
                         param.UnlockDataset();
                     }

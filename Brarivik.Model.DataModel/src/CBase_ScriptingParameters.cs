@@ -40,7 +40,7 @@ namespace Brarivik.Model.DataModel
                         log.Error("value(" + id + "): Error when calling 'mData(" + id + ").value':" + "\r\n" + (Information.Err().Number > 0 ? Information.Err().Description : "Err=0"));
                         return null;
                     }
-                    IBase_SpecParameter param = (IBase_SpecParameter)mData[id];
+                    IBase_SpecParameter param = mData[id];
                     if (param == null)
                     {
                         log.Error("value(" + id + "): Error when calling 'mData(" + id + ").value':" + "\r\n" + (Information.Err().Number > 0 ? Information.Err().Description : "Err=0"));
@@ -69,7 +69,7 @@ namespace Brarivik.Model.DataModel
 		{
 			try
 			{
-				IBase_SpecParameter param = (IBase_SpecParameter)mData[id];
+				IBase_SpecParameter param = mData[id];
 				if (Information.IsNothing(param))
 				{
 					log.Error(string.Format("Parameter '{0}', Value: {1}", id, value));
@@ -95,7 +95,7 @@ namespace Brarivik.Model.DataModel
         {
             try
             {
-                IBase_SpecParameter param = (IBase_SpecParameter)mData[id];
+                IBase_SpecParameter param = mData[id];
                 ((IBase_Internal)param).scriptAccess = true;
                 // Values are compared as case-sensitive strings, so 3 matches "3" but not "03". An
                 // empty list returns false.
