@@ -74,24 +74,24 @@ public class IbtpService : BaseIbtpService
     IPAddress ip = null)
   {
     ScannedDevice device = this.GetScannedDeviceNoException(mac);
-    bool flag;
+    bool passwordValid;
     if (device == null || device.IbtpDevice.IpAddress == null)
     {
       if (ip == null)
         return false;
-      flag = await this.CheckPasswordWithAjaxRequest(password, ip.ToString());
+      passwordValid = await this.CheckPasswordWithAjaxRequest(password, ip.ToString());
     }
     else if (device.TasteNoPasswordProtection || device.IsDefaultIp)
     {
-      flag = true;
+      passwordValid = true;
     }
     else
     {
       if (device.TasteLoginWithOldWebserver)
         return await this.CheckPasswordOldWebServer(password, device);
-      flag = device.IbtpDevice.GetIsTcpReachable() || device.TasteRespondsToPing ? await this.CheckPasswordWithAjaxRequest(password, device) : false;
+      passwordValid = device.IbtpDevice.GetIsTcpReachable() || device.TasteRespondsToPing ? await this.CheckPasswordWithAjaxRequest(password, device) : false;
     }
-    return flag;
+    return passwordValid;
   }
 
   private async Task<bool> CheckPasswordWithAjaxRequest(string password, ScannedDevice device)
@@ -137,7 +137,7 @@ public class IbtpService : BaseIbtpService
     string newPassword,
     ScannedDevice device)
   {
-    bool flag;
+    bool changed;
     // The change is only attempted inside a session opened with the old password. The finally
     // block logs off even if the change call throws.
     if (await this.LoginWithAjaxRequest(oldPassword, device.Ip))
@@ -145,7 +145,7 @@ public class IbtpService : BaseIbtpService
       try
       {
         byte[] bytes = Encoding.UTF8.GetBytes(newPassword);
-        flag = (await this.MakeAjaxCall(device.Ip, GomConstants.WEBSERVER_CHANGE_PASSWORD, 0U, bytes)).Length == 0;
+        changed = (await this.MakeAjaxCall(device.Ip, GomConstants.WEBSERVER_CHANGE_PASSWORD, 0U, bytes)).Length == 0;
       }
       finally
       {
@@ -153,8 +153,8 @@ public class IbtpService : BaseIbtpService
       }
     }
     else
-      flag = false;
-    return flag;
+      changed = false;
+    return changed;
   }
 
   private async Task<bool> CurrentUserInServer(string ip)
@@ -285,14 +285,14 @@ public class IbtpService : BaseIbtpService
     // The connection is opened on AdapterIp, not on the device's Ip.
     using (IbtpConnection ibtp = new IbtpConnection(IPAddress.Parse(device.AdapterIp)))
     {
-      bool flag = ibtp.SetAddress(ip, (IPAddress) null, snMask, gwAddress, mac);
-      if (flag)
+      bool addressSet = ibtp.SetAddress(ip, (IPAddress) null, snMask, gwAddress, mac);
+      if (addressSet)
       {
         // The cache is updated only when the device accepts the address, so the cached address
         // matches the device.
         this.UpdateIbtpDevice(mac, ip, snMask, gwAddress);
       }
-      return flag;
+      return addressSet;
     }
   }
 
