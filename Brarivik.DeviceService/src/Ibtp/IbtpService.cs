@@ -32,15 +32,13 @@ public class IbtpService : BaseIbtpService
     // A single scan that finds nothing is an error here, unlike CheckDevice, which returns false.
     if (scannedIbtpDevice == null)
       throw new MultilanguageException(this.CurrentLanguage, "msgNetworkScanErrorWhileRetrievingMac", (object) mac.ToString());
-    ScannedDevice scannedDevice = await this.RetrieveInfo(scannedIbtpDevice);
-    ScannedDevice device = scannedDevice;
+    ScannedDevice device = await this.RetrieveInfo(scannedIbtpDevice);
     this.CheckDeviceFeatures(device);
     List<ScannedDevice> scannedDevices = this.ScannedDevices;
     // A device already in the last scan gets the fresh values copied into its cached entry, so the
     // list stays current. The caller still receives the new object, and cached fields not listed
     // below keep their old values.
-    ScannedDevice scannedDevice1 = scannedDevices != null ? scannedDevices.FirstOrDefault<ScannedDevice>((Func<ScannedDevice, bool>) (ld => ld.Mac == device.Mac)) : (ScannedDevice) null;
-    ScannedDevice oldDevice = scannedDevice1;
+    ScannedDevice oldDevice = scannedDevices != null ? scannedDevices.FirstOrDefault<ScannedDevice>((Func<ScannedDevice, bool>) (ld => ld.Mac == device.Mac)) : (ScannedDevice) null;
     if (oldDevice == null)
       return device;
     oldDevice.Ip = device.Ip;
@@ -167,8 +165,7 @@ public class IbtpService : BaseIbtpService
   public async Task<List<string>> CheckActiveProtocols(PhysicalAddress mac)
   {
     List<string> strList = new List<string>();
-    ScannedDevice device1 = this.GetScannedDeviceNoException(mac);
-    ScannedDevice device = device1;
+    ScannedDevice device = this.GetScannedDeviceNoException(mac);
     List<string> result;
     // An unknown MAC gives an empty list without contacting the device. An Error status also gives
     // an empty list.
