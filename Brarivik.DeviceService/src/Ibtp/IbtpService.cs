@@ -157,9 +157,9 @@ public class IbtpService : BaseIbtpService
 
   private async Task<bool> CurrentUserInServer(string ip)
   {
-    byte[] numArray = await this.MakeAjaxCall(ip, GomConstants.WEBSERVER_USER_TYPE, 0U, (byte[]) null);
+    byte[] userTypeReply = await this.MakeAjaxCall(ip, GomConstants.WEBSERVER_USER_TYPE, 0U, (byte[]) null);
     // An empty reply counts as not logged in.
-    return numArray.Any<byte>() && numArray[0] == (byte) 1;
+    return userTypeReply.Any<byte>() && userTypeReply[0] == (byte) 1;
   }
 
   public async Task<List<string>> CheckActiveProtocols(PhysicalAddress mac)
