@@ -44,8 +44,8 @@ namespace RestService.Controller
             {
                 var beta = json.CheckBetaVersion ? "-beta" : "";
 
-                var connectionResult2 = await hc.GetStringAsync(UpdateUrl + "/trayserver" + beta + ".json");
-                var updateStrings = JsonConvert.DeserializeObject(connectionResult2) as JObject;
+                var updateJson = await hc.GetStringAsync(UpdateUrl + "/trayserver" + beta + ".json");
+                var updateStrings = JsonConvert.DeserializeObject(updateJson) as JObject;
 
                 string info = null;
                 try
