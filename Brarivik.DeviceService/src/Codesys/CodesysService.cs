@@ -319,8 +319,7 @@ namespace Brarivik.DeviceService.Codesys
             {
                 Verbose = true
             };
-            var result = await pry.CallPclHandler(user, password, ip.ToString(), "app-info -n " + PlcHandlerService.QuoteArgument(appName));
-            return result;
+            return await pry.CallPclHandler(user, password, ip.ToString(), "app-info -n " + PlcHandlerService.QuoteArgument(appName));
         }
 
         public async Task<PlcServiceResponse> GetApplicationInfos(String user, String password, IPAddress ip)
@@ -329,8 +328,7 @@ namespace Brarivik.DeviceService.Codesys
             {
                 Verbose = true
             };
-            var result = await pry.CallPclHandler(user, password, ip.ToString(), "app-infos");          
-            return result;
+            return await pry.CallPclHandler(user, password, ip.ToString(), "app-infos");
         }
 
         public async Task<PlcServiceResponse> Scan()
@@ -341,8 +339,7 @@ namespace Brarivik.DeviceService.Codesys
             };
             // User, password and address are null here, so each one is passed as an empty quoted
             // argument.
-            var result = await pry.CallPclHandler("scan");
-            return result;
+            return await pry.CallPclHandler("scan");
         }
 
         private async Task<CodesysDevice> ReadCodesysDeviceInfo(ScannedDevice device)
