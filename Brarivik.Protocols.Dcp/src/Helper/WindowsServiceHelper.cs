@@ -126,8 +126,7 @@ namespace Brarivik.Protocols.Dcp.Helper
                 }
 
                 // The match is exact and case-sensitive on ServiceName, not on DisplayName.
-                var exist = devices.Any(serviceController => serviceController.ServiceName.Equals(serviceName));
-                return exist;
+                return devices.Any(serviceController => serviceController.ServiceName.Equals(serviceName));
             }
             catch (Win32Exception e)
             {
