@@ -241,7 +241,7 @@ namespace TrayServer
                 .Where(i => i.NetworkInterfaceType == NetworkInterfaceType.Ethernet).ToArray();
             foreach (var adapter in interfaces)
             {
-                TcpListener listener1 = null;
+                TcpListener listener = null;
                 try
                 {
                     // An adapter where this throws goes straight to the catch and the next adapter
@@ -250,11 +250,11 @@ namespace TrayServer
 
                     // With no IPv4 address the address is null, the constructor throws, and the
                     // next adapter is tried.
-                    listener1 = new TcpListener(
+                    listener = new TcpListener(
                         adapter.GetIPProperties().UnicastAddresses.Where(
                                 ip => ip.Address.AddressFamily == AddressFamily.InterNetwork).Select(ip => ip.Address)
                             .FirstOrDefault(), 58553);
-                    listener1.Start();                          // start listening
+                    listener.Start();                          // start listening
                     // The finally still runs after break, so the listener is always stopped again
                     // right away. Only the act of listening matters.
                     break;                                      // if this succeeds here, don't look at the other adapters
@@ -265,7 +265,7 @@ namespace TrayServer
                 }
                 finally
                 {
-                    listener1?.Stop();
+                    listener?.Stop();
                 }
             }
         }
