@@ -34,18 +34,18 @@ public class FirmwareService : BaseService
     {
       if (FirmwareService.Progress.Any<KeyValuePair<Guid, ProgressInfo>>())
         return Guid.Empty;
-      Guid g = Guid.NewGuid();
+      Guid downloadId = Guid.NewGuid();
       try
       {
         // Not awaited, so the id returns while devices are still being processed. Progress.Add runs
         // before the first await, so the entry already exists on return. With an empty ipStrings
         // list it has already been removed again.
-        this.StartDownload(ipStrings, g, file, mode).ConfigureAwait(false);
-        return g;
+        this.StartDownload(ipStrings, downloadId, file, mode).ConfigureAwait(false);
+        return downloadId;
       }
       catch (Exception ex)
       {
-        FirmwareService.Progress.Remove(g);
+        FirmwareService.Progress.Remove(downloadId);
         return Guid.Empty;
       }
     }
