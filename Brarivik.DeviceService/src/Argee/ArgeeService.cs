@@ -380,11 +380,11 @@ namespace Brarivik.DeviceService.Argee
             // apart.
             var dataArray = result.IbtpFrame.GomData.TakeWhile(x => x > 0).ToArray();
 
-            var t = Encoding.ASCII.GetString(dataArray);
+            var title = Encoding.ASCII.GetString(dataArray);
 
-            return string.IsNullOrEmpty(t)
+            return string.IsNullOrEmpty(title)
                 ? Messages.msgArgeeNoName
-                : t;
+                : title;
         }
 
         private async Task<string> GetProjectTitle(IMtxpConnector mtxp)
@@ -396,11 +396,11 @@ namespace Brarivik.DeviceService.Argee
 
             var dataArray = result.TakeWhile(x => x > 0).ToArray();
 
-            var t = Encoding.ASCII.GetString(dataArray);
+            var title = Encoding.ASCII.GetString(dataArray);
 
-            return string.IsNullOrEmpty(t)
+            return string.IsNullOrEmpty(title)
                 ? Messages.msgArgeeNoName
-                : t;
+                : title;
         }
 
         public List<ScannedArgeeDevice> GetScannedDeviceList()
