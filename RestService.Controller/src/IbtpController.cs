@@ -115,7 +115,7 @@ namespace RestService.Controller
                 var devs = await srv.BasicScan(); // fast scan
                 // The progress of an earlier scan must not read as this detail scan's end.
                 _lastScanProgress = new ScanProgress { Completed = false, Progress = 30, Info = "" };
-                var tmp = Task.Factory.StartNew(async () => // then start detail scan
+                var detailScan = Task.Factory.StartNew(async () => // then start detail scan
                 {
                     var prog = new Progress<ScanProgress>(prg =>
                     {
