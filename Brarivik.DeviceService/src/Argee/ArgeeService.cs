@@ -14,6 +14,7 @@ using Brarivik.DeviceService.Base;
 using Brarivik.DeviceService.Base.Model;
 using Brarivik.Protocols.Ibtp.Scan;
 using Brarivik.Protocols.Mtxp.Connector;
+using Brarivik.Protocols.Mtxp.Connector.Enums;
 using Brarivik.Protocols.Mtxp.Connector.Interface;
 using Brarivik.Protocols.Mtxp.Download;
 
@@ -370,7 +371,7 @@ namespace Brarivik.DeviceService.Argee
         private async Task<string> GetProjectTitle(PhysicalAddress mac, IPAddress ip, IbtpConnection ibtpConnection)
         {
             var result = await ibtpConnection.TryReadGom(mac: mac,
-                ipAddress: ip, address: (uint)0x490011, forceRead: 0, data: new byte[64]);
+                ipAddress: ip, address: (uint)MtxpGomId.argeeProjectTitle, forceRead: 0, data: new byte[64]);
 
             if (result == null || result.Result != Result.NoError)
                 return string.Empty;
@@ -389,7 +390,7 @@ namespace Brarivik.DeviceService.Argee
 
         private async Task<string> GetProjectTitle(IMtxpConnector mtxp)
         {
-            var result = await mtxp.GetObjAsync((uint)0x490011, 0, 1);
+            var result = await mtxp.GetObjAsync((uint)MtxpGomId.argeeProjectTitle, 0, 1);
 
             if (result == null || result.Length == 0)
                 return string.Empty;
