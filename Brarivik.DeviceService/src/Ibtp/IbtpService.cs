@@ -164,14 +164,14 @@ public class IbtpService : BaseIbtpService
 
   public async Task<List<string>> CheckActiveProtocols(PhysicalAddress mac)
   {
-    List<string> strList = new List<string>();
+    List<string> emptyList = new List<string>();
     ScannedDevice device = this.GetScannedDeviceNoException(mac);
     List<string> result;
     // An unknown MAC gives an empty list without contacting the device. An Error status also gives
     // an empty list.
     if (device == null)
     {
-      result = strList;
+      result = emptyList;
     }
     else
     {
