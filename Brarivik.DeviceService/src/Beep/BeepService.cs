@@ -167,10 +167,10 @@ namespace Brarivik.DeviceService.Beep
 
             for (uint idx = 0; idx < slaveCount && idx <= ushort.MaxValue; idx++)
             {
-                ScannedDevice scList = await this.GetScanList(mac, ip, ibtpConnection, (ushort)idx, scannedDevices);
-                if (scList != null)
+                ScannedDevice slave = await this.GetScanList(mac, ip, ibtpConnection, (ushort)idx, scannedDevices);
+                if (slave != null)
                 {
-                    slaves.Add(scList);
+                    slaves.Add(slave);
                 }
             }
             masterStatus = await RetrieveMasterStatus(mac, ip, ibtpConnection);
@@ -329,10 +329,10 @@ namespace Brarivik.DeviceService.Beep
 
                     for (uint idx = 0; idx < slaveCount && idx <= ushort.MaxValue; idx++)
                     {
-                        ScannedDevice scList = await this.GetScanList(mtxp, (ushort)idx, scannedDevices);
-                        if (scList != null)
+                        ScannedDevice slave = await this.GetScanList(mtxp, (ushort)idx, scannedDevices);
+                        if (slave != null)
                         {
-                            slaves.Add(scList);
+                            slaves.Add(slave);
                         }
                     }
                     masterStatus = await RetrieveMasterStatus(mtxp);
