@@ -235,11 +235,11 @@ namespace SPIGenTool
         /// </summary>
         private void ParseBytes(byte[] aBytes, int idx, int contentHeaderLength)
         {
-            var tmp_bytes = aBytes.Skip(contentHeaderLength + idx * SpiFileContent.HeaderLength);
-            ShortPathHash = tmp_bytes.Take(4).GetUInt32FromBytes();
-            RelativeAddress = tmp_bytes.Skip(4).Take(4).GetInt32FromBytes();
-            var length = tmp_bytes.Skip(4 + 4).Take(4).GetInt32FromBytes();
-            var attributes = tmp_bytes.Skip(4 + 4 + 4).Take(4).GetUInt32FromBytes();
+            var entryBytes = aBytes.Skip(contentHeaderLength + idx * SpiFileContent.HeaderLength);
+            ShortPathHash = entryBytes.Take(4).GetUInt32FromBytes();
+            RelativeAddress = entryBytes.Skip(4).Take(4).GetInt32FromBytes();
+            var length = entryBytes.Skip(4 + 4).Take(4).GetInt32FromBytes();
+            var attributes = entryBytes.Skip(4 + 4 + 4).Take(4).GetUInt32FromBytes();
             IsCompressed = (attributes & 0x0001) == 0x0001;
             Content = aBytes.Skip(RelativeAddress).Take(length).ToArray();
         }
