@@ -206,25 +206,25 @@ namespace TorvoTo.JallaFen.LogConverter.Models
 
             Stopwatch stopwatch = new Stopwatch();
             stopwatch.Start();
-            ConvertingResult result2 = await LogFileConverter.ConvertAsync(OpenedLogFileInfo, logFile, exportSettings, outputFile, progress);
+            ConvertingResult convertingResult = await LogFileConverter.ConvertAsync(OpenedLogFileInfo, logFile, exportSettings, outputFile, progress);
             stopwatch.Stop();
 
-            if(result2.Success)
+            if(convertingResult.Success)
             {
-                AddToApplicationLog($"Log file has exported in {(stopwatch.ElapsedMilliseconds / 1000f).ToString()} seconds. Total number of exported messages: {result2.NumMessagesExported}");
+                AddToApplicationLog($"Log file has exported in {(stopwatch.ElapsedMilliseconds / 1000f).ToString()} seconds. Total number of exported messages: {convertingResult.NumMessagesExported}");
             }
             else
             {
                 // The disk-space hint is logged ahead of the partial-export line so the user reads
                 // the cause first; other error types get only the count line.
-                if(result2.ErrorType == ConvertingErrorType.NotEnoughDiskSpace)
+                if(convertingResult.ErrorType == ConvertingErrorType.NotEnoughDiskSpace)
                 {
                     AddToApplicationLog($"Please free up some disk space and try to export again.");
                 }
                 // The count line reports exported against total, e.g. 1200/5000, so the user can
                 // see how much of the output file is usable.
                 AddToApplicationLog($"Log file has exported in {(stopwatch.ElapsedMilliseconds / 1000f).ToString()} seconds. " +
-                    $"Only a part has exported. Number of exported messages: {result2.NumMessagesExported}/{result2.TotalNumMessagesToExport}.");
+                    $"Only a part has exported. Number of exported messages: {convertingResult.NumMessagesExported}/{convertingResult.TotalNumMessagesToExport}.");
             }
 
             // AppState goes back to Idle only after logging; an exception from ConvertAsync skips
