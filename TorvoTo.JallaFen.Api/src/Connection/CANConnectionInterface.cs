@@ -194,7 +194,7 @@ namespace TorvoTo.JallaFen.Api.Connection
 
             newConfig.Tseg1 = arbitrationTseg1;
             newConfig.Tseg2 = arbitrationTseg2;
-            ((InterfaceConfigBase)newConfig).BaudRate = (int)ArbitrationBaudRate;
+            newConfig.BaudRate = (int)ArbitrationBaudRate;
             newConfig.WriteTimeout = 1000;
             newConfig.TxEcho = false;
             // The arbitration jump width likewise equals the arbitration tseg2.

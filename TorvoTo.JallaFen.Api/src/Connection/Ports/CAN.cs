@@ -58,7 +58,7 @@ namespace TorvoTo.JallaFen.Api.Connection.Ports
             {
                 return false;
             }
-            if ((InterfaceResult)kvaserCANInterface.Connect() != InterfaceResult.Ok)
+            if (kvaserCANInterface.Connect() != InterfaceResult.Ok)
             {
                 return false;
             }

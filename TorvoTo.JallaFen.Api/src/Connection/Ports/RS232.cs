@@ -77,7 +77,7 @@ namespace TorvoTo.JallaFen.Api.Connection.Ports
 			/// Sum of id, both length bytes as one number and every data byte, truncated to one
 			/// byte; id 0x10, length 2, data 0x05 0x07 gives 0x1E.
 			/// </summary>
-			public byte CheckSum => (byte)((byte)Id + Length + Data.Sum(x => (byte)x));
+			public byte CheckSum => (byte)((byte)Id + Length + Data.Sum(x => x));
 
 			/// <summary>
 			/// Expects the bytes to start at STX; the checksum and ETX after the data are not read

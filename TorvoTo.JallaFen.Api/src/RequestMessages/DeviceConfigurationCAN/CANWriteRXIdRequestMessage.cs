@@ -24,7 +24,7 @@ namespace TorvoTo.JallaFen.Api.RequestMessages.DeviceConfigurationCAN
         {
             // Only the low 29 bits are kept, the widest CAN identifier, so bits 29 to 31 are free
             // for flags.
-            var lIDData = (UInt32)(CANRXId & 0x1FFFFFFFu);
+            var lIDData = CANRXId & 0x1FFFFFFFu;
             // BitConverter follows host byte order, so on a little-endian host byte 3 holds the
             // top id bits and the flags.
             var lData = BitConverter.GetBytes(lIDData);

@@ -26,7 +26,7 @@ namespace TorvoTo.JallaFen.Api.RequestMessages.DeviceConfigurationCAN
         protected override byte[] GetBytes()
         {
             // Masking to 29 bits keeps the id from spilling into the flag bits 5 to 7 of byte 3.
-            var lIDData = (UInt32)(CANTXId & 0x1FFFFFFFu);
+            var lIDData = CANTXId & 0x1FFFFFFFu;
             var lData = BitConverter.GetBytes(lIDData);
             if (IsExtendedId) lData[3] |= (1 << cIsExtendedIdBit);
             if (IsCANFD) lData[3] |= (1 << cIsCANFDBit);

@@ -31,7 +31,7 @@ namespace TorvoTo.JallaFen.Api.RequestMessages.DeviceConfigurationCAN
         {
             // The id is masked to 29 bits, and flags go into bits 5 to 7 of its top byte, as in
             // the TX id message.
-            var lIDData = (UInt32)(CANId & 0x1FFFFFFFu);
+            var lIDData = CANId & 0x1FFFFFFFu;
             var lData = BitConverter.GetBytes(lIDData);
             if (IsExtendedId) lData[3] |= (1 << cIsExtendedIdBit);
             if (IsCANFD) lData[3] |= (1 << cIsCANFDBit);

@@ -28,7 +28,7 @@ namespace TorvoTo.JallaFen.Api.RequestMessages.SENTMessageControl
 
             byte flags = 0;
             // A null CrcReceived is encoded as 0.
-            flags |= ((byte)(Message.CrcReceived ?? 0)).ShiftWithMask(cSlowFrameCrcReceivedMask);
+            flags |= (Message.CrcReceived ?? 0).ShiftWithMask(cSlowFrameCrcReceivedMask);
             if (Message.SlowChannelMode == SlowChannelMode.ShortSerial) flags |= 1 << cSlowChannelModeBit;
             if (Message.EnhancedFormat) flags |= 1 << cEnhancedFormatBit;
 
