@@ -323,7 +323,7 @@ namespace Brarivik.Rfid.Hf.SetupTool
                 return;
             }
 
-            ComboBox_Baudrate.SelectedIndex = GetComboboxIndexOfBaudrate((int)(newBaudrate));
+            ComboBox_Baudrate.SelectedIndex = GetComboboxIndexOfBaudrate(newBaudrate);
         }
 
         public void DisplayStatusMessage(string statusMessage)
