@@ -206,8 +206,7 @@ namespace Brarivik.Rfid.Hf.SetupTool
             string data = "BC BD 00 " + baudrate;
             // "" equals not set
             baudrateChangeErrorMessage = "";
-            string responseOnBaudrateChange = SendDataAndGetResponse(_serialPort, _serialPortName, _readerBaudrate, data, ref baudrateChangeErrorMessage);
-            return responseOnBaudrateChange;
+            return SendDataAndGetResponse(_serialPort, _serialPortName, _readerBaudrate, data, ref baudrateChangeErrorMessage);
         }
 
         private string ChangeAddress(string newAddress, ref string addressChangeErrorMessage)
@@ -225,8 +224,7 @@ namespace Brarivik.Rfid.Hf.SetupTool
             data += hexAddress;
             // "" equals not set
             addressChangeErrorMessage = "";
-            string responseOnAddressChange = SendDataAndGetResponse(_serialPort, _serialPortName, _readerBaudrate, data, ref addressChangeErrorMessage);
-            return responseOnAddressChange;
+            return SendDataAndGetResponse(_serialPort, _serialPortName, _readerBaudrate, data, ref addressChangeErrorMessage);
         }
 
         public string ConvertBaudrateToCommandValue(string baudrate)
