@@ -36,9 +36,7 @@ namespace TorvoTo.JallaFen.Api.RequestMessages.SENTMessageControl
             header2 |= nibbleCountIntermediate.ShiftWithMask(cNibbleCountMask);
             
             // The channel byte is written whole, not masked as in the SENT channel base class.
-            var total = new Byte[]{(Byte)Message.ChannelId, header2}.Concat(Message.GetPackedDataNibbles()).Append((Byte)0).ToArray();
-
-            return total;
+            return new Byte[]{(Byte)Message.ChannelId, header2}.Concat(Message.GetPackedDataNibbles()).Append((Byte)0).ToArray();
         }
     }
 }
