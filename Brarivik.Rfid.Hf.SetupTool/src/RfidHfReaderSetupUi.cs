@@ -623,8 +623,7 @@ namespace Brarivik.Rfid.Hf.SetupTool
                 checksumArray[0] = (byte)(checksum & 0xFF);
                 checksumArray[1] = (byte)((checksum & 0xFF00) >> 8);
                 byte[] dataStream = new byte[(dataLength + 4) + 1];
-                int loopTo1 = dataLength + 2;
-                for (int i = 0, loopTo = loopTo1; i <= loopTo; i++)
+                for (int i = 0, loopTo = dataLength + 2; i <= loopTo; i++)
                     dataStream[i] = dataArray[i];
                 dataStream[checked(dataLength + 3)] = checksumArray[0];
                 dataStream[checked(dataLength + 4)] = checksumArray[1];
