@@ -343,8 +343,8 @@ namespace Brarivik.Rfid.Hf.SetupTool
             int ret = 0;
             checked
             {
-                int loopTo = ComboBox_Baudrate.Items.Count - 1;
-                for (int i = 0; i <= loopTo; i++)
+                int lastItemIndex = ComboBox_Baudrate.Items.Count - 1;
+                for (int i = 0; i <= lastItemIndex; i++)
                 {
                     if (Operators.CompareString(ComboBox_Baudrate.Items[i].ToString(), baudrate.ToString(), false) == 0)
                     {
@@ -623,7 +623,7 @@ namespace Brarivik.Rfid.Hf.SetupTool
                 checksumArray[0] = (byte)(checksum & 0xFF);
                 checksumArray[1] = (byte)((checksum & 0xFF00) >> 8);
                 byte[] dataStream = new byte[(dataLength + 4) + 1];
-                for (int i = 0, loopTo = dataLength + 2; i <= loopTo; i++)
+                for (int i = 0, lastIndex = dataLength + 2; i <= lastIndex; i++)
                     dataStream[i] = dataArray[i];
                 dataStream[checked(dataLength + 3)] = checksumArray[0];
                 dataStream[checked(dataLength + 4)] = checksumArray[1];
@@ -826,8 +826,8 @@ namespace Brarivik.Rfid.Hf.SetupTool
             {
                 if (ports.Count > 0)
                 {
-                    int loopTo = ports.Count - 1;
-                    for (int i = 0; i <= loopTo; i++)
+                    int lastPortIndex = ports.Count - 1;
+                    for (int i = 0; i <= lastPortIndex; i++)
                     {
                         ComboBox_Ports.Items.Add(ports[i]);
                         Log.Debug("Found serial port: " + ports[i]);
