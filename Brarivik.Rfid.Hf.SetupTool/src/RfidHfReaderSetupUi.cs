@@ -121,7 +121,7 @@ namespace Brarivik.Rfid.Hf.SetupTool
         {
 
             // Sets the address and the baudrate from the input values.
-            bool ret = false;
+            bool changed = false;
             _programState = ProgramState.Working;
             UpdateButtons();
             string statusMessage = "";
@@ -175,7 +175,7 @@ namespace Brarivik.Rfid.Hf.SetupTool
                             statusMessage += _localization.Get(("Baudrate geändert in: "), _language) + baudrate;
                             // The method returns true only when the address change and the baud
                             // rate change both got a response of valid length.
-                            ret = true;
+                            changed = true;
                         }
                         else
                         {
@@ -197,7 +197,7 @@ namespace Brarivik.Rfid.Hf.SetupTool
                 UpdateButtons();
             }
 
-            return ret;
+            return changed;
         }
 
         private string ChangeBaudrate(string baudrate, ref string baudrateChangeErrorMessage)
@@ -340,7 +340,7 @@ namespace Brarivik.Rfid.Hf.SetupTool
         private int GetComboboxIndexOfBaudrate(int baudrate)
         {
             // The method returns the last matching index, or 0 when the rate is not listed.
-            int ret = 0;
+            int index = 0;
             checked
             {
                 int lastItemIndex = ComboBox_Baudrate.Items.Count - 1;
@@ -348,11 +348,11 @@ namespace Brarivik.Rfid.Hf.SetupTool
                 {
                     if (Operators.CompareString(ComboBox_Baudrate.Items[i].ToString(), baudrate.ToString(), false) == 0)
                     {
-                        ret = i;
+                        index = i;
                     }
                 }
 
-                return ret;
+                return index;
             }
         }
 
@@ -427,7 +427,7 @@ namespace Brarivik.Rfid.Hf.SetupTool
             // If an error occurred,string errorMessage contains a value.
 
             bool noErrorOccurred = true;
-            string ret = "";
+            string response = "";
 
             // The port is closed before it is reconfigured because ConfigureSerialPort throws if
             // the port is still open, and the baud rate can only be changed between attempts this
@@ -496,7 +496,7 @@ namespace Brarivik.Rfid.Hf.SetupTool
                 Thread.Sleep(_waitForResponseTime);
                 try
                 {
-                    ret = GetResponse();
+                    response = GetResponse();
                 }
                 catch (Exception ex)
                 {
@@ -528,7 +528,7 @@ namespace Brarivik.Rfid.Hf.SetupTool
                 Log.Error(errorMessage);
             }
 
-            return ret;
+            return response;
         }
 
         public string GetResponse()
