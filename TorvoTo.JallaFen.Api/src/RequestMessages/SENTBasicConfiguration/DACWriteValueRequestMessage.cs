@@ -48,7 +48,7 @@ namespace TorvoTo.JallaFen.Api.RequestMessages.SENTBasicConfiguration
         /// <summary>
         /// The default of 0x000 is the minimum effective value rather than power-down.
         /// </summary>
-        private ushort mValue = 0x000;
+        private ushort mValue = cMinValue;
 
         /// <inheritdoc/>
         protected override byte[] GetBytes()
