@@ -67,7 +67,7 @@ namespace Brarivik.Rfid.Hf.SetupTool
         {
             // When no row matches, the key itself is returned, so untranslated texts stay in
             // German.
-            string s = key;
+            string translation = key;
             // DataTable.Select compares strings case-insensitively by default, so keys differing
             // only in case match the same row. Keys with trailing spaces, such as the "…in: "
             // prefixes, must be passed with the same spacing.
@@ -76,9 +76,9 @@ namespace Brarivik.Rfid.Hf.SetupTool
             {
                 // "Baudrate" and "Adresse" each have two rows. The first match is used, and both
                 // rows carry the same text.
-                s = foundRows[0].Field<string>("translation");
+                translation = foundRows[0].Field<string>("translation");
             }
-            return s;
+            return translation;
         }
 
         /// <summary>
