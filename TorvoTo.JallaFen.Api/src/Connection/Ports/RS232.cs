@@ -116,20 +116,20 @@ namespace TorvoTo.JallaFen.Api.Connection.Ports
             {
 				int i = 0;
 				// Six framing bytes surround the data: STX, id, two length bytes, checksum, ETX.
-				byte[] a = new byte[Length + 6];
+				byte[] frameBytes = new byte[Length + 6];
 
-				a[i++] = STX;
-				a[i++] = (byte)Id;
-				a[i++] = (byte)(Length & 0xFF);
-				a[i++] = (byte)((Length >> 8) & 0xFF);
+				frameBytes[i++] = STX;
+				frameBytes[i++] = (byte)Id;
+				frameBytes[i++] = (byte)(Length & 0xFF);
+				frameBytes[i++] = (byte)((Length >> 8) & 0xFF);
 
 				foreach (var b in Data)
-					a[i++] = b;
+					frameBytes[i++] = b;
 
-				a[i++] = CheckSum;
-				a[i++] = ETX;
+				frameBytes[i++] = CheckSum;
+				frameBytes[i++] = ETX;
 
-				return a;
+				return frameBytes;
             }
 
 			public override string ToString()
