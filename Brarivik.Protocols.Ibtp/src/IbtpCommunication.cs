@@ -111,7 +111,7 @@ namespace Brarivik.Protocols.Ibtp
                 SubNetMask = subNetMask,
                 GatewayAddress = Convert.ToUInt32(_helpers.IpstrToLong(gateway.ToString(), true)),
                 Cmd = command,
-                Ver = 2
+                Ver = IbtpFrame.IbtpVersion102
             };
             var ibtpFrameByteArray = _ibtpFrameConverter.ConvertIbtpFrameToByteArray(ibtpFrame);
 
@@ -126,7 +126,7 @@ namespace Brarivik.Protocols.Ibtp
             {
                 Mac = macAddress.GetAddressBytes(),
                 Cmd = 7, //Hex:0x07, Dec:7 => Command 'Wink'
-                Ver = 2
+                Ver = IbtpFrame.IbtpVersion102
             };
             var ibtpFrameByteArray = _ibtpFrameConverter.ConvertIbtpFrameToByteArray(ibtpFrame);
 
@@ -139,7 +139,7 @@ namespace Brarivik.Protocols.Ibtp
             {
                 Mac = macAddress.GetAddressBytes(),
                 Cmd = 102, //Hex:0x66, Dec: 102 => Command 'Reset'
-                Ver = 2
+                Ver = IbtpFrame.IbtpVersion102
             };
             var ibtpFrameByteArray = _ibtpFrameConverter.ConvertIbtpFrameToByteArray(ibtpFrame);
 
@@ -157,7 +157,7 @@ namespace Brarivik.Protocols.Ibtp
             {
                 Mac = macAddress.GetAddressBytes(),
                 Cmd = 6, //Hex:0x06, Dec: 6 => Command 'LegacyFactoryReset'
-                Ver = 2
+                Ver = IbtpFrame.IbtpVersion102
             };
             var ibtpFrameByteArray = _ibtpFrameConverter.ConvertIbtpFrameToByteArray(ibtpFrame);
 
@@ -170,7 +170,7 @@ namespace Brarivik.Protocols.Ibtp
             {
                 Mac = macAddress.GetAddressBytes(),
                 Cmd = 15,
-                Ver = 4
+                Ver = IbtpFrame.IbtpVersion112
             };
             var ibtpFrameByteArray = _ibtpFrameConverter.ConvertIbtpFrameToByteArray(ibtpFrame);
 
@@ -183,7 +183,7 @@ namespace Brarivik.Protocols.Ibtp
             {
                 Mac = macAddress.GetAddressBytes(),
                 Cmd = 14,
-                Ver = 4
+                Ver = IbtpFrame.IbtpVersion112
             };
             var ibtpFrameByteArray = _ibtpFrameConverter.ConvertIbtpFrameToByteArray(ibtpFrame);
 
@@ -387,7 +387,7 @@ namespace Brarivik.Protocols.Ibtp
         /// </summary>
         public async Task SendRequestAllAsync(int delayBetweenRequests = 5, bool sendTwice = false)
         {
-            var ibtpFrame = new IbtpFrame() { Cmd = 1, Ver = 2 };
+            var ibtpFrame = new IbtpFrame() { Cmd = 1, Ver = IbtpFrame.IbtpVersion102 };
             var scanBroadcastByteArray = _ibtpFrameConverter.ConvertIbtpFrameToByteArray(ibtpFrame);
             SendDataViaUdp(scanBroadcastByteArray, IPAddress.Parse("224.0.5.128"));
             await Task.Delay(delayBetweenRequests);
@@ -407,7 +407,7 @@ namespace Brarivik.Protocols.Ibtp
         /// </summary>
         public void SendRequestAll()
         {
-            var ibtpFrame = new IbtpFrame() { Cmd = 1, Ver = 2 };
+            var ibtpFrame = new IbtpFrame() { Cmd = 1, Ver = IbtpFrame.IbtpVersion102 };
             var scanBroadcastByteArray = _ibtpFrameConverter.ConvertIbtpFrameToByteArray(ibtpFrame);
             SendDataViaUdp(scanBroadcastByteArray, IPAddress.Parse("224.0.5.128"));
             System.Threading.Thread.Sleep(50);
@@ -452,7 +452,7 @@ namespace Brarivik.Protocols.Ibtp
         /// </summary>
         public void SendRequestAll(IPAddress deviceIpAddress)
         {
-            var ibtpFrame = new IbtpFrame() { Cmd = 1, Ver = 2 };
+            var ibtpFrame = new IbtpFrame() { Cmd = 1, Ver = IbtpFrame.IbtpVersion102 };
             var scanBroadcastByteArray = _ibtpFrameConverter.ConvertIbtpFrameToByteArray(ibtpFrame);
             SendDataViaUdp(scanBroadcastByteArray, deviceIpAddress);
             log.Debug($"Scan Broadcast sent via adapter IP = {_adapterIp}");
@@ -460,7 +460,7 @@ namespace Brarivik.Protocols.Ibtp
 
         public void SendRequestDirect(IPAddress deviceIpAddress)
         {
-            var ibtpFrame = new IbtpFrame() { Cmd = 1, Ver = 2 };
+            var ibtpFrame = new IbtpFrame() { Cmd = 1, Ver = IbtpFrame.IbtpVersion102 };
             var scanBroadcastByteArray = _ibtpFrameConverter.ConvertIbtpFrameToByteArray(ibtpFrame);
             SendDataViaUdpDirect(scanBroadcastByteArray, deviceIpAddress);
             log.Debug($"Scan Broadcast sent via adapter IP = {_adapterIp}");
@@ -472,7 +472,7 @@ namespace Brarivik.Protocols.Ibtp
             {
                 Mac = macAddress.GetAddressBytes(),
                 Cmd = 4, //Hex:0x04, Dec: 4 => Command 'GetInformationOne'
-                Ver = 2
+                Ver = IbtpFrame.IbtpVersion102
             };
             var ibtpFrameByteArray = _ibtpFrameConverter.ConvertIbtpFrameToByteArray(ibtpFrame);
 
@@ -492,7 +492,7 @@ namespace Brarivik.Protocols.Ibtp
             var ibtpFrame = new IbtpFrame()
             {
                 Mac = macAddress.GetAddressBytes(),
-                Ver = 4,
+                Ver = IbtpFrame.IbtpVersion112,
                 Cmd = (byte)gomObjectAccessType,  //Read = 0x0c, Write	= 0x0d
                 GomUid = uid,
                 GomInstance = instance,
@@ -513,7 +513,7 @@ namespace Brarivik.Protocols.Ibtp
             var ibtpFrame = new IbtpFrame()
             {
                 Mac = macAddress.GetAddressBytes(),
-                Ver = 4,
+                Ver = IbtpFrame.IbtpVersion112,
                 Cmd = (byte)gomObjectAccessType,  //Read = 0x0c, Write	= 0x0d
                 GomUid = uid,
                 GomInstance = instance,

@@ -157,14 +157,14 @@ namespace Brarivik.Protocols.Ibtp
                 // Versions other than 2, 3 and 4 keep only the 30-byte common header.
                 switch (ibtpFrame.Ver)
                 {
-                    case 2: // Ibtp 1.02
+                    case IbtpFrame.IbtpVersion102: // Ibtp 1.02
                         // Version 2 frames carry no device name, so an empty one is set for later
                         // conversion.
                         ibtpFrame.DeviceName = this.ConvertStringToByteArray(string.Empty);
                         ibtpFrame.Spare = byteArray.Skip(62).Take(2).ToArray();
                         break;
 
-                    case 3: // Ibtp 1.11
+                    case IbtpFrame.IbtpVersion111: // Ibtp 1.11
                         // Version 3 carries two capability bytes and version 4 carries four, which
                         // shifts every later offset.
                         ibtpFrame.Capabilities = new[] { byteArray[30], byteArray[31] };
@@ -175,7 +175,7 @@ namespace Brarivik.Protocols.Ibtp
                         ibtpFrame.Spare = byteArray.Skip(62).Take(2).ToArray();
                         break;
 
-                    case 4: // Ibtp 1.12
+                    case IbtpFrame.IbtpVersion112: // Ibtp 1.12
                         ibtpFrame.Capabilities = new[] { byteArray[30], byteArray[31], byteArray[32], byteArray[33] };
                         ibtpFrame.FwVersion = Convert.ToUInt32(
                             byteArray[34] + (byteArray[35] * 256) + (byteArray[36] * 65536L) + (byteArray[37] * 16777216L));
@@ -230,8 +230,8 @@ namespace Brarivik.Protocols.Ibtp
 
             switch (ibtpFrame.Ver)
             {
-                case 2:
-                case 3:
+                case IbtpFrame.IbtpVersion102:
+                case IbtpFrame.IbtpVersion111:
                     byteArray = new byte[64];
                     break;
             }
