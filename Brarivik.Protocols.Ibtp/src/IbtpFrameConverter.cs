@@ -261,7 +261,7 @@ namespace Brarivik.Protocols.Ibtp
             if (ibtpFrame.Mode != null)
             {
                 byteArray[26] = Convert.ToByte(ibtpFrame.Mode & 0xFF);
-                byteArray[27] = Convert.ToByte(((int?)(ibtpFrame.Mode / 256)) & 0xFF);
+                byteArray[27] = Convert.ToByte((ibtpFrame.Mode / 256) & 0xFF);
             }
 
             byteArray[28] = Convert.ToByte(ibtpFrame.Typecode & 0xFF);

@@ -89,7 +89,7 @@ namespace Brarivik.Protocols.Ibtp
             var bytes = await GetObjectById(deviceIp, mac, gomId, instance, 32);
             // An empty reply yields 0. Otherwise the first four bytes are read in machine byte
             // order, and a reply of one to three bytes throws.
-            return (uint)(bytes.Any() ? BitConverter.ToUInt32(bytes, 0) : 0);
+            return bytes.Any() ? BitConverter.ToUInt32(bytes, 0) : 0;
         }
 
         private async Task<byte[]> OnTimeout(IbtpManager manager, string frameId)
