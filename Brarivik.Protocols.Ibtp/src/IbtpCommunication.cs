@@ -309,10 +309,10 @@ namespace Brarivik.Protocols.Ibtp
 
             await GomObjectAccessAsync(GomObjectAccessType.Read, macAddress, deviceIpAddress, gomUidProfinetName, 0x006C, 0x0000, new byte[0]);
             var ibtpFrame = await SearchIbtpFrameWithGomUidAsync(macAddress, gomUidProfinetName);
-            string pn = string.Empty;
+            string profinetName = string.Empty;
             if (ibtpFrame != null)
-            pn = (Encoding.UTF8.GetString(ibtpFrame.GomData, 0, ibtpFrame.GomData.Length)).Trim('\0').Trim();
-            return pn;
+            profinetName = (Encoding.UTF8.GetString(ibtpFrame.GomData, 0, ibtpFrame.GomData.Length)).Trim('\0').Trim();
+            return profinetName;
         }
 
         public Boolean SetProfinetName(PhysicalAddress macAddress, IPAddress deviceIpAddress, string name)

@@ -334,17 +334,17 @@ namespace Brarivik.Protocols.Ibtp
             byte cmd, 
             byte prot)
         {
-            IbtpFrame retval = new IbtpFrame { Cmd = cmd, Ver = prot, Mac = macAddress.GetAddressBytes() };
-            retval.IpAddress = ipAddress;
-            retval.SubNetMask = subNetMask;
+            IbtpFrame ibtpFrame = new IbtpFrame { Cmd = cmd, Ver = prot, Mac = macAddress.GetAddressBytes() };
+            ibtpFrame.IpAddress = ipAddress;
+            ibtpFrame.SubNetMask = subNetMask;
             if (gateway != null)
             {
                 byte[] gatewayBytes = gateway.GetAddressBytes();
-                retval.GatewayAddress = ((uint)gatewayBytes[0] << 24) | ((uint)gatewayBytes[1] << 16)
-                                        | ((uint)gatewayBytes[2] << 8) | gatewayBytes[3];
+                ibtpFrame.GatewayAddress = ((uint)gatewayBytes[0] << 24) | ((uint)gatewayBytes[1] << 16)
+                                           | ((uint)gatewayBytes[2] << 8) | gatewayBytes[3];
             }
 
-            return retval;
+            return ibtpFrame;
         }
 
         /// <summary>
