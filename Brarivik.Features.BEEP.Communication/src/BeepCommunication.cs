@@ -314,10 +314,10 @@ namespace Brarivik.Features.BEEP.Communication
                 }
                 else if (e.IbtpFrame.GomUid.SequenceEqual(_uid_BEEP_SLV_IO_MAC_ADDRESS) && e.IbtpFrame.GomData.Length >= 6)
                 {
-                    PhysicalAddress beepMasterIpAddress = new PhysicalAddress(e.IbtpFrame.GomData.Take(6).ToArray());
-                    if (!beepMasterIpAddress.Equals(new PhysicalAddress(new byte[6])))
+                    PhysicalAddress beepMasterMacAddress = new PhysicalAddress(e.IbtpFrame.GomData.Take(6).ToArray());
+                    if (!beepMasterMacAddress.Equals(new PhysicalAddress(new byte[6])))
                     {
-                        beepDevice.MasterMacAddress = beepMasterIpAddress;
+                        beepDevice.MasterMacAddress = beepMasterMacAddress;
                     }
                 }
 
