@@ -40,11 +40,7 @@ namespace Brarivik.Argee.Parser
             }
             
             // Bytes 8 and 9, read as big-endian after the reverse, give how many objects to read.
-            var skip2 = argeeV3Bytes.Skip(8);
-            var take1 = skip2.Take(2);
-            var reverseAddrString = take1.Reverse();
-
-            int argeePointer = ConvertToUInt16(reverseAddrString);
+            int argeePointer = ConvertToUInt16(argeeV3Bytes.Skip(8).Take(2).Reverse());
 
             int index = HEADER_LENGTH;
             
