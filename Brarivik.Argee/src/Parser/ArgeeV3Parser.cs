@@ -40,11 +40,11 @@ namespace Brarivik.Argee.Parser
             }
             
             // Bytes 8 and 9, read as big-endian after the reverse, give how many objects to read.
-            int argeePointer = ConvertToUInt16(argeeV3Bytes.Skip(8).Take(2).Reverse());
+            int gomObjectCount = ConvertToUInt16(argeeV3Bytes.Skip(8).Take(2).Reverse());
 
             int index = HEADER_LENGTH;
             
-            for (int i = 0; i < argeePointer; i++)
+            for (int i = 0; i < gomObjectCount; i++)
             {
                 // Stops when fewer than a header's worth of bytes remain past index, so a bad
                 // count cannot run past the buffer.
