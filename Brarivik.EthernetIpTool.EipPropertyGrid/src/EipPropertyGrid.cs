@@ -552,8 +552,7 @@ namespace Brarivik.EthernetIpTool.EipPropertyGrid
                 }
             }
 
-            var returnValue = new KeyValuePair<string, string>( currentKey, currentValue );
-            return returnValue;
+            return new KeyValuePair<string, string>( currentKey, currentValue );
         }
 
         private void ReadParameters( bool readOnlySelectedParameters )
