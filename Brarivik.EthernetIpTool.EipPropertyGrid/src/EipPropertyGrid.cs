@@ -716,9 +716,9 @@ namespace Brarivik.EthernetIpTool.EipPropertyGrid
             // Clicking an address row's button adds another empty row. The row's own value is
             // returned unchanged.
             AddIpAddressField();
-            var sender_Sytem = (CustomProperty.CustomPropertyDescriptor)sender;
-            var sender_PropertyGridEx = (CustomProperty)sender_Sytem.CustomProperty;
-            return sender_PropertyGridEx.Value;
+            var propertyDescriptor = (CustomProperty.CustomPropertyDescriptor)sender;
+            var clickedProperty = (CustomProperty)propertyDescriptor.CustomProperty;
+            return clickedProperty.Value;
         }
 
         private void AddIpAddressField( IPAddress ipAddress = null )
