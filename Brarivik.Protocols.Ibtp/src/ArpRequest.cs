@@ -29,7 +29,7 @@ namespace Brarivik.Protocols.Ibtp
             int addressLength = responseBytes.Length;
 
             // Uses the Iphlpapi.dll class actual send the ARP broadcast.
-            int error = Convert.ToInt32(NativeMethods.SendARP(Convert.ToUInt32(destinationAddress), 0, responseBytes, ref addressLength));
+            int error = Convert.ToInt32(NativeMethods.SendARP(destinationAddress, 0, responseBytes, ref addressLength));
             if (error == 0)
             {
                 return new PhysicalAddress(responseBytes);
@@ -37,7 +37,7 @@ namespace Brarivik.Protocols.Ibtp
 
             // Any nonzero result is raised as a Win32Exception carrying that error code. Callers
             // that must not throw should use TryGetPhysicalAddress.
-            throw new Win32Exception(Convert.ToInt32(error));
+            throw new Win32Exception(error);
         }
 
         /// <summary>
