@@ -46,7 +46,7 @@ namespace Brarivik.Protocols.Ibtp
         /// </summary>
         public bool TryGetPhysicalAddress(IPAddress ipAddress, out PhysicalAddress macAddress)
         {
-            bool retval = false;
+            bool found = false;
 
             // Constructs the 'out' parameters for the SendARP function call 
             // and initalizes the variables to their default values. 
@@ -55,17 +55,17 @@ namespace Brarivik.Protocols.Ibtp
             int addressLength = responseBytes.Length;
 
             // Uses the Iphlpapi.dll class actual send the ARP broadcast.
-            int rc = Convert.ToInt32(NativeMethods.SendARP(destinationAddress, 0, responseBytes, ref addressLength));
-            if (rc == 0)
+            int error = Convert.ToInt32(NativeMethods.SendARP(destinationAddress, 0, responseBytes, ref addressLength));
+            if (error == 0)
             {
-                retval = true;
+                found = true;
                 macAddress = new PhysicalAddress(responseBytes);
             }
             else
             {
                 macAddress = null;
             }
-            return retval;
+            return found;
         }
     }
 }
