@@ -36,9 +36,8 @@ namespace Brarivik.Protocols.Ibtp
 		/// </summary>
 		public string MacIdString(byte[] macByteArray)
 		{
-			string result = string.Join(":",
+			return string.Join(":",
 				macByteArray.Select(z => z.ToString("X2")).ToArray());
-			return result;
 		}
 
 		public string Char2Hex(byte charAsByte)
