@@ -850,12 +850,9 @@ namespace Brarivik.Protocols.Ibtp
                         else if (frame != null)
                         {
 
-                            DateTime frameTime;
-                            frameTime = frame.ReceivedDateTime;
-
                             // With the five-minute span, a frame received at 10:00:00 is dropped
                             // by any scan running at 10:05:00 or later.
-                            if (frameTime.CompareTo(DateTime.Now.Subtract(_removeArgeeIbtpFramesTimeSpan)) <= 0)
+                            if (frame.ReceivedDateTime.CompareTo(DateTime.Now.Subtract(_removeArgeeIbtpFramesTimeSpan)) <= 0)
                             {
                                 _foundIbtpFramesWithGomUid.TryRemove(u, out IbtpFrame removedData);
                             }
