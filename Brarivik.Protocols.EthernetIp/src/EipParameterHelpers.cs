@@ -149,7 +149,7 @@ namespace Brarivik.Protocols.EthernetIp
         {
             // Returns null when either the enum or the value is unknown. A known value with no
             // text gives the "!id!" placeholder instead.
-            string StringResult = null;
+            string enumValueText = null;
 
             EipEnum eipEnum = eipParameterContainer.Enums.Find(x => x.EnumId == enumId);
             if (eipEnum != null)
@@ -157,11 +157,11 @@ namespace Brarivik.Protocols.EthernetIp
                 EipEnumItem eipEnumItem = eipEnum.EnumItems.Find(x => x.Value == value);
                 if (eipEnumItem != null)
                 {
-                    StringResult = GetTranslation(eipEnumItem.TextId, language, eipParameterContainer);
+                    enumValueText = GetTranslation(eipEnumItem.TextId, language, eipParameterContainer);
                 }
             }
 
-            return StringResult;
+            return enumValueText;
         }
 
         /// <summary>
