@@ -39,30 +39,30 @@ namespace Brarivik.EthernetIpTool
 
         internal object GetValue(IPAddress ipAddress, byte instance, string parameterId)
         {
-            object Value = null;
+            object value = null;
 
             var parameter = _parameters.Find(x => Equals(x.IpAddress, ipAddress) & x.Instance == instance & x.ParameterId == parameterId);
 
             if (parameter != null)
             {
-                Value = parameter.Value;
+                value = parameter.Value;
             }
 
             // Null means either no entry or an entry stored with a null value.
-            return Value;
+            return value;
         }
 
         public override string ToString()
         {
-            var string_out = new StringBuilder();
+            var parametersText = new StringBuilder();
 
             foreach (var p in _parameters)
             {
-                string_out.AppendLine(p.ToString());
-                string_out.AppendLine("");
+                parametersText.AppendLine(p.ToString());
+                parametersText.AppendLine("");
             }
 
-            return string_out.ToString();
+            return parametersText.ToString();
         }
     }
 }
