@@ -49,8 +49,7 @@ namespace Brarivik.EthernetIpTool
 
             // A literal backslash-n in the text becomes a Windows line break, so "a\nb" becomes
             // "a", CRLF, "b".
-            exactTranslation = exactTranslation.Replace(@"\n", "\r\n");
-            return exactTranslation;
+            return exactTranslation.Replace(@"\n", "\r\n");
         }
     }
 }
