@@ -219,10 +219,10 @@ namespace Brarivik.Protocols.Ibtp
                 udpClient.Client.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReceiveBuffer, true);
                 udpClient.Client.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
                 udpClient.Client.ReceiveBufferSize = 1024 * 256;
-                IPAddress broadcast = IPAddress.Parse("224.0.5.128");
+                IPAddress multicastGroup = IPAddress.Parse("224.0.5.128");
                 // Passing adapterIp scopes the group membership to this adapter rather than the OS
                 // default interface.
-                udpClient.JoinMulticastGroup(broadcast, adapterIp);
+                udpClient.JoinMulticastGroup(multicastGroup, adapterIp);
                 return new UdpClientInfo() { Udp = udpClient, AdapterIp = adapterIp };
 
             }
