@@ -136,7 +136,7 @@ namespace Brarivik.Protocols.Ibtp
         {
             // The GOM id goes on the wire big-endian. Example: 0x01020304 becomes 01 02 03 04.
             var gomUid = BitConverter.GetBytes(gomId).Reverse().ToArray();
-            var iBTPFrame = new IbtpFrame
+            var ibtpFrame = new IbtpFrame
             {
                 Mac = mac.GetAddressBytes(),
                 Ver = IbtpFrame.IbtpVersion112,
@@ -147,9 +147,9 @@ namespace Brarivik.Protocols.Ibtp
             };
 
             var ibtpManager = this._ibtpManager;
-            var frameData = ibtpManager.FrameConverter.ConvertIbtpFrameToByteArray(iBTPFrame);
+            var frameData = ibtpManager.FrameConverter.ConvertIbtpFrameToByteArray(ibtpFrame);
 
-            var frameId = iBTPFrame.GetFrameId();
+            var frameId = ibtpFrame.GetFrameId();
             var receivePromise = new TaskCompletionSource<byte[]>();
 
             // The receiver is registered before sending, so a fast reply cannot arrive unmatched.
