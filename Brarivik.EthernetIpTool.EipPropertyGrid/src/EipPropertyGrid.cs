@@ -444,20 +444,20 @@ namespace Brarivik.EthernetIpTool.EipPropertyGrid
                         // Write-selected sends the pending edit if there is one, otherwise the
                         // device value. If neither exists, or nothing is selected, WriteEvent is
                         // still raised with an empty list.
-                        EipParameter tmpEipParameter =
+                        EipParameter selectedEipParameter =
                             _changedParameterValues.Find( x => x.ParameterId == selectedEipAttributeItem.Id &x.Instance == selectedEipAttributeItem.Instance );
 
-                        if (tmpEipParameter != null)
+                        if (selectedEipParameter != null)
                         {
-                            eipParameters.Add( tmpEipParameter );
+                            eipParameters.Add( selectedEipParameter );
                         }
                         else
                         {
-                            tmpEipParameter =_currentParameterValues.Find( x => x.ParameterId == selectedEipAttributeItem.Id &x.Instance == selectedEipAttributeItem.Instance );
+                            selectedEipParameter =_currentParameterValues.Find( x => x.ParameterId == selectedEipAttributeItem.Id &x.Instance == selectedEipAttributeItem.Instance );
 
-                            if (tmpEipParameter != null)
+                            if (selectedEipParameter != null)
                             {
-                                eipParameters.Add( tmpEipParameter );
+                                eipParameters.Add( selectedEipParameter );
                             }
                         }
                     }
@@ -655,16 +655,16 @@ namespace Brarivik.EthernetIpTool.EipPropertyGrid
         }
         public void UpdateParameters( List<EipParameter> parameterValues )
         {
-            foreach (EipParameter currentParameterValues in parameterValues)
+            foreach (EipParameter currentParameterValue in parameterValues)
             {
-                AddOrUpdateParameterValues( currentParameterValues.ParameterId,
-                                            currentParameterValues.Instance,
-                                            currentParameterValues.Value,
+                AddOrUpdateParameterValues( currentParameterValue.ParameterId,
+                                            currentParameterValue.Instance,
+                                            currentParameterValue.Value,
                                             ref _currentParameterValues );
                 // A value read from the device replaces any pending edit for the same Id and
                 // Instance.
-                _changedParameterValues.RemoveAll(x => x.ParameterId == currentParameterValues.ParameterId & x.Instance == currentParameterValues.Instance);
-                SetDefaultValueOfCustomProperty(currentParameterValues.ParameterId, currentParameterValues.Value);
+                _changedParameterValues.RemoveAll(x => x.ParameterId == currentParameterValue.ParameterId & x.Instance == currentParameterValue.Instance);
+                SetDefaultValueOfCustomProperty(currentParameterValue.ParameterId, currentParameterValue.Value);
             }
 
             // A shown class page is rebuilt from the updated lists, and _displayedClass then names
