@@ -17,10 +17,10 @@ namespace Brarivik.Argee
         {
             // Addresses already present are skipped with an info log, so the first link stored for
             // an address is kept and later ones are ignored.
-            foreach (KeyValuePair<IPAddress, IbtpCommunication> ibtpCommunication in ibtpCommunications)
+            foreach (KeyValuePair<IPAddress, IbtpCommunication> entry in ibtpCommunications)
             {
-                IPAddress ip = ibtpCommunication.Key;
-                IbtpCommunication ibtpCommunicationValue = ibtpCommunication.Value;
+                IPAddress ip = entry.Key;
+                IbtpCommunication ibtpCommunication = entry.Value;
 
                 if (ArgeeCommunications.ContainsKey(ip))
                 {
@@ -28,7 +28,7 @@ namespace Brarivik.Argee
                 }
                 else
                 {
-                    ArgeeCommunication argeeCommunication = new ArgeeCommunication(ibtpCommunicationValue);
+                    ArgeeCommunication argeeCommunication = new ArgeeCommunication(ibtpCommunication);
                     ArgeeCommunications.Add(ip, argeeCommunication);
                     log.Debug("Adapter with IP = " + ip + " added to argeeCommunication by ArgeeCommunicationManager.");
                 }
