@@ -1,20 +1,21 @@
 using System;
-using Brarivik.Common.Types;
-using Brarivik.Common.Types.Structs;
 
 namespace Brarivik.Protocols.Ibtp
 {
-	public class IbtpFrameEventArgs : EventArgs
-	{
-		public IbtpFrameEventArgs(IbtpFrame ibtpFrame)
-		{
-			IbtpFrame = ibtpFrame;
-			// Always a fresh instance here; only IbtpFrame comes from the caller.
-			ReceivedNdus = new NetworkDiscoveryUtilities();
-		}
-		
-		public IbtpFrame IbtpFrame { get; }
+    /// <summary>
+    /// Event data that carries one received raw frame.
+    /// </summary>
+    public class IbtpFrameEventArgs : EventArgs
+    {
+        public IbtpFrame IbtpFrame { get; set; }
 
-		public NetworkDiscoveryUtilities ReceivedNdus { get; }
-	}
+        public IbtpFrameEventArgs()
+        {
+        }
+
+        public IbtpFrameEventArgs(IbtpFrame ibtpFrame) 
+        {
+            IbtpFrame = ibtpFrame;
+        }
+    }
 }
