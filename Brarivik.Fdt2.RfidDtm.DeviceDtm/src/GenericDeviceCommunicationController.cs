@@ -406,7 +406,7 @@ namespace Brarivik.Fdt2.RfidDtm.DeviceDtm
                     "ChildCommunication.Connect",
                     (op, cancellationToken) =>
                     {
-                        Disconnect(false);
+                        Disconnect(false, synchronously: true);
                     });
                 // Runs synchronously, so the disconnect has finished when GoOffline returns.
                 DtmComponent.DtmOperation.Start(operation, Fdt.Dtm.CommonComponent.Contract.DtmOperations.DtmOperationExecutionType.Synchronous);
