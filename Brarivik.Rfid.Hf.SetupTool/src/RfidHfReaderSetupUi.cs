@@ -163,7 +163,7 @@ namespace Brarivik.Rfid.Hf.SetupTool
                         string responseOnBaudrateChange = ChangeBaudrate(ConvertBaudrateToCommandValue(baudrate), ref baudrateChangeErrorMessage);
                         if (baudrateChangeErrorMessage != "")
                         {
-                            DisplayStatusMessage(baudrateChangeErrorMessage);
+                            statusMessage += "\r\n" + baudrateChangeErrorMessage;
                         }
                         else if (responseOnBaudrateChange.Length == 24 || responseOnBaudrateChange.Length == 21) // length of correct response for 32 and 64 Bit reader
                         {
@@ -179,7 +179,7 @@ namespace Brarivik.Rfid.Hf.SetupTool
                         }
                         else
                         {
-                            DisplayStatusMessage(_localization.Get(("Fehler beim Ändern der Baudrate."), _language));
+                            statusMessage += "\r\n" + _localization.Get(("Fehler beim Ändern der Baudrate."), _language);
                         }
                     }
                     else

@@ -48,6 +48,9 @@ namespace RfidHfReader
 
         public int Baudrate { get; private set; }
 
+        /// <summary>When set, baud rate changes get no answer, as from a reader that refuses them.</summary>
+        public bool RefusesBaudrateChange { get; set; }
+
         /// <summary>Frames received, whether answered or not.</summary>
         public int FramesReceived { get; private set; }
 
@@ -115,7 +118,7 @@ namespace RfidHfReader
                     Reply(command);
                     break;
                 case 0xBD:
-                    if (!RateOfCommandValue.ContainsKey(value)) return;
+                    if (RefusesBaudrateChange || !RateOfCommandValue.ContainsKey(value)) return;
                     Reply(command);
                     Baudrate = RateOfCommandValue[value];
                     break;

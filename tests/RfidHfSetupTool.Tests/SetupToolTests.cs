@@ -84,6 +84,15 @@ namespace RfidHfSetupTool.Tests
         }
 
         [Fact]
+        public void RefusedBaudrateChangeStaysShownAfterTheAddressChange()
+        {
+            Click("button_Read", "Reader found.");
+            reader.RefusesBaudrateChange = true;
+            Type("TextBox_Address", "12");
+            Assert.Equal("Address changed to: 12\r\nFailed to change baud rate.", Click("button_Send", "Failed"));
+        }
+
+        [Fact]
         public void SetDefaultGivesAddress68At115200EvenAfterAnInvalidEntry()
         {
             Click("button_Read", "Reader found.");
