@@ -101,6 +101,21 @@ namespace JallaFen.Tests
         }
 
         [Fact]
+        public void WritingOnlyTheSpcPartLeavesBasicEditsPending()
+        {
+            using (var host = Host.OverTcp())
+            {
+                var channel = new SENTChannel(ChannelId.Channel1) { NibbleCount = 4, SPCPeriod = 3 };
+                channel.WriteSPCConfiguration(host.Port);
+                host.Next<SENTWriteSPCCfgResponseMessage>();
+                Assert.True(channel.IsChanged);
+                channel.WriteConfiguration(host.Port);
+                host.Next<SENTWriteCfgResponseMessage>();
+                Assert.False(channel.IsChanged);
+            }
+        }
+
+        [Fact]
         public void CanChannelSendsToAndReceivesFromTheBus()
         {
             var box = new JallaFenBox.CanBusPort(1, Kvaser.CanLib.Canlib.canBITRATE_500K);

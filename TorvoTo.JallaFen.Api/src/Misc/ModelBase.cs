@@ -1,6 +1,7 @@
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using System;
+using System.Collections.Generic;
 using TorvoTo.InterfaceDrivers.Common.ComponentModel;
 
 namespace TorvoTo.JallaFen.Api.Misc
@@ -21,6 +22,7 @@ namespace TorvoTo.JallaFen.Api.Misc
         #region IChangeTracking
 
         private bool isChanged;
+        private readonly HashSet<string> changedProperties = new HashSet<string>();
 
         /// <summary>
         /// Setting the flag also raises PropertyChanged for IsChanged.
@@ -35,7 +37,10 @@ namespace TorvoTo.JallaFen.Api.Misc
         {
             // A null old value always marks the model changed, even if the new value is null too.
             if (storage == null || !storage.Equals(value))
+            {
+                changedProperties.Add(propertyName);
                 IsChanged = true;
+            }
 
             // PropertyChanged is raised even when the value did not change.
             OnPropertyChanged(ref storage, value, propertyName);
@@ -61,7 +66,21 @@ namespace TorvoTo.JallaFen.Api.Misc
 
         #endregion OnPropertyChanged
 
-        public void AcceptChanges() => IsChanged = false;
+        public void AcceptChanges()
+        {
+            changedProperties.Clear();
+            IsChanged = false;
+        }
+
+        /// <summary>
+        /// Accepts the changes of the named properties only; the model stays changed while any
+        /// other tracked property has a pending change.
+        /// </summary>
+        protected void AcceptChanges(params string[] propertyNames)
+        {
+            changedProperties.ExceptWith(propertyNames);
+            IsChanged = changedProperties.Count > 0;
+        }
 
         protected void SetDirty() => IsChanged = true;
     }

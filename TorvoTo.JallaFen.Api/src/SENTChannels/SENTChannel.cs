@@ -42,6 +42,20 @@ namespace TorvoTo.JallaFen.Api.SENTChannels
 		private ChannelLogMode channelLogMode;
 		private LogMode logMode;
 
+		// The properties each part's request carries; writing or setting one part accepts only
+		// their changes.
+		private static readonly string[] basicPropertyNames = {
+			nameof(AutoStart), nameof(PulsePause), nameof(SPCEnabled), nameof(NibbleCount), nameof(CrcMode),
+			nameof(Direction), nameof(UnitTime), nameof(FwEchoMode), nameof(SlowChannelMode), nameof(PulsePauseFramePeriod),
+			nameof(SwapFastDataNibbles), nameof(SlowChannelTXCrcFault), nameof(SlowTXEcho), nameof(InvertPolarity)
+		};
+		private static readonly string[] spcPropertyNames = {
+			nameof(SPCPulseLengthMin), nameof(SPCPulseLengthMax), nameof(SPCPulseLength), nameof(SPCPeriod)
+		};
+		private static readonly string[] loggingPropertyNames = {
+			nameof(LoggingEnabled), nameof(ChannelLogMode), nameof(LogMode)
+		};
+
 		/// <summary>
 		/// Gets the channel identifier.
 		/// </summary>
@@ -460,17 +474,17 @@ namespace TorvoTo.JallaFen.Api.SENTChannels
 		/// <param name="port">The port.</param>
 		public void WriteConfiguration(TorvoTo.JallaFen.Api.Connection.Ports.IPort port)
 		{
-			// The write carries the complete configuration, including the nested SPC and logging
-			// parts, not just the fields that changed.
+			// The write carries all basic settings, not just the fields that changed; the nested
+			// SPC and logging parts go out in their own requests.
 			var requestMessage = new SENTWriteCfgRequestMessage(GetConfiguration()) {
 				ChannelId = ChannelId
 			};
 
 			// Changes are accepted only after SendTo returns. If sending throws, the edits stay
-			// tracked as pending.
+			// tracked as pending, as do SPC and logging edits.
 			requestMessage.SendTo(port);
 
-			AcceptChanges();
+			AcceptChanges(basicPropertyNames);
 		}
 
 		/// <summary>
@@ -496,11 +510,11 @@ namespace TorvoTo.JallaFen.Api.SENTChannels
 				ChannelId = ChannelId
 			};
 
-			// The SPC values are sent on their own here, and changes are accepted only after
+			// The SPC values are sent on their own here, and only their changes are accepted, after
 			// SendTo returns.
 			requestMessage.SendTo(port);
 
-			AcceptChanges();
+			AcceptChanges(spcPropertyNames);
 		}
 
 		/// <summary>
@@ -530,11 +544,11 @@ namespace TorvoTo.JallaFen.Api.SENTChannels
 				LogMode = LogMode
 			};
 
-			// Logging settings are sent on their own, and changes are accepted only once the send
-			// has completed.
+			// Logging settings are sent on their own, and only their changes are accepted, once the
+			// send has completed.
 			requestMessage.SendTo(port);
 
-			AcceptChanges();
+			AcceptChanges(loggingPropertyNames);
 		}
 
 		/// <summary>
@@ -673,9 +687,9 @@ namespace TorvoTo.JallaFen.Api.SENTChannels
 			// 1632 frames.
 			SPCPeriod = spcConfig.SPCPeriod;
 
-			// Accepting here means that a SetConfiguration call with an SPC part accepts changes
-			// twice. This is harmless, since the outer call accepts again at the end.
-			AcceptChanges();
+			// Only the SPC changes are accepted here; a SetConfiguration call accepts the rest at
+			// its end.
+			AcceptChanges(spcPropertyNames);
 		}
 
 		/// <summary>
@@ -692,7 +706,7 @@ namespace TorvoTo.JallaFen.Api.SENTChannels
 			ChannelLogMode = loggingConfig.ChannelLogMode;
 			LogMode = loggingConfig.LogMode;
 
-			AcceptChanges();
+			AcceptChanges(loggingPropertyNames);
 		}
 
 		/// <summary>
