@@ -230,13 +230,13 @@ namespace TorvoTo.JallaFen.Api.Connection.Ports
 				{
 					var receivedData = _fifo.Take(_cancelProcToken.Token);
 					
-					// Bytes that arrive more than 500 ms after the last reset drop whatever
+					// Bytes that arrive more than 500 ms after the previous bytes drop whatever
 					// partial frame was buffered, so a broken frame cannot block later ones.
 					if (_bytesTimer.ElapsedMilliseconds > 500)
 					{
 						_dataBuffer = new byte[] { };
-						_bytesTimer.Restart();
 					}
+					_bytesTimer.Restart();
 
 					_dataBuffer = _dataBuffer.Concat(receivedData).ToArray();
 
