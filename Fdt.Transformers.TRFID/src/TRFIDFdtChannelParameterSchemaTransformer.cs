@@ -80,7 +80,7 @@ namespace Fdt.Transformers.TRFID
                 string applicationTag = applicationTagAttribute != null ? applicationTagAttribute.Value : "";
                 XElement readCommand = fdtChannelElement.Element( NsChannelParameters + "ReadCommand" );
                 XAttribute descriptorAttribute = fdtChannelElement.Attribute( Fdt121Schema.NsFdt + "descriptor" );
-                // ioSignalInfo is still null at this point, so this branch cannot fill it in.
+                ioSignalInfo = new IOSignalInfo( signalId );
                 if( descriptorAttribute != null ) ioSignalInfo.Descriptor = descriptorAttribute.Value;
                 ioSignalInfo.IECDatatype = IECDatatype.REAL;
             }

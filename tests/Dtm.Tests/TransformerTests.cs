@@ -65,6 +65,18 @@ namespace Dtm.Tests
             Assert.Equal(2, back.NumberOfMessages);
         }
 
+        [Fact]
+        public void ChannelParameters_FloatChannelOfTheTrfidSchema_GivesItsSignalInfo()
+        {
+            new TRFIDFdtChannelParameterSchemaTransformer().CreateChannelInfoFromXml(
+                $"<FDT xmlns=\"x-schema:FDTTRFIDChannelParameterSchema.xml\" xmlns:fdt=\"{Fdt121Schema.NsFdt}\"><FDTChannel fdt:id=\"PV\" fdt:tag=\"Value\" fdt:signalType=\"input\" fdt:dataType=\"float\" fdt:descriptor=\"Level\" protectedByChannelAssignment=\"0\" byteLength=\"4\" /></FDT>",
+                out var signal, out var channel);
+
+            Assert.Equal("PV", signal.Id);
+            Assert.Equal("Level", signal.Descriptor);
+            Assert.Null(channel);
+        }
+
         [Theory]
         [InlineData("")]
         [InlineData("<FDT xmlns=\"x-schema:FDTTRFIDCommunicationSchema.xml\"><Abort /></FDT>")]
