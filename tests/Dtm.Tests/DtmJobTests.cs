@@ -242,5 +242,24 @@ namespace Dtm.Tests
                 Assert.Equal("80", response.mData["Reader;Settings;Power"]);
             }
         }
+
+        [Fact]
+        public void Parameters_ReceivedValuesLoadIntoTheDownloadParameters()
+        {
+            var module = new Brarivik.Model.DataModel.CBase_Module();
+            module.SetSourcePath(Path.Combine(_fixture.DtmRoot, "Brarivik", "TRFIDDevice", "DTMresource", "database", "TRFIDDevice.db"));
+            Assert.True(module.Load("TRFIDREADER"));
+            var power = module.Spec.channels["Reader"].groups["Settings"].parameters["Power"];
+            var parameters = new Brarivik.Model.DataModel.DaoWrapper.IndexedDictionary<Brarivik.Model.DataModel.IBase_SpecParameter>();
+            parameters.Add(power, "Reader;Settings;Power");
+            var data = new Brarivik.Model.DataModel.DaoWrapper.IndexedDictionary<string>();
+            data.Add("42", "Reader;Settings;Power");
+
+            new DataModelRequestMessage(data, Brarivik.Model.DataModel.eParameterKind.DeviceParam, true).LoadModel(parameters);
+            Assert.Equal("42", power.realvalueForStorage);
+            data["Reader;Settings;Power"] = "43";
+            new DataModelResponseMessage(data, Brarivik.Model.DataModel.eParameterKind.DeviceParam, false, "SUCCESS", "read-2").LoadModel(parameters);
+            Assert.Equal("43", power.realvalueForStorage);
+        }
     }
 }

@@ -138,14 +138,17 @@ namespace Brarivik.Fdt2.Ui.Messages.RequestResponse
         /// <param name="dataModel"></param>
         public void LoadModel(object dataModel)
         {
-            // Applies mData back onto the model with the received Kind and bNotModified false. A
-            // model matching no branch is left as is.
+            // Applies mData back onto the model with the received Kind and bNotModified false;
+            // each download parameter takes the value under its full path. A model matching no
+            // branch is left as is.
             if (dataModel is CBase_Channel)
                 ((IBase_SpecChannel)dataModel).SetModuleData(Kind, mData, false);
             else if (dataModel is CBase_Module)
                 ((IBase_SpecModule)dataModel).SetModuleData(Kind, mData, false);
             else if (dataModel is IndexedDictionary<IBase_SpecParameter>)
-                (dataModel as IBase_SpecModule)?.SetModuleData(eParameterKind.Default, mData, false);
+                foreach (var Value in (IndexedDictionary<IBase_SpecParameter>)dataModel)
+                    if (Value != null && mData.ContainsKey(Value.GetFullPath()))
+                        Value.realvalueForStorage = mData[Value.GetFullPath()];
         }
     }
 }

@@ -89,14 +89,16 @@ namespace Brarivik.Fdt2.Ui.Messages.RequestResponse
         
 		public void LoadModel(object dataModel, bool bNotModified = false) 
 		{
-			// Writes mData into the model using the stored Kind. A model matching no branch is
-			// left untouched.
+			// Writes mData into the model using the stored Kind; each parameter of a dictionary
+			// takes the value under its full path. A model matching no branch is left untouched.
 			if (dataModel is CBase_Channel)
 				((IBase_SpecChannel)dataModel).SetModuleData((eParameterKind)Kind, mData, bNotModified);
 			else if (dataModel is CBase_Module)
 				((IBase_SpecModule)dataModel).SetModuleData((eParameterKind)Kind, mData, bNotModified);
 			else if (dataModel is IndexedDictionary<IBase_SpecParameter>)
-				(dataModel as IBase_SpecModule)?.SetModuleData(eParameterKind.Default, mData, bNotModified);
+				foreach (var Value in (IndexedDictionary<IBase_SpecParameter>)dataModel)
+					if (mData.ContainsKey(Value.GetFullPath()) && !(bNotModified && Value.Gui.modified))
+						Value.realvalueForStorage = mData[Value.GetFullPath()];
 		}
 	}
 }
