@@ -31,6 +31,24 @@ namespace QPlusLib.Tests
             Assert.Equal(634000.0 / 0.45, p.passList[0].FeedFlow, 3);
         }
 
+        [Fact]
+        public void Third_pass_feed_is_the_second_pass_permeate_less_its_simple_split()
+        {
+            Project p = SeawaterPlant.Create();
+            p.passList[1].PermeateFlow = 300000;
+            p.passList[1].PermeateSplitInfo.Simple = 20;
+            p.passList[1].PermeateSplitInfo.SimpleValueType = ValueType.percent;
+            p.passList[2].Recovery = 80;
+            p.passList[2].StageList[0].NumberOfVessels = 4;
+            QCalculate qc = new QCalculate { Flow = new _Flow() };
+
+            qc.getAverageFlux(ref p, 2);
+            Assert.Equal(240000, p.passList[2].FeedFlow, 6);
+            p.passList[2].FeedFlow = 0;
+            qc.startIonbanceCalculate(ref p, 2);
+            Assert.Equal(240000, p.passList[2].FeedFlow, 6);
+        }
+
         [Theory]
         [InlineData(ChargeBalanceType.AllIons, "", "Na,Mg,Cl,SO4")]
         [InlineData(ChargeBalanceType.AllCations, "", "Na,Mg")]

@@ -77,18 +77,17 @@ namespace QPlusLib {
                     ValueType permeateSplitType = project.passList[passIndex - 1].PermeateSplitInfo.SimpleValueType;
                     if (permeateSplitType == ValueType.percent) {
                         permeateSplit = project.passList[passIndex - 1].PermeateSplitInfo.Simple;
-                        // Simple split: the percentage is applied to pass 1 permeate, not to the
-                        // preceding pass, so for a third pass the feed is still derived from pass
-                        // 1. Example: pass 1 permeate 1000, split 20 percent, gives a feed of 800.
-                        Total_F = project.passList[0].PermeateFlow * (1 - permeateSplit / 100);
+                        // Simple split: the percentage is applied to the preceding pass's
+                        // permeate. Example: permeate 1000, split 20 percent, gives a feed of 800.
+                        Total_F = project.passList[passIndex - 1].PermeateFlow * (1 - permeateSplit / 100);
                         Console.WriteLine("Total_F:" + Total_F.ToString());
                     } else {
-                        // An absolute split flow is first turned into a percentage of pass 1
-                        // permeate. Example: a split of 250 with pass 1 permeate 1000 gives 25
-                        // percent, so the feed is 750. A pass 1 permeate of zero makes this a
+                        // An absolute split flow is first turned into a percentage of the
+                        // preceding pass's permeate. Example: a split of 250 with permeate 1000
+                        // gives 25 percent, so the feed is 750. A permeate of zero makes this a
                         // division by zero.
-                        permeateSplit = project.passList[passIndex - 1].PermeateSplitInfo.Simple * 100 / project.passList[0].PermeateFlow;
-                        Total_F = project.passList[0].PermeateFlow * (1 - permeateSplit / 100);
+                        permeateSplit = project.passList[passIndex - 1].PermeateSplitInfo.Simple * 100 / project.passList[passIndex - 1].PermeateFlow;
+                        Total_F = project.passList[passIndex - 1].PermeateFlow * (1 - permeateSplit / 100);
                         Console.WriteLine("Total_F:" + Total_F.ToString());
                     }
                 }
@@ -306,11 +305,11 @@ namespace QPlusLib {
                     ValueType permeateSplitType = project.passList[passIndex - 1].PermeateSplitInfo.SimpleValueType;
                     if (permeateSplitType == ValueType.percent) {
                         permeateSplit = project.passList[passIndex - 1].PermeateSplitInfo.Simple;
-                        Total_F = project.passList[0].PermeateFlow * (1 - permeateSplit / 100);
+                        Total_F = project.passList[passIndex - 1].PermeateFlow * (1 - permeateSplit / 100);
                         Console.WriteLine("Total_F:" + Total_F.ToString());
                     } else {
-                        permeateSplit = project.passList[passIndex - 1].PermeateSplitInfo.Simple * 100 / project.passList[0].PermeateFlow;
-                        Total_F = project.passList[0].PermeateFlow * (1 - permeateSplit / 100);
+                        permeateSplit = project.passList[passIndex - 1].PermeateSplitInfo.Simple * 100 / project.passList[passIndex - 1].PermeateFlow;
+                        Total_F = project.passList[passIndex - 1].PermeateFlow * (1 - permeateSplit / 100);
                         Console.WriteLine("Total_F:" + Total_F.ToString());
                     }
                 }
