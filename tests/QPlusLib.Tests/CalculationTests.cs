@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using QPlusLib;
@@ -80,6 +81,25 @@ namespace QPlusLib.Tests
             Assert.InRange(source.TotalDissolvedSolid, 32500, 35500);
             // Seawater of 33,000 to 35,000 ppm: roughly 23 to 27 bar.
             Assert.InRange(source.TotalOsmoticPressure, 330, 390);
+        }
+
+        [Fact]
+        public void Brackish_UHP_RO_permeate_follows_the_R_G2_feed_and_concentrate_mean()
+        {
+            // Q_Element's constructor reads the data files SeawaterPlant writes.
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(SeawaterPlant).TypeHandle);
+            Func<WaterType, double> saltPermeability = type =>
+            {
+                Q_Element element = new Q_Element();
+                element.setProductList(new List<products> { new products { No = 1, productsName = "UHP RO", waterType = type, ft2 = 400, gpd = 10000, rejection = 99.5f, feedSpacer = 28, testCondition = "1" } });
+                element.setTestConditionList(new List<editCondition> { new editCondition { No = 1, TDS = 2000, FeedPressure = 225, Recovery = 15, Temputure = 25, Ph = 8, Boron = 5 } });
+                double area = 0, spacer = 0, leafLength = 0, leaves = 0, hd = 0, a = 0, b = 0, bBoric = 0, pre = 0, power = 0, sc = 0, fe = 0, po4 = 0, sio2 = 0, no = 0;
+                element.Element(ref area, ref spacer, ref leafLength, ref leaves, ref hd, ref a, ref b, ref bBoric, ref pre, ref power, ref sc, ref fe, ref po4, ref sio2, ref no, 25, 1, 1, 1);
+                return b;
+            };
+
+            // Seawater products keep the plain permeate; at 25 °C only that formula differs.
+            Assert.Equal((1 + 1 / 0.85) / 2, saltPermeability(WaterType.BrackishWater) / saltPermeability(WaterType.SeaWater), 9);
         }
 
         [Fact]

@@ -859,7 +859,7 @@ namespace QPlusLib
                 }
                 else if (product.productsName.Contains("UHP RO"))
                 {
-                    range = "BW 400 R G2".Split(Convert.ToChar(" "));
+                    nameTokens = "BW 400 R G2".Split(Convert.ToChar(" "));
                 }
 
                 var gasket = string.Empty;
@@ -971,7 +971,7 @@ namespace QPlusLib
                 }
                 else if (product.productsName.Contains("UHP RO"))
                 {
-                    range = "BW 400 R G2".Split(Convert.ToChar(" "));
+                    nameTokens = "BW 400 R G2".Split(Convert.ToChar(" "));
                 }
 
                 var gasket = string.Empty;
