@@ -38,5 +38,28 @@ namespace QPlusLib.Tests
                 File.Delete(path);
             }
         }
+
+        [Fact]
+        public void Binary_project_file_loads()
+        {
+            Project p = SeawaterPlant.Create();
+            p.ProjectName = "Plant B";
+            string path = Path.Combine(Path.GetTempPath(), "qplus-binary-" + System.Guid.NewGuid().ToString("N") + ".qplus");
+            try
+            {
+                using (FileStream f = File.Create(path))
+                    new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Serialize(f, p);
+                Project loaded = new Project().loadFile(path);
+
+                Assert.Equal("Plant B", loaded.ProjectName);
+                Assert.Equal(634000, loaded.passList[0].PermeateFlow);
+                Assert.Equal("SW 400 R", loaded.passList[0].StageList[0].ElementList[0].ProductName);
+                Assert.Equal("Chloride", loaded.passList[0].TankInfo.nameDB["Cl"]);
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
     }
 }

@@ -94,6 +94,7 @@ namespace QPlusLib
                 mode = "1";
 
                 System.Runtime.Serialization.Formatters.Binary.BinaryFormatter formatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+                formatter.Binder = new ProjectFileBinder();
 
                 mode = "2";
                 Project binaryProject = (Project)formatter.Deserialize(reader);
@@ -1067,6 +1068,31 @@ namespace QPlusLib
   
 
             }
+        }
+    }
+
+    /// <summary>
+    /// Lets a binary project file name only the types a project holds: this library's own types
+    /// and the framework types they use (primitives, strings, dates, lists, arrays, hashtables).
+    /// Any other type stops the read, and loadFile then tries the file as JSON.
+    /// </summary>
+    sealed class ProjectFileBinder : System.Runtime.Serialization.SerializationBinder
+    {
+        public override Type BindToType(string assemblyName, string typeName)
+        {
+            Type type = Type.GetType(typeName + ", " + assemblyName, name => name.Name == "mscorlib" ? typeof(object).Assembly : name.Name == typeof(Project).Assembly.GetName().Name ? typeof(Project).Assembly : null, null);
+            if (type == null || !isProjectType(type))
+                throw new System.Runtime.Serialization.SerializationException("A project file cannot hold " + typeName);
+            return type;
+        }
+
+        static bool isProjectType(Type type)
+        {
+            if (type.IsArray)
+                return isProjectType(type.GetElementType());
+            if (type.IsGenericType)
+                return type.GetGenericTypeDefinition() == typeof(List<>) && isProjectType(type.GetGenericArguments()[0]);
+            return type.Assembly == typeof(Project).Assembly || type.IsPrimitive || type == typeof(string) || type == typeof(DateTime) || type == typeof(System.Collections.Hashtable);
         }
     }
 }
