@@ -878,13 +878,15 @@ namespace Brarivik.Fdt2.RfidDtm.Communication
             log.Trace("+++");
 
             // Polls every 50 ms without a time limit. It returns when this job id is reported
-            // finished, or when jobId is "ERROR", the value ReadWriteModel returns on an
+            // finished, when the job is neither queued nor running any more (a later job has
+            // finished after it), or when jobId is "ERROR", the value ReadWriteModel returns on an
             // exception.
             do
                 Thread.Sleep(50);
-            while (Operators.CompareString(jobId, m_FinishedJobId, false) != 0 & Operators.CompareString(jobId, "ERROR", false) != 0);
+            while (Operators.CompareString(jobId, m_FinishedJobId, false) != 0 & Operators.CompareString(jobId, "ERROR", false) != 0 & (m_Jobs.Contains(jobId) | (m_curJob is tJobArgs4 job && job.JobID == jobId)));
 
-            // Passing "ERROR" always returns false.
+            // Passing "ERROR", or an id whose finish a later job has already overwritten, returns
+            // false.
             if (Operators.CompareString(jobId, m_FinishedJobId, false) == 0)
             {
                 retValue = m_FinishedJobState;

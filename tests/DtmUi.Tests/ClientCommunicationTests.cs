@@ -1,0 +1,32 @@
+using System.Threading;
+using System.Threading.Tasks;
+using Brarivik.Fdt2.RfidDtm.Communication;
+using Brarivik.Model.DataModel;
+using Xunit;
+
+namespace DtmUi.Tests
+{
+    /// <summary>The parameter read/write engine of the device DTM and its helpers.</summary>
+    [Collection("Module")]
+    public class ClientCommunicationTests
+    {
+        private readonly ModuleFixture _db;
+
+        public ClientCommunicationTests(ModuleFixture db) { _db = db; }
+
+        [Fact]
+        public void WaitJobFinished_ReturnsForAJobThatALaterJobFinishedAfter()
+        {
+            var communication = new ClientCommunication();
+            var module = _db.LoadModule();
+            string first = communication.ReadWriteModel(eParameterKind.eParamKindAllKinds, module.Spec, false, (s, j) => { }, "first", null);
+            communication.ReadWriteModel(eParameterKind.eParamKindAllKinds, module.Spec, false, (s, j) => { }, "second", null);
+            while (communication.IsRunning())
+            {
+                Thread.Sleep(50);
+            }
+
+            Assert.True(Task.Run(() => communication.WaitJobFinished(first)).Wait(5000));
+        }
+    }
+}
