@@ -85,7 +85,7 @@ namespace Brarivik.Fdt2.RfidDtm.Communication
             return ResText;
         }
 
-        public static string firstitem(string s, string sep)
+        public static string firstitem(ref string s, string sep)
         {
             string b;
             var sepLen = Strings.Len(sep);
@@ -93,8 +93,8 @@ namespace Brarivik.Fdt2.RfidDtm.Communication
             if (position <= 0)
             {
                 b = s;
-                // Assignments to s change only the local copy because s is passed by value; the
-                // caller's string keeps its original contents.
+                // s is passed by reference, so the caller's string keeps what follows the item:
+                // nothing after the last one.
                 s = "";
             }
             else

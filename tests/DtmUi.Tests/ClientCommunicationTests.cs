@@ -28,5 +28,12 @@ namespace DtmUi.Tests
 
             Assert.True(Task.Run(() => communication.WaitJobFinished(first)).Wait(5000));
         }
+
+        [Fact]
+        public void FirstItem_TakesTheItemsOfAListOneByOne()
+        {
+            string list = "A;BC;D";
+            Assert.Equal(new[] { "A", "BC", "D", "" }, new[] { helpers.firstitem(ref list, ";"), helpers.firstitem(ref list, ";"), helpers.firstitem(ref list, ";"), list });
+        }
     }
 }
