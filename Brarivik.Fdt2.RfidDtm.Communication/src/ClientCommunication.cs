@@ -903,9 +903,10 @@ namespace Brarivik.Fdt2.RfidDtm.Communication
         {
             log.Trace("+++");
 
-            // Only the running job can be cancelled. An id that is only queued is ignored.
-            // Enqueued actions are discarded, and the flag is read by NextTransaction.
-            if (Operators.CompareString(m_curJob.JobID, jobId, false) == 0)
+            // Only the running job can be cancelled. An id that is only queued is ignored, as is
+            // any id while no job runs. Enqueued actions are discarded, and the flag is read by
+            // NextTransaction.
+            if (m_curJob is tJobArgs4 job && Operators.CompareString(job.JobID, jobId, false) == 0)
             {
                 m_CancelJob = true;
                 objMessageQueue.CancelEnqueuedActions();

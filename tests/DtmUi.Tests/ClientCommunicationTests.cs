@@ -30,6 +30,12 @@ namespace DtmUi.Tests
         }
 
         [Fact]
+        public void CancelJob_WithNoJobRunningDoesNothing()
+        {
+            new ClientCommunication().CancelJob("job");
+        }
+
+        [Fact]
         public void FirstItem_TakesTheItemsOfAListOneByOne()
         {
             string list = "A;BC;D";
