@@ -88,12 +88,12 @@ namespace Brarivik.Fdt2.RfidDtm.Ui.ViewModels
             if (identArea != null)
             {
                 _viewIdent = identArea;
+                // The ident area's module fields start out empty. The header texts are filled in
+                // later by Initialize.
+                _viewIdent.ModuleType = string.Empty;
+                _viewIdent.ModuleDescription = string.Empty;
+                _viewIdent.ModulePictureURI = string.Empty;
             }
-            // The ident area's module fields start out empty. The header texts are filled in later
-            // by Initialize.
-            _viewIdent.ModuleType = string.Empty;
-            _viewIdent.ModuleDescription = string.Empty;
-            _viewIdent.ModulePictureURI = string.Empty;
         }
         /// <summary>
         /// Must run before any toolbar build, because every caption is read from this resource
@@ -107,8 +107,11 @@ namespace Brarivik.Fdt2.RfidDtm.Ui.ViewModels
             MainToolbarCaption = _resourceServer.GetText("IDS_RFID_BASIC_TOOLBAR_CAPTION_MAIN_MENU");
             // The header texts are passed on to the ident area, so they follow the current culture
             // of the resource server.
-            _viewIdent.HeaderModuleType = HeaderModuleType;
-            _viewIdent.HeaderModuleDescription = HeaderModuleDescription;
+            if (_viewIdent != null)
+            {
+                _viewIdent.HeaderModuleType = HeaderModuleType;
+                _viewIdent.HeaderModuleDescription = HeaderModuleDescription;
+            }
 
             BuildToolbar();
         }
@@ -564,7 +567,10 @@ namespace Brarivik.Fdt2.RfidDtm.Ui.ViewModels
             // When enabled, the label is the additional text, a space, and the localized
             // preliminary text, for example "Beta" becomes "Beta " plus that text. When disabled,
             // the additional text alone is shown.
-            _viewIdent.LabelPreliminaryVersion = enable ? $"{additionalText}" + " " + _resourceServer.GetText("IDS_PRELIMINARY_VERSION") : additionalText;
+            if (_viewIdent != null)
+            {
+                _viewIdent.LabelPreliminaryVersion = enable ? $"{additionalText}" + " " + _resourceServer.GetText("IDS_PRELIMINARY_VERSION") : additionalText;
+            }
         }
     }
 }
