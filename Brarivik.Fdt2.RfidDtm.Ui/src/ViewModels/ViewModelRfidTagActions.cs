@@ -1103,9 +1103,10 @@ namespace Brarivik.Fdt2.RfidDtm.Ui.ViewModels
             //so set selected tag to null > deselect any tag from propertygrid!
             if (FocusedTag != null)
             {
-                // The focused tag's properties are dropped so that the tag operation panel no
-                // longer refers to a cleared tag.
+                // The focused tag's properties are dropped and the tag is deselected, so the tag
+                // operation panel and the tag commands no longer refer to a cleared tag.
                 FocusedTag.TIDProperties = null;
+                FocusedTag = null;
             }
 
             log.Debug("Clearing the tag list...");
