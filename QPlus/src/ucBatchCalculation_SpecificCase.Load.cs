@@ -17,8 +17,8 @@ namespace QPlus
         /// </summary>
         internal void setProject(ref Project project)
         {
-            this.loadProductListToCombobox();
             _project = project;
+            this.loadProductListToCombobox();
 
             // 2패스, 3패스 멤브레인 에이지는 해당 패스 사용시에만 입력 가능
             this.txt_membraneAge1_2pass.Enabled = false;

@@ -18,6 +18,7 @@ namespace QPlusDialogs.Tests
         [Fact] public void SetElementAfterSwitchingToChineseShowsTheChineseProducts() => Run(nameof(SetElementAfterSwitchingToChineseShowsTheChineseProducts));
 
         [Fact] public void BatchSpecificCaseLeftUnfilledGivesAMessage() => Run(nameof(BatchSpecificCaseLeftUnfilledGivesAMessage));
+        [Fact] public void BatchSpecificCaseShowsItsFeedWaterTypeOnFirstOpen() => Run(nameof(BatchSpecificCaseShowsItsFeedWaterTypeOnFirstOpen));
 
         // Design tools: a click on the diagram element (or the menu's show call), one box edited,
         // Save; the value lands in the pass the element name gives, in the stored unit.

@@ -223,6 +223,25 @@ namespace QPlusDialogs.Tests
             Assert.Equal("Case 1: enter the feed temperature and pH.", grid.Rows[0].Cells[9].Value);
         }
 
+        /// <summary>A batch window's first fill from the project, as Batch Calculation fills it.</summary>
+        static QPlus.frmBatchCalculation openBatch(QPlus.ucProjectBox box)
+        {
+            var form = new QPlus.frmBatchCalculation();
+            Call(form, "setParent", box);
+            Call(form, "updateProjectInfo");
+            return form;
+        }
+
+        public void BatchSpecificCaseShowsItsFeedWaterTypeOnFirstOpen()
+        {
+            QPlus.ucProjectBox box = Selected(startMain());
+            box.loadEditDatasFromFile();
+            string name = box._Project.editWaterTypeList.Last().Name;
+            box._Project.batchCalculation.SpecificCase[0].FeedTDS = name;
+            Control specific = Field<Control>(openBatch(box), "ucSpecificCase");
+            Assert.Equal(name, Find<ComboBoxEdit>(specific, "cb_TDS1").Text);
+        }
+
         public void DialogWritesItsValueBackIntoTheProject(string open, string name, string boxName, string value, string path, string expected)
         {
             QPlus.ucProjectBox box = Selected(startMain());
