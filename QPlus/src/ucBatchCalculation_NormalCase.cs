@@ -580,7 +580,8 @@ namespace QPlus
 
         /// <summary>
         /// Clicking a row label acts like clicking its radio button. Checked is set after the
-        /// enable call, and setting it from code raises no Click.
+        /// enable call, and setting it from code raises no Click. The flow labels check their radio
+        /// first, as a click does, so that enable_Feed can move it back when flow is refused.
         /// </summary>
         private void L02_feedtemperature_Click(object sender, EventArgs e)
         {
@@ -602,8 +603,8 @@ namespace QPlus
 
         private void L06_flowparameter_Click(object sender, EventArgs e)
         {
-            enable_Feed();
             radioFP.Checked = true;
+            enable_Feed();
         }
 
         private void L07_1stpass_Click(object sender, EventArgs e)
@@ -626,22 +627,22 @@ namespace QPlus
 
         private void L11_1stpass_Click(object sender, EventArgs e)
         {
-            enable_Feed();
             radioFP.Checked = true;
+            enable_Feed();
 
         }
 
         private void L12_2ndpass_Click(object sender, EventArgs e)
         {
-            enable_Feed();
             radioFP.Checked = true;
+            enable_Feed();
 
         }
 
         private void L13_3rdpass_Click(object sender, EventArgs e)
         {
-            enable_Feed();
             radioFP.Checked = true;
+            enable_Feed();
 
         }
 

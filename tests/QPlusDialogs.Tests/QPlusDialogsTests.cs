@@ -19,6 +19,7 @@ namespace QPlusDialogs.Tests
 
         [Fact] public void BatchSpecificCaseLeftUnfilledGivesAMessage() => Run(nameof(BatchSpecificCaseLeftUnfilledGivesAMessage));
         [Fact] public void BatchSpecificCaseShowsItsFeedWaterTypeOnFirstOpen() => Run(nameof(BatchSpecificCaseShowsItsFeedWaterTypeOnFirstOpen));
+        [Fact] public void BatchFlowLabelRefusedWithoutPermeateKeepsTheMode() => Run(nameof(BatchFlowLabelRefusedWithoutPermeateKeepsTheMode));
 
         // Design tools: a click on the diagram element (or the menu's show call), one box edited,
         // Save; the value lands in the pass the element name gives, in the stored unit.

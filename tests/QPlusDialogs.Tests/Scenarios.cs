@@ -242,6 +242,20 @@ namespace QPlusDialogs.Tests
             Assert.Equal(name, Find<ComboBoxEdit>(specific, "cb_TDS1").Text);
         }
 
+        public void BatchFlowLabelRefusedWithoutPermeateKeepsTheMode()
+        {
+            QPlus.ucProjectBox box = Selected(startMain());
+            box._Project.DesignCondition.usePermeate = false;
+            box._Project.batchCalculation.nomalCaseType = NomalCaseType.pH;
+            Control normal = Field<Control>(openBatch(box), "ucNormalCase");
+            EventHandler closeBox = (s, e) => { foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList()) f.Close(); };
+            Application.Idle += closeBox;
+            Click(Find<Control>(normal, "L06_flowparameter"));
+            Application.Idle -= closeBox;
+            Call(normal, "saveProject");
+            Assert.Equal(NomalCaseType.pH, box._Project.batchCalculation.nomalCaseType);
+        }
+
         public void DialogWritesItsValueBackIntoTheProject(string open, string name, string boxName, string value, string path, string expected)
         {
             QPlus.ucProjectBox box = Selected(startMain());
