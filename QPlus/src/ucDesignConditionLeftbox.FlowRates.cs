@@ -157,8 +157,7 @@ namespace QPlus
             }
             //1pass
             _project.passList[0].Recovery = Q_Conversion.doubleParse(txt_Rec_1.EditValue.ToString());
-            // Pass 2 recovery is skipped here when empty, but it is parsed again without a check
-            // further down.
+            // An empty pass 2 box is skipped, here and further down, and keeps the stored value.
             if (txt_Rec_2.EditValue != null)
             {
                 _project.passList[1].Recovery = Q_Conversion.doubleParse(txt_Rec_2.EditValue.ToString());
@@ -173,9 +172,9 @@ namespace QPlus
 
             //2pass
             _project.passList[1].FeedFlow = _project.passList[0].PermeateFlow;
-            _project.passList[1].PermeateFlow = Q_Conversion.flowChangeForSave(Double.Parse(txt_Permeate_2.EditValue.ToString()), _project.nowUnit.Flow);
-            _project.passList[1].Recovery = Double.Parse(txt_Rec_2.EditValue.ToString());
-            _project.passList[1].ConcentrateFlow = Q_Conversion.flowChangeForSave(Double.Parse(txt_Conc_2.EditValue.ToString()), _project.nowUnit.Flow);
+            if (txt_Permeate_2.EditValue != null) _project.passList[1].PermeateFlow = Q_Conversion.flowChangeForSave(Double.Parse(txt_Permeate_2.EditValue.ToString()), _project.nowUnit.Flow);
+            if (txt_Rec_2.EditValue != null) _project.passList[1].Recovery = Double.Parse(txt_Rec_2.EditValue.ToString());
+            if (txt_Conc_2.EditValue != null) _project.passList[1].ConcentrateFlow = Q_Conversion.flowChangeForSave(Double.Parse(txt_Conc_2.EditValue.ToString()), _project.nowUnit.Flow);
 
             // Pass 3 feed follows the pass 2 permeate saved on the line above.
             _project.passList[2].FeedFlow = _project.passList[1].PermeateFlow;
