@@ -44,10 +44,9 @@ namespace QPlus
         private void txt_Feed_1_Leave(object sender, EventArgs e)
         {
             if (!txt_Feed_1.Enabled) return;
-            // Double.Parse uses the current culture and throws on text that is not a number. A
-            // null EditValue throws before parsing. The same holds for every handler below that
-            // parses a box.
-            if (Double.Parse(txt_Feed_1.EditValue.ToString()) > 0)
+            // An empty box or text that is not a number reads as 0, "not given", as in every
+            // handler below that tests a box. A null EditValue throws before parsing.
+            if (QPlusLib.Q_Conversion.doubleParse(txt_Feed_1.EditValue.ToString()) > 0)
             {             
                 // Flows are typed in the unit currently shown and converted to the storage unit
                 // before saving. Recovery, pH and membrane age are stored as typed.
@@ -81,7 +80,7 @@ namespace QPlus
         private void txt_Permeate_1_Leave(object sender, EventArgs e)
         {
             if (!txt_Permeate_1.Enabled) return;
-            if (Double.Parse(txt_Permeate_1.EditValue.ToString()) > 0)
+            if (QPlusLib.Q_Conversion.doubleParse(txt_Permeate_1.EditValue.ToString()) > 0)
             {
                 _project.passList[0].PermeateFlow = QPlusLib.Q_Conversion.flowChangeForSave(double.Parse(txt_Permeate_1.EditValue.ToString()), _project.nowUnit.Flow);
                 _project.SystemVariables.SysPermeateFlow = 0;
@@ -108,7 +107,7 @@ namespace QPlus
         private void txt_Conc_1_Leave(object sender, EventArgs e)
         {
             if (!txt_Conc_1.Enabled) return;
-            if (Double.Parse(txt_Conc_1.EditValue.ToString()) > 0)
+            if (QPlusLib.Q_Conversion.doubleParse(txt_Conc_1.EditValue.ToString()) > 0)
             {
                 _project.passList[0].ConcentrateFlow = QPlusLib.Q_Conversion.flowChangeForSave(double.Parse(txt_Conc_1.EditValue.ToString()), _project.nowUnit.Flow);
                 _project.SystemVariables.SysPermeateFlow = 0;
@@ -138,7 +137,7 @@ namespace QPlus
         private void txt_Rec_1_Leave(object sender, EventArgs e)
         {
             if (!txt_Rec_1.Enabled) return;
-            if (Double.Parse(txt_Rec_1.EditValue.ToString()) > 0)
+            if (QPlusLib.Q_Conversion.doubleParse(txt_Rec_1.EditValue.ToString()) > 0)
             {
                 _project.passList[0].Recovery = double.Parse(txt_Rec_1.EditValue.ToString());
                 // In fixed system mode the system totals hold the user's fixed target, so they are
@@ -179,7 +178,7 @@ namespace QPlus
             if (_chkPer2_hover) return;
             // Here any nonzero value, negative included, marks the value as used. The pass-1
             // handlers need a value above 0.
-            if (double.Parse(txt_Permeate_2.EditValue.ToString()) != 0)
+            if (QPlusLib.Q_Conversion.doubleParse(txt_Permeate_2.EditValue.ToString()) != 0)
             {
                 _project.DesignCondition.usePermeate2 = true;
                 _project.passList[1].PermeateFlow = QPlusLib.Q_Conversion.flowChangeForSave(double.Parse(txt_Permeate_2.EditValue.ToString()), _project.nowUnit.Flow);
@@ -200,7 +199,7 @@ namespace QPlus
         private void txt_Conc_2_Leave(object sender, EventArgs e)
         {
             if (_chkConc2_hover) return;
-            if (double.Parse(txt_Conc_2.EditValue.ToString()) != 0)
+            if (QPlusLib.Q_Conversion.doubleParse(txt_Conc_2.EditValue.ToString()) != 0)
             {
                 _project.DesignCondition.useConcentrate2 = true;
                 _project.passList[1].ConcentrateFlow = QPlusLib.Q_Conversion.flowChangeForSave(double.Parse(txt_Conc_2.EditValue.ToString()), _project.nowUnit.Flow);
@@ -225,7 +224,7 @@ namespace QPlus
         private void txt_Rec_2_Leave(object sender, EventArgs e)
         {
             if (_chkRec2_hover) return;
-            if (double.Parse(txt_Rec_2.EditValue.ToString()) != 0)
+            if (QPlusLib.Q_Conversion.doubleParse(txt_Rec_2.EditValue.ToString()) != 0)
             {
                 _project.DesignCondition.useRecovery2 = true;
                 _project.passList[1].Recovery = double.Parse(txt_Rec_2.EditValue.ToString());
@@ -521,7 +520,7 @@ namespace QPlus
         private void txt_Sys_Rec_1_Leave(object sender, EventArgs e)
         {
             if (!txt_Sys_Rec_1.Enabled) return;
-            if (Double.Parse(txt_Sys_Rec_1.EditValue.ToString()) > 0)
+            if (QPlusLib.Q_Conversion.doubleParse(txt_Sys_Rec_1.EditValue.ToString()) > 0)
             {
                 _project.SystemVariables.SysRecovery = double.Parse(txt_Sys_Rec_1.EditValue.ToString());
                 _project.DesignCondition.useFixedSystemCalculations = true;

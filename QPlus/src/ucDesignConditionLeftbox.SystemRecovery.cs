@@ -91,9 +91,9 @@ namespace QPlus
         {
             // A disabled box means permeate is not fixed, so leaving it changes nothing.
             if (!this.txt_Sys_Permeate_1.Enabled) return;
-            // Zero or a negative flow means permeate is not fixed. The flow is stored as 0 and
-            // both fixed flags are cleared.
-            if (double.Parse(this.txt_Sys_Permeate_1.EditValue.ToString()) > 0.0)
+            // Zero, a negative flow or an empty box means permeate is not fixed. The flow is
+            // stored as 0 and both fixed flags are cleared.
+            if (Q_Conversion.doubleParse(this.txt_Sys_Permeate_1.EditValue.ToString()) > 0.0)
             {
                 this._project.SystemVariables.SysPermeateFlow = Q_Conversion.flowChangeForSave(double.Parse(this.txt_Sys_Permeate_1.EditValue.ToString()), this._project.nowUnit.Flow);
                 this._project.DesignCondition.useFixedSystemCalculations = true;

@@ -8,6 +8,7 @@ namespace QPlus.Tests
         [Fact] public void MainWindowOpensWithMenuTabsAndBottomProjectList() => Run(nameof(MainWindowOpensWithMenuTabsAndBottomProjectList));
         [Fact] public void NewProjectOpensBesideTheFirstAndTheBottomListSwitchesBetweenThem() => Run(nameof(NewProjectOpensBesideTheFirstAndTheBottomListSwitchesBetweenThem));
         [Fact] public void DesignInputsComputeFeedAndConcentrateFromPermeateAndRecovery() => Run(nameof(DesignInputsComputeFeedAndConcentrateFromPermeateAndRecovery));
+        [Fact] public void ClearedSystemPermeateLeavesThePermeateNotFixed() => Run(nameof(ClearedSystemPermeateLeavesThePermeateNotFixed));
         [Fact] public void SavedProjectOpensAgainWithItsInputsAndCaseAsSavesANumberedCopy() => Run(nameof(SavedProjectOpensAgainWithItsInputsAndCaseAsSavesANumberedCopy));
         [Fact] public void ScalingControlSaveWritesIntoTheProject() => Run(nameof(ScalingControlSaveWritesIntoTheProject));
         [Fact] public void SystemConfigurationShowsTheProjectAndWritesEditsBack() => Run(nameof(SystemConfigurationShowsTheProjectAndWritesEditsBack));

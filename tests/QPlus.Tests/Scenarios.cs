@@ -99,6 +99,18 @@ namespace QPlus.Tests
             Assert.Equal("122.22", Find<TextEdit>(box, "txt_Conc_1").Text);
         }
 
+        public void ClearedSystemPermeateLeavesThePermeateNotFixed()
+        {
+            ucProjectBox box = Selected;
+            enterPermeateAndRecovery(box, "100", "45");
+            Find<CheckEdit>(box, "chkSysPermeate").Checked = true;
+            TextEdit txtSysPermeate = Find<TextEdit>(box, "txt_Sys_Permeate_1");
+            txtSysPermeate.Text = "";
+            Raise(txtSysPermeate, "OnLeave");
+            Assert.False(box._Project.DesignCondition.useFixedSysPermeate);
+            Assert.Equal(0, box._Project.SystemVariables.SysPermeateFlow);
+        }
+
         public void SavedProjectOpensAgainWithItsInputsAndCaseAsSavesANumberedCopy()
         {
             ucProjectBox box = _main.addNewProject();
