@@ -384,7 +384,7 @@ namespace QPlus
             txtPermeateSplit2_partial = _project.passList[1].PermeateSplitInfo.Partial / 100.0;
 
 
-            FinalFlowRate = _project.plantCapacity.FinalProductFlowRate;
+            FinalFlowRate = Q_Conversion.flowChangeForPrint(_project.plantCapacity.FinalProductFlowRate, _project.nowUnit.Flow);
             OverallSystemRecovery = _project.plantCapacity.ConvertedOverallSystemRecovery;
             EnergyEfficiency = _project.energyEfficiency.ConvertedEnergyEfficiencyTotal;
             PumpEfficiency = _project.energyEfficiency.PumpEfficiency;
@@ -659,7 +659,7 @@ namespace QPlus
 
 
             ////---Energy Efficiency
-            _project.plantCapacity.FinalProductFlowRate = float.Parse(txtFinalFlowRate.EditValue.ToString());
+            _project.plantCapacity.FinalProductFlowRate = Q_Conversion.flowChangeForSave(float.Parse(txtFinalFlowRate.EditValue.ToString()), _project.nowUnit.Flow);
             _project.plantCapacity.OverallSystemRecovery = float.Parse(txtOverallRecovery.EditValue.ToString());
             _project.energyEfficiency.PumpEfficiency = float.Parse(txtPumpEfficiency.EditValue.ToString());
             ////---ERD

@@ -546,8 +546,8 @@ namespace QPlus
             _refProject.passList[1].StageList[0].NumberOfVessels = int.Parse(txtDoublePassNumber.Text);
             _refProject.passList[1].PermeateFlow = Q_Conversion.flowChangeForSave(double.Parse(txt_Permeate_2.EditValue.ToString()), _refProject.nowUnit.Flow);
             _refProject.passList[1].Recovery = double.Parse(txt_Rec_2.EditValue.ToString());
-            // The final flow is stored in display units as shown, without flowChangeForSave.
-            _refProject.plantCapacity.FinalProductFlowRate = float.Parse(txtFinalFlowRate.EditValue.ToString());
+            // The final flow is shown in display units and converted back to stored units.
+            _refProject.plantCapacity.FinalProductFlowRate = Q_Conversion.flowChangeForSave(float.Parse(txtFinalFlowRate.EditValue.ToString()), _refProject.nowUnit.Flow);
             _refProject.plantCapacity.OverallSystemRecovery = float.Parse(txtOverallRecovery.EditValue.ToString());
             _refProject.Direct = chkDirect.Checked;
         }

@@ -6,6 +6,7 @@ namespace QPlusDialogs.Tests
     public class QPlusDialogsTests
     {
         [Fact] public void WizardWritesSourceIonsFlowsAndErdIntoTheProject() => Run(nameof(WizardWritesSourceIonsFlowsAndErdIntoTheProject));
+        [Fact] public void WizardStoresTheDoublePassPlantCapacityInStoredFlowUnits() => Run(nameof(WizardStoresTheDoublePassPlantCapacityInStoredFlowUnits));
 
         [Theory]
         [InlineData("_windowProducts", "productsName", "product.bin")]

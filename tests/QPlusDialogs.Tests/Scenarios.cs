@@ -146,6 +146,21 @@ namespace QPlusDialogs.Tests
             Assert.Equal(Q_Conversion.pressureChangeForSave(2, project.nowUnit.Pressure), project.ERD.isobaric_HPDifferential);
         }
 
+        public void WizardStoresTheDoublePassPlantCapacityInStoredFlowUnits()
+        {
+            Project p = Selected(startMain())._Project;
+            p.DesignCondition.usePermeate = p.DesignCondition.useRecovery = p.DesignCondition.useRecovery2 = true;
+            p.passList[0].PermeateFlow = 1000;
+            p.passList[0].Recovery = 50;
+            p.passList[1].usePass = true;
+            p.passList[1].Recovery = 80;
+            var step5 = new QPlus.ucWizardStep5_Congifuration();
+            Call(step5, "setProject", p);
+            Call(step5, "save");
+            // The final product is pass 2's permeate, 800 gpd, whatever unit is shown.
+            Assert.Equal(800, p.plantCapacity.FinalProductFlowRate, 2);
+        }
+
         public void MasterDataEditIsSavedAndReadBackAtTheNextStart(string window, string nameProperty, string file)
         {
             QPlus.ucProjectBox box = Selected(startMain());
