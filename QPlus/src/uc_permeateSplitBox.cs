@@ -204,6 +204,9 @@ namespace QPlus
                 permeateSplitInfo.Partial = double.TryParse(Convert.ToString(txtPartial.EditValue), out double partial) ? partial : 0;
                 permeateSplitInfo.SimpleValueType = Q_Conversion.StringToValueType(cbSimple.Text);
                 permeateSplitInfo.PartialValueType = Q_Conversion.StringToValueType(cbPartial.Text);
+                // Flow amounts are typed in the display unit and stored in the save unit.
+                if (permeateSplitInfo.SimpleValueType != QPlusLib.ValueType.percent) permeateSplitInfo.Simple = Q_Conversion.flowChangeForSave(permeateSplitInfo.Simple, ftype);
+                if (permeateSplitInfo.PartialValueType != QPlusLib.ValueType.percent) permeateSplitInfo.Partial = Q_Conversion.flowChangeForSave(permeateSplitInfo.Partial, ftype);
 
                 permeateSplitInfo.useBypass = chkUseBypass.Checked;
             }

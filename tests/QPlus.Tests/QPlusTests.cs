@@ -12,6 +12,7 @@ namespace QPlus.Tests
         [Fact] public void SavedProjectOpensAgainWithItsInputsAndCaseAsSavesANumberedCopy() => Run(nameof(SavedProjectOpensAgainWithItsInputsAndCaseAsSavesANumberedCopy));
         [Fact] public void ScalingControlSaveWritesIntoTheProject() => Run(nameof(ScalingControlSaveWritesIntoTheProject));
         [Fact] public void SystemConfigurationShowsTheProjectAndWritesEditsBack() => Run(nameof(SystemConfigurationShowsTheProjectAndWritesEditsBack));
+        [Fact] public void SystemConfigurationStoresAPermeateSplitFlowInTheSaveUnit() => Run(nameof(SystemConfigurationStoresAPermeateSplitFlowInTheSaveUnit));
         [Fact] public void ChoosingALanguageChangesTheWindowTexts() => Run(nameof(ChoosingALanguageChangesTheWindowTexts));
         [Fact] public void SetToOriginRestoresTheDataFilesFromDefaultDatas() => Run(nameof(SetToOriginRestoresTheDataFilesFromDefaultDatas));
         [Fact] public void SummaryDerivesThePass2FeedFromItsFixedRecovery() => Run(nameof(SummaryDerivesThePass2FeedFromItsFixedRecovery));

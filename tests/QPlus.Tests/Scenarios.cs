@@ -158,6 +158,20 @@ namespace QPlus.Tests
             Assert.Equal(50, box._Project.passList[0].Recovery);
         }
 
+        public void SystemConfigurationStoresAPermeateSplitFlowInTheSaveUnit()
+        {
+            ucProjectBox box = Selected;
+            frm__SystemConfiguration dialog = Field<frm__SystemConfiguration>(box, "_windowSystemConfiguration");
+            dialog.updateProjectInfo();
+            uc_permeateSplitBox split = Field<uc_permeateSplitBox>(dialog, "uc_permeateSplitBox1");
+            Find<CheckEdit>(split, "L30_permeatesplit").Checked = true;
+            Find<ComboBoxEdit>(split, "cbSimple").SelectedIndex = 1;
+            TextEdit txtSimple = Find<TextEdit>(split, "txtSimple");
+            txtSimple.Text = "10";
+            Raise(txtSimple, "OnLeave");
+            Assert.Equal(Q_Conversion.flowChangeForSave(10, box._Project.nowUnit.Flow), box._Project.passList[0].PermeateSplitInfo.Simple, 6);
+        }
+
         public void ChoosingALanguageChangesTheWindowTexts()
         {
             var chooser = new frm_selectDefaultLanguage { _openFromMainFrm = true };
