@@ -36,6 +36,11 @@ namespace JallaFen.Tests
                 host.Next<CANWriteSimpleConfigResponseMessage>();
                 new CANWriteSimpleConfigRequestMessage { ProtocolType = CANProtocolType.CAN, ArbitrationBaudRate = CANDeviceArbitrationBaudRate.CAN_125K }.SendTo(host.Port);
                 Assert.Equal(GeneralErrorCode.ChangeCANConfigurationWithoutLock, host.Next<GeneralErrorResponseMessage>().ErrorCode);
+
+                // Restored link settings keep a sample point that the current data rate could not use.
+                can.DataBaudRate = CANDeviceDataBaudRate.CAN_4M;
+                can.SetParameters(new CANConnectionInterface.CANConnectionInterfaceParameters { DataSamplePoint = SamplePoint.Percent62_5 });
+                Assert.Equal(SamplePoint.Percent62_5, can.DataSamplePoint);
             }
         }
     }

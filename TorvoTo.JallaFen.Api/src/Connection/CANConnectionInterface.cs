@@ -241,13 +241,13 @@ namespace TorvoTo.JallaFen.Api.Connection
 
             ProtocolType = parameters.ProtocolType;
 
-            // Each sample point is assigned before its baud rate. The baud rate setters re-clamp
-            // it, so the restored sample point may differ from the saved one.
-            ArbitrationSamplePoint = parameters.ArbitrationSamplePoint;
+            // Each baud rate is assigned before its sample point, so the saved sample point is
+            // clamped against the saved rate, not the current one.
             ArbitrationBaudRate = parameters.ArbitrationBaudRate;
+            ArbitrationSamplePoint = parameters.ArbitrationSamplePoint;
 
-            DataSamplePoint = parameters.DataSamplePoint;
             DataBaudRate = parameters.DataBaudRate;
+            DataSamplePoint = parameters.DataSamplePoint;
             
             TXId = parameters.TXId;
             TXUseExtendedId = parameters.TXUseExtendedId;
