@@ -65,6 +65,7 @@ namespace JallaFen.Tests
                     ProtocolType = CANProtocolType.CANFD,
                     ArbitrationBaudRate = CANDeviceArbitrationBaudRate.CAN_250K,
                     DataBaudRate = CANDeviceDataBaudRate.CAN_2M,
+                    DataSamplePoint = SamplePoint.Percent62_5,
                 };
                 can.TXIdData.Id = 0x18DA00F1; can.TXIdData.UseExtendedId = true; can.TXIdData.UseCANFD = true; can.TXIdData.BitRateSwitch = true;
                 can.RXIdData.Id = 0x700;
@@ -89,9 +90,10 @@ namespace JallaFen.Tests
                 var stream = new MemoryStream();
                 serializer.WriteObject(stream, can.GetConfiguration());
                 stream.Position = 0;
-                var copy = new CANInterface(Enumerable.Empty<ChannelId>());
+                var copy = new CANInterface(Enumerable.Empty<ChannelId>()) { DataBaudRate = CANDeviceDataBaudRate.CAN_4M };
                 copy.SetConfiguration((CANConfiguration)serializer.ReadObject(stream));
-                Assert.Equal((0x18DA00F1u, 0x456u, CANDeviceDataBaudRate.CAN_2M), (copy.TXIdData.Id, copy.AlternativeCANIds[ChannelId.Channel1].Id, copy.DataBaudRate));
+                Assert.Equal((0x18DA00F1u, 0x456u, CANDeviceDataBaudRate.CAN_2M, SamplePoint.Percent62_5),
+                    (copy.TXIdData.Id, copy.AlternativeCANIds[ChannelId.Channel1].Id, copy.DataBaudRate, copy.DataSamplePoint));
             }
         }
 

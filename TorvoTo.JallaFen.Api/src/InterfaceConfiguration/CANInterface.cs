@@ -237,12 +237,12 @@ public class CANInterface : ModelBase
 	{
 		TXIdData.SetFromProperties(config.TXIdData);
 		RXIdData.SetFromProperties(config.RXIdData);
-		ArbitrationSamplePoint = config.ArbitrationSamplePoint;
-		// Set after its sample point, so the rate setter snaps the stored point against the new
-		// rate. The same applies to the data pair.
+		// Set before its sample point, so the loaded point is snapped against the loaded rate,
+		// not the current one. The same applies to the data pair.
 		ArbitrationBaudRate = config.ArbitrationBaudRate;
-		DataSamplePoint = config.DataSamplePoint;
+		ArbitrationSamplePoint = config.ArbitrationSamplePoint;
 		DataBaudRate = config.DataBaudRate;
+		DataSamplePoint = config.DataSamplePoint;
 		// A configuration loaded without a map leaves the current alternative IDs unchanged.
 		if (config.AlternativeCANIds != null)
 		{
