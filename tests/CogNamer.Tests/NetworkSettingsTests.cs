@@ -103,6 +103,17 @@ namespace CogNamer.Tests
         }
 
         [Fact]
+        public void NetplanDhcpGivenAsTrueIsReadAsDhcp()
+        {
+            File.WriteAllText(Path.Combine(_root, "etc/netplan/01-netcfg.yaml"),
+                "network:\n  version: 2\n  ethernets:\n    eth7:\n      dhcp4: true\n    eth8:\n      dhcp4: no\n      addresses: [10.1.2.3/24]\n");
+
+            var read = Open("netplan").InterfaceDefinitions.ToList();
+            Assert.Equal(new[] { "eth7", "eth8" }, read.Select(d => d.Name));
+            Assert.True(read[0].IsDhcpEnabled);
+        }
+
+        [Fact]
         public void DhcpcdSaveKeepsTheOtherInterfaceSections()
         {
             File.WriteAllText(Path.Combine(_root, "etc/dhcpcd.conf"), "hostname\n\ninterface eth7\nstatic ip_address=192.168.5.5/24\n\ninterface wlan0\nstatic ip_address=10.9.9.9/24\n\n");

@@ -165,9 +165,8 @@ namespace Cognex.DataMan.CogNamer.Common
                 foreach (var iface in network.Network.Ethernets)
                 {
                     string ifaceName = iface.Key as string;
-                    // Only the exact string "yes" counts as DHCP. Other YAML truth values such as
-                    // "true" are read as static.
-                    bool isDhcpEnabled = (iface.Value.Dhcp4 == "yes");
+                    // The strings "yes" and "true" count as DHCP.
+                    bool isDhcpEnabled = (iface.Value.Dhcp4 == "yes" || iface.Value.Dhcp4 == "true");
                     NetworkInterfaceDefinition nic;
 
                     if (isDhcpEnabled)
