@@ -37,7 +37,7 @@ namespace Cognex.DataMan.CogNamer.Server
         /// <summary>
         /// Thread that raises PacketArrived event asynchronously.
         /// </summary>
-        private readonly Thread _packetDispatcherThread;
+        private Thread _packetDispatcherThread;
 
         /// <summary>
         /// Queue of packets for packet dispatcher thread.
@@ -52,7 +52,7 @@ namespace Cognex.DataMan.CogNamer.Server
         /// <summary>
         /// Unblocks the packet dispatcher thread for termination.
         /// </summary>
-        private readonly CancellationTokenSource _dispatchThreadCancellationSource;
+        private CancellationTokenSource _dispatchThreadCancellationSource;
 
         /// <summary>
         /// Flag to indicate if _socketLayer and _packetDispatcherThread have been started.
@@ -107,7 +107,7 @@ namespace Cognex.DataMan.CogNamer.Server
         {
             // The compare-and-swap lets only the first of several concurrent Start calls subscribe
             // and start, so handlers are never attached twice. The dispatcher thread object is
-            // created once in the constructor and is not recreated here.
+            // created in the constructor and again by each Stop, so a later Start can run it.
             if (Interlocked.CompareExchange(ref _running, 1, 0) == 0)
             {
                 _socketLayer.PacketArrived += SocketLayer_PacketArrived;
@@ -143,6 +143,13 @@ namespace Cognex.DataMan.CogNamer.Server
                 // from a PacketArrived handler, because that handler runs on the thread being
                 // joined.
                 _packetDispatcherThread.Join();
+
+                _dispatchThreadCancellationSource = new CancellationTokenSource();
+                _packetDispatcherThread = new Thread(PacketDispatcherThread)
+                {
+                    Name = "CogNamerServer Event Dispatcher",
+                    IsBackground = true
+                };
             }
         }
 

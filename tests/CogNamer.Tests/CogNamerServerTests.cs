@@ -1,5 +1,8 @@
+using System;
 using System.Net;
+using System.Threading;
 using Cognex.DataMan.CogNamer.Common;
+using Cognex.DataMan.CogNamer.Server;
 using Xunit;
 
 namespace CogNamer.Tests
@@ -83,6 +86,24 @@ namespace CogNamer.Tests
 
             Assert.True(_f.Server.BroadcastHelloPacket(_f.Interface, false, 1, "Tester", "test side", "2.0", "SN-T", "tester", 7, new ServicesList()));
             _f.WaitForHostLine(l => l.StartsWith("RECEIVED Hello LogicalBroadcast") && l.EndsWith("host tester"));
+        }
+
+        [Fact]
+        public void StoppedServerStartsAgainAndRaisesPackets()
+        {
+            _f.Server.Stop();
+            _f.Server.Start();
+
+            Assert.Equal(PeerFixture.HostName, _f.Server.SendUnicastIdentifyPacket(_peerIp, null, waitForResponse: true).Packet.ExtractHostName());
+            using (var hello = new ManualResetEventSlim())
+            {
+                EventHandler<CogNamerPacketArrivedEventArgs> onPacket = (s, e) => { if (e.PacketInfo.Packet.Command == CommandType.Hello) hello.Set(); };
+                _f.Server.PacketArrived += onPacket;
+                _f.Host.StandardInput.WriteLine("hello");
+                var raised = hello.Wait(15000);
+                _f.Server.PacketArrived -= onPacket;
+                Assert.True(raised);
+            }
         }
     }
 }
