@@ -48,10 +48,10 @@ namespace Brarivik.Model.DataModel
     internal static class RegManagement
     {
         [DllImport("advapi32.dll", EntryPoint = "RegOpenKeyExA")]
-        internal static extern int RegOpenKeyEx(int hKey, ref string lpSubKey, int ulOptions, int samDesired, int phkResult);
+        internal static extern int RegOpenKeyEx(int hKey, [MarshalAs(UnmanagedType.VBByRefStr)] ref string lpSubKey, int ulOptions, int samDesired, ref int phkResult);
 
         [DllImport("advapi32.dll", EntryPoint = "RegQueryValueExA")]
-        internal static extern int RegQueryValueEx(int hKey, ref string lpValueName, int lpReserved, int lpType, string lpData, int lpcbData);
+        internal static extern int RegQueryValueEx(int hKey, [MarshalAs(UnmanagedType.VBByRefStr)] ref string lpValueName, int lpReserved, int lpType, [MarshalAs(UnmanagedType.VBByRefStr)] ref string lpData, ref int lpcbData);
 
         [DllImport("advapi32.dll")]
         internal static extern int RegCloseKey(IntPtr hKey);

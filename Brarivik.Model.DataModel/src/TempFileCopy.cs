@@ -85,11 +85,11 @@ namespace Brarivik.Model.DataModel
                     keyPath = sKeyPath;
                 // Only HKEY_LOCAL_MACHINE is searched, with read access; if opening fails, null is
                 // returned before any handle exists to close.
-                if (RegManagement.RegOpenKeyEx(HKEY_LOCAL_MACHINE, ref keyPath, 0, KEY_READ, hKey) != ERROR_SUCCESS)
+                if (RegManagement.RegOpenKeyEx(HKEY_LOCAL_MACHINE, ref keyPath, 0, KEY_READ, ref hKey) != ERROR_SUCCESS)
                     return null;
                 var bufferLength = 256;
                 var buffer = Space(bufferLength);
-                if (RegManagement.RegQueryValueEx(hKey, ref sKey, 0, valueType, buffer, bufferLength) == ERROR_SUCCESS)
+                if (RegManagement.RegQueryValueEx(hKey, ref sKey, 0, valueType, ref buffer, ref bufferLength) == ERROR_SUCCESS)
                     buffer = Left(buffer, bufferLength - 1);
                 else
                     buffer = null;
