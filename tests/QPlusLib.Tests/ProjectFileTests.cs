@@ -61,5 +61,15 @@ namespace QPlusLib.Tests
                 File.Delete(path);
             }
         }
+
+        [Fact]
+        public void Xml_save_that_fails_throws()
+        {
+            XMLSerializerControl xml = new XMLSerializerControl();
+            string path = Path.Combine(Path.GetTempPath(), "qplus-missing-" + System.Guid.NewGuid().ToString("N"), "plant.xml");
+
+            Assert.Throws<DirectoryNotFoundException>(() => xml.SerializeObject(new CPFD(), path));
+            Assert.Throws<System.InvalidOperationException>(() => xml.SerializeObject(new Project()));
+        }
     }
 }

@@ -10,8 +10,9 @@ namespace QPlusLib
     public class XMLSerializerControl
     {
         /// <summary>
-        /// Writes the object's runtime type as XML to a file. A null object writes nothing, and any
-        /// error is swallowed, so the caller cannot tell whether the write succeeded.
+        /// Writes the object's runtime type as XML to a file. A null object writes nothing; an
+        /// error (a path that cannot be written, a type that cannot be serialized) reaches the
+        /// caller.
         /// </summary>
         public void SerializeObject<T>(T serializableObject, string fileName)
         {
@@ -36,6 +37,7 @@ namespace QPlusLib
             }
             catch (Exception)
             {
+                throw;
             }
         }
 
@@ -52,7 +54,8 @@ namespace QPlusLib
             }
         }
         /// <summary>
-        /// Returns the XML text, or an empty string for a null object or on any error.
+        /// Returns the XML text, or an empty string for a null object; an error (a type that
+        /// cannot be serialized) reaches the caller.
         /// </summary>
         public string SerializeObject<T>(T serializableObject)
         {
@@ -71,6 +74,7 @@ namespace QPlusLib
             }
             catch (Exception)
             {
+                throw;
             }
 
             return xmlResult;
@@ -108,6 +112,7 @@ namespace QPlusLib
             }
             catch (Exception)
             {
+                throw;
             }
 
             return objectOut;
@@ -138,6 +143,7 @@ namespace QPlusLib
             }
             catch (Exception)
             {
+                throw;
             }
 
             return objectOut;
