@@ -87,6 +87,28 @@ namespace MtxpServices.Tests
         }
 
         [Fact]
+        public async Task DownloadFile_EndsWithAnErrorWhenARecordGetsNoReply()
+        {
+            var file = Path.GetTempFileName();
+            File.WriteAllLines(file, new[] { "30-01-00", "31-02", "3A-01-F8", "3A-02-F8" });
+            try
+            {
+                using (var debus = new DebusService(_address))
+                {
+                    await debus.Open(1);
+                    // The reader leaves the line once the header is through, so the first record gets no reply.
+                    var result = await debus.DownloadFile(file, s => { if (s == "DownloadingFirmware") _reader.Address = 0x10; });
+                    Assert.Equal(DownloadStatus.ErrorDuringDownload, result);
+                }
+                Assert.Equal(0, _reader.ResetCount);
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
         public async Task DownloadFile_RejectsAFileWithALineWithoutSeparators()
         {
             var file = Path.GetTempFileName();

@@ -263,13 +263,14 @@ namespace Brarivik.Protocols.Mtxp.Debus
             reportStatus?.Invoke("DownloadingFirmware");
             foreach (var request in downloadRequests.Skip(2).ToList())
             {
-                // The first 10 requests each wait for their own reply. Later ones wait 10 ms and
-                // are checked only when exactly 1000 messages are pending.
+                // The first 10 requests each wait for their own reply; a missing reply ends the
+                // download. Later ones wait 10 ms and are checked only when exactly 1000 messages
+                // are pending.
                 if (progress < 10)
                 {
                     var response = await SendAndReceive(request);
-                    var error = response.ErrorInfo.ErrorCode;
-                    if (error == Error.PasswordRequired)
+                    var error = response?.ErrorInfo.ErrorCode;
+                    if (error == null || error == Error.PasswordRequired)
                     {
                         return DownloadStatus.ErrorDuringDownload;
                     }
