@@ -61,8 +61,10 @@ namespace Brarivik.Protocols.Ibtp.Scan
             {
                 _adapterList = _adapterList.Where(con => con.OperationalStatus == OperationalStatus.Up).ToArray();
             }
-            // A fresh communication manager replaces the previous one on each reload, so handlers
-            // and listening state from earlier calls stay on the old objects.
+            // A fresh communication manager replaces the previous one on each reload; the sockets
+            // of the previous one are closed first, so handlers and listening state from earlier
+            // calls end with them.
+            Dispose();
             var udpClients = new UdpClientManager(_adapterList);
 
             _ibtpCommunicationManager = new IbtpCommunicationManager(udpClients.UdpClients);

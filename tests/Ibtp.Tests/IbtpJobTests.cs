@@ -27,6 +27,8 @@ namespace Ibtp.Tests
                     $"{prefix} 021B00000001 198.18.5.11 TBEN-S2-4IOL",
                     $"{prefix} 021B00000002 198.18.5.12 FEN20-4DIP"
                 }, lines.Where(l => l.StartsWith(prefix + " ")).Distinct().OrderBy(l => l));
+            // A second scan replaces the sockets of the first one instead of adding to them.
+            Assert.Equal(lines.Single(l => l.StartsWith("udp1 ")).Substring(5), lines.Single(l => l.StartsWith("udp2 ")).Substring(5));
         }
 
         [Fact]

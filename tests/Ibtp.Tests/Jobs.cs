@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Concurrent;
+using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.NetworkInformation;
@@ -59,8 +60,12 @@ namespace Ibtp.Tests
             using (var manager = new DeviceManager())
             {
                 for (var round = 1; round <= 2; round++)
+                {
                     foreach (var d in manager.GetDevices(null, 500))
                         Out($"scan{round} {d.MacAddress} {d.IpAddress} {d.Type}");
+                    // The UDP sockets open in this namespace, i.e. in this process.
+                    Out($"udp{round} {File.ReadAllLines("/proc/self/net/udp").Length - 1}");
+                }
             }
 
             foreach (var com in Communications().IbtpCommunications.Values)
