@@ -72,131 +72,136 @@ namespace QPlus
             // call returns early.
             if (_isWriting) return;
             _isWriting = true;
-            Console.WriteLine("leftpanel updateProject called2");
-
-            // Pass 1 is solved before the checkbox states are copied below, so it runs with the
-            // use* flags as they already stood. These lines only ever set flags to true; clearing
-            // them happens in the CheckedChanged handlers.
-            flowRateCalculate(null, null);
-
-            if (chkFeed.Checked)
-            {
-                _project.DesignCondition.useFeed = true;
-            }
-            if (chkPermeate.Checked)
-            {
-                _project.DesignCondition.usePermeate = true;
-            }
-            if (chkConcentrate.Checked)
-            {
-                _project.DesignCondition.useConcentrate = true;
-            }
-            if (chkRecovery.Checked)
-            {
-                _project.DesignCondition.useRecovery = true;
-            }
-
-            if (_project.passList[1].usePass)
-            {
-                flowRateCalculate2(null, null);
-            }
-
-            if (chkPermeate2.Checked)
-            {
-                _project.DesignCondition.usePermeate2 = true;
-            }
-            if (chkConcentrate2.Checked)
-            {
-                _project.DesignCondition.useConcentrate2 = true;
-            }
-            if (chkRecovery2.Checked)
-            {
-                _project.DesignCondition.useRecovery2 = true;
-            }
-
-            if (_project.passList[2].usePass)
-            {
-                flowRateCalculate3(null, null);
-            }
-
             try
             {
-                // Matches the project's edited water types by display text. If nothing is selected
-                // or no name matches, the exception is swallowed and the previous water type
-                // stays.
-                var selectedItem = (System.Web.UI.WebControls.ListItem)cbWaterTypeList.SelectedItem;
-                _project.FeedWaterSource.WaterType = _project.editWaterTypeList.Where(x => x.Name == selectedItem.Text).First<waterType>();
-                _project.FeedWaterSource.WaterType.setIons();
+                Console.WriteLine("leftpanel updateProject called2");
+
+                // Pass 1 is solved before the checkbox states are copied below, so it runs with the
+                // use* flags as they already stood. These lines only ever set flags to true; clearing
+                // them happens in the CheckedChanged handlers.
+                flowRateCalculate(null, null);
+
+                if (chkFeed.Checked)
+                {
+                    _project.DesignCondition.useFeed = true;
+                }
+                if (chkPermeate.Checked)
+                {
+                    _project.DesignCondition.usePermeate = true;
+                }
+                if (chkConcentrate.Checked)
+                {
+                    _project.DesignCondition.useConcentrate = true;
+                }
+                if (chkRecovery.Checked)
+                {
+                    _project.DesignCondition.useRecovery = true;
+                }
+
+                if (_project.passList[1].usePass)
+                {
+                    flowRateCalculate2(null, null);
+                }
+
+                if (chkPermeate2.Checked)
+                {
+                    _project.DesignCondition.usePermeate2 = true;
+                }
+                if (chkConcentrate2.Checked)
+                {
+                    _project.DesignCondition.useConcentrate2 = true;
+                }
+                if (chkRecovery2.Checked)
+                {
+                    _project.DesignCondition.useRecovery2 = true;
+                }
+
+                if (_project.passList[2].usePass)
+                {
+                    flowRateCalculate3(null, null);
+                }
+
+                try
+                {
+                    // Matches the project's edited water types by display text. If nothing is selected
+                    // or no name matches, the exception is swallowed and the previous water type
+                    // stays.
+                    var selectedItem = (System.Web.UI.WebControls.ListItem)cbWaterTypeList.SelectedItem;
+                    _project.FeedWaterSource.WaterType = _project.editWaterTypeList.Where(x => x.Name == selectedItem.Text).First<waterType>();
+                    _project.FeedWaterSource.WaterType.setIons();
+                }
+                catch{ }
+
+
+                // Temperature is always stored in Celsius; Fahrenheit input is converted before
+                // saving.
+                if (_project.nowUnit.temperature == TempType.C)
+                {
+                    _project.DesignCondition.temperature = Double.Parse(txtTemp.EditValue.ToString()); 
+                }
+                else
+                {
+                    _project.DesignCondition.temperature = Q_Conversion.FtoC(Double.Parse(txtTemp.EditValue.ToString()));
+                }
+
+
+                _project.DesignCondition.ph = Double.Parse(txtpH.Text);
+
+                _project.passList[0].MembraneAge = Q_Conversion.doubleParse(txtMembraneAge1.EditValue.ToString());
+                // An empty pass 2 age is stored as 0. Pass 1 age has no null check.
+                if (txtMembraneAge2.EditValue == null)
+                {
+                    _project.passList[1].MembraneAge = 0;
+                }
+                else
+                {
+                    _project.passList[1].MembraneAge = Q_Conversion.doubleParse(txtMembraneAge2.EditValue.ToString());
+                }
+                //1pass
+                _project.passList[0].Recovery = Q_Conversion.doubleParse(txt_Rec_1.EditValue.ToString());
+                // An empty pass 2 box is skipped, here and further down, and keeps the stored value.
+                if (txt_Rec_2.EditValue != null)
+                {
+                    _project.passList[1].Recovery = Q_Conversion.doubleParse(txt_Rec_2.EditValue.ToString());
+                }
+
+                // These values are read back from the text boxes that flowRateCalculate has just
+                // overwritten with the solved flows, converted to saved units.
+                _project.passList[0].PermeateFlow = Q_Conversion.flowChangeForSave(Double.Parse(txt_Permeate_1.EditValue.ToString()), _project.nowUnit.Flow);
+                _project.passList[0].FeedFlow = Q_Conversion.flowChangeForSave(Double.Parse(txt_Feed_1.EditValue.ToString()), _project.nowUnit.Flow);
+                _project.passList[0].ConcentrateFlow = Q_Conversion.flowChangeForSave(Double.Parse(txt_Conc_1.EditValue.ToString()), _project.nowUnit.Flow);
+                _project.passList[0].Recovery = Double.Parse(txt_Rec_1.EditValue.ToString());
+
+                //2pass
+                _project.passList[1].FeedFlow = _project.passList[0].PermeateFlow;
+                if (txt_Permeate_2.EditValue != null) _project.passList[1].PermeateFlow = Q_Conversion.flowChangeForSave(Double.Parse(txt_Permeate_2.EditValue.ToString()), _project.nowUnit.Flow);
+                if (txt_Rec_2.EditValue != null) _project.passList[1].Recovery = Double.Parse(txt_Rec_2.EditValue.ToString());
+                if (txt_Conc_2.EditValue != null) _project.passList[1].ConcentrateFlow = Q_Conversion.flowChangeForSave(Double.Parse(txt_Conc_2.EditValue.ToString()), _project.nowUnit.Flow);
+
+                // Pass 3 feed follows the pass 2 permeate saved on the line above.
+                _project.passList[2].FeedFlow = _project.passList[1].PermeateFlow;
+
+
+                //firstStep
+                _project.SystemVariables.SysPermeateFlow = Q_Conversion.flowChangeForSave(Double.Parse(txt_Sys_Permeate_1.EditValue.ToString()), _project.nowUnit.Flow);
+                _project.SystemVariables.SysFeedFlow = Q_Conversion.flowChangeForSave(Double.Parse(txt_Sys_Feed_1.EditValue.ToString()), _project.nowUnit.Flow);
+                _project.SystemVariables.SysConcentrateFlow = Q_Conversion.flowChangeForSave(Double.Parse(txt_Sys_Conc_1.EditValue.ToString()), _project.nowUnit.Flow);
+                _project.SystemVariables.SysRecovery = Double.Parse(txt_Sys_Rec_1.EditValue.ToString());
+
+                // Total energy is cleared whenever design inputs change. The same reset appears in
+                // every handler that edits the project.
+                _project.energyEfficiency.TotalEnergy_kwh = 0;
+
+                // The project box is refreshed before the project info, and both run while _isWriting
+                // is still set.
+                _parent.updateProjectBoxAllControls();
+
+                _parent.updateControlsProjectInfo();
             }
-            catch{ }
-
-
-            // Temperature is always stored in Celsius; Fahrenheit input is converted before
-            // saving.
-            if (_project.nowUnit.temperature == TempType.C)
+            finally
             {
-                _project.DesignCondition.temperature = Double.Parse(txtTemp.EditValue.ToString()); 
+                _isWriting = false;
             }
-            else
-            {
-                _project.DesignCondition.temperature = Q_Conversion.FtoC(Double.Parse(txtTemp.EditValue.ToString()));
-            }
-
-
-            _project.DesignCondition.ph = Double.Parse(txtpH.Text);
-
-            _project.passList[0].MembraneAge = Q_Conversion.doubleParse(txtMembraneAge1.EditValue.ToString());
-            // An empty pass 2 age is stored as 0. Pass 1 age has no null check.
-            if (txtMembraneAge2.EditValue == null)
-            {
-                _project.passList[1].MembraneAge = 0;
-            }
-            else
-            {
-                _project.passList[1].MembraneAge = Q_Conversion.doubleParse(txtMembraneAge2.EditValue.ToString());
-            }
-            //1pass
-            _project.passList[0].Recovery = Q_Conversion.doubleParse(txt_Rec_1.EditValue.ToString());
-            // An empty pass 2 box is skipped, here and further down, and keeps the stored value.
-            if (txt_Rec_2.EditValue != null)
-            {
-                _project.passList[1].Recovery = Q_Conversion.doubleParse(txt_Rec_2.EditValue.ToString());
-            }
-
-            // These values are read back from the text boxes that flowRateCalculate has just
-            // overwritten with the solved flows, converted to saved units.
-            _project.passList[0].PermeateFlow = Q_Conversion.flowChangeForSave(Double.Parse(txt_Permeate_1.EditValue.ToString()), _project.nowUnit.Flow);
-            _project.passList[0].FeedFlow = Q_Conversion.flowChangeForSave(Double.Parse(txt_Feed_1.EditValue.ToString()), _project.nowUnit.Flow);
-            _project.passList[0].ConcentrateFlow = Q_Conversion.flowChangeForSave(Double.Parse(txt_Conc_1.EditValue.ToString()), _project.nowUnit.Flow);
-            _project.passList[0].Recovery = Double.Parse(txt_Rec_1.EditValue.ToString());
-
-            //2pass
-            _project.passList[1].FeedFlow = _project.passList[0].PermeateFlow;
-            if (txt_Permeate_2.EditValue != null) _project.passList[1].PermeateFlow = Q_Conversion.flowChangeForSave(Double.Parse(txt_Permeate_2.EditValue.ToString()), _project.nowUnit.Flow);
-            if (txt_Rec_2.EditValue != null) _project.passList[1].Recovery = Double.Parse(txt_Rec_2.EditValue.ToString());
-            if (txt_Conc_2.EditValue != null) _project.passList[1].ConcentrateFlow = Q_Conversion.flowChangeForSave(Double.Parse(txt_Conc_2.EditValue.ToString()), _project.nowUnit.Flow);
-
-            // Pass 3 feed follows the pass 2 permeate saved on the line above.
-            _project.passList[2].FeedFlow = _project.passList[1].PermeateFlow;
-
-
-            //firstStep
-            _project.SystemVariables.SysPermeateFlow = Q_Conversion.flowChangeForSave(Double.Parse(txt_Sys_Permeate_1.EditValue.ToString()), _project.nowUnit.Flow);
-            _project.SystemVariables.SysFeedFlow = Q_Conversion.flowChangeForSave(Double.Parse(txt_Sys_Feed_1.EditValue.ToString()), _project.nowUnit.Flow);
-            _project.SystemVariables.SysConcentrateFlow = Q_Conversion.flowChangeForSave(Double.Parse(txt_Sys_Conc_1.EditValue.ToString()), _project.nowUnit.Flow);
-            _project.SystemVariables.SysRecovery = Double.Parse(txt_Sys_Rec_1.EditValue.ToString());
-
-            // Total energy is cleared whenever design inputs change. The same reset appears in
-            // every handler that edits the project.
-            _project.energyEfficiency.TotalEnergy_kwh = 0;
-
-            // The project box is refreshed before the project info, and both run while _isWriting
-            // is still set.
-            _parent.updateProjectBoxAllControls();
-
-            _parent.updateControlsProjectInfo();
-
-            _isWriting = false;
         }
 
         internal void setLanguageParent(frmMain p)

@@ -17,5 +17,6 @@ namespace QPlus.Tests
         [Fact] public void SetToOriginRestoresTheDataFilesFromDefaultDatas() => Run(nameof(SetToOriginRestoresTheDataFilesFromDefaultDatas));
         [Fact] public void SummaryDerivesThePass2FeedFromItsFixedRecovery() => Run(nameof(SummaryDerivesThePass2FeedFromItsFixedRecovery));
         [Fact] public void NewFeedWaterTypeIsSavedWhenTheSavedListIsEmpty() => Run(nameof(NewFeedWaterTypeIsSavedWhenTheSavedListIsEmpty));
+        [Fact] public void LeftPanelUpdatesAgainAfterAnEmptyPhBoxFailedOne() => Run(nameof(LeftPanelUpdatesAgainAfterAnEmptyPhBoxFailedOne));
     }
 }

@@ -243,5 +243,19 @@ namespace QPlus.Tests
                 File.Copy(Path.Combine(Application.StartupPath, "DefaultDatas", "waterType.bin"), waterTypes, true);
             }
         }
+
+        public void LeftPanelUpdatesAgainAfterAnEmptyPhBoxFailedOne()
+        {
+            ucProjectBox box = Selected;
+            ucDesignConditionLeftbox left = Field<ucDesignConditionLeftbox>(box, "ucDesignConditionLeftbox1");
+            TextEdit txtpH = Find<TextEdit>(box, "txtpH");
+            string ph = txtpH.Text;
+            txtpH.Text = "";
+            Assert.Throws<FormatException>(() => left.updateProject());
+            txtpH.Text = ph;
+            Find<TextEdit>(box, "txt_Rec_1").EditValue = "50";
+            left.updateProject();
+            Assert.Equal(50, box._Project.passList[0].Recovery);
+        }
     }
 }
