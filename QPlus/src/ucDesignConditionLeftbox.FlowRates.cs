@@ -398,7 +398,7 @@ namespace QPlus
             }
             else
             {
-                _project.passList[0].Recovery = Double.Parse(txt_Rec_1.EditValue.ToString());
+                _project.passList[0].Recovery = Q_Conversion.doubleParse(txt_Rec_1.EditValue.ToString());
                 _project.DesignCondition.useRecovery = true;
 
                 // When fixed system calculations are on, checking recovery also calls

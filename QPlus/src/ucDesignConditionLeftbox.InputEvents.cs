@@ -264,7 +264,7 @@ namespace QPlus
             }
             else
             {
-                _project.passList[1].PermeateFlow = QPlusLib.Q_Conversion.flowChangeForSave(double.Parse(txt_Permeate_2.EditValue.ToString()), _project.nowUnit.Flow);
+                _project.passList[1].PermeateFlow = QPlusLib.Q_Conversion.flowChangeForSave(QPlusLib.Q_Conversion.doubleParse(txt_Permeate_2.EditValue.ToString()), _project.nowUnit.Flow);
                 _project.DesignCondition.usePermeate2 = true;
             }
             _project.energyEfficiency.TotalEnergy_kwh = 0;
@@ -282,7 +282,7 @@ namespace QPlus
             }
             else
             {
-                _project.passList[1].ConcentrateFlow = QPlusLib.Q_Conversion.flowChangeForSave(double.Parse(txt_Conc_2.EditValue.ToString()), _project.nowUnit.Flow);
+                _project.passList[1].ConcentrateFlow = QPlusLib.Q_Conversion.flowChangeForSave(QPlusLib.Q_Conversion.doubleParse(txt_Conc_2.EditValue.ToString()), _project.nowUnit.Flow);
                 _project.DesignCondition.useConcentrate2 = true;
             }
             _project.energyEfficiency.TotalEnergy_kwh = 0;
@@ -303,7 +303,7 @@ namespace QPlus
                 // Turning on pass-2 recovery in fixed system mode re-runs the lock routine. That
                 // routine decides again which recovery inputs stay editable now that one more is
                 // selected.
-                _project.passList[1].Recovery = double.Parse(txt_Rec_2.EditValue.ToString());
+                _project.passList[1].Recovery = QPlusLib.Q_Conversion.doubleParse(txt_Rec_2.EditValue.ToString());
                 _project.DesignCondition.useRecovery2 = true;
                 if (_project.DesignCondition.useFixedSystemCalculations)
                 {

@@ -39,9 +39,8 @@ namespace QPlus
                 // cleared, including permeate, and the pass feed inputs are unlocked.
                 if (checkRecircSplitUnit())
                 {
-                    // double.Parse uses the current culture and throws if the edit value is empty
-                    // or not numeric.
-                    this._project.SystemVariables.SysRecovery = double.Parse(this.txt_Sys_Rec_1.EditValue.ToString());
+                    // An empty or non-numeric box reads as 0, as in the Leave handlers.
+                    this._project.SystemVariables.SysRecovery = Q_Conversion.doubleParse(this.txt_Sys_Rec_1.EditValue.ToString());
                     this._project.DesignCondition.useFixedSystemCalculations = true;
                     this.txt_Sys_Rec_1.Enabled = true;
                     this._project.DesignCondition.useFixedSysRecovery = true;

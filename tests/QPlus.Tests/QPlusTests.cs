@@ -18,5 +18,6 @@ namespace QPlus.Tests
         [Fact] public void SummaryDerivesThePass2FeedFromItsFixedRecovery() => Run(nameof(SummaryDerivesThePass2FeedFromItsFixedRecovery));
         [Fact] public void NewFeedWaterTypeIsSavedWhenTheSavedListIsEmpty() => Run(nameof(NewFeedWaterTypeIsSavedWhenTheSavedListIsEmpty));
         [Fact] public void LeftPanelUpdatesAgainAfterAnEmptyPhBoxFailedOne() => Run(nameof(LeftPanelUpdatesAgainAfterAnEmptyPhBoxFailedOne));
+        [Fact] public void TickingARecoveryCheckBoxOverAnEmptyBoxDoesNotThrow() => Run(nameof(TickingARecoveryCheckBoxOverAnEmptyBoxDoesNotThrow));
     }
 }

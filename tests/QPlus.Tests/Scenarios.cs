@@ -257,5 +257,19 @@ namespace QPlus.Tests
             left.updateProject();
             Assert.Equal(50, box._Project.passList[0].Recovery);
         }
+
+        public void TickingARecoveryCheckBoxOverAnEmptyBoxDoesNotThrow()
+        {
+            ucProjectBox box = Selected;
+            // The pass 2 boxes: their Leave handlers step aside while the pointer is on the check box.
+            foreach (string[] pair in new[] { new[] { "txt_Sys_Rec_1", "chkSysRecovery" }, new[] { "txt_Rec_1", "chkRecovery" },
+                new[] { "txt_Rec_2", "chkRecovery2" }, new[] { "txt_Permeate_2", "chkPermeate2" }, new[] { "txt_Conc_2", "chkConcentrate2" } })
+            {
+                Find<TextEdit>(box, pair[0]).EditValue = "";
+                Find<CheckEdit>(box, pair[1]).Checked = true;
+            }
+            Assert.True(box._Project.DesignCondition.useFixedSysRecovery);
+            Assert.True(box._Project.DesignCondition.useRecovery2);
+        }
     }
 }
