@@ -141,6 +141,9 @@ namespace DeviceService.Tests
             // PlcServiceCli is not to be had: its stand-in refuses, and the service hands that on.
             Assert.Contains("codesys appinfos 1 PlcServiceCli: the CODESYS PLC service tool is not available on this system.", lines);
             Assert.Contains("codesys stop 1", lines);
+            Assert.Contains("codesys dashuser 1", lines);
+            Assert.Contains("codesys dashpassword 1", lines);
+            Assert.DoesNotContain(lines, l => l.Contains("secret9"));
             Assert.Contains("codesys scan 0", lines);
             Assert.Contains("firmware checkname True False", lines);
             Assert.Contains("firmware True True False  False", lines);

@@ -338,6 +338,9 @@ namespace DeviceService.Tests
             var infos = codesys.GetApplicationInfos("admin", "pw", System.Net.IPAddress.Parse(Ip1)).Result;
             Out($"codesys appinfos {infos.Status} {infos.Json}");
             Out("codesys stop " + codesys.StopApplication("admin", "pw", System.Net.IPAddress.Parse(Ip1), "App 1").Result);
+            // A dash-a in the password, which the log must not show, and in the user name.
+            Out("codesys dashpassword " + codesys.StopApplication("admin", "pw-asecret9", System.Net.IPAddress.Parse(Ip1), "App 1").Result);
+            Out("codesys dashuser " + codesys.StopApplication("max-admin", "pw", System.Net.IPAddress.Parse(Ip1), "App 1").Result);
             var scan = codesys.ScanCodesys(new Progress<Brarivik.DeviceService.Base.Model.ScanProgress>(), null, null).Result;
             Out("codesys scan " + scan.Count);
 

@@ -108,7 +108,7 @@ namespace Brarivik.DeviceService.Codesys
                 RedirectStandardOutput = true
             };
             String hiddenPw =
-                HidePassword(si.Arguments);
+                HidePassword(si.Arguments, password);
 
             PrintDebugInfo($"Calling PlcServiceCli: {PlcServiceExe} {hiddenPw}");
 
@@ -141,14 +141,14 @@ namespace Brarivik.DeviceService.Codesys
 
 
         /// <summary>
-        /// Replaces the text between the first "-p" and the first "-a" for logging. For example, -p
-        /// "pw" -a becomes -p *-hidden-* -a. The first "-p" must come before the first "-a", as
-        /// both builders here arrange it.
+        /// Replaces the quoted password between "-p" and "-a" for logging. For example, -p
+        /// "pw" -a becomes -p *-hidden-* -a. The password's own argument is looked for, so a
+        /// "-p" or "-a" in the user name, the password or the command does not move it.
         /// </summary>
-        private string HidePassword(string pw)
+        private string HidePassword(string pw, string password)
         {
-            int start = pw.IndexOf("-p", StringComparison.Ordinal);
-            int end = pw.IndexOf("-a", StringComparison.Ordinal);
+            int start = pw.IndexOf(" -p " + QuoteArgument(password) + " -a ", StringComparison.Ordinal) + 1;
+            int end = pw.IndexOf("-a", start + 3 + QuoteArgument(password).Length, StringComparison.Ordinal);
             var pass = pw.Substring(start + 2,end - start -2);
             return pw.Replace(pass, " *-hidden-* ");
         }
@@ -178,7 +178,7 @@ namespace Brarivik.DeviceService.Codesys
                 RedirectStandardError = true,
                 RedirectStandardOutput = true
             };
-            var hidePassword = HidePassword(si.Arguments);
+            var hidePassword = HidePassword(si.Arguments, password);
 
             LogString("Calling PlcServiceCli: " + PlcServiceExe + " " + hidePassword);
 
