@@ -15,9 +15,9 @@ namespace RestService.Controller
     public class IbtpController : BaseIbtpController
     {
         /// <summary>
-        /// Shared by every request and session for the life of the process. An entry is added by
-        /// OpenDevice and removed only by CloseDevice, and is keyed by MAC so a device is listed
-        /// once however often it is opened.
+        /// Shared by every request and session for the life of the process, so each use locks it.
+        /// An entry is added by OpenDevice and removed only by CloseDevice, and is keyed by MAC so
+        /// a device is listed once however often it is opened.
         /// </summary>
         protected static readonly Dictionary<PhysicalAddress, ScannedDevice> OpenedDevices =
             new Dictionary<PhysicalAddress, ScannedDevice>();
@@ -343,8 +343,9 @@ namespace RestService.Controller
                  response.StatusCode = HttpStatusCode.OK;
                  // The first device stored for a MAC is kept. Opening it again does not replace it
                  // with newer scan data.
-                 if (device != null && !OpenedDevices.ContainsKey(PhysicalAddress.Parse(device.Mac)))
-                     OpenedDevices.Add(PhysicalAddress.Parse(device.Mac), device);
+                 lock (OpenedDevices)
+                     if (device != null && !OpenedDevices.ContainsKey(PhysicalAddress.Parse(device.Mac)))
+                         OpenedDevices.Add(PhysicalAddress.Parse(device.Mac), device);
 
                  // This cookie carries the device URL for ProxyController on later requests to
                  // this host, and it expires after one day.
@@ -374,7 +375,10 @@ namespace RestService.Controller
                 // The list is serialized here to a string, which Web API then encodes again as a
                 // JSON string literal. PhysicalAddress.ToString gives uppercase hex with no
                 // separators, such as "001122334455".
-                return await Task.FromResult(Newtonsoft.Json.JsonConvert.SerializeObject(OpenedDevices.Keys.Select(x => x.ToString()).ToList()));
+                List<string> keys;
+                lock (OpenedDevices)
+                    keys = OpenedDevices.Keys.Select(x => x.ToString()).ToList();
+                return await Task.FromResult(Newtonsoft.Json.JsonConvert.SerializeObject(keys));
             });
         }
 
@@ -389,9 +393,13 @@ namespace RestService.Controller
                 var key = PhysicalAddress.Parse(json.Mac);
                 // The method returns false when the MAC was not in the opened list, and then
                 // nothing is removed.
-                var success = OpenedDevices.ContainsKey(key);
-                if (success)
-                    OpenedDevices.Remove(key);
+                bool success;
+                lock (OpenedDevices)
+                {
+                    success = OpenedDevices.ContainsKey(key);
+                    if (success)
+                        OpenedDevices.Remove(key);
+                }
                 return await Task.FromResult<bool>(success);
             });
         }

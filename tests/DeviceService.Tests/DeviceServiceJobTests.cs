@@ -53,6 +53,7 @@ namespace DeviceService.Tests
             Assert.StartsWith("open 200 4000 DeviceUrl=http%3a%2f%2f198.18.7.11;", lines.Single(l => l.StartsWith("open ")));
             Assert.Contains("opened 200 \"[\\\"021B00000001\\\"]\"", lines);
             Assert.Contains("close True False", lines);
+            // Opening, listing and closing at the same time from many requests answers no 500 (Run).
             Assert.Contains(lines, l => l.StartsWith("http 401 api/ibtp/Scan"));
             foreach (var request in new[] { "wink", "reset", "networkreset", "legacyfactoryreset", "factoryreset" })
                 Assert.Contains(request + " 02-1B-00-00-00-02", _net.DeviceLog);

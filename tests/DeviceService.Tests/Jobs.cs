@@ -151,6 +151,16 @@ namespace DeviceService.Tests
             var opened = Http.GetAsync("api/ibtp/GetOpenedDevices?SessionId=" + _session).Result;
             Out($"opened {(int)opened.StatusCode} {opened.Content.ReadAsStringAsync().Result}");
             Out("close " + Post("api/ibtp/CloseDevice", new { Mac = Mac1 }) + " " + Post("api/ibtp/CloseDevice", new { Mac = Mac1 }));
+            // Sessions open, list and close the same device at the same time.
+            System.Net.ServicePointManager.DefaultConnectionLimit = 16;
+            ThreadPool.SetMinThreads(64, 64);
+            Enumerable.Range(0, 3000).AsParallel().WithDegreeOfParallelism(16).ForAll(i =>
+            {
+                if (i % 3 == 0) Post("api/ibtp/OpenDevice", new { Url = "http://" + Ip1 });
+                else if (i % 3 == 1) Post("api/ibtp/CloseDevice", new { Mac = Mac1 });
+                else if (Http.GetAsync("api/ibtp/GetOpenedDevices?SessionId=" + _session).Result is var r && !r.IsSuccessStatusCode)
+                    Out($"http {(int)r.StatusCode} api/ibtp/GetOpenedDevices {r.Content.ReadAsStringAsync().Result}");
+            });
             Out("nosession " + Post("api/ibtp/Scan", null, Guid.NewGuid().ToString()));
             // Back to its address for the next jobs.
             Post("api/ibtp/SetAddress", new { MacAddress = Mac2, NewIp = Ip2, SubnetMask = "255.255.255.0", Gateway = "198.18.7.254" });
