@@ -489,6 +489,7 @@ namespace QPlus
             if (File.Exists(_selectedProject._Project.fileName))
             {
                 _selectedProject._Project.SaveFile(_selectedProject._Project.fileName);
+                _selectedProject._Project.dataChanged = false;
 
                 alertControl1.FormLocation = DevExpress.XtraBars.Alerter.AlertFormLocation.BottomRight;
                 alertControl1.Show(this, "Saved", _selectedProject._Project.fileName + " file saved.");
@@ -506,14 +507,12 @@ namespace QPlus
                     _selectedProject._Project.SaveFile(svDlg.FileName);
                     _selectedProject._Project.fileName = svDlg.FileName;
                     updateBottomLabel(oldPath, newPath);
-
+                    _selectedProject._Project.dataChanged = false;
 
                     alertControl1.FormLocation = DevExpress.XtraBars.Alerter.AlertFormLocation.BottomRight;
                     alertControl1.Show(this, "Saved", _selectedProject._Project.fileName + " file saved.");
                 }
             }
-
-            _selectedProject._Project.dataChanged = false;
         }
 
         private void updateBottomLabel(string oldPath, string newPath)

@@ -19,5 +19,6 @@ namespace QPlus.Tests
         [Fact] public void NewFeedWaterTypeIsSavedWhenTheSavedListIsEmpty() => Run(nameof(NewFeedWaterTypeIsSavedWhenTheSavedListIsEmpty));
         [Fact] public void LeftPanelUpdatesAgainAfterAnEmptyPhBoxFailedOne() => Run(nameof(LeftPanelUpdatesAgainAfterAnEmptyPhBoxFailedOne));
         [Fact] public void TickingARecoveryCheckBoxOverAnEmptyBoxDoesNotThrow() => Run(nameof(TickingARecoveryCheckBoxOverAnEmptyBoxDoesNotThrow));
+        [Fact] public void CancelledSaveOfAnUntitledProjectKeepsItChanged() => Run(nameof(CancelledSaveOfAnUntitledProjectKeepsItChanged));
     }
 }

@@ -271,5 +271,23 @@ namespace QPlus.Tests
             Assert.True(box._Project.DesignCondition.useFixedSysRecovery);
             Assert.True(box._Project.DesignCondition.useRecovery2);
         }
+
+        public void CancelledSaveOfAnUntitledProjectKeepsItChanged()
+        {
+            Selected._Project.dataChanged = true;
+            // The user cancels the save dialog.
+            EventHandler idle = null;
+            idle = (s, e) =>
+            {
+                Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f != _main && f.Visible && f.Modal);
+                if (dialog == null) return;
+                Application.Idle -= idle;
+                dialog.Close();
+            };
+            Application.Idle += idle;
+            _main.projectSave();
+            Assert.Equal("NewFile1", Selected._Project.fileName);
+            Assert.True(Selected._Project.dataChanged);
+        }
     }
 }
