@@ -179,8 +179,8 @@ namespace QPlus
         internal void setProject(ref Project newProject)
         {
             _refProject = newProject;
-            txtSinglePassNumber.EditValue = _refProject.passList[0].StageList.Count;
-            txtDoublePassNumber.EditValue = _refProject.passList[1].StageList.Count;
+            txtSinglePassNumber.EditValue = _refProject.passList[0].StageList[0].NumberOfVessels;
+            txtDoublePassNumber.EditValue = _refProject.passList[1].StageList[0].NumberOfVessels;
             // Shows the stored plant capacity at first. It is overwritten near the end of this
             // method once the pass flows are known.
             txtFinalFlowRate.EditValue = System.Math.Round(Q_Conversion.flowChangeForPrint(_refProject.plantCapacity.FinalProductFlowRate, _refProject.nowUnit.Flow), 2);

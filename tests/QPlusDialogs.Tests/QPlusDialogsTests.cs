@@ -48,5 +48,6 @@ namespace QPlusDialogs.Tests
         [Fact] public void AdminOnlyDesignToolsStayHidden() => Run(nameof(AdminOnlyDesignToolsStayHidden));
 
         [Fact] public void FirstStartWithoutDefaultLanguageAsksForOneAndKeepsIt() => Run(nameof(FirstStartWithoutDefaultLanguageAsksForOneAndKeepsIt));
+        [Fact] public void WizardFlowsStepKeepsTheFirstStagesVesselCounts() => Run(nameof(WizardFlowsStepKeepsTheFirstStagesVesselCounts));
     }
 }

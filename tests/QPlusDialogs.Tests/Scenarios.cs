@@ -350,5 +350,17 @@ namespace QPlusDialogs.Tests
             startMain();
             Application.DoEvents();
         }
+
+        public void WizardFlowsStepKeepsTheFirstStagesVesselCounts()
+        {
+            Project p = Selected(startMain())._Project;
+            p.passList[0].StageList[0].NumberOfVessels = 5;
+            p.passList[1].usePass = true;
+            p.passList[1].StageList[0].NumberOfVessels = 4;
+            var step5 = new QPlus.ucWizardStep5_Congifuration();
+            Call(step5, "setProject", p);
+            Call(step5, "save");
+            Assert.Equal(new[] { 5, 4 }, new[] { p.passList[0].StageList[0].NumberOfVessels, p.passList[1].StageList[0].NumberOfVessels });
+        }
     }
 }
