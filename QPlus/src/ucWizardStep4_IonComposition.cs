@@ -284,7 +284,8 @@ namespace QPlus
                     _parent.savewaterTypeDataToBinary(_parent._Project.editWaterTypeList);
                 }               
             }
-            catch (Exception) { }
+            // The wizard shows a FormatException's message and keeps this step open.
+            catch (Exception ex) { throw new FormatException(ex.Message, ex); }
         }
 
         private double ppmToCaco3(string ionType, double ppm) {

@@ -49,5 +49,6 @@ namespace QPlusDialogs.Tests
 
         [Fact] public void FirstStartWithoutDefaultLanguageAsksForOneAndKeepsIt() => Run(nameof(FirstStartWithoutDefaultLanguageAsksForOneAndKeepsIt));
         [Fact] public void WizardFlowsStepKeepsTheFirstStagesVesselCounts() => Run(nameof(WizardFlowsStepKeepsTheFirstStagesVesselCounts));
+        [Fact] public void WizardIonStepSaveThatFailsTellsTheWizard() => Run(nameof(WizardIonStepSaveThatFailsTellsTheWizard));
     }
 }

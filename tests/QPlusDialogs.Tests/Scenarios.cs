@@ -362,5 +362,15 @@ namespace QPlusDialogs.Tests
             Call(step5, "save");
             Assert.Equal(new[] { 5, 4 }, new[] { p.passList[0].StageList[0].NumberOfVessels, p.passList[1].StageList[0].NumberOfVessels });
         }
+
+        public void WizardIonStepSaveThatFailsTellsTheWizard()
+        {
+            Project p = Selected(startMain())._Project;
+            var step4 = new QPlus.ucWizardStep4_IonComposition();
+            // Given the project alone, the step has no project box to keep the water type list.
+            Call(step4, "setProject", p);
+            var e = Assert.Throws<TargetInvocationException>(() => Call(step4, "save"));
+            Assert.IsType<FormatException>(e.InnerException);
+        }
     }
 }
