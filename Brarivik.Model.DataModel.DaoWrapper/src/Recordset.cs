@@ -284,7 +284,9 @@ namespace Brarivik.Model.DataModel.DaoWrapper
                 }
 
                 // Update existing command logic with new tsql - DO NOT RECREATE OR CLOSE COMMAND!!! ...
+                // The old reader is closed first, as MoveFirst does; the command takes no new text while it is active.
                 this._errorText = null;
+                this._reader.Close();
                 this._command.CommandText = tableName;
                 this._reader = this._command.ExecuteReader();
 

@@ -35,6 +35,16 @@ namespace DataModel.Tests
             Assert.Equal("Brarivik", module.mDB.Execute("Select vendor from Versions where VERSION_IDX = 1").get_Fields("VENDOR"));
         }
 
+        [Fact]
+        public void Recordset_OpenOnAnOpenCursorRunsTheNewQuery()
+        {
+            CBase_Module module = _db.LoadModule();
+            Recordset rs = module.mDB.Execute("ModuleTypes");
+            rs.Open("Versions");
+            Assert.Null(rs.ErrorText);
+            Assert.Equal("Brarivik", rs.get_Fields("vendor"));
+        }
+
         [Theory]
         [InlineData(9, "Channel 1", "Settings", "Length", "Run time")]
         [InlineData(7, "Kanal 1", "Einstellungen", "Länge", "Laufzeit")]
