@@ -102,6 +102,34 @@ namespace QPlusLib.Tests
             Assert.Equal((1 + 1 / 0.85) / 2, saltPermeability(WaterType.BrackishWater) / saltPermeability(WaterType.SeaWater), 9);
         }
 
+        // A and B of one element of the catalogue entry numbered no.
+        static double[] ElementAB(Q_Element element, int no)
+        {
+            double area = 0, spacer = 0, leafLength = 0, leaves = 0, hd = 0, a = 0, b = 0, bBoric = 0, pre = 0, power = 0, sc = 0, fe = 0, po4 = 0, sio2 = 0, ret = 0;
+            element.Element(ref area, ref spacer, ref leafLength, ref leaves, ref hd, ref a, ref b, ref bBoric, ref pre, ref power, ref sc, ref fe, ref po4, ref sio2, ref ret, 25, 1, 1, no);
+            return new[] { a, b };
+        }
+
+        [Theory]
+        [InlineData("BW 400 ES L", WaterType.BrackishWater)]
+        [InlineData("NF 9", WaterType.NFWater)]
+        public void A_product_rated_at_its_own_pressure_leaves_the_shared_test_condition(string name, WaterType type)
+        {
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(SeawaterPlant).TypeHandle);
+            editCondition condition = new editCondition { No = 1, TDS = 2000, FeedPressure = 225, Recovery = 15, Temputure = 25, Ph = 8, Boron = 5 };
+            Q_Element element = new Q_Element();
+            element.setProductList(new List<products> {
+                new products { No = 1, productsName = name, waterType = type, ft2 = 400, gpd = 10000, rejection = 99.5f, feedSpacer = 28, testCondition = "1" },
+                new products { No = 2, productsName = "BW 400 R", waterType = WaterType.BrackishWater, ft2 = 400, gpd = 10500, rejection = 99.5f, feedSpacer = 28, testCondition = "1" } });
+            element.setTestConditionList(new List<editCondition> { condition });
+
+            double[] before = ElementAB(element, 2);
+            ElementAB(element, 1);
+
+            Assert.Equal(225, condition.FeedPressure);
+            Assert.Equal(before[0], ElementAB(element, 2)[0], 12);
+        }
+
         [Fact]
         public void Calcium_fluoride_saturation_is_finite_at_zero_degrees()
         {

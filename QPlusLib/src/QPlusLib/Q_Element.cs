@@ -85,8 +85,7 @@ namespace QPlusLib
         /// </summary>
         public void setTestConditionList(List<editCondition> value)
         {
-            // Element writes FeedPressure into these objects for some products, so the caller's
-            // list is changed too.
+            // Element only reads these objects; its per-product pressure overrides stay local.
             _testConditionList = value;
         }
 
@@ -139,25 +138,25 @@ namespace QPlusLib
             // it as the feed salinity.
             double Area1 = productCondition.TDS;
 
-            // These pressure overrides are written into the condition object held in
-            // _testConditionList. They therefore remain for every later call that uses the same
-            // condition, even for other products.
+            // These pressure overrides hold for this product only. They go into a local copy of
+            // the test pressure, so the condition held in _testConditionList keeps its own.
+            double FeedPressure = productCondition.FeedPressure;
             if (product.productsName.Contains("BW 400 ES L"))
             {
-                productCondition.FeedPressure = 148.64;
+                FeedPressure = 148.64;
             }
             else if (product.productsName.Contains("BW 440 ES L"))
             {
-                productCondition.FeedPressure = 148.62;
+                FeedPressure = 148.62;
             }
 
             if (product.productsName.Contains("BW 400 ES G2"))
             {
-                productCondition.FeedPressure = 148.64;
+                FeedPressure = 148.64;
             }
             else if (product.productsName.Contains("BW 440 ES G2"))
             {
-                productCondition.FeedPressure = 148.62;
+                FeedPressure = 148.62;
             }
 
             var LtdPerElement = 13700d;
@@ -169,7 +168,7 @@ namespace QPlusLib
             if (product.productsName == "NF 9" || product.productsName.Contains("NF 9"))
             {
                 LtdPerElement = product.gpd * 0.945;
-                productCondition.FeedPressure = 85;
+                FeedPressure = 85;
             }
 
             Rej.feed = 99.8;
@@ -822,7 +821,7 @@ namespace QPlusLib
 
             // Net driving pressure: feed pressure minus osmotic difference minus half the channel
             // loss.
-            double Pi = productCondition.FeedPressure - Deltapi2 - Mf / 2;
+            double Pi = FeedPressure - Deltapi2 - Mf / 2;
 
 
             // Permeate boron follows from feed boron and boron rejection. 5 mg/L at 89 % gives
