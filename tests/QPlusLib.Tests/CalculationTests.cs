@@ -131,6 +131,54 @@ namespace QPlusLib.Tests
         }
 
         [Fact]
+        public void SW_440_GR_takes_the_mass_transfer_of_its_SR_sibling()
+        {
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(SeawaterPlant).TypeHandle);
+            // GR and SR share their temperature factors and pressure-drop factors; with the same
+            // catalogue figures every result matches.
+            Func<int, string, products> seawater = (no, name) => new products { No = no, productsName = name, waterType = WaterType.SeaWater, elementSize = 8, ft2 = 440, gpd = 7500, rejection = 99.8f, boronRejection = 93, feedSpacer = 28, testCondition = "1" };
+            List<products> catalogue = new List<products> { SeawaterPlant.Product, seawater(2, "SW 440 GR"), seawater(3, "SW 440 SR") };
+            Q_Element element = new Q_Element();
+            element.setProductList(catalogue);
+            element.setTestConditionList(new List<editCondition> { SeawaterPlant.Condition });
+            double[] gr = ElementAB(element, 2), sr = ElementAB(element, 3);
+            Assert.Equal(sr[0], gr[0], 12);
+            Assert.Equal(sr[1], gr[1], 12);
+
+            // The element-by-element calculation reads the catalogue from the program's folder.
+            string productFile = System.Windows.Forms.Application.StartupPath + "\\product.bin";
+            string shipped = File.ReadAllText(productFile);
+            try
+            {
+                File.WriteAllText(productFile, Newtonsoft.Json.JsonConvert.SerializeObject(catalogue));
+                Project p = SeawaterPlant.Create();
+                new QCalculate().startIonbanceCalculate(ref p, 0);
+                Func<int, double> permeatePpm = no =>
+                {
+                    int n = 7, it = p.DesignCondition.noOfKIterations;
+                    QFlowComposition qf = new QFlowComposition();
+                    qf.QFlowCompositionSetup(n, it);
+                    double[,] elements = new double[it, n];
+                    for (int i = 0; i < it; i++) for (int j = 0; j < n; j++) elements[i, j] = no;
+                    double totalRec = 0, newFP0 = 0;
+                    bool negativeFlux = false, error = false, fpError = false;
+                    double[,] fp = null, ndp = null, jf = null, perFlow = null, perPpm = null, nextFlux = null;
+                    Q_Functions.Calculation20180206(ref totalRec, ref qf.Total_PPM, ref qf.Total_Fe, ref qf.Total_PO4, ref qf.Total_SiO2, ref qf.Total_Boron3,
+                        ref fp, ref qf.Flux, ref ndp, ref jf, ref qf.OperatingTemp, ref qf.Pressuredrop, ref qf.ElementRec, ref qf.Polar, ref qf.T_feed_ar,
+                        ref qf.ConcentrationPpm, ref perFlow, ref perPpm, ref negativeFlux, ref nextFlux,
+                        850, n, p.FeedWaterSource.TotalDissolvedSolid, p.passList[0].FeedFlow / 20, 25, 1, 1, 1, 0.00089, 0, 1, 8, new _Uncharged(), p.BalancedPPM,
+                        elements, it, 0, 0, false, 0.9, ref error, ref newFP0, ref fpError);
+                    return qf.Total_PPM[it - 1];
+                };
+                Assert.Equal(permeatePpm(3), permeatePpm(2), 9);
+            }
+            finally
+            {
+                File.WriteAllText(productFile, shipped);
+            }
+        }
+
+        [Fact]
         public void Calcium_fluoride_saturation_is_finite_at_zero_degrees()
         {
             _AdjFeed feed = new _AdjFeed { Na = 400, Ca = 40, Cl = 700, F = 1, HCO3 = 60 };

@@ -780,7 +780,7 @@ namespace QPlusLib
             }
 
             if (product.productsName.Contains("SW 440 R") ||
-                product.productsName.Contains("SW 440 R") ||
+                product.productsName.Contains("SW 440 GR") ||
                 product.productsName.Contains("SW 440 SR") ||
                 product.productsName.Contains("SW 440 R G2") ||
                 product.productsName.Contains("SW 440 GR G2") ||

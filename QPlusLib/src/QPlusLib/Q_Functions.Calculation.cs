@@ -232,7 +232,7 @@ namespace QPlusLib
 							Sh[k1, i1] = 0.12 * Q_Math.MathPow(Re[k1, i1], 0.866) * Q_Math.MathPow(Sc[k1, i1], 0.233);
 						}
 						if (product.productsName.Contains("SW 440 R") ||
-							product.productsName.Contains("SW 440 R") ||
+							product.productsName.Contains("SW 440 GR") ||
 							product.productsName.Contains("SW 440 SR") ||
 							product.productsName.Contains("SW 440 R G2") ||
 							product.productsName.Contains("SW 440 GR G2") ||
@@ -987,7 +987,7 @@ namespace QPlusLib
 								Sh[k1, i1] = 0.12 * Q_Math.MathPow(Re[k1, i1], 0.866) * Q_Math.MathPow(Sc[k1, i1], 0.233);
 							}
 							if (product.productsName.Contains("SW 440 R") ||
-								product.productsName.Contains("SW 440 R") ||
+								product.productsName.Contains("SW 440 GR") ||
 								product.productsName.Contains("SW 440 SR") ||
 								product.productsName.Contains("SW 440 R G2") ||
 								product.productsName.Contains("SW 440 GR G2") ||
@@ -1176,7 +1176,7 @@ namespace QPlusLib
 								Sh[k1, i1] = 0.12 * Q_Math.MathPow(Re[k1, i1], 0.866) * Q_Math.MathPow(Sc[k1, i1], 0.233);
 							}
 							if (product.productsName.Contains("SW 440 R") ||
-								product.productsName.Contains("SW 440 R") ||
+								product.productsName.Contains("SW 440 GR") ||
 								product.productsName.Contains("SW 440 SR") ||
 								product.productsName.Contains("SW 440 R G2") ||
 								product.productsName.Contains("SW 440 GR G2") ||
