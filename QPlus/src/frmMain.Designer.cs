@@ -49,7 +49,7 @@ namespace QPlus
             {
                 if (keyData.Equals(Keys.Escape))
                 {
-                    _selectedProject.stopBlink();
+                    _selectedProject?.stopBlink();
                     return true; // signal that we've processed this key
                 }
                 else

@@ -20,5 +20,6 @@ namespace QPlus.Tests
         [Fact] public void LeftPanelUpdatesAgainAfterAnEmptyPhBoxFailedOne() => Run(nameof(LeftPanelUpdatesAgainAfterAnEmptyPhBoxFailedOne));
         [Fact] public void TickingARecoveryCheckBoxOverAnEmptyBoxDoesNotThrow() => Run(nameof(TickingARecoveryCheckBoxOverAnEmptyBoxDoesNotThrow));
         [Fact] public void CancelledSaveOfAnUntitledProjectKeepsItChanged() => Run(nameof(CancelledSaveOfAnUntitledProjectKeepsItChanged));
+        [Fact] public void EscapeAfterTheLastProjectIsClosedDoesNotThrow() => Run(nameof(EscapeAfterTheLastProjectIsClosedDoesNotThrow));
     }
 }

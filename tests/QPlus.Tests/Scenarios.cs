@@ -289,5 +289,24 @@ namespace QPlus.Tests
             Assert.Equal("NewFile1", Selected._Project.fileName);
             Assert.True(Selected._Project.dataChanged);
         }
+
+        public void EscapeAfterTheLastProjectIsClosedDoesNotThrow()
+        {
+            // The bottom list keeps its last tab and says so.
+            EventHandler idle = null;
+            idle = (s, e) =>
+            {
+                Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f != _main && f.Visible && f.Modal);
+                if (dialog == null) return;
+                Application.Idle -= idle;
+                dialog.Close();
+            };
+            Application.Idle += idle;
+            _main.closeProject("NewFile1");
+            Assert.Null(Selected);
+
+            object[] key = { Message.Create(_main.Handle, 0x100, (IntPtr)Keys.Escape, IntPtr.Zero), Keys.Escape };
+            Assert.True((bool)typeof(frmMain).GetMethod("ProcessCmdKey", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(_main, key));
+        }
     }
 }
