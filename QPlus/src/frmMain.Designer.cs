@@ -282,7 +282,7 @@ namespace QPlus
 
                 currentCode = "1";
 
-                var namedNewFiles = _projectBoxList.Where(x => x._Project.fileName.Contains("NewFile"));
+                var namedNewFiles = _projectBoxList.Where(x => x._Project.fileName.StartsWith("NewFile") && int.TryParse(x._Project.fileName.Substring(7), out _));
                 currentCode = "1.1";
 
                 int lastIndex = 1;

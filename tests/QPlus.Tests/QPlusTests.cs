@@ -21,5 +21,6 @@ namespace QPlus.Tests
         [Fact] public void TickingARecoveryCheckBoxOverAnEmptyBoxDoesNotThrow() => Run(nameof(TickingARecoveryCheckBoxOverAnEmptyBoxDoesNotThrow));
         [Fact] public void CancelledSaveOfAnUntitledProjectKeepsItChanged() => Run(nameof(CancelledSaveOfAnUntitledProjectKeepsItChanged));
         [Fact] public void EscapeAfterTheLastProjectIsClosedDoesNotThrow() => Run(nameof(EscapeAfterTheLastProjectIsClosedDoesNotThrow));
+        [Fact] public void NewProjectOpensWhileASavedProjectsPathHoldsNewFile() => Run(nameof(NewProjectOpensWhileASavedProjectsPathHoldsNewFile));
     }
 }

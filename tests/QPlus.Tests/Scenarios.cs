@@ -308,5 +308,18 @@ namespace QPlus.Tests
             object[] key = { Message.Create(_main.Handle, 0x100, (IntPtr)Keys.Escape, IntPtr.Zero), Keys.Escape };
             Assert.True((bool)typeof(frmMain).GetMethod("ProcessCmdKey", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(_main, key));
         }
+
+        public void NewProjectOpensWhileASavedProjectsPathHoldsNewFile()
+        {
+            // The first project saved under the name it was given.
+            string path = Path.Combine(_dir, "NewFile1.qplus");
+            File.WriteAllText(path, string.Empty);
+            Selected._Project.fileName = path;
+            _main.projectSave();
+
+            ucProjectBox added = _main.addNewProject();
+            Assert.Equal("NewFile2", Selected._Project.fileName);
+            Assert.Same(added, Field<Panel>(_main, "panelForProject").Controls[0]);
+        }
     }
 }
