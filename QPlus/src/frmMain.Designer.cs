@@ -356,7 +356,20 @@ namespace QPlus
 
                 if (resultDialog == DialogResult.Yes)
                 {
-                    targetBox._Project.SaveFile(fullFilePath);                    
+                    if (File.Exists(fullFilePath))
+                    {
+                        targetBox._Project.SaveFile(fullFilePath);
+                    }
+                    else
+                    {
+                        SaveFileDialog svDlg = new SaveFileDialog();
+                        svDlg.Filter = "*.qplus|*.qplus";
+                        svDlg.ShowDialog();
+                        if (svDlg.FileName != "")
+                        {
+                            targetBox._Project.SaveFile(svDlg.FileName);
+                        }
+                    }
                 }                
             }
             _projectBoxList.Remove(targetBox);

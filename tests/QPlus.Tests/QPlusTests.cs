@@ -22,5 +22,6 @@ namespace QPlus.Tests
         [Fact] public void CancelledSaveOfAnUntitledProjectKeepsItChanged() => Run(nameof(CancelledSaveOfAnUntitledProjectKeepsItChanged));
         [Fact] public void EscapeAfterTheLastProjectIsClosedDoesNotThrow() => Run(nameof(EscapeAfterTheLastProjectIsClosedDoesNotThrow));
         [Fact] public void NewProjectOpensWhileASavedProjectsPathHoldsNewFile() => Run(nameof(NewProjectOpensWhileASavedProjectsPathHoldsNewFile));
+        [Fact] public void ClosingAChangedUntitledProjectAsksWhereToSaveIt() => Run(nameof(ClosingAChangedUntitledProjectAsksWhereToSaveIt));
     }
 }

@@ -321,5 +321,27 @@ namespace QPlus.Tests
             Assert.Equal("NewFile2", Selected._Project.fileName);
             Assert.Same(added, Field<Panel>(_main, "panelForProject").Controls[0]);
         }
+
+        public void ClosingAChangedUntitledProjectAsksWhereToSaveIt()
+        {
+            ucProjectBox added = _main.addNewProject();
+            added._Project.dataChanged = true;
+            // The user answers Yes to saving, then cancels the save dialog.
+            var asked = new System.Collections.Generic.List<Form>();
+            EventHandler idle = null;
+            idle = (s, e) =>
+            {
+                Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f != _main && f.Visible && f.Modal && !asked.Contains(f));
+                if (dialog == null) return;
+                asked.Add(dialog);
+                Button yes = dialog.Controls.OfType<Button>().FirstOrDefault(b => b.Text == "Yes");
+                if (yes != null) yes.PerformClick(); else dialog.Close();
+            };
+            Application.Idle += idle;
+            _main.closeProject("NewFile2");
+            Application.Idle -= idle;
+            Assert.Equal(2, asked.Count);
+            Assert.False(File.Exists("NewFile2"));
+        }
     }
 }
