@@ -50,6 +50,9 @@ namespace Brarivik.Fdt2.Dtm.Infrastructure
 
         private static readonly ILog log = LogManager.GetLogger(typeof(DeviceModel));
 
+        /// <summary>Number of attempts to get a DTM from the frame</summary>
+        private const int GetDtmMaxTries = 3;
+
         private readonly List<Type> _knownUiMessageTypes;
         private FunctionInfo _functions = null;
         private readonly Dictionary<Guid, int> _runningFunctions;
@@ -1084,8 +1087,9 @@ namespace Brarivik.Fdt2.Dtm.Infrastructure
         /// <summary>
         /// Gets specified DTM. Usage of GetDtm can sometimes get dtm exception "Data Set has been changed".
         /// This workaround is for the purpose of error handling for GetDtm.
+        /// The frame is asked at most GetDtmMaxTries times; when it still fails, null is returned as on any other error.
         /// </summary>
-        private IDtmProxy GetDtmInternal(Guid dtmSystemTag)
+        private IDtmProxy GetDtmInternal(Guid dtmSystemTag, int tries = GetDtmMaxTries)
         {
             ITopology dtm = DtmComponent.FrameApplication.Topology;
             try
@@ -1093,11 +1097,11 @@ namespace Brarivik.Fdt2.Dtm.Infrastructure
                 var ar = dtm.BeginGetDtm(dtmSystemTag, null, null);
                 return dtm.EndGetDtm(ar);
             }
-            catch (FdtOperationFailedException)
+            catch (FdtOperationFailedException) when (tries > 1)
             {
                 // Sleep and hope that after sleeping, things are not messed/changed anymore from FDT-side.
                 Thread.Sleep(100);
-                return GetDtmInternal(dtmSystemTag);
+                return GetDtmInternal(dtmSystemTag, tries - 1);
             }
             catch (Exception)
             {

@@ -205,6 +205,20 @@ namespace Dtm.Tests
         }
 
         [Fact]
+        public void Transaction_ParentTheFrameCannotGive_EndsWithTheDefaultResponse()
+        {
+            using (var rig = _fixture.NewRig())
+            {
+                // A reader at the top of the project: the frame has no parent DTM to give it.
+                var lone = rig.Frame.CreateInstance(rig.DeviceDtm, rig.DeviceDtm.GetDeviceTypes().Single(), "RFID reader without parent");
+                var transaction = System.Threading.Tasks.Task.Run(() => ((DeviceModel)lone.Model).SendTransactionAsDtmMessage(null, null));
+
+                Assert.True(transaction.Wait(10000), "no answer within 10 s");
+                Assert.IsType<DefaultResponseMessage>(transaction.Result);
+            }
+        }
+
+        [Fact]
         public void Parameters_UploadReadsTheReaderAndDownloadWritesIt()
         {
             using (var rig = _fixture.NewRig())
