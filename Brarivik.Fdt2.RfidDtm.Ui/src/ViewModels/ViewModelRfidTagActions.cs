@@ -936,7 +936,8 @@ namespace Brarivik.Fdt2.RfidDtm.Ui.ViewModels
         public void RemoveRfidTag(RfidTag tag)
         {
             //Find all tags having the same EPC... Usually just one at the same or independence of enabling or disabling the grouping.
-            var taglist = _rfidTags.Where(x => x.EpcEquals(tag));
+            // The plain reads are searched too, since the grouped list is rebuilt from them.
+            var taglist = _rfidTags.Union(_plainRfidTags).Where(x => x.EpcEquals(tag));
 
             var rfidTags = taglist as RfidTag[] ?? taglist.ToArray();
 
@@ -950,6 +951,7 @@ namespace Brarivik.Fdt2.RfidDtm.Ui.ViewModels
             foreach (var rfidTag in rfidTags)
             {
                 _rfidTags.Remove(rfidTag);
+                _plainRfidTags.Remove(rfidTag);
             }
         }
 
