@@ -905,9 +905,9 @@ namespace Brarivik.Fdt2.RfidDtm.Ui.ViewModels
         /// <param name="newEpcId"></param>
         public void UpdateRfidEpcId(byte[] existingEpcId, byte[] newEpcId)
         {
-            // Only the current view is searched. Every match gets the same newEpcId array
-            // instance.
-            var taglist = _rfidTags.Where(x => x.EpcEquals(existingEpcId));
+            // The current view and the plain reads are searched, since the grouped list is rebuilt
+            // from the plain reads. Every match gets the same newEpcId array instance.
+            var taglist = _rfidTags.Union(_plainRfidTags).Where(x => x.EpcEquals(existingEpcId));
 
             var rfidTags = taglist as RfidTag[] ?? taglist.ToArray();
 
