@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Threading;
 using System.Threading.Tasks;
 using Brarivik.Protocols.Mtxp.Debus;
 using Brarivik.Protocols.Mtxp.Debus.Model;
@@ -58,6 +59,20 @@ namespace MtxpServices.Tests
                 Assert.Equal(1, _reader.ResetCount);
             }
             Assert.DoesNotContain((ushort)1, _device.State.DebusTunnels);
+        }
+
+        [Fact]
+        public async Task GetVersionInfo_TakesTheReplyWhileTheListenersAreStillBeingToldOfIt()
+        {
+            using (var other = new DebusService(_address))
+            using (var debus = new DebusService(_address))
+            {
+                // A slow listener: the polling task is still telling the listeners of the reply when the caller takes it.
+                debus.NewMessagesArrivedAction = m => Thread.Sleep(400);
+                await debus.Open(1);
+                var version = await debus.GetVersionInfo();
+                Assert.Equal("12345678", version.SerialNumber);
+            }
         }
 
         [Fact]

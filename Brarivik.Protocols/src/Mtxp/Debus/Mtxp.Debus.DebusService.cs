@@ -114,7 +114,9 @@ namespace Brarivik.Protocols.Mtxp.Debus
 
             foreach (var rawMessage in rawDeBusMessages)
             {
-                _converter.ReceiveRawData(rawMessage);
+                // The callers search and remove under the same lock on another thread.
+                lock (ReceivedMessages)
+                    _converter.ReceiveRawData(rawMessage);
             }
         }
 
@@ -184,11 +186,14 @@ namespace Brarivik.Protocols.Mtxp.Debus
                 await Task.Delay(ReceiveDelay);
             }
 
-            var receivedMessage = ReceivedMessages.LastOrDefault(x => x.Command == message.Command);
-            // Only the matched message is removed. Older messages with the same Command stay and
-            // can be matched by a later call.
-            ReceivedMessages.Remove(receivedMessage);
-            return receivedMessage;
+            lock (ReceivedMessages)
+            {
+                var receivedMessage = ReceivedMessages.LastOrDefault(x => x.Command == message.Command);
+                // Only the matched message is removed. Older messages with the same Command stay and
+                // can be matched by a later call.
+                ReceivedMessages.Remove(receivedMessage);
+                return receivedMessage;
+            }
         }
 
         private async Task<List<DeBusMessage>> SendAndReceiveBatch(DeBusMessage message, int batchSize, int sendDelay)
@@ -199,10 +204,13 @@ namespace Brarivik.Protocols.Mtxp.Debus
             // Unless exactly batchSize messages are pending, this returns an empty list and leaves
             // the collection untouched. A match returns all pending messages, not just replies to
             // this request.
-            if (ReceivedMessages.Count != batchSize)
-                return result;
-            result = ReceivedMessages.ToList();
-            ReceivedMessages.Clear();
+            lock (ReceivedMessages)
+            {
+                if (ReceivedMessages.Count != batchSize)
+                    return result;
+                result = ReceivedMessages.ToList();
+                ReceivedMessages.Clear();
+            }
             return result;
         }
 
