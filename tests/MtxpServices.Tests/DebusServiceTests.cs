@@ -76,6 +76,26 @@ namespace MtxpServices.Tests
         }
 
         [Fact]
+        public async Task ANewServiceWorksAfterOneIsDisposed_AndTheDisposedOneIsToldNoMore()
+        {
+            var told = 0;
+            using (var first = new DebusService(_address))
+            {
+                first.NewMessagesArrivedAction = m => Interlocked.Add(ref told, m.Count);
+                await first.Open(1);
+                Assert.Equal("12345678", (await first.GetVersionInfo()).SerialNumber);
+            }
+            var toldBefore = told;
+            using (var second = new DebusService(_address))
+            {
+                await second.Open(1);
+                Assert.Equal("12345678", (await second.GetVersionInfo()).SerialNumber);
+            }
+            Assert.Equal(1, toldBefore);
+            Assert.Equal(toldBefore, told);
+        }
+
+        [Fact]
         public async Task DownloadFile_SendsEveryLineInBootloaderModeAndResets()
         {
             var file = Path.GetTempFileName();

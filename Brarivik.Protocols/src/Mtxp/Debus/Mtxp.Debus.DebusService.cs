@@ -27,7 +27,7 @@ namespace Brarivik.Protocols.Mtxp.Debus
 
         /// <summary>
         /// Static and shared. Every instance subscribes to its CollectionChanged, so each one is
-        /// notified of messages received by any of them.
+        /// notified of messages received by any of them until it is disposed.
         /// </summary>
         private static readonly ObservableCollection<DeBusMessage>
             ReceivedMessages = new ObservableCollection<DeBusMessage>();
@@ -235,6 +235,7 @@ namespace Brarivik.Protocols.Mtxp.Debus
             // The tunnel must be closed before the sender is disposed, because the close frame
             // goes through _sender.
             CloseTunnel();
+            ReceivedMessages.CollectionChanged -= ReceivedMessages_CollectionChanged;
             _sender?.Dispose();
         }
 
