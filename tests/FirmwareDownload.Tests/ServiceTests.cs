@@ -6,6 +6,7 @@ using System.Net;
 using System.Threading.Tasks;
 using Brarivik.Common.FirmwareDownload.Model;
 using Brarivik.Common.FirmwareDownload.Services;
+using Brarivik.Protocols.Mtxp.Connector.Enums;
 using Xunit;
 
 namespace FirmwareDownload.Tests
@@ -123,6 +124,20 @@ namespace FirmwareDownload.Tests
             Assert.Equal(image, state.Image);
             Assert.Equal(BitConverter.GetBytes(3000).Concat(BitConverter.GetBytes(262144)), state.GetObject(0x1F0001, 0));
             Assert.Equal(1, state.ResetCount);
+        }
+
+        [Fact]
+        public void BinDownload_OverHttp_FailsWithTheErrorWhenTheDeviceRefusesTheReboot()
+        {
+            _gateway.Device.ServeHttp($"http://{_gateway.Ip}:80/");
+            _gateway.Device.Services[(ushort)MtxpServiceId.Reboot] = d => throw new MtxpDevice.MtxpExecException("reboot refused");
+            using (var service = new BinDownloadService(_gateway.Ip, null) { RebootWaitingTime = 10 })
+            {
+                var response = service.Download(_gateway.File(Gateway.Name + "_V3.2.2.bin", Gateway.Image(3000)), x => { }, x => { }, true, true);
+                Assert.Equal(Status.Failure, response.Status);
+                Assert.NotNull(response.Exception);
+            }
+            Assert.Equal(0, _gateway.Device.State.ResetCount);
         }
 
         [Fact]

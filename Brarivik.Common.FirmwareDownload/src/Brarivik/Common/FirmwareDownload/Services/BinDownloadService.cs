@@ -127,8 +127,8 @@ namespace Brarivik.Common.FirmwareDownload.Services
                             // The file goes to /AJ on the device as multipart field "file". The
                             // MTXP start and end commands bracket this request.
                             var response = await httpClient.PostAsync($"{"http://"}{Address}{"/AJ"}", multipartContent);
-                            // Only the HTTP status code decides the result. The end command and
-                            // the completion wait run whatever the outcome.
+                            // The HTTP status code decides the result unless a later step throws.
+                            // The end command and the completion wait run whatever the outcome.
                             result = response.StatusCode == HttpStatusCode.OK ? new ExecutionResponse(Status.Success) : new ExecutionResponse(Status.Failure);
 
                             // End SAPI Upgrade
@@ -148,11 +148,11 @@ namespace Brarivik.Common.FirmwareDownload.Services
                 if (!SkipReboot) await RebootDevice(status, progress);
 
             }
-            catch (Exception)
+            catch (Exception e)
             {
-                // An exception from a later step still returns the response already derived from
-                // the HTTP status.
-                return result;
+                // An exception from any step, also after a successful post, fails the download
+                // and travels with the response.
+                return new ExecutionResponse(Status.Failure, e);
             }
             finally
             {
