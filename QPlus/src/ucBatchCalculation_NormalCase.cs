@@ -696,7 +696,8 @@ namespace QPlus
 
         /// <summary>
         /// Runs the same pass chain on leaving the box, but first converts the entry with
-        /// flowChangeForSave. Only the values whose DesignCondition flag is set are passed in; the
+        /// flowChangeForSave, and shows the results with flowChangeForPrint. Only the values whose
+        /// DesignCondition flag is set are passed in; the
         /// others stay 0. The parse here is not inside a try, so a bad entry throws out of the
         /// handler.
         /// </summary>
@@ -740,7 +741,7 @@ namespace QPlus
                 
 
                 Q_Functions.Flowrate(ref pf2, ref recovery2, ref flow2, ref cf2);
-                txtFP1_2.EditValue = pf2;
+                txtFP1_2.EditValue = Q_Conversion.flowChangeForPrint(pf2, _project.nowUnit.Flow, false);
             }
             if (_project.passList[2].usePass)
             {
@@ -761,7 +762,7 @@ namespace QPlus
                     cf3 = _project.passList[2].ConcentrateFlow;
                 }
                 Q_Functions.Flowrate(ref pf3, ref recovery3, ref flow3, ref cf3);
-                txtFP1_3.EditValue = pf3;
+                txtFP1_3.EditValue = Q_Conversion.flowChangeForPrint(pf3, _project.nowUnit.Flow, false);
 
             }
         }

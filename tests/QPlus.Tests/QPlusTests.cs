@@ -23,5 +23,6 @@ namespace QPlus.Tests
         [Fact] public void EscapeAfterTheLastProjectIsClosedDoesNotThrow() => Run(nameof(EscapeAfterTheLastProjectIsClosedDoesNotThrow));
         [Fact] public void NewProjectOpensWhileASavedProjectsPathHoldsNewFile() => Run(nameof(NewProjectOpensWhileASavedProjectsPathHoldsNewFile));
         [Fact] public void ClosingAChangedUntitledProjectAsksWhereToSaveIt() => Run(nameof(ClosingAChangedUntitledProjectAsksWhereToSaveIt));
+        [Fact] public void BatchFlowBoxesShowPass2And3FromThePass1PermeateInTheProjectUnit() => Run(nameof(BatchFlowBoxesShowPass2And3FromThePass1PermeateInTheProjectUnit));
     }
 }

@@ -343,5 +343,33 @@ namespace QPlus.Tests
             Assert.Equal(2, asked.Count);
             Assert.False(File.Exists("NewFile2"));
         }
+
+        /// <summary>Passes 2 and 3 on with fixed recoveries 80 and 90; the project shows m³/h.</summary>
+        static void usePasses2And3(Project p)
+        {
+            p.passList[1].usePass = true;
+            p.DesignCondition.useRecovery2 = true;
+            p.passList[1].Recovery = 80;
+            p.passList[2].usePass = true;
+            p.DesignCondition.useRecovery3 = true;
+            p.passList[2].Recovery = 90;
+        }
+
+        public void BatchFlowBoxesShowPass2And3FromThePass1PermeateInTheProjectUnit()
+        {
+            Project p = Selected._Project;
+            usePasses2And3(p);
+            p.passList[0].Recovery = 50;
+            var normal = new ucBatchCalculation_NormalCase();
+            normal.setProject(ref p);
+            TextEdit pass1 = Field<TextEdit>(normal, "txtFP1_1");
+            pass1.EditValue = "100";
+            Raise(pass1, "OnLeave");
+            // The box holds pass 1 permeate: pass 2 takes all 100 at 80 %, pass 3 its 80 at 90 %.
+            Assert.Equal(80, double.Parse(Field<TextEdit>(normal, "txtFP1_2").EditValue.ToString()), 6);
+            Assert.Equal(72, double.Parse(Field<TextEdit>(normal, "txtFP1_3").EditValue.ToString()), 6);
+            normal.saveProject();
+            Assert.Equal(80, Q_Conversion.flowChangeForPrint(p.batchCalculation.StartPoint.FlowParameter_2ndPass, p.nowUnit.Flow), 6);
+        }
     }
 }
