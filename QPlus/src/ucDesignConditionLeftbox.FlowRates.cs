@@ -662,12 +662,12 @@ namespace QPlus
             _split_gpd_pass2 = 0;
 
             // As in pass 2, Partial overrides Simple when both are positive. Here the perc base is
-            // read from the pass 2 permeate text box rather than from the project.
+            // read from the pass 2 permeate text box rather than from the project, in the save unit.
             if (_project.passList[1].PermeateSplitInfo.Simple > 0 && _project.passList[1].PermeateSplitInfo.SimpleValueType == QPlusLib.ValueType.perc)
             {
                 // Double.Parse throws if the text box holds nothing parseable. That exception
                 // escapes this method, since the try block only covers the flux step.
-                _split_gpd_pass2 = Double.Parse(txt_Permeate_2.EditValue.ToString()) * _project.passList[1].PermeateSplitInfo.Simple / 100;
+                _split_gpd_pass2 = Q_Conversion.flowChangeForSave(Double.Parse(txt_Permeate_2.EditValue.ToString()), _project.nowUnit.Flow) * _project.passList[1].PermeateSplitInfo.Simple / 100;
             }
             if(_project.passList[1].PermeateSplitInfo.Simple > 0 && _project.passList[1].PermeateSplitInfo.SimpleValueType != QPlusLib.ValueType.perc)
             {
@@ -675,7 +675,7 @@ namespace QPlus
             }
             if (_project.passList[1].PermeateSplitInfo.Partial > 0 && _project.passList[1].PermeateSplitInfo.PartialValueType == QPlusLib.ValueType.perc)
             {
-                _split_gpd_pass2 = Double.Parse(txt_Permeate_2.EditValue.ToString()) * _project.passList[1].PermeateSplitInfo.Partial /100;
+                _split_gpd_pass2 = Q_Conversion.flowChangeForSave(Double.Parse(txt_Permeate_2.EditValue.ToString()), _project.nowUnit.Flow) * _project.passList[1].PermeateSplitInfo.Partial /100;
             }
             if(_project.passList[1].PermeateSplitInfo.Partial > 0 && _project.passList[1].PermeateSplitInfo.PartialValueType != QPlusLib.ValueType.perc)
             {

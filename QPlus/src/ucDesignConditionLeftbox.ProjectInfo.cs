@@ -1605,9 +1605,9 @@ namespace QPlus
                     if (_project.passList[1].PermeateSplitInfo.Simple > 0
                     && _project.passList[1].PermeateSplitInfo.SimpleValueType == ValueType.percent)
                     {
-                        // A percent split is applied to the pass 2 permeate as shown in the text
-                        // box, that is, after conversion to the display unit.
-                        _split_gpd_pass2 = double.Parse(txt_Permeate_2.EditValue.ToString()) * _project.passList[1].PermeateSplitInfo.Simple / 100;
+                        // A percent split is applied to the pass 2 permeate shown in the text
+                        // box, converted back to the save unit.
+                        _split_gpd_pass2 = Q_Conversion.flowChangeForSave(double.Parse(txt_Permeate_2.EditValue.ToString()), _project.nowUnit.Flow) * _project.passList[1].PermeateSplitInfo.Simple / 100;
                     }
 
                     if (_project.passList[1].PermeateSplitInfo.Simple > 0 && _project.passList[1].PermeateSplitInfo.SimpleValueType != ValueType.percent)
@@ -1618,7 +1618,7 @@ namespace QPlus
                     if (_project.passList[1].PermeateSplitInfo.Partial > 0
                              && _project.passList[1].PermeateSplitInfo.PartialValueType == ValueType.percent)
                     {
-                        _split_gpd_pass2 = double.Parse(txt_Permeate_2.EditValue.ToString()) * _project.passList[1].PermeateSplitInfo.Partial / 100;
+                        _split_gpd_pass2 = Q_Conversion.flowChangeForSave(double.Parse(txt_Permeate_2.EditValue.ToString()), _project.nowUnit.Flow) * _project.passList[1].PermeateSplitInfo.Partial / 100;
                     }
 
                     if (_project.passList[1].PermeateSplitInfo.Partial > 0 && _project.passList[1].PermeateSplitInfo.PartialValueType != ValueType.percent)

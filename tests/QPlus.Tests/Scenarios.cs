@@ -371,5 +371,21 @@ namespace QPlus.Tests
             normal.saveProject();
             Assert.Equal(80, Q_Conversion.flowChangeForPrint(p.batchCalculation.StartPoint.FlowParameter_2ndPass, p.nowUnit.Flow), 6);
         }
+
+        public void LeftPanelTakesThePermeateSplitsOffTheNextPassFeed()
+        {
+            ucProjectBox box = Selected;
+            Project p = box._Project;
+            usePasses2And3(p);
+            p.passList[0].PermeateSplitInfo.Simple = 10;
+            p.passList[0].PermeateSplitInfo.SimpleValueType = QPlusLib.ValueType.percent;
+            p.passList[1].PermeateSplitInfo.Simple = 25;
+            p.passList[1].PermeateSplitInfo.SimpleValueType = QPlusLib.ValueType.percent;
+            enterPermeateAndRecovery(box, "100", "50");
+            Field<ucDesignConditionLeftbox>(box, "ucDesignConditionLeftbox1").updateProject();
+            // Pass 2: 100 less 10 % = 90, permeate 72 at 80 %; pass 3: 72 less 25 % = 54.
+            Assert.Equal(90, Q_Conversion.flowChangeForPrint(p.passList[1].FeedFlow, p.nowUnit.Flow), 6);
+            Assert.Equal(54, Q_Conversion.flowChangeForPrint(p.passList[2].FeedFlow, p.nowUnit.Flow), 6);
+        }
     }
 }
