@@ -146,6 +146,9 @@ namespace DeviceService.Tests
             Assert.Contains("codesys dashpassword 1", lines);
             Assert.DoesNotContain(lines, l => l.Contains("secret9"));
             Assert.Contains("codesys scan 0", lines);
+            // An answer of many lines, written right before the tool exits, is read whole (20 calls
+            // at once on stdout, 20 on stderr).
+            Assert.Contains("codesys whole 20 20", lines);
             Assert.Contains("firmware checkname True False", lines);
             Assert.Contains("firmware True True False  False", lines);
             Assert.Contains("firmware failed session ended True", lines);

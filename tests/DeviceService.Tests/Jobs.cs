@@ -353,6 +353,16 @@ namespace DeviceService.Tests
             Out("codesys dashuser " + codesys.StopApplication("max-admin", "pw", System.Net.IPAddress.Parse(Ip1), "App 1").Result);
             var scan = codesys.ScanCodesys(new Progress<Brarivik.DeviceService.Base.Model.ScanProgress>(), null, null).Result;
             Out("codesys scan " + scan.Count);
+            // A tool that answers with many lines right before it exits, on stdout (app-infos) or
+            // stderr (app-info), called many times at once as the scan does: every answer is read whole.
+            var tool = Path.Combine(cli, "PlcServiceCli.exe");
+            var answer = new[] { "[" }.Concat(Enumerable.Range(1, 2000).Select(i => $"  {{\"Name\": \"App {i}\"}}" + (i < 2000 ? "," : ""))).Concat(new[] { "]" }).ToArray();
+            File.WriteAllLines(Path.Combine(cli, "answer.txt"), answer);
+            File.WriteAllText(tool, "#!/bin/sh\ncase \"$7\" in app-infos) exec cat \"${0%/*}/answer.txt\";; *) exec cat \"${0%/*}/answer.txt\" >&2;; esac\n");
+            System.Diagnostics.Process.Start("chmod", "+x " + tool).WaitForExit();
+            var outAnswers = Enumerable.Range(0, 20).Select(_ => codesys.GetApplicationInfos("admin", "pw", System.Net.IPAddress.Parse(Ip1))).ToArray();
+            var errAnswers = Enumerable.Range(0, 20).Select(_ => codesys.GetApplicationInfo("admin", "pw", System.Net.IPAddress.Parse(Ip1), "App 1")).ToArray();
+            Out($"codesys whole {outAnswers.Count(t => t.Result.Json == string.Concat(answer))} {errAnswers.Count(t => t.Result.Json == string.Concat(answer))}");
 
             var firmware = new Brarivik.DeviceService.Firmware.FirmwareService();
             Out("firmware checkname " + firmware.CheckFileName(System.Net.IPAddress.Parse(Ip1), "BL20-E-GW-EN", 0x0100801F, "BL20_E_GW_EN_0100801F_V3.2.2.bin")

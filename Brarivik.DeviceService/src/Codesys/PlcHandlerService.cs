@@ -128,6 +128,8 @@ namespace Brarivik.DeviceService.Codesys
                 };
                 process.BeginErrorReadLine();
                 await process.MyWaitForExitAsync();
+                // Exited can come before the last output lines; this waits for the end of both streams.
+                process.WaitForExit();
                 PrintDebugInfo($"PlcServiceCli exited with code {process.ExitCode}");
                 process.Close();
             }
@@ -201,6 +203,8 @@ namespace Brarivik.DeviceService.Codesys
                      };
                 process.BeginErrorReadLine();
                 await process.MyWaitForExitAsync();
+                // Exited can come before the last output lines; this waits for the end of both streams.
+                process.WaitForExit();
 
                 LogString($"PlcServiceCli exited with code {process.ExitCode}");
                
