@@ -27,8 +27,8 @@ namespace RestService.Controller
         public string AsyncScanStart([FromBody] SessionIdJson json)
         {
             // This check makes a rejected session fail the request itself. The task below is not
-            // awaited, so its own check and any scan error stay in the background and the caller
-            // only ever gets "running".
+            // awaited, so the caller only ever gets "running"; an error of its own check or of the
+            // scan ends the progress with the error's message.
             CheckAccess(json);
             Task.Factory.StartNew(async () =>
             {
@@ -38,7 +38,10 @@ namespace RestService.Controller
                     _lastScanProgress = prg;
                 });
                 _lastScan = await GetService<IbtpService>(CurrentLanguage).Scan(prog);
-            });
+            }).Unwrap().ContinueWith(t =>
+            {
+                _lastScanProgress = new ScanProgress { Completed = true, Progress = _lastScanProgress.Progress, Info = t.Exception.GetBaseException().Message };
+            }, TaskContinuationOptions.OnlyOnFaulted);
             return "running";
         }
 
@@ -122,7 +125,10 @@ namespace RestService.Controller
                         _lastScanProgress = prg;
                     });
                     await srv.DoDetailScan(prog, null, 0, 30, 70, 100);
-                });
+                }).Unwrap().ContinueWith(t => // a failed detail scan ends the progress with the error's message
+                {
+                    _lastScanProgress = new ScanProgress { Completed = true, Progress = _lastScanProgress.Progress, Info = t.Exception.GetBaseException().Message };
+                }, TaskContinuationOptions.OnlyOnFaulted);
                 return devs; // return the preliminary results
             });
         }

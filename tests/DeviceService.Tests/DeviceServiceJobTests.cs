@@ -28,6 +28,9 @@ namespace DeviceService.Tests
         public void IbtpRoutes_ScanConfigureAndReadTheDevices()
         {
             var lines = Run("ibtp");
+            // The adapter lost its address during the quick scan: both scans end and say why.
+            Assert.Contains("failed AsyncScanStart True No IBTP socket on adapter 198.18.7.1", lines);
+            Assert.Contains("failed DynamicScan True No IBTP socket on adapter 198.18.7.1", lines);
             Assert.Contains("progress True 100", lines);
             // Device 1 read over MTXP (order number, type from the gateway list, ARGEE) and its web server.
             Assert.Contains("device 021B00000001 198.18.7.11 198.18.7.1 order=6814100 type=BL20-E-GW-EN argee=1.9.1.0 ping=True web20=True", lines);

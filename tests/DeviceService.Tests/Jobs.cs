@@ -95,10 +95,10 @@ namespace DeviceService.Tests
             return text.Length == 0 ? JValue.CreateNull() : JToken.Parse(text);
         }
 
-        private static JToken WaitCompleted(string progressRoute)
+        private static JToken WaitCompleted(string progressRoute, int tries = 600)
         {
             JToken progress = null;
-            for (var i = 0; i < 600; i++)
+            for (var i = 0; i < tries; i++)
             {
                 progress = Post(progressRoute);
                 if (progress != null && progress.Type == JTokenType.Object && (bool)progress["Completed"])
@@ -113,7 +113,23 @@ namespace DeviceService.Tests
 
         private static void Ibtp()
         {
+            // The adapter loses its address while the quick scan waits for answers, so the detail
+            // scan fails: its progress ends with the error.
+            var adapter = System.Net.NetworkInformation.NetworkInterface.GetAllNetworkInterfaces().First(n => n.GetIPProperties().UnicastAddresses.Any(a => a.Address.ToString() == Adapter)).Name;
+            foreach (var route in new[] { "AsyncScanStart", "DynamicScan" })
+            {
+                var started = System.Threading.Tasks.Task.Run(() => Post("api/ibtp/" + route));
+                Thread.Sleep(250);
+                System.Diagnostics.Process.Start("ip", $"addr del {Adapter}/24 dev {adapter}").WaitForExit();
+                started.Wait();
+                var failed = WaitCompleted(route == "DynamicScan" ? "api/ibtp/DynamicScanProgress" : "api/ibtp/AsyncScanProgress", 50);
+                Out($"failed {route} {failed["Completed"]} {failed["Info"]}");
+                System.Diagnostics.Process.Start("ip", $"addr add {Adapter}/24 dev {adapter}").WaitForExit();
+            }
+
             Out("start " + Post("api/ibtp/AsyncScanStart"));
+            // Until the scan reports, the progress is the failed scan's.
+            Thread.Sleep(300);
             var progress = WaitCompleted("api/ibtp/AsyncScanProgress");
             Out($"progress {progress["Completed"]} {progress["Progress"]}");
             var result = Post("api/ibtp/AsyncScanResult");
