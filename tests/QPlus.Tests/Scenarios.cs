@@ -272,10 +272,9 @@ namespace QPlus.Tests
             Assert.True(box._Project.DesignCondition.useRecovery2);
         }
 
-        public void CancelledSaveOfAnUntitledProjectKeepsItChanged()
+        /// <summary>Closes the next modal dialog that comes up, as a user cancelling it.</summary>
+        void CloseNextDialog()
         {
-            Selected._Project.dataChanged = true;
-            // The user cancels the save dialog.
             EventHandler idle = null;
             idle = (s, e) =>
             {
@@ -285,6 +284,13 @@ namespace QPlus.Tests
                 dialog.Close();
             };
             Application.Idle += idle;
+        }
+
+        public void CancelledSaveOfAnUntitledProjectKeepsItChanged()
+        {
+            Selected._Project.dataChanged = true;
+            // The user cancels the save dialog.
+            CloseNextDialog();
             _main.projectSave();
             Assert.Equal("NewFile1", Selected._Project.fileName);
             Assert.True(Selected._Project.dataChanged);
@@ -293,15 +299,7 @@ namespace QPlus.Tests
         public void EscapeAfterTheLastProjectIsClosedDoesNotThrow()
         {
             // The bottom list keeps its last tab and says so.
-            EventHandler idle = null;
-            idle = (s, e) =>
-            {
-                Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f != _main && f.Visible && f.Modal);
-                if (dialog == null) return;
-                Application.Idle -= idle;
-                dialog.Close();
-            };
-            Application.Idle += idle;
+            CloseNextDialog();
             _main.closeProject("NewFile1");
             Assert.Null(Selected);
 
