@@ -375,8 +375,9 @@ namespace Brarivik.Model.DataModel.Resources {
         private bool UpdateResource(object resource, string id, string value)
         {
             // After the branch below, item holds the tracked row, whose language column is then
-            // overwritten. Only an English culture writes TextEnglish; every other culture writes
-            // TextGerman.
+            // overwritten: the column the getter reads for this culture. Texts are written to
+            // TextEnglish for every culture but German (as GetText reads them); images and files
+            // to TextEnglish only for an English culture.
             IResourceItem item;
             //Get resource
             if (resource is Table<LangTextItem>)
@@ -441,7 +442,7 @@ namespace Brarivik.Model.DataModel.Resources {
                 return false;
             }
             //English?
-            if (_culture.TwoLetterISOLanguageName.ToUpper() == "EN")
+            if (resource is Table<LangTextItem> ? _culture.TwoLetterISOLanguageName.ToUpper() != "DE" : _culture.TwoLetterISOLanguageName.ToUpper() == "EN")
             {
                 //Set string
                 item.TextEnglish = value;

@@ -255,6 +255,18 @@ namespace DataModel.Tests
         }
 
         [Fact]
+        public void Resources_SetTextIsReadBackUnderACultureNeitherEnglishNorGerman()
+        {
+            using (var server = new ResourceServer(_db.ResourcePath, new CultureInfo("fr-FR")))
+            {
+                Assert.True(server.SetText("BTN_OK", "D'accord"));
+                string shown = server.GetText("BTN_OK");
+                server.SetText("BTN_OK", "OK");
+                Assert.Equal("D'accord", shown);
+            }
+        }
+
+        [Fact]
         public void UserAccessLevels_ComeWithNamesAndPasswords()
         {
             var levels = _db.LoadModule().GetUserAccessLevels().ToList();
