@@ -146,12 +146,10 @@ namespace Brarivik.Model.DataModel.DaoWrapper
 
         private void InitFields()
         {
-            // Fields are rebuilt only when the result has rows. Otherwise the previous field set
-            // is kept.
+            // Fields are rebuilt on every call; a result without rows leaves them empty.
+            _fields = new IndexedDictionary<object>(false);
             if (_reader.HasRows)
             {
-                _fields = new IndexedDictionary<object>(false);
-
                 for (var i = 0; i <= (_reader.FieldCount - 1); i++)
                 {
                     object fieldvalue = _reader.GetValue(i);
@@ -194,6 +192,8 @@ namespace Brarivik.Model.DataModel.DaoWrapper
                 }
 
                 _errorText = null;
+                // The old reader is closed first; the command takes no new text while it is active.
+                _reader.Close();
                 _command.CommandText = sqlString;
                 _reader = _command.ExecuteReader();
                 _eof = !_reader.Read();
