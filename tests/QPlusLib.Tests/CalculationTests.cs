@@ -84,6 +84,18 @@ namespace QPlusLib.Tests
         }
 
         [Fact]
+        public void Second_pass_feed_of_a_TDS_only_permeate_is_that_permeate()
+        {
+            Project p = SeawaterPlant.Create();
+            p.passExportList[0].TPer = new _Ioncomposition { TDS = 300, pH = 7 };
+
+            new QCalculate { Flow = new _Flow() }.startIonbanceCalculate(ref p, 1);
+
+            Assert.Equal(300, p.passExportList[1].Feed.TDS, 6);
+            Assert.InRange(p.FeedWaterSource.TotalDissolvedSolid, 250, 350);
+        }
+
+        [Fact]
         public void Brackish_UHP_RO_permeate_follows_the_R_G2_feed_and_concentrate_mean()
         {
             // Q_Element's constructor reads the data files SeawaterPlant writes.

@@ -399,8 +399,8 @@ namespace QPlusLib {
             if (ions == 0) {//TDS
                 // TDS-only water is treated as pure NaCl and split by molecular weight. Example:
                 // with weights of about 23 for Na and 35.45 for Cl, a TDS of 1000 gives about 393
-                // Na and 607 Cl.
-                Feed.TDS = project.FeedWaterSource.WaterType.TDS.ppm;
+                // Na and 607 Cl. A later pass takes the TDS of the preceding permeate.
+                Feed.TDS = passIndex == 0 ? project.FeedWaterSource.WaterType.TDS.ppm : project.passExportList[passIndex - 1].TPer.TDS;
                 Feed.NH4 = 0;
                 Feed.Na = Feed.TDS * FW.Na / (FW.Na + FW.Cl);
                 Feed.K = 0;
