@@ -84,6 +84,24 @@ namespace QPlusLib.Tests
         }
 
         [Fact]
+        public void Acid_dosed_feed_of_a_stored_balance_does_not_depend_on_the_balance_mode()
+        {
+            Func<ChargeBalanceType, double> dosedTds = balance =>
+            {
+                Project p = SeawaterPlant.Create();
+                p.FeedWaterSource.ChargeBalance = balance;
+                foreach (CFeedWaterIon ion in p.FeedWaterSource.WaterType.IonList) ion.BalancedPPM = ion.ppm;
+                p.passList[0].Chemical.Chemical = ChemicalType.HCl;
+                p.passList[0].Chemical.TargetpH = 6;
+                new QCalculate().startIonbanceCalculate(ref p, 0);
+                return p.FeedWaterSource.TotalDissolvedSolid;
+            };
+
+            // The dose is balanced on carbonate as HCl whichever ions the raw water was balanced on.
+            Assert.Equal(dosedTds(ChargeBalanceType.AllIons), dosedTds(ChargeBalanceType.AllAnions), 6);
+        }
+
+        [Fact]
         public void Second_pass_feed_of_a_TDS_only_permeate_is_that_permeate()
         {
             Project p = SeawaterPlant.Create();

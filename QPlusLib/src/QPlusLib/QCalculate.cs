@@ -738,8 +738,8 @@ namespace QPlusLib {
                 _Uncharged Uncharged_balanced = new _Uncharged();
                 if (FeedWaterSourceConc == 0) {
                     if (passIndex == 0) {
-                        // The integer argument differs by branch. Seeded pass 1 passes balanceBM,
-                        // while the other branches pass the chemical code.
+                        // Every branch passes the chemical code, which picks the carbonate ions
+                        // that take the dose charge.
                         Q_Functions.Ion_Balance4(ref AdjFeed_balance, ref T_adjfeed, ref Uncharged, ref CO2, pHppm2_Applied, T_pHppm2, chemicalCode, FW, Charge, Applied, T_Carb, MF);
                         project.passList[passIndex].CO2_AdjFeed = CO2;
                     } else {
@@ -750,7 +750,7 @@ namespace QPlusLib {
                     }
                 } else {
                     if (passIndex == 0) {
-                        Q_Functions.Ion_Balance4(ref AdjFeed_balance, ref T_adjfeed, ref Uncharged, ref CO2, pHppm2_Applied, T_pHppm2, balanceBM, FW, Charge, Applied, old_CarbTot_appl_ppm, MF);
+                        Q_Functions.Ion_Balance4(ref AdjFeed_balance, ref T_adjfeed, ref Uncharged, ref CO2, pHppm2_Applied, T_pHppm2, chemicalCode, FW, Charge, Applied, old_CarbTot_appl_ppm, MF);
                         project.passList[passIndex].CO2_AdjFeed = CO2;
                     } else {
                         Q_Functions.Ion_Balance4(ref AdjFeed_balance, ref T_adjfeed, ref Uncharged_balanced, ref CO2, pHppm2_Applied, T_pHppm2, chemicalCode, FW, Charge, Applied, old_CarbTot_appl_ppm, MF);
