@@ -63,6 +63,8 @@ namespace RestService.Controller
 		public string AsyncScanStart([FromBody] SessionIdAdditionalIpsJson json)
 		{
 			CheckAccess(json);
+			// The new scan's progress starts unfinished, so the last scan's end does not read as its own.
+			_lastScanProgress = new ScanProgress { Completed = false, Progress = 0, Info = "" };
 			Task.Factory.StartNew(async () =>
 			{
 

@@ -54,6 +54,8 @@ namespace RestService.Controller
         public string AsyncScanStart([FromBody] SessionIdAdditionalIpsJson json)
         {
             CheckAccess(json);
+            // The new scan's progress starts unfinished, so the last scan's end does not read as its own.
+            _lastScanProgress = new ScanProgress { Completed = false, Progress = 0, Info = "" };
             // Not awaited: the request returns "running" at once while the scan carries on,
             // reporting through AsyncScanProgress and leaving its list for AsyncScanResult.
             Task.Factory.StartNew(async () =>

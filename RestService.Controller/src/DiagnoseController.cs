@@ -47,6 +47,8 @@ namespace RestService.Controller
 		public string AsyncScanStart([FromBody] SessionIdAdditionalIpsJson json)
 		{
 			CheckAccess(json);
+			// The new scan's progress starts unfinished, so the last scan's end does not read as its own.
+			_lastScanProgress = new ScanProgress { Completed = false, Progress = 0, Info = "" };
 			Task.Factory.StartNew(async () =>
 			{
 
@@ -103,6 +105,8 @@ namespace RestService.Controller
 		public string AsyncRefreshDiagnoseStart([FromBody] SessionIdAdditionalIpsJson json)
 		{
 			CheckAccess(json);
+			// The new scan's progress starts unfinished, so the last scan's end does not read as its own.
+			_lastScanProgress = new ScanProgress { Completed = false, Progress = 0, Info = "" };
 			Task.Factory.StartNew(async () =>
 			{
 

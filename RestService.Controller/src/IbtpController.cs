@@ -30,6 +30,8 @@ namespace RestService.Controller
             // awaited, so the caller only ever gets "running"; an error of its own check or of the
             // scan ends the progress with the error's message.
             CheckAccess(json);
+            // The new scan's progress starts unfinished, so the last scan's end does not read as its own.
+            _lastScanProgress = new ScanProgress { Completed = false, Progress = 0, Info = "" };
             Task.Factory.StartNew(async () =>
             {
                 CheckAccess(json);

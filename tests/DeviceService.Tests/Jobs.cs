@@ -128,8 +128,6 @@ namespace DeviceService.Tests
             }
 
             Out("start " + Post("api/ibtp/AsyncScanStart"));
-            // Until the scan reports, the progress is the failed scan's.
-            Thread.Sleep(300);
             var progress = WaitCompleted("api/ibtp/AsyncScanProgress");
             Out($"progress {progress["Completed"]} {progress["Progress"]}");
             var result = Post("api/ibtp/AsyncScanResult");
@@ -290,8 +288,6 @@ namespace DeviceService.Tests
                 foreach (var scan in new[] { "argee", "beep", "diagnose" })
                 {
                     Post($"api/{scan}/AsyncScanStart");
-                    // Until the scan reports, the progress is the last scan's.
-                    Thread.Sleep(300);
                     Out($"text {language} {scan} {WaitCompleted($"api/{scan}/AsyncScanProgress")["Info"]}");
                 }
             }
