@@ -325,6 +325,7 @@ namespace Brarivik.Fdt2.RfidDtm.Communication
                 catch (Exception exc)
                 {
                     log.Error(exc);
+                    JobFinished(false, exc.Message);
                 }
             }
         }

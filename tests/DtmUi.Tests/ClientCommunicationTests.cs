@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
 using Brarivik.Fdt2.RfidDtm.Communication;
@@ -27,6 +29,20 @@ namespace DtmUi.Tests
             }
 
             Assert.True(Task.Run(() => communication.WaitJobFinished(first)).Wait(5000));
+        }
+
+        [Fact]
+        public void ReadWriteModel_FinishesAJobWhoseFinishActionFailsAsFailedAndRunsTheNextJob()
+        {
+            var communication = new ClientCommunication();
+            var module = _db.LoadModule();
+            var results = new List<string>();
+            string first = communication.ReadWriteModel(eParameterKind.eParamKindAllKinds, module.Spec, false,
+                (s, j) => { results.Add(j.JobID + " " + s); if (results.Count == 1) throw new InvalidOperationException("screen closed"); }, "first", null);
+            string second = communication.ReadWriteModel(eParameterKind.eParamKindAllKinds, module.Spec, false, (s, j) => results.Add(j.JobID + " " + s), "second", null);
+
+            Assert.True(Task.Run(() => communication.WaitJobFinished(second)).Wait(5000));
+            Assert.Equal(new[] { "first SUCCESS", "first FAILED", "second SUCCESS" }, results);
         }
 
         [Fact]
