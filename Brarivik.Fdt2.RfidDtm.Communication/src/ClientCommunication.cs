@@ -215,9 +215,10 @@ namespace Brarivik.Fdt2.RfidDtm.Communication
 
                 m_curJob.Dispose();
                 m_curJob = null;
-                // After a failure m_curJob is null, so the block below logs an error instead of
-                // finishing the job a second time.
+                // NextJob may start the next queued job, so the block below, which would finish
+                // it at once, is skipped.
                 NextJob();
+                return;
             }
 
             // Protection against early finished parameterdownload
