@@ -1396,6 +1396,10 @@ namespace Brarivik.Fdt2.RfidDtm.Ui.ViewModels
             FocusedTag.TIDProperties.ErrorReadWrite = _resourceServer.GetText("IDS_RFID_BASIC_ERROR_STATUS_READY");
 
             var bytes = ConvertToHexByteArray(properties.Data);
+            if (bytes.Length == 0)
+            {
+                return;
+            }
 
             var incremented = IncrementByteArray(bytes, bytes.Length - 1);
 
@@ -1434,6 +1438,10 @@ namespace Brarivik.Fdt2.RfidDtm.Ui.ViewModels
             FocusedTag.TIDProperties.ErrorReadWrite = _resourceServer.GetText("IDS_RFID_BASIC_ERROR_STATUS_READY");
 
             var bytes = ConvertToHexByteArray(properties.Data);
+            if (bytes.Length == 0)
+            {
+                return;
+            }
 
             var incremented = DecrementByteArray(bytes, bytes.Length - 1);
 
@@ -1463,8 +1471,8 @@ namespace Brarivik.Fdt2.RfidDtm.Ui.ViewModels
         /// </summary>
         private byte[] ConvertToHexByteArray(string data)
         {
-            // Null, empty or odd-length data gives an empty array. The caller then passes idx -1,
-            // so the array comes back unchanged and Data is rewritten from zero bytes.
+            // Null, empty or odd-length data gives an empty array, and the caller then leaves
+            // Data and the tag unchanged.
             if (data == null || data.Any() == false || data.Length%2 != 0)
             {
                 log.Error("Invalid data length of tag data!");
