@@ -698,12 +698,21 @@ namespace QPlus
         /// Runs the same pass chain on leaving the box, but first converts the entry with
         /// flowChangeForSave, and shows the results with flowChangeForPrint. Only the values whose
         /// DesignCondition flag is set are passed in; the
-        /// others stay 0. The parse here is not inside a try, so a bad entry throws out of the
-        /// handler.
+        /// others stay 0. A bad entry shows its message, as the edit handler above does, and
+        /// changes no box.
         /// </summary>
         private void txtFP1_1_Leave(object sender, EventArgs e)
         {
-            double flow = Q_Conversion.flowChangeForSave(double.Parse(txtFP1_1.EditValue.ToString()), _project.nowUnit.Flow);
+            double flow;
+            try
+            {
+                flow = Q_Conversion.flowChangeForSave(double.Parse(txtFP1_1.EditValue.ToString()), _project.nowUnit.Flow);
+            }
+            catch (Exception exe)
+            {
+                MessageBox.Show(exe.Message);
+                return;
+            }
             double pf = 0;
             double recovery=0;
             double cf = 0;

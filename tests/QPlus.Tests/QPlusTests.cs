@@ -24,6 +24,7 @@ namespace QPlus.Tests
         [Fact] public void NewProjectOpensWhileASavedProjectsPathHoldsNewFile() => Run(nameof(NewProjectOpensWhileASavedProjectsPathHoldsNewFile));
         [Fact] public void ClosingAChangedUntitledProjectAsksWhereToSaveIt() => Run(nameof(ClosingAChangedUntitledProjectAsksWhereToSaveIt));
         [Fact] public void BatchFlowBoxesShowPass2And3FromThePass1PermeateInTheProjectUnit() => Run(nameof(BatchFlowBoxesShowPass2And3FromThePass1PermeateInTheProjectUnit));
+        [Fact] public void BatchFlowBoxLeftEmptyGivesAMessage() => Run(nameof(BatchFlowBoxLeftEmptyGivesAMessage));
         [Fact] public void LeftPanelTakesThePermeateSplitsOffTheNextPassFeed() => Run(nameof(LeftPanelTakesThePermeateSplitsOffTheNextPassFeed));
     }
 }

@@ -370,6 +370,19 @@ namespace QPlus.Tests
             Assert.Equal(80, Q_Conversion.flowChangeForPrint(p.batchCalculation.StartPoint.FlowParameter_2ndPass, p.nowUnit.Flow), 6);
         }
 
+        public void BatchFlowBoxLeftEmptyGivesAMessage()
+        {
+            Project p = Selected._Project;
+            var normal = new ucBatchCalculation_NormalCase();
+            normal.setProject(ref p);
+            TextEdit pass1 = Field<TextEdit>(normal, "txtFP1_1");
+            EventHandler closeBox = (s, e) => { foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList()) f.Close(); };
+            Application.Idle += closeBox;
+            pass1.EditValue = "";
+            Raise(pass1, "OnLeave");
+            Application.Idle -= closeBox;
+        }
+
         public void LeftPanelTakesThePermeateSplitsOffTheNextPassFeed()
         {
             ucProjectBox box = Selected;
