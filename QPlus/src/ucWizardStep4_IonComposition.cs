@@ -495,25 +495,31 @@ namespace QPlus
                     string ppm1 = e.Value.ToString();
                     double caco3 = 0;
                     string ionName = view.GetRowCellValue(e.RowHandle, view.Columns["name"]).ToString().Split('(')[1].Replace(")", "");
-                    switch (ionName) {
-                        case "NH4":caco3 = double.Parse(ppm1) * 100 / (m_weight.NH4 * 2); break;
-                        case "Na":caco3 = double.Parse(ppm1) * 100 / (m_weight.Na * 2); break;
-                        case "K":caco3 = double.Parse(ppm1) * 100 / (m_weight.K * 2); break;
-                        case "Mg":caco3 = double.Parse(ppm1) * 100 / (m_weight.Mg); break;
-                        case "Ca":caco3 = double.Parse(ppm1) * 100 / (m_weight.Ca); break;
-                        case "Sr":caco3 = double.Parse(ppm1) * 100 / (m_weight.Sr); break;
-                        case "Ba":caco3 = double.Parse(ppm1) * 100 / (m_weight.Ba); break;
-                        case "Fe":caco3 = double.Parse(ppm1) * 100 / (m_weight.Fe); break;
-                        case "F":caco3 = double.Parse(ppm1) * 100 / (m_weight.F * 2); break;
-                        case "Cl":caco3 = double.Parse(ppm1) * 100 / (m_weight.Cl * 2); break;
-                        case "SO4":caco3 = double.Parse(ppm1) * 100 / (m_weight.SO4); break;
-                        case "NO3":caco3 = double.Parse(ppm1) * 100 / (m_weight.NO3 * 2); break;
-                        case "Br":caco3 = double.Parse(ppm1) * 100 / (m_weight.Br * 2); break;
-                        case "CO3":caco3 = double.Parse(ppm1) * 100 / (m_weight.CO3); break;
-                        case "HCO3":caco3 = double.Parse(ppm1) * 100 / (m_weight.HCO3 * 2); break;
-                        case "B":caco3 = double.Parse(ppm1) * 100 / (m_weight.B * 2); break;
-                        case "PO4":caco3 = double.Parse(ppm1) * 100 / (m_weight.PO4 * 2 / 3); break;
-                        case "SiO2":caco3 = double.Parse(ppm1) * 100 / (m_weight.SiO2 * 2); break;
+                    try {
+                        switch (ionName) {
+                            case "NH4":caco3 = double.Parse(ppm1) * 100 / (m_weight.NH4 * 2); break;
+                            case "Na":caco3 = double.Parse(ppm1) * 100 / (m_weight.Na * 2); break;
+                            case "K":caco3 = double.Parse(ppm1) * 100 / (m_weight.K * 2); break;
+                            case "Mg":caco3 = double.Parse(ppm1) * 100 / (m_weight.Mg); break;
+                            case "Ca":caco3 = double.Parse(ppm1) * 100 / (m_weight.Ca); break;
+                            case "Sr":caco3 = double.Parse(ppm1) * 100 / (m_weight.Sr); break;
+                            case "Ba":caco3 = double.Parse(ppm1) * 100 / (m_weight.Ba); break;
+                            case "Fe":caco3 = double.Parse(ppm1) * 100 / (m_weight.Fe); break;
+                            case "F":caco3 = double.Parse(ppm1) * 100 / (m_weight.F * 2); break;
+                            case "Cl":caco3 = double.Parse(ppm1) * 100 / (m_weight.Cl * 2); break;
+                            case "SO4":caco3 = double.Parse(ppm1) * 100 / (m_weight.SO4); break;
+                            case "NO3":caco3 = double.Parse(ppm1) * 100 / (m_weight.NO3 * 2); break;
+                            case "Br":caco3 = double.Parse(ppm1) * 100 / (m_weight.Br * 2); break;
+                            case "CO3":caco3 = double.Parse(ppm1) * 100 / (m_weight.CO3); break;
+                            case "HCO3":caco3 = double.Parse(ppm1) * 100 / (m_weight.HCO3 * 2); break;
+                            case "B":caco3 = double.Parse(ppm1) * 100 / (m_weight.B * 2); break;
+                            case "PO4":caco3 = double.Parse(ppm1) * 100 / (m_weight.PO4 * 2 / 3); break;
+                            case "SiO2":caco3 = double.Parse(ppm1) * 100 / (m_weight.SiO2 * 2); break;
+                        }
+                    }
+                    catch (Exception ex) {
+                        MessageBox.Show("[gridView2_CellValueChanged]:" + ex.Message);
+                        return;
                     }
 
                     double caco3_1 = 0;
@@ -535,27 +541,33 @@ namespace QPlus
                     string ppm2 = e.Value.ToString();
                     double ppm = 0;
                     string ionName = view.GetRowCellValue(e.RowHandle, view.Columns["name"]).ToString().Split('(')[1].Replace(")", "");
-                    switch (ionName) {
-                        case "NH4":ppm = double.Parse(ppm2) / 100 * (m_weight.NH4 * 2);break;
-                        case "Na":ppm = double.Parse(ppm2) / 100 * (m_weight.Na * 2); break;
-                        case "K":ppm = double.Parse(ppm2) / 100 * (m_weight.K * 2); break;
-                        case "Mg":ppm = double.Parse(ppm2) / 100 * (m_weight.Mg); break;
-                        case "Ca":ppm = double.Parse(ppm2) / 100 * (m_weight.Ca); break;
-                        case "Sr":ppm = double.Parse(ppm2) / 100 * (m_weight.Sr); break;
-                        case "Ba":ppm = double.Parse(ppm2) / 100 * (m_weight.Ba); break;
-                        case "Fe":ppm = double.Parse(ppm2) / 100 * (m_weight.Fe); break;
-                        case "F":ppm = double.Parse(ppm2) / 100 * (m_weight.F * 2); break;
-                        case "Cl":ppm = double.Parse(ppm2) / 100 * (m_weight.Cl * 2); break;
-                        case "SO4":ppm = double.Parse(ppm2) / 100 * (m_weight.SO4); break;
-                        case "NO3":ppm = double.Parse(ppm2) / 100 * (m_weight.NO3 * 2); break;
-                        case "Br":ppm = double.Parse(ppm2) / 100 * (m_weight.Br * 2); break;
-                        case "CO3":ppm = double.Parse(ppm2) / 100 * (m_weight.CO3); break;
-                        case "HCO3":ppm = double.Parse(ppm2) / 100 * (m_weight.HCO3 * 2); break;
-                        case "B":ppm = double.Parse(ppm2) / 100 * (m_weight.B * 2); break;
-                        case "PO4":ppm = double.Parse(ppm2) / 100 * (m_weight.PO4 * 2 / 3); break;
-                        case "SiO2":ppm = double.Parse(ppm2) / 100 * (m_weight.SiO2 * 2); break;
+                    try {
+                        switch (ionName) {
+                            case "NH4":ppm = double.Parse(ppm2) / 100 * (m_weight.NH4 * 2);break;
+                            case "Na":ppm = double.Parse(ppm2) / 100 * (m_weight.Na * 2); break;
+                            case "K":ppm = double.Parse(ppm2) / 100 * (m_weight.K * 2); break;
+                            case "Mg":ppm = double.Parse(ppm2) / 100 * (m_weight.Mg); break;
+                            case "Ca":ppm = double.Parse(ppm2) / 100 * (m_weight.Ca); break;
+                            case "Sr":ppm = double.Parse(ppm2) / 100 * (m_weight.Sr); break;
+                            case "Ba":ppm = double.Parse(ppm2) / 100 * (m_weight.Ba); break;
+                            case "Fe":ppm = double.Parse(ppm2) / 100 * (m_weight.Fe); break;
+                            case "F":ppm = double.Parse(ppm2) / 100 * (m_weight.F * 2); break;
+                            case "Cl":ppm = double.Parse(ppm2) / 100 * (m_weight.Cl * 2); break;
+                            case "SO4":ppm = double.Parse(ppm2) / 100 * (m_weight.SO4); break;
+                            case "NO3":ppm = double.Parse(ppm2) / 100 * (m_weight.NO3 * 2); break;
+                            case "Br":ppm = double.Parse(ppm2) / 100 * (m_weight.Br * 2); break;
+                            case "CO3":ppm = double.Parse(ppm2) / 100 * (m_weight.CO3); break;
+                            case "HCO3":ppm = double.Parse(ppm2) / 100 * (m_weight.HCO3 * 2); break;
+                            case "B":ppm = double.Parse(ppm2) / 100 * (m_weight.B * 2); break;
+                            case "PO4":ppm = double.Parse(ppm2) / 100 * (m_weight.PO4 * 2 / 3); break;
+                            case "SiO2":ppm = double.Parse(ppm2) / 100 * (m_weight.SiO2 * 2); break;
+                        }
                     }
-                    double ppm1 = double.Parse(view.GetRowCellValue(e.RowHandle, L10_ppm).ToString());
+                    catch (Exception ex) {
+                        MessageBox.Show("[gridView2_CellValueChanged]:" + ex.Message);
+                        return;
+                    }
+                    double ppm1 = Q_Conversion.doubleParse(view.GetRowCellValue(e.RowHandle, L10_ppm).ToString());
 
                     if (ppm1.ToString() == ppm.ToString()) {
                         return;

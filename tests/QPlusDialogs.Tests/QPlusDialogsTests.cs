@@ -50,5 +50,6 @@ namespace QPlusDialogs.Tests
         [Fact] public void FirstStartWithoutDefaultLanguageAsksForOneAndKeepsIt() => Run(nameof(FirstStartWithoutDefaultLanguageAsksForOneAndKeepsIt));
         [Fact] public void WizardFlowsStepKeepsTheFirstStagesVesselCounts() => Run(nameof(WizardFlowsStepKeepsTheFirstStagesVesselCounts));
         [Fact] public void WizardIonStepSaveThatFailsTellsTheWizard() => Run(nameof(WizardIonStepSaveThatFailsTellsTheWizard));
+        [Fact] public void WizardIonStepPpmCellWithTextGivesAMessage() => Run(nameof(WizardIonStepPpmCellWithTextGivesAMessage));
     }
 }

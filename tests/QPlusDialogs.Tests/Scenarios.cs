@@ -372,5 +372,26 @@ namespace QPlusDialogs.Tests
             var e = Assert.Throws<TargetInvocationException>(() => Call(step4, "save"));
             Assert.IsType<FormatException>(e.InnerException);
         }
+
+        public void WizardIonStepPpmCellWithTextGivesAMessage()
+        {
+            Project p = Selected(startMain())._Project;
+            var step4 = new QPlus.ucWizardStep4_IonComposition();
+            Call(step4, "setProject", p);
+            var host = new Form();
+            host.Controls.Add(step4);
+            host.Show();
+            // Edit gives the ion rows with editable ppm cells.
+            Call(step4, "Gbtn_edit_Click", null, EventArgs.Empty);
+            var view = Field<DevExpress.XtraGrid.Views.Grid.GridView>(step4, "gridView2");
+            EventHandler closeBox = (s, e) => { foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList()) f.Close(); };
+            Application.Idle += closeBox;
+            view.SetRowCellValue(1, Field<DevExpress.XtraGrid.Columns.GridColumn>(step4, "L10_ppm"), "abc");
+            view.SetRowCellValue(1, Field<DevExpress.XtraGrid.Columns.GridColumn>(step4, "L11_ppmascaco3"), "5");
+            Application.Idle -= closeBox;
+            // Row 1 is Na: the CaCO3 entry gives its ppm over the text left there.
+            Assert.Equal(5.0 / 100 * Q_Functions.Molecular_weight().Na * 2, double.Parse(view.GetRowCellValue(1, "ppm").ToString()), 6);
+            host.Dispose();
+        }
     }
 }
