@@ -556,7 +556,7 @@ namespace Brarivik.Fdt2.Dtm.Infrastructure
                                                                                              {
                                                                                                  Message = message
                                                                                              };
-                                                             progress.Invoke(progressInfo, asyncState);
+                                                             progress?.Invoke(progressInfo, asyncState);
                                                          };
                     var result = ExecuteCommandFunction(functionId, parameters, progressAction, op, cancellationToken);
                     if (result == null) {

@@ -12,6 +12,8 @@ using Fdt;
 using Fdt.Communication;
 using Fdt.Dtm;
 using Fdt.Dtm.CommonComponent.Contract;
+using Fdt.Dtm.CommonComponent.Infrastructure.DtmOperations;
+using Fdt.Dtm.Functions;
 using Fdt.Dtm.Network;
 using FdtFrame;
 using Xunit;
@@ -215,6 +217,29 @@ namespace Dtm.Tests
 
                 Assert.True(transaction.Wait(10000), "no answer within 10 s");
                 Assert.IsType<DefaultResponseMessage>(transaction.Result);
+            }
+        }
+
+        /// <summary>A device model whose command function reports its progress, as the base layer lets it.</summary>
+        private sealed class ReportingModel : Brarivik.Fdt2.RfidDtm.DeviceDtm.DeviceModel
+        {
+            protected override FunctionResult ExecuteCommandFunction(int functionId, IEnumerable<FunctionArgument> parameters, Action<string, int> progress, DtmOperationContext context, DtmOperationCancellationToken cancellationToken)
+            {
+                progress("half", 50);
+                return new FunctionResult(true);
+            }
+        }
+
+        [Fact]
+        public void CommandFunction_WithoutTheOptionalProgressCallback_Ends()
+        {
+            using (var rig = _fixture.NewRig())
+            {
+                var model = new ReportingModel();
+                model.Initialize(rig.Device, DatasetState.Initialized, null, null);
+                ICommandFunction function = model;
+
+                Assert.True(function.EndExecute(function.BeginExecute(1, new FdtList<FunctionArgument>(), null, null, null)).Success);
             }
         }
 
