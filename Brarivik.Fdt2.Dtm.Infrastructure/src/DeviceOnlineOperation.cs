@@ -64,7 +64,7 @@ namespace Brarivik.Fdt2.Dtm.Infrastructure
                     {
                         // Adapts the model's (percent, intermediate result) progress to the FDT
                         // callback, passing the caller's state back unchanged.
-                        progress(new ProgressInfo<bool>(percent, intermediateResult), asyncState);
+                        progress?.Invoke(new ProgressInfo<bool>(percent, intermediateResult), asyncState);
                     }, cancellationToken);
                 },
                 callback,
@@ -170,7 +170,7 @@ namespace Brarivik.Fdt2.Dtm.Infrastructure
                     _jobFinished = false;
                     return WriteDataToDatamodel((percent, intermediateResult) =>
                     {
-                        progress(new ProgressInfo<bool>(percent, intermediateResult), asyncState);
+                        progress?.Invoke(new ProgressInfo<bool>(percent, intermediateResult), asyncState);
                     }, cancellationToken);
                 },
                 callback,

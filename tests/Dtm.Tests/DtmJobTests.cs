@@ -231,15 +231,22 @@ namespace Dtm.Tests
         }
 
         [Fact]
-        public void CommandFunction_WithoutTheOptionalProgressCallback_Ends()
+        public void WithoutTheOptionalProgressCallback_CommandFunctionAndUploadEnd()
         {
             using (var rig = _fixture.NewRig())
             {
                 var model = new ReportingModel();
                 model.Initialize(rig.Device, DatasetState.Initialized, null, null);
                 ICommandFunction function = model;
-
                 Assert.True(function.EndExecute(function.BeginExecute(1, new FdtList<FunctionArgument>(), null, null, null)).Success);
+
+                var online = rig.Device.Model.OnlineOperations;
+                var upload = online.BeginReadDataFromDevice(null, null, null);
+                bool ended = upload.AsyncWaitHandle.WaitOne(10000);
+                if (!ended)
+                    online.CancelReadDataFromDevice(upload);
+                Assert.True(ended, "the upload does not end");
+                online.EndReadDataFromDevice(upload);
             }
         }
 
